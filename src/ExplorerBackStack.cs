@@ -1,0 +1,9 @@
+/// <summary>
+/// Back targets for the explorer screens. Lobby is 0.
+/// </summary>
+public enum ExplorerBackStack
+{
+    Lobby,
+    Explorer,
+    ReadyExplorer
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Popup kinds shown in the explorer screen.
+/// </summary>
+public enum ExplorerPopupType
+{
+    Notice,
+    EnemyDetail,
+    ItemDetail,
+}

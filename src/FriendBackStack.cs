@@ -1,0 +1,8 @@
+/// <summary>
+/// Back targets for the friend screens.
+/// </summary>
+public enum FriendBackStack
+{
+    Lobby,
+    Friend,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Back targets for the hero management screens.
+/// </summary>
+public enum HeroBackStack
+{
+    Lobby,
+    HeroList,
+    HeroInfo,
+    Equipment_Management
+}

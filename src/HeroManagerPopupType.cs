@@ -1,0 +1,11 @@
+/// <summary>
+/// Popup kinds shown in the hero manager.
+/// </summary>
+public enum HeroManagerPopupType
+{
+    SkillDetail,
+    ItemDetail,
+    BuySkillPoint,
+    Notice,
+    Sell,
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker that records which pool created an object.
+/// </summary>
+public class HeroScrollObject_pool : MonoBehaviour {
+
+    public HeroScrollObjectPool pool;
+
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Back targets for the inventory screens.
+/// </summary>
+public enum InventoryBackStack
+{
+    Lobby,
+    Store
+}

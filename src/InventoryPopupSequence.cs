@@ -1,0 +1,7 @@
+/// <summary>
+/// Popup kinds shown in the inventory.
+/// </summary>
+public enum InventoryPopupSequence
+{
+	SellPopup,
+}

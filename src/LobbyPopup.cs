@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class LobbyPopup : BasePopup {
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Popup kinds shown on the logo screen.
+/// </summary>
+public enum LogoPopupSequence
+{
+	NickNamePopup,
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no behaviour yet.
+/// </summary>
+public class Panel_perchase : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

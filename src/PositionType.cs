@@ -1,0 +1,9 @@
+/// <summary>
+/// Horizontal placement options.
+/// </summary>
+public enum PositionType
+{
+	Left,
+	Center,
+	Right,
+};

@@ -1,0 +1,10 @@
+/// <summary>
+/// Back targets for the PvP screens.
+/// </summary>
+public enum PvpBackStack
+{
+    Lobby,
+    Main,
+    MyHero,
+    Select
+}

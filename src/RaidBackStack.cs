@@ -1,0 +1,8 @@
+/// <summary>
+/// Back targets for the raid screens.
+/// </summary>
+public enum RaidBackStack
+{
+    Lobby,
+    RaidMain
+}

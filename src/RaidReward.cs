@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour yet.
+/// </summary>
+public class RaidReward : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Popup kinds shown on the result screen.
+/// </summary>
+public enum ResultPopupType
+{
+    NoticePopup,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Back targets for the ruined buildings screens.
+/// </summary>
+public enum RuinedBuildingsBackStack
+{
+    Lobby,
+    RuinedBuildings
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Popup kinds shown during a search.
+/// </summary>
+public enum SearchPopupSequence
+{
+	Pause,
+}

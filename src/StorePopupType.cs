@@ -1,0 +1,10 @@
+/// <summary>
+/// Popup kinds shown in the store.
+/// </summary>
+public enum StorePopupType
+{
+	IAPPopup,
+	successPopup,
+	failedPopup,
+	refreshHeroList,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Popup kinds shown in the tower.
+/// </summary>
+public enum TowerPopupType
+{
+    Notice,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Popup kinds shown on the world map.
+/// </summary>
+public enum WorldMapPopupType
+{
+    EnemyDetail,
+    ItemDetail,
+    NoticePopup,
+}
