@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using ExitGames.Client.MyClient;
 
 
 public class AchievementScene : MonoBehaviour {

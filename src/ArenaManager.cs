@@ -20,7 +20,7 @@ public class ArenaManager : BaseBattleMode
     {
         // The battle mode is set before the scene change, so the battle scene sees Arena mode when
         // it loads.
-        GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeCode.Arena;
+        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.Arena;
 
         matchPlayer = enemyPlayer;
 
@@ -58,7 +58,7 @@ public class ArenaManager : BaseBattleMode
         LoadingGirl.instance.changeScene("scResult");
     }
 
-    public string getStoreItemTypeSequencegroundName()
+    public override string getBackgroundName()
     {
         return "bg_01";
     }

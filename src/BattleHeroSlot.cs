@@ -185,19 +185,19 @@ public class BattleHeroSlot : BattleBaseSlot {
 
 		// Defense is taken by the attacker's attribute; physical or other attributes leave it at
 		// 0.
-		if (attacker.Attr == (int)Common.eAttr.fire) {
+		if (attacker.Attr == (int)HeroAttrType.H) {
 			victimDef = victim.Fire_def;
 		}
-		if (attacker.Attr == (int)Common.eAttr.water) {
+		if (attacker.Attr == (int)HeroAttrType.S) {
 			victimDef = victim.Water_def;
 		}
-		if (attacker.Attr == (int)Common.eAttr.wind) {
+		if (attacker.Attr == (int)HeroAttrType.M) {
 			victimDef = victim.Wind_def;
 		}
-		if (attacker.Attr == (int)Common.eAttr.lightning) {
+		if (attacker.Attr == (int)HeroAttrType.G) {
 			victimDef = victim.Lightning_def;
 		}
-		if (attacker.Attr == (int)Common.eAttr.ground) {
+		if (attacker.Attr == (int)HeroAttrType.T) {
 			victimDef = victim.Ground_def;
 		}
 
@@ -349,41 +349,41 @@ public class BattleHeroSlot : BattleBaseSlot {
 		int beforeValue = 0;
 
 		// 능력치 증가.
-		if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.att_phy) {
+		if (result.skillAttributeType == (int)SkillAttributeType.Physical_att) {
 			beforeValue = this.calcTypeResult (tmpHero.Physical_att, result);
 			tmpHero.Physical_att = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.att_fire) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Fire_att) {
 			beforeValue = this.calcTypeResult (tmpHero.Fire_att, result);
 			tmpHero.Fire_att = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.att_water) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Water_att) {
 			beforeValue = this.calcTypeResult (tmpHero.Water_att, result);
 			tmpHero.Water_att = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.att_light) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Lightning_att) {
 			beforeValue = this.calcTypeResult (tmpHero.Lightning_att, result);
 			tmpHero.Lightning_att = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.att_wind) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Wind_att) {
 			beforeValue = this.calcTypeResult (tmpHero.Wind_att, result);
 			tmpHero.Wind_att = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.att_earth) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Ground_att) {
 			beforeValue = this.calcTypeResult (tmpHero.Ground_att, result);
 			tmpHero.Ground_att = beforeValue;
 
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.def_phy) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Physical_def) {
 			beforeValue = this.calcTypeResult (tmpHero.Physical_def, result);
 			tmpHero.Physical_def = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.def_fire) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Fire_def) {
 			beforeValue = this.calcTypeResult (tmpHero.Fire_def, result);
 			tmpHero.Fire_def = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.def_water) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Water_def) {
 			beforeValue = this.calcTypeResult (tmpHero.Water_def, result);
 			tmpHero.Water_def = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.def_light) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Lightning_def) {
 			beforeValue = this.calcTypeResult (tmpHero.Lightning_def, result);
 			tmpHero.Lightning_def = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.def_wind) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Wind_def) {
 			beforeValue = this.calcTypeResult (tmpHero.Wind_def, result);
 			tmpHero.Wind_def = beforeValue;
-		} else if (result.skillAttributeType == (int)SkillOperationCalcResult.eSkillAttributeType.def_earth) {
+		} else if (result.skillAttributeType == (int)SkillAttributeType.Ground_def) {
 			beforeValue = this.calcTypeResult (tmpHero.Ground_def, result);
 			tmpHero.Ground_def = beforeValue;
 		}
@@ -398,41 +398,41 @@ public class BattleHeroSlot : BattleBaseSlot {
 	/// </summary>
 	public int calcTypeResult(int attValue, SkillOperationCalcResult result) {
 
-		if (result.calcValueType == (int)SkillOperationCalcResult.eCalcValueType.value) {// value 직접지정
+		if (result.calcValueType == (int)SkillValueType.GeneralType) {// value 직접지정
 
-			if (result.calcType == (int)SkillOperationCalcResult.eCalcType.increment) {// 상승
+			if (result.calcType == (int)SkillCalcType.Increase) {// 상승
 
 				attValue += (int)result.calcValue;
 
-			} else if (result.calcType == (int)SkillOperationCalcResult.eCalcType.decrement) {// 하강
+			} else if (result.calcType == (int)SkillCalcType.Decrease) {// 하강
 
 				attValue -= (int)result.calcValue;
 			}
 
-		} else if (result.calcValueType == (int)SkillOperationCalcResult.eCalcValueType.rate) { // 레이트로 지정
+		} else if (result.calcValueType == (int)SkillValueType.Multiple) { // 레이트로 지정
 
 			float valuePer = (attValue * result.calcValue);
 
-			if (result.calcType == (int)SkillOperationCalcResult.eCalcType.increment) {// 상승
+			if (result.calcType == (int)SkillCalcType.Increase) {// 상승
 
 				attValue += (int)valuePer;
 
-			} else if (result.calcType == (int)SkillOperationCalcResult.eCalcType.decrement) {// 하강
+			} else if (result.calcType == (int)SkillCalcType.Decrease) {// 하강
 
 				attValue -= (int)valuePer;
 			}
 
-		} else if (result.calcValueType == (int)SkillOperationCalcResult.eCalcValueType.per) { // 퍼센트로 지정
+		} else if (result.calcValueType == (int)SkillValueType.Percent) { // 퍼센트로 지정
 
 			float per = result.calcValue / 100;
 
 			float valuePer = (attValue * per);
 
-			if (result.calcType == (int)SkillOperationCalcResult.eCalcType.increment) {// 상승
+			if (result.calcType == (int)SkillCalcType.Increase) {// 상승
 
 				attValue += (int)valuePer;
 
-			} else if (result.calcType == (int)SkillOperationCalcResult.eCalcType.decrement) {// 하강
+			} else if (result.calcType == (int)SkillCalcType.Decrease) {// 하강
 
 				attValue -= (int)valuePer;
 			}

@@ -202,7 +202,7 @@ public class CGame : MonoBehaviour
         win.Show(_msg, _callback);
     }
 
-    public void Window_ok(string _msg, System.Action<string> _callback)
+    public void Window_ok(string _msg, System.Action<string> _callback = null)
     {
         GameObject go = Instantiate(Resources.Load("prefab/Window_ok"), Vector3.zero, Quaternion.identity) as GameObject;
         Instance.Root_ui = GameObject.Find("Canvas_window");
@@ -261,7 +261,7 @@ public class CGame : MonoBehaviour
         win.Show(_msg, _callback);
     }
 
-    public void Window_wait(float _sec, System.Action<string> _callback)
+    public void Window_wait(float _sec, System.Action<string> _callback = null)
     {
         GameObject go = Instantiate(Resources.Load("prefab/Window_wait"), Vector3.zero, Quaternion.identity) as GameObject;
         Instance.Root_ui = GameObject.Find("Canvas_window");
@@ -702,7 +702,7 @@ public class CGame : MonoBehaviour
     /// delay window. With the last reset at 10.0 and a delay of 0.5, calls at 10.3 return true and
     /// a call at 10.6 returns false and resets the timer to 10.6.
     /// </summary>
-    public bool TimeDelay_is(float fDelayTime)
+    public bool TimeDelay_is(float fDelayTime = 0.3f)
     {
         if (Time.time < fTimeDelay + fDelayTime) { return true; }
         else { TimeDelay_set(); }

@@ -96,8 +96,8 @@ public class CPlayer
 
 	public bool bFakeScreen;
 
-	private int battleMode;
-	public int BattleMode { get { return battleMode; } set { battleMode = value; } }
+	// The one battle mode holder is BattleModeManager's; ResultScene reads it through here.
+	public int BattleMode { get { return GlobalSingleton<BattleModeManager>.instance.BattleMode; } set { GlobalSingleton<BattleModeManager>.instance.BattleMode = value; } }
 
 	// ---- load saved gamedata....
 	public void initPlayerInfo(NetPlayerInfo info)
@@ -802,7 +802,7 @@ public class CPlayer
 			MyServer.Instance.Rq_PlayerInfo_set_money(kPlayer.kPlayerInfo.coin, kPlayer.kPlayerInfo.cashFree, kPlayer.kPlayerInfo.cashPaid);
 		}
 	}
-    public void subCash(int value, bool isSendServer)
+    public void subCash(int value, bool isSendServer = false)
 	{
 		if (CashPaid > 0)
 		{

@@ -270,6 +270,10 @@ public enum HeroInfoSequence
     sp_skill_img,
     icon_image,
     zen_cost,
+    // Column 3 also holds the full image, and 17 and 18 the English texts.
+    fullImage = 3,
+    name_en = 17,
+    desc_en = 18,
 }
 
 public enum HeroStarSequence

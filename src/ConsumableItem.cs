@@ -45,7 +45,7 @@ public class ConsumableItem : BaseItem {
 		this.itemIdx = itemIdx;
 		level = itemLevel;
 		enchantNum = 0;
-		itemBaseType = ItemBaseType.Consumable;	// 소모품 아이템
+		itemBaseType = (int)ItemTypeSequence.Consumable;	// 소모품 아이템
 		// Zeroed first, then set to _count once parsing has finished.
 		haveCount = 0;
 

@@ -20,7 +20,7 @@ public class Explorer : MonoBehaviour {
 		this.popupNode.GetComponent<BasePopup> ().closePopup ();
 
 		this.topbar.initTopBar (15);
-		this.topbar.changeStack (NewBottomBar.BarType.EXPLORE_SERAECH_READY);
+		this.topbar.changeStack ((int)ExplorerBackStack.Lobby);
 
 		this.explorerWindow.gameObject.SetActive (true);
 		this.readyExplorer.gameObject.SetActive (false);
@@ -42,7 +42,7 @@ public class Explorer : MonoBehaviour {
 			LoadingGirl.instance.changeScene ("scLobby");
 			break;
 		case 1:
-			this.topbar.CurStack = NewBottomBar.BarType.EXPLORE_SERAECH_READY;
+			this.topbar.CurStack = (int)ExplorerBackStack.Explorer;
 			this.readyExplorer.gameObject.SetActive (false);
 			this.explorerWindow.gameObject.SetActive (true);
 			break;

@@ -37,7 +37,7 @@ public class FallenHero : MonoBehaviour {
 		this.missionManager = GlobalSingleton<BattleModeManager>.instance.currentBattleMode () as FallenHeroManager;
 
 		this.topbar.initTopBar (13);
-		this.topbar.changeStack (NewBottomBar.BarType.EXPLORE_SERAECH_READY);
+		this.topbar.changeStack ((int)FallenHeroBackStack.Lobby);
 
 		initFallenHero ();
 
@@ -106,7 +106,7 @@ public class FallenHero : MonoBehaviour {
 	/// </summary>
 	public void printStar(int iStar){
 		for(int i=0; i<iStar; i++){
-			GameObject starObj =	Object.Instantiate(bossStar_prefab);
+			GameObject starObj =	UnityEngine.Object.Instantiate(bossStar_prefab);
 			UnityHelper.setParent (starObj.transform, bossStarGrid.transform, true);
 			starObj.transform.localScale = new Vector3 (1f, 1f, 1f);
 		}
@@ -123,7 +123,7 @@ public class FallenHero : MonoBehaviour {
 			LoadingGirl.instance.changeScene ("scLobby");
 			break;
 		case 1:
-			this.topbar.CurStack = NewBottomBar.BarType.EXPLORE_SERAECH_READY;
+			this.topbar.CurStack = (int)FallenHeroBackStack.FallenHero;
 			break;
 		}
 	}
@@ -133,7 +133,7 @@ public class FallenHero : MonoBehaviour {
 	/// </summary>
 	public void battleRewardGridSetting(int rewardIdx){
 		foreach (Transform child in rewardGrid.transform) {
-			Object.DestroyImmediate (child.gameObject);
+			UnityEngine.Object.DestroyImmediate (child.gameObject);
 		}
 		resizeRewardGrid ();
 	}

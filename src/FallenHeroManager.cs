@@ -9,7 +9,7 @@ public class FallenHeroManager : BaseBattleMode {
 	/// read missionList.
 	/// </summary>
 	public void initMission(int missionIdx){
-		GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeManager.BATTLE_MODE_TYPE.FALLENHERO;
+		GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.FallenHero;
 		this.MissionIdx = missionIdx;
 
 		this.missionList = GlobalSingleton<GameData>.instance.getDataDicLine (DicSequenceType.FallenHeroListSequence_dic, missionIdx.ToString());

@@ -29,8 +29,8 @@ public class FriendScene:MonoBehaviour
 			GlobalSingleton<GameData>.instance.initGameData();
 		}
 
-		topbar.initTopBar((int)eTopMenu.Invite); // Invite
-		topbar.changeStack((int)UIRound.Normal);
+		topbar.initTopBar((int)SceneTypeSequence.Friend); // Invite
+		topbar.changeStack((int)FriendBackStack.Friend);
 
         // All sub-panels start hidden. The tab buttons below show one at a time.
         kFriendRequest.gameObject.SetActive(false);

@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using GamePlayDialog;
 
 /// <summary>
 /// Header panel for one hero: name, element, class, level, star row, level and soul-stone gauges,

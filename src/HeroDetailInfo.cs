@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using GamePlayDialog;
 
 /// <summary>
 /// Start and Update are empty, so this component does nothing at runtime.

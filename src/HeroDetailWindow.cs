@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using GamePlayDialog;
 
 /// <summary>
 /// Hero detail screen: swaps the left and right sub-windows, sets button captions from the text
@@ -176,33 +175,33 @@ public class HeroDetailWindow : MonoBehaviour {
 		windowStatus = status;
 		if (status == 0)
 		{
-			showLeftSide((int)LeftSideType.HeroViewWindow);
-			showRightSide((int)RightSideType.HeroViewInfo);
+			showLeftSide((int)LeftSideType.heroViewType);
+			showRightSide((int)RightSideType.equipInfoType);
 		}
 		else if (status == 2)
 		{
-			showLeftSide((int)LeftSideType.HeroItemEnchantWindow);
-			showRightSide((int)RightSideType.ItemInfoWindow);
+			showLeftSide((int)LeftSideType.enchantBoxType);
+			showRightSide((int)RightSideType.itemInfoType);
 		}
 		else if (status == 1)
 		{
-			showLeftSide((int)LeftSideType.HeroItemLevelUpWindow);
-			showRightSide((int)RightSideType.ItemInfoWindow);
+			showLeftSide((int)LeftSideType.itemLevelUpType);
+			showRightSide((int)RightSideType.itemInfoType);
 		}
 		else if (status == 3)
 		{
-			showLeftSide((int)LeftSideType.HeroLevelUpWindow);
-			showRightSide((int)RightSideType.ItemInfoWindow);
+			showLeftSide((int)LeftSideType.heroLevelUpType);
+			showRightSide((int)RightSideType.itemInfoType);
 		}
 		else if (status == 4)
 		{
-			showLeftSide((int)LeftSideType.HeroItemSellWindow);
-			showRightSide((int)RightSideType.ItemInfoWindow);
+			showLeftSide((int)LeftSideType.itemSell);
+			showRightSide((int)RightSideType.itemInfoType);
 		}
 		else
 		{
-			showLeftSide((int)LeftSideType.HeroViewWindow);
-			showRightSide((int)RightSideType.HeroViewInfo);
+			showLeftSide((int)LeftSideType.heroViewType);
+			showRightSide((int)RightSideType.equipInfoType);
 		}
 	}
 
@@ -278,7 +277,7 @@ public class HeroDetailWindow : MonoBehaviour {
 	
 	public void showItemInfoWindow(int selectType)
 	{
-		GameObject rso = rightWindows[(int)RightSideType.ItemInfoWindow];
+		GameObject rso = rightWindows[(int)RightSideType.itemInfoType];
 		rso.GetComponent<ItemInfoWindow>().initItemInfoWindow();
 		rso.GetComponent<ItemInfoWindow>().pressedTabBtn(selectType);
 	}

@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using GamePlayDialog;
 
 /// <summary>
 /// List cell for a hero, built from table data alone with a fresh Hero rather than the player's own

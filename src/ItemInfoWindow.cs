@@ -9,6 +9,8 @@ using UnityEngine.UI;
 /// </summary>
 public class ItemInfoWindow : MonoBehaviour
 {
+    // Tabs in the order of pressedTabBtn's index.
+    public enum TYPE { EQUIP, ENCHNAT, HAVE_TICKET, ETC }
 
     public HeroManager kHeroManager;
 

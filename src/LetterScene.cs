@@ -61,13 +61,13 @@ public class LetterScene : MonoBehaviour {
 		if (CGame.Instance.TimeDelay_is ())
 			return;
 		
-		// Only an empty back stack (none) leaves for the lobby. Any other value means a popup was
+		// Only the Letter entry pushed on start leaves for the lobby. Any other value means a popup was
 		// popped and the scene stays.
 		int backActionType = topbar.popBackAction();
 		print ("backActionType : " + backActionType);
 		switch( backActionType)
 		{
-		case (int)define.popupType.none:
+		case (int)LetterBackStack.Letter:
 			//1. 로비로 이동
 			LoadingGirl.instance.changeScene("scLobby");
 			break;
@@ -89,8 +89,8 @@ public class LetterScene : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Claims a reward. The result string is split on the character DefineKey.Index_09. The first
-	/// field is a count N, then N message uids follow. For example, "2|11|12" claims uids 11 and
+	/// Claims a reward. The result string is split on the character DefineKey.Index_09 (a tab). The first
+	/// field is a count N, then N message uids follow. For example, "2\t11\t12" claims uids 11 and
 	/// 12.
 	/// </summary>
 	void Callback_Rq_MessageReward(ExitGames.Client.Photon.Hashtable _data)
@@ -116,7 +116,7 @@ public class LetterScene : MonoBehaviour {
 					CGame.Instance.GetPlayer().MessageList_delete( uid );
 					
 					// 연출.
-					if (_info.reward_index < Global.ItemIndex)
+					if (_info.reward_index < 10000)
 					{
 						// 주인공을 실행할테니 버튼을 잠시 막아주자.
 						questionBtn.SetActive(false);

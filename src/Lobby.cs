@@ -4,12 +4,8 @@ using UnityEngine.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ExitGames.Client.MyClient;
 using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.LoadBalancing;
-using Photon;
-using ExitGames.Client.MyClient.Operations;
-using ExitGames.Client.Demo;
 
 public class Lobby : MonoBehaviour
 {	
@@ -112,7 +108,7 @@ public class Lobby : MonoBehaviour
 		m_btn_text_package.text = CGameTable.Instance.Get_text(2119);
 
 		if (AttendanceRewardWindow.shouldBeShown()) {
-			popupNode.showPopup(PopupSequences.AttendanceRewardWindow);
+			popupNode.showPopup((int)LobbyPopupSequence.AttendancePopup);
             PlayerPrefs.SetInt("AdPlayCount", 0);
 		}
 
@@ -157,7 +153,7 @@ public class Lobby : MonoBehaviour
 	{
 		if (CGame.Instance.TimeDelay_is(0.3f)) return;
 		
-		popupNode.showPopup(PopupSequences.PlayerInfoPopup);
+		popupNode.showPopup((int)LobbyPopupSequence.PlayerInfo);
 		PlayerInfoPopup window = popupNode.GetComponent<BasePopup>().getActivePopup().GetComponent<PlayerInfoPopup>() ;
 		window.initWindow();
 		
@@ -320,8 +316,8 @@ public class Lobby : MonoBehaviour
 		if (CGame.Instance.TimeDelay_is(0.3f)) return;
 		
 		SoundManager.instance.PlaySound("eff_ui_botton_com");
-		GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeSequence.MainGame;
-		GlobalSingleton<GameData>.instance.PlayerData.BattleMode = BattleModeSequence.MainGame;
+		GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.Scenario;
+		GlobalSingleton<GameData>.instance.PlayerData.BattleMode = (int)BattleModeType.Scenario;
 		LoadingGirl.instance.changeScene("scWorldMap");
 	}
 	
@@ -331,7 +327,7 @@ public class Lobby : MonoBehaviour
 		
 		SoundManager.instance.PlaySound("eff_ui_botton_com");
 		
-		GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeSequence.ARENA;
+		GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.Arena;
 		LoadingGirl.instance.changeScene("scArena");
 	}
 	
@@ -341,7 +337,7 @@ public class Lobby : MonoBehaviour
 
 		SoundManager.instance.PlaySound("eff_ui_botton_com");
 		
-		GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeSequence.RUINED_BUILDINGS;
+		GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.RuinedBuildings;
 		LoadingGirl.instance.changeScene("scRuinedBuildings");
 	}
 
@@ -387,7 +383,7 @@ public class Lobby : MonoBehaviour
 		
 		SoundManager.instance.PlaySound("eff_ui_botton_com");
 		
-		GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeSequence.FALLEN_HERO;
+		GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.FallenHero;
 		LoadingGirl.instance.changeScene("scFallenHero");
 		
 	}
@@ -404,7 +400,7 @@ public class Lobby : MonoBehaviour
 			{
                 print("ad success");
                 RewardInfo ri_temp = new RewardInfo();
-                ri_temp.index = RewardTypeSequence.CASH;
+                ri_temp.index = (int)eItemCode.cash;
                 ri_temp.count = (int)CGameTable.Instance.Get_system_value(1042);
                 GlobalSingleton<GameData>.instance.PlayerData.addCash(ri_temp.count, false, true);
 

@@ -1,4 +1,3 @@
-using ExitGames.Client.MyClient;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

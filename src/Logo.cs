@@ -4,7 +4,6 @@ using UnityEngine.Networking;
 
 using ExitGames.Client;
 using ExitGames.Client.Photon;
-using ExitGames.Client.MyClient;
 
 
 using System.Xml.Serialization;

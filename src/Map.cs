@@ -420,14 +420,14 @@ public class DarkArea : MonoBehaviour
 
         popupNode.GetComponent<BasePopup>().closePopup();
 
-        topbar.initTopBar((int)Enums.TopBarType.DARK_AREA);
+        topbar.initTopBar((int)SceneTypeSequence.DarkArea);
         topbar.changeStack(1);
-        topbar.titleLabel.text = GlobalSingleton<Common>.instance.topbarTitleToString((int)Enums.TopbarTitle.DARKAREA);
+        topbar.titleLabel.text = GlobalSingleton<Common>.instance.topbarTitleToString((int)TopbarTitleType.DarkArea);
 
         // Both the manager and the player data are set to DarkArea, so the battle and result
         // scenes pick up this mode.
-        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)Enums.BattleMode.DarkArea;
-        GlobalSingleton<GameData>.instance.PlayerData.BattleMode = (int)Enums.BattleMode.DarkArea;
+        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.DarkArea;
+        GlobalSingleton<GameData>.instance.PlayerData.BattleMode = (int)BattleModeType.DarkArea;
 
         selectDungeonWindow.gameObject.SetActive(true);
         selectDungeonWindow.initWindow();
@@ -475,7 +475,7 @@ public class DarkAreaManager : BaseBattleMode
     #region // 미션 시작.
     public override void startMission(int missionIdx)
     {
-        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)Enums.BattleMode.DarkArea;
+        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.DarkArea;
         MissionIdx = missionIdx;
         missionList = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.DarkAreaListSequence_dic, missionIdx.ToString());
         // A false flag marks the first action of the run, so HP and MP get set up fresh; it is
@@ -510,20 +510,20 @@ public class DarkAreaManager : BaseBattleMode
     #region // 미션 다음 행동
     public override void nextAction()
     {
-        // The count is raised before the check, so with ACTION_3 at 3 the fourth call ends the
+        // The count is raised before the check, so with DarkAreaWaveMax at 3 the fourth call ends the
         // mission instead of loading a battle; startMission resets it to 0 so that its own call to
         // nextAction loads the first battle.
         actionCount++;      //배틀행동카운트 올려줌..
-        if (actionCount > (int)Enums.DarkAreaActionCount.ACTION_3)
+        if (actionCount > Constants.DarkAreaWaveMax)
         {
             missionCompleted();
             return;
         }
-        // actionCount is 1-based here, so the first battle reads BATTLE_1_CNT itself; for
-        // actionCount 1, 2 and 3 the row offsets are BATTLE_1_CNT, BATTLE_1_CNT+1 and
-        // BATTLE_1_CNT+2, so the three battle columns must sit next to each other in the mission
+        // actionCount is 1-based here, so the first battle reads firstWave itself; for
+        // actionCount 1, 2 and 3 the row offsets are firstWave, firstWave+1 and
+        // firstWave+2, so the three battle columns must sit next to each other in the mission
         // row.
-        int actionSequence = (int)Enums.DarkAreaBattleMonsterSequence.BATTLE_1_CNT + (actionCount - 1);      //실제 리스트의 번호.
+        int actionSequence = (int)DarkAreaListSequence.firstWave + (actionCount - 1);      //실제 리스트의 번호.
         battleMonsterIdx = missionList[actionSequence];
         LoadingGirl.instance.changeScene("scBattle");
     }
@@ -565,16 +565,16 @@ public class DarkAreaManager : BaseBattleMode
         {
             // Same 1-based offset as nextAction, so the preview lists the same three battles that
             // will be fought.
-            int actionNowIdx = (int)Enums.DarkAreaBattleMonsterSequence.BATTLE_1_CNT + (i - 1);
+            int actionNowIdx = (int)DarkAreaListSequence.firstWave + (i - 1);
             Debug.Log("----ActionSequence : " + actionNowIdx);
             string battleMonsterIdx = missionList[actionNowIdx];
             List<string> battleMonster = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.BattleMonsterListSequence_dic, battleMonsterIdx);
-            for (int j = 0; j < (int)Enums.MaxSequence.BATTLE_HERO_MAX; j++)
+            for (int j = 0; j < 3; j++)
             {
-                // Grid slots are spread evenly in the monster row, with a step of GRID_2_ID minus
-                // GRID_1_ID. If GRID_1_ID were 2 and GRID_2_ID were 5, slots j = 0, 1, 2 would
-                // read columns 2, 5 and 8.
-                int enemyIdx = (int)Enums.BattleMonsterSequence.GRID_1_ID + (j * ((int)Enums.BattleMonsterSequence.GRID_2_ID - (int)Enums.BattleMonsterSequence.GRID_1_ID));
+                // Grid slots are spread evenly in the monster row, with a step of enemy_idx2 minus
+                // enemy_idx1. With enemy_idx1 at 1 and enemy_idx2 at 4, slots j = 0, 1, 2
+                // read columns 1, 4 and 7.
+                int enemyIdx = (int)BattleMonsterListSequence.enemy_idx1 + (j * ((int)BattleMonsterListSequence.enemy_idx2 - (int)BattleMonsterListSequence.enemy_idx1));
                 string enemy = battleMonster[enemyIdx];
                 // The string "0" marks an empty grid slot, so it is skipped and never shown as an
                 // enemy.
@@ -605,22 +605,22 @@ public class DarkAreaManager : BaseBattleMode
 
     public override string getBackgroundName()
     {
-        return missionList[(int)Enums.DarkAreaMissionListSequence.BACKGROUND_IMAGE];
+        return missionList[(int)DarkAreaListSequence.background];
     }
 
     public override int getRewardExp()
     {
-        return int.Parse(missionList[(int)Enums.DarkAreaMissionListSequence.CLEARREWARD_EXP]);
+        return int.Parse(missionList[(int)DarkAreaListSequence.rewardExp]);
     }
 
     public override string getRewardIdx()
     {
-        return missionList[(int)Enums.DarkAreaMissionListSequence.CLEARREWARD_IDX];
+        return missionList[(int)DarkAreaListSequence.rewardIdx];
     }
 
     public override int getNeedBattleTicket()
     {
-        return int.Parse(missionList[(int)Enums.DarkAreaMissionListSequence.NEED_BATTLETICKET]);
+        return int.Parse(missionList[(int)DarkAreaListSequence.needBattleticket]);
 
     }
 }
@@ -667,25 +667,25 @@ public class ReadyDungeonWindow : MonoBehaviour
         missionIdx = _index;
         print("darkArea init: " + darkAreaList[0]);
         // The English text is the default, and only the "Korean" language setting replaces it.
-        titleObj.text = darkAreaList[(int)(Enums.DarkAreaListSequence.NAME_ENG)];
+        titleObj.text = darkAreaList[(int)(DarkAreaListSequence.title_en)];
         switch (CGame.Instance.sLanguage)
         {
             case "Korean":
-                titleObj.text = darkAreaList[(int)(Enums.DarkAreaListSequence.NAME_KOR)];
+                titleObj.text = darkAreaList[(int)(DarkAreaListSequence.title)];
                 break;
         }
-        descObj.text = darkAreaList[(int)(Enums.DarkAreaListSequence.DESC_ENG)];
+        descObj.text = darkAreaList[(int)(DarkAreaListSequence.desc_en)];
         switch (CGame.Instance.sLanguage)
         {
             case "Korean":
-                descObj.text = darkAreaList[(int)(Enums.DarkAreaListSequence.DESC_KOR)];
+                descObj.text = darkAreaList[(int)(DarkAreaListSequence.desc)];
                 break;
         }
-        needBattleTicketLabel.text = darkAreaList[(int)(Enums.DarkAreaListSequence.NEED_BATTLETICKET)];
+        needBattleTicketLabel.text = darkAreaList[(int)(DarkAreaListSequence.needBattleticket)];
         // The ticket cost is parsed from the label text just set, so a table value that is not a
         // number throws here.
         needBattleticket = int.Parse(needBattleTicketLabel.text);
-        clearRewardIdx = int.Parse(darkAreaList[(int)(Enums.DarkAreaListSequence.CLEARREWARD_IDX)]);
+        clearRewardIdx = int.Parse(darkAreaList[(int)(DarkAreaListSequence.rewardIdx)]);
 
         int totalCount = (int)CGameTable.Instance.Get_system_value(1000);
         // DarkAreaCount is the number of tries already used today. For example, with a daily limit
@@ -716,9 +716,9 @@ public class ReadyDungeonWindow : MonoBehaviour
             // index.
             string idx = enemyIdx;
             List<string> enemyTable = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.MonsterListSequence_dic, enemyIdx);
-            int enemyLevel = int.Parse(enemyTable[(int)(Enums.MonsterListSequence.LEVEL)]);
-            int enemyStar = int.Parse(enemyTable[(int)(Enums.MonsterListSequence.STAR)]);
-            string enemyHeroKey = enemyTable[(int)(Enums.MonsterListSequence.HEROKEY)];
+            int enemyLevel = int.Parse(enemyTable[(int)MonsterListSequence.level]);
+            int enemyStar = int.Parse(enemyTable[(int)MonsterListSequence.star1]);
+            string enemyHeroKey = enemyTable[(int)MonsterListSequence.hatIcon];
 
             Hero enemyHero = new Hero();
             enemyHero.initHero(enemyHeroKey, enemyStar, enemyLevel);
@@ -757,15 +757,15 @@ public class ReadyDungeonWindow : MonoBehaviour
         rewardGrid.transform.DetachChildren();
 
         List<string> rewardList = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.RewardListSequence_dic, clearRewardIdx.ToString());
-        for (int i = 0; i < (int)(Enums.MaxSequence.MAX_ITEM_COUNT); i++)
+        for (int i = 0; i < Constants.MaxRewardTurm; i++)
         {
-            // Each reward entry takes a stride of REWARD_1_COUNT + REWARD_COUNT columns, with the
-            // item id at the start and the amount in the next column. For example, with
-            // REWARD_1_COUNT 1 and REWARD_COUNT 1 the stride is 2, so entry i reads its id at 1 +
-            // 2i and its amount at 2 + 2i.
-            int itemIdJumpValue = (int)Enums.RewardListSequence.REWARD_1_COUNT + (int)Enums.RewardListSequence.REWARD_COUNT;
-            string itemIdx = rewardList[(int)Enums.RewardListSequence.REWARD_1_COUNT + (i * itemIdJumpValue)];
-            string amount = rewardList[(int)Enums.RewardListSequence.REWARD_1_COUNT + (i * itemIdJumpValue) + 1];
+            // Each reward entry takes a stride of item_idx2 - item_idx1 columns, with the
+            // item id at the start and the amount in the next column. The stride is
+            // 3, so entry i reads its id at 1 +
+            // 3i and its amount at 2 + 3i.
+            int itemIdJumpValue = (int)RewardListSequence.item_idx2 - (int)RewardListSequence.item_idx1;
+            string itemIdx = rewardList[(int)RewardListSequence.item_idx1 + (i * itemIdJumpValue)];
+            string amount = rewardList[(int)RewardListSequence.item_idx1 + (i * itemIdJumpValue) + 1];
             // An item id of "0" ends the list, so any entries after the first empty one are never
             // shown.
             if (itemIdx == "0")
@@ -797,31 +797,31 @@ public class ReadyDungeonWindow : MonoBehaviour
         Debug.Log("pressed monster btn : " + enemyIdx);
         List<string> enemyTable = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.MonsterListSequence_dic, enemyIdx);
 
-        string heroIdx = enemyTable[(int)Enums.MonsterListSequence.HEROKEY];
+        string heroIdx = enemyTable[(int)MonsterListSequence.hatIcon];
 
         List<string> enemyHeroTable = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.HeroInfoSequence_dic, heroIdx);
-        string enemyIconImage = enemyHeroTable[(int)Enums.HeroInfoSequenceE.ICON_IMAGE];
+        string enemyIconImage = enemyHeroTable[(int)HeroInfoSequence.hatIcon];
 
         popupNode.showPopup(1);     //적 상세 팝업 연다.
         WorldMapEnemyDetailPopup bossPopup = popupNode.getActivePopup().GetComponent<WorldMapEnemyDetailPopup>();
         ImageHelper.setIconImage(bossPopup.enemyImage, enemyIconImage);
-        bossPopup.enemyNameLabel.text = enemyHeroTable[(int)Enums.HeroInfoSequenceE.NAME_ENG];
+        bossPopup.enemyNameLabel.text = enemyHeroTable[(int)HeroInfoSequence.name_en];
         switch (CGame.Instance.sLanguage)
         {
             case "Korean":
-                bossPopup.enemyNameLabel.text = enemyHeroTable[(int)Enums.HeroInfoSequenceE.NAME_KOR];
+                bossPopup.enemyNameLabel.text = enemyHeroTable[(int)HeroInfoSequence.name];
                 break;
         }
-        bossPopup.enemyDescLabel.text = enemyHeroTable[(int)Enums.HeroInfoSequenceE.DESC_ENG];
+        bossPopup.enemyDescLabel.text = enemyHeroTable[(int)HeroInfoSequence.desc_en];
         switch (CGame.Instance.sLanguage)
         {
             case "Korean":
-                bossPopup.enemyDescLabel.text = enemyHeroTable[(int)Enums.HeroInfoSequenceE.DESC_KOR];
+                bossPopup.enemyDescLabel.text = enemyHeroTable[(int)HeroInfoSequence.desc];
                 break;
         }
-        bossPopup.enemyJobLabel.text = GlobalSingleton<Common>.instance.attrTypeToString(int.Parse(enemyHeroTable[(int)Enums.HeroInfoSequenceE.ATTR_ID]));
-        bossPopup.enemyLevelLabel.text = "Lv " + enemyTable[(int)Enums.MonsterListSequence.LEVEL];
-        bossPopup.setStar(int.Parse(enemyTable[(int)Enums.MonsterListSequence.STAR]));
+        bossPopup.enemyJobLabel.text = GlobalSingleton<Common>.instance.attrTypeToString(int.Parse(enemyHeroTable[(int)HeroInfoSequence.attribute_type]));
+        bossPopup.enemyLevelLabel.text = "Lv " + enemyTable[(int)MonsterListSequence.level];
+        bossPopup.setStar(int.Parse(enemyTable[(int)MonsterListSequence.star1]));
     }
 
     public void pressedRewardBtn(string itemIdx)
@@ -849,7 +849,7 @@ public class ReadyDungeonWindow : MonoBehaviour
         // The mission does not start with an empty party deck.
         if (GlobalSingleton<GameData>.instance.PlayerData.isEmptyDeck())
         {
-            CGame.Instance.Window_ok(CGameTable.Instance.Get_text((int)(DefineConstants.TextKey.EMPTY_PARTYDECK)), null);
+            CGame.Instance.Window_ok(CGameTable.Instance.Get_text(2005), null);
             return;
         }
 

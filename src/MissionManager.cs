@@ -70,7 +70,7 @@ public class MissionManager : BaseBattleMode
     public override void startMission(int _mission_index)
     {
         Debug.Log("startMission " + _mission_index);
-        GlobalSingleton<BattleModeManager>.instance.BattleMode = GameMode.MISSION;
+        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.Scenario;
         missionIdx = _mission_index;
         isInitHpMp = false;
         actionCount = 0;

@@ -12,7 +12,7 @@ public class MissionScene : MonoBehaviour
             GlobalSingleton<GameData>.instance.initGameData();
 
         missionWindow.initMissionWindow();
-        topbar.initTopBar(TopBarType.MISSION);
+        topbar.initTopBar((int)SceneTypeSequence.Mission);
         
         // Puts stack entry 1 on the top bar, which popBackAction later returns for the back
         // button.

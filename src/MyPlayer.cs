@@ -477,7 +477,7 @@ public class MyPlayer : ExitGames.Client.Photon.LoadBalancing.Player
 		return false;
 	}
 
-	public bool ItemList_delete(long _uid, int _playcode)
+	public bool ItemList_delete(long _uid, int _playcode = 0)
 	{
 		ItemInfo info = this.ItemList_find(_uid);
 		if(info == null)
@@ -1207,7 +1207,7 @@ public class MyPlayer : ExitGames.Client.Photon.LoadBalancing.Player
 	#endregion SoulStone
 
 	#region Tower
-	public int TowerPoint_add(int _v, int _playcode)
+	public int TowerPoint_add(int _v, int _playcode = 0)
 	{
 		this.kPlayerInfo.tower_point += _v;
 		if(this.kPlayerInfo.tower_point < 0)
@@ -1215,7 +1215,7 @@ public class MyPlayer : ExitGames.Client.Photon.LoadBalancing.Player
 		return this.kPlayerInfo.tower_point;
 	}
 
-	public int TowerCoin_add(int _v, int _playcode)
+	public int TowerCoin_add(int _v, int _playcode = 0)
 	{
 		this.kPlayerInfo.tower_coin += _v;
 		if(this.kPlayerInfo.tower_coin < 0)

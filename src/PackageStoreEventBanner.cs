@@ -6,7 +6,6 @@ using System.Collections;
 using System.IO;
 using System.Xml.Serialization;
 using ExitGames.Client.Photon;
-using Photon;
 
 public class PackageStoreEventBanner : MonoBehaviour
 {

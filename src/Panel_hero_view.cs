@@ -44,8 +44,8 @@ public class Panel_hero_view : MonoBehaviour {
         }
         
         List<string> data = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.HeroInfoSequence_dic, _hero_index.ToString());
-        string img_name = data[(int)CGameData.eHeroInfo_string_index.portrait];
-        int _my_type = int.Parse(data[(int)CGameData.eHeroInfo_string_index.mytype]);
+        string img_name = data[(int)HeroInfoSequence.fullImage];
+        int _my_type = int.Parse(data[(int)HeroInfoSequence.attribute_type]);
 
         GameObject deco_obj = null;
         if ( _my_type == 1)

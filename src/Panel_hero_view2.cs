@@ -43,8 +43,8 @@ public class Panel_hero_view2 : MonoBehaviour
         }
 
         var data = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.HeroInfoSequence_dic, _hero_index.ToString());
-        var img_name = data[(int)CGameData.eHeroInfo_string_index.portrait];
-        int _my_type = int.Parse(data[(int)CGameData.eHeroInfo_string_index.mytype]);
+        var img_name = data[(int)HeroInfoSequence.fullImage];
+        int _my_type = int.Parse(data[(int)HeroInfoSequence.attribute_type]);
 
         var _uObject = CGame.Instance.HeroImage_set(img_name, heroNode);
         _uObject.transform.localRotation = Quaternion.Euler(0, 0, 0);

@@ -65,7 +65,7 @@ public class PlayerInfoPopup : MonoBehaviour
 	public void pressedIconBtn()
 	{
 		Debug.Log("pressed icon btn");
-		popupNode.showPopup(PopupSequences.ChangePlayerIconPopup);
+		popupNode.showPopup((int)LobbyPopupSequence.ChagePlayerIcon);
 		ChangePlayerIconPopup window = popupNode.getActivePopup().GetComponent<ChangePlayerIconPopup>();
 		window.initWindow();
 	}
@@ -73,7 +73,7 @@ public class PlayerInfoPopup : MonoBehaviour
 	public void pressedChangeIconBtn()
 	{
 		Debug.Log("pressed change icon btn");
-		popupNode.showPopup(PopupSequences.ChangePlayerIconPopup);
+		popupNode.showPopup((int)LobbyPopupSequence.ChagePlayerIcon);
 		ChangePlayerIconPopup window = popupNode.getActivePopup().GetComponent<ChangePlayerIconPopup>();
 		window.initWindow();
 	}

@@ -33,7 +33,7 @@ public class PvpMain : MonoBehaviour
 		
 		topbar.initTopBar(14);
 		topbar.changeStack(1);
-		topbar.titleLabel.text = GlobalSingleton<Common>.instance.topbarTitleToString((int)TopbarMenu.PVP_BATTLE);
+		topbar.titleLabel.text = GlobalSingleton<Common>.instance.topbarTitleToString((int)TopbarTitleType.PvpMain);
 	}
 	
 	public void Pvp_PlayList_save()
@@ -85,7 +85,7 @@ public class PvpMain : MonoBehaviour
 
 		case 3:
 			topbar.CurStack = 1;
-			topbar.titleLabel.text = GlobalSingleton<Common>.instance.topbarTitleToString((int)TopbarMenu.PVP_BATTLE);
+			topbar.titleLabel.text = GlobalSingleton<Common>.instance.topbarTitleToString((int)TopbarTitleType.PvpMain);
 			Start_PvpInit();
 			break;
 		}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic; // Needed for Lists
+using ExitGames.Client;
 
 /// <summary>
 /// Raid screen controller: boss selection on two tabs, then the main panel with progress, tickets
@@ -54,7 +55,7 @@ public class Raid : MonoBehaviour {
 		kRainSelect.gameObject.SetActive(true);
 		kRaidFriend.gameObject.SetActive(false);
 		
-		topbar.initTopBar(TopBar.TopBarMode.BACK);
+		topbar.initTopBar((int)SceneTypeSequence.Raid);
 		topbar.changeStack(1);
 		topbar.titleLabel.text = GlobalSingleton<Common>.instance.topbarTitleToString(10);
 		kPlayer = GlobalSingleton<GameData>.instance.PlayerData.kPlayer;

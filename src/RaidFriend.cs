@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic; // Needed for ist
 using System.Xml.Serialization;
 using System.Collections;
+using ExitGames.Client;
 
 /// <summary>
 /// Friend helper picker shown just before a raid battle; picking or skipping starts the battle.

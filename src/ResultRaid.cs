@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ExitGames.Client.MyClient;
 using ExitGames.Client.Photon;
-using _DataTable;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public class ResultRaid : MonoBehaviour

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ExitGames.Client.MyClient;
 using ExitGames.Client.Photon;
 
 public class ResultScene : MonoBehaviour {
@@ -31,7 +30,7 @@ public class ResultScene : MonoBehaviour {
 		string sFilename = sDir + GlobalSingleton<BattleModeManager>.instance.getBackgroundName();
 		ImageHelper.setBackground(backgroundObj.GetComponent<UnityEngine.UI.Image>(), sFilename);
 
-		if (battleMode == ConstValue.BATTLE_MODE_TOWER) {
+		if (battleMode == (int)BattleModeType.Tower) {
 			string sDir2 = "effect/tower/";
 			TowerBattleManager tmpMode = GlobalSingleton<BattleModeManager>.instance.currentBattleMode() as TowerBattleManager;
 			string sFilename2 = sDir2 + tmpMode.getBackgroundFxName();
@@ -51,7 +50,7 @@ public class ResultScene : MonoBehaviour {
 	private void showResultWindow() {
 		SoundManager.instance.StopBGM();
 
-		if (battleMode == ConstValue.BATTLE_MODE_RAID) 
+		if (battleMode == (int)BattleModeType.Raid) 
 		{
 			raidResultWindowObj.SetActive(true);
 			winResultWindowObj.SetActive(false);
@@ -63,16 +62,16 @@ public class ResultScene : MonoBehaviour {
 			defeatResultWindowObj.SetActive(false);
 			raidResultWindowObj.SetActive(false);
 
-			if (battleMode == ConstValue.BATTLE_MODE_MISSION && GlobalSingleton<GameData>.instance.PlayerData.bMissionContinue) {
+			if (battleMode == (int)BattleModeType.Scenario && GlobalSingleton<GameData>.instance.PlayerData.bMissionContinue) {
 				StartCoroutine(MissionRetry(2.0f));
 			}
 
-			if (battleMode == ConstValue.BATTLE_MODE_DUNGEON) {
+			if (battleMode == (int)BattleModeType.Dungeon) {
 				coroutine = MissionNext(3.0f);
 				StartCoroutine(coroutine);
 			}
 
-			if (battleMode == ConstValue.BATTLE_MODE_TOWER) {
+			if (battleMode == (int)BattleModeType.Tower) {
 				print ("Tower win");
 				coroutine = MissionNext(3.0f);
 				StartCoroutine(coroutine);
@@ -83,7 +82,7 @@ public class ResultScene : MonoBehaviour {
 			defeatResultWindowObj.SetActive(true);
 			winResultWindowObj.SetActive(false);
 			raidResultWindowObj.SetActive(false);
-			MyPlayer mPlayer = GlobalSingleton<GameData>.instance.PlayerData;
+			CPlayer mPlayer = GlobalSingleton<GameData>.instance.PlayerData;
 			mPlayer.bMissionContinue = false;
 		}
 	}
@@ -109,28 +108,28 @@ public class ResultScene : MonoBehaviour {
 		SoundManager.instance.PlaySound("eff_ui_botton_com");
 		
 		GlobalSingleton<GameData>.instance.PlayerData.bMissionContinue = false;
-		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_MISSION) {
+		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Scenario) {
 			LoadingGirl.instance.changeScene("scWorldMap");
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DUNGEON) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon) {
 			LoadingGirl.instance.changeScene("scDungeon");
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DARKAREA) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
 			LoadingGirl.instance.changeScene("scDarkArea");
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_TOWER) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Tower) {
 			LoadingGirl.instance.changeScene("scTower");
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_RAID) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Raid) {
 			LoadingGirl.instance.changeScene("scRaid");
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_RUINEDBUILDINGS) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.RuinedBuildings) {
 			LoadingGirl.instance.changeScene("scRuinedBuildings");
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_FALLENHERO) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.FallenHero) {
 			LoadingGirl.instance.changeScene("scFallenHero");
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_ARENA) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Arena) {
 			LoadingGirl.instance.changeScene("scArena");
 		}
 	}
@@ -142,7 +141,7 @@ public class ResultScene : MonoBehaviour {
 
 		SoundManager.instance.PlaySound("eff_ui_botton_com");
 
-		if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == ConstValue.BATTLE_MODE_TOWER) {
+		if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == (int)BattleModeType.Tower) {
 			return;
 		}
 
@@ -168,7 +167,7 @@ public class ResultScene : MonoBehaviour {
 		
 		GlobalSingleton<GameData>.instance.PlayerData.bMissionContinue = false;
 		
-		if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == ConstValue.BATTLE_MODE_DUNGEON) {
+		if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == (int)BattleModeType.Dungeon) {
 			int lastIdx = (int)CGameTable.Instance.Get_system_value(CONST_SYS_TYPE.DUNGEON_ALL_CLEAR);
 			int missionIdx = GlobalSingleton<BattleModeManager>.instance.getMissionIdx();
 			if (missionIdx >= lastIdx) {
@@ -179,10 +178,10 @@ public class ResultScene : MonoBehaviour {
 			LoadingGirl.instance.gameObject.SetActive(true);
 			GlobalSingleton<BattleModeManager>.instance.nextMission();
 		}
-		else if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == ConstValue.BATTLE_MODE_DARKAREA) {
+		else if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == (int)BattleModeType.DarkArea) {
 			return;
 		}
-		else if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == ConstValue.BATTLE_MODE_TOWER) {
+		else if (GlobalSingleton<GameData>.instance.PlayerData.BattleMode == (int)BattleModeType.Tower) {
 			int goalStage = (int)CGameTable.Instance.Get_system_value(CONST_SYS_TYPE.TOWER_ALL_CLEAR);
 
 			int missionIdx = GlobalSingleton<BattleModeManager>.instance.getMissionIdx();
@@ -195,7 +194,7 @@ public class ResultScene : MonoBehaviour {
 			LoadingGirl.instance.gameObject.SetActive(true);
 			GlobalSingleton<BattleModeManager>.instance.nextMission();
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_MISSION) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Scenario) {
 			int missionIdx = GameData.nextMissionIdx(GlobalSingleton<BattleModeManager>.instance.getMissionIdx());
 
 			print ("pressedNextBtn " + missionIdx);

@@ -34,11 +34,11 @@ public class ResultWindowDefeat : MonoBehaviour {
 		reward_player_exp.gameObject.SetActive(false);
 		retryBtn.SetActive(false);
 
-		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_MISSION) {
+		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Scenario) {
 			//mission일때에만 retry버튼보인다.
 			retryBtn.SetActive(true);
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DUNGEON) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon) {
 			int rewardExp = GlobalSingleton<BattleModeManager>.instance.getRewardExp ();
 			rewardExp = (int)(rewardExp * 0.5f);
 			if( rewardExp > 0 )
@@ -51,8 +51,8 @@ public class ResultWindowDefeat : MonoBehaviour {
 				}
 			}
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DARKAREA) {
-			if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DARKAREA) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
+			if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
 
 				GlobalSingleton<GameData>.instance.PlayerData.DarkAreaCount++;
 
@@ -62,9 +62,9 @@ public class ResultWindowDefeat : MonoBehaviour {
 	
 
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_TOWER) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Tower) {
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_RAID) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Raid) {
 		}
 	}
 

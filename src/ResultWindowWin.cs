@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ExitGames.Client.MyClient;
 using ExitGames.Client.Photon;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
@@ -51,16 +50,16 @@ public class ResultWindowWin : MonoBehaviour {
 		m_btn_text_next.text = CGameTable.Instance.Get_text (1074);
 
 		Text_notice.text = string.Empty;
-		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_TOWER
-			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DUNGEON)
+		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Tower
+			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon)
 		{
  			Text_notice.text = CGameTable.Instance.Get_text (2129);
 		}
 		//mission_idx
 		int missionIdx = GlobalSingleton<BattleModeManager>.instance.getMissionIdx();
 
-		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DUNGEON
-			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DARKAREA) {
+		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon
+			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
 
 			int rewardExp = GlobalSingleton<BattleModeManager>.instance.getRewardExp ();
 			if( rewardExp > 0 )
@@ -143,12 +142,12 @@ public class ResultWindowWin : MonoBehaviour {
 
 			Quest_check( missionIdx);
 
-			if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DUNGEON)
+			if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon)
 			{
 				MyServer.Instance.Rq_Dungeon_reward( 0, Callback_Rq_Dungeon_reward );
 			}
 
-			if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DARKAREA) {
+			if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
 
 				GlobalSingleton<GameData>.instance.PlayerData.DarkAreaCount++;
 				
@@ -156,7 +155,7 @@ public class ResultWindowWin : MonoBehaviour {
 					GlobalSingleton<GameData>.instance.PlayerData.DarkAreaCount);
 			}
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_TOWER)
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Tower)
 		{
 			reward_tower_point.gameObject.SetActive(true);
 			reward_tower_coin.gameObject.SetActive(true);
@@ -175,26 +174,26 @@ public class ResultWindowWin : MonoBehaviour {
 		}
 
 
-		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_MISSION) {
+		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Scenario) {
 			retryBtn.SetActive(true);
 			towerconfirmBtn.SetActive(false);
 			confirmBtn.SetActive(true);
 			nextBtn.SetActive(true);
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DUNGEON) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon) {
 			confirmBtn.SetActive(false);
 			retryBtn.SetActive(false);
 			towerconfirmBtn.SetActive(true);
 			nextBtn.SetActive(true);
 			DeckBtn.gameObject.SetActive(true);
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_DARKAREA) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
 			retryBtn.SetActive(false);
 			nextBtn.SetActive(false);
 			towerconfirmBtn.SetActive(false);
 			confirmBtn.SetActive(true);
 		}
-		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == ConstValue.BATTLE_MODE_TOWER) {
+		else if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Tower) {
 			reward_player_exp.gameObject.SetActive(false);
 			heroGridObj.SetActive(false);
 			rewardGridObj.SetActive(false);

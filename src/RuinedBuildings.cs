@@ -43,15 +43,15 @@ public class RuinedBuildings : MonoBehaviour {
         // would then throw.
         missionManager = GlobalSingleton<BattleModeManager>.instance.currentBattleMode() as RuinedBuildingsManager;
 
-        // The top bar is reset here, so its back stack holds only the Started entry pushed on the
+        // The top bar is reset here, so its back stack holds only the Lobby entry pushed on the
         // next line.
         topbar.initTopBar(12);
-        topbar.changeStack((int)RuinedBuildingsBackStack.Started);
+        topbar.changeStack((int)RuinedBuildingsBackStack.Lobby);
         initFloor();
     }
 
     /// <summary>
-    /// Pops the top bar's back stack. Only Lobby leaves the scene; a popped Started just restores
+    /// Pops the top bar's back stack. Only Lobby leaves the scene; a popped RuinedBuildings just restores
     /// the current stack value.
     /// </summary>
     public void pressedBackBtn()
@@ -64,8 +64,8 @@ public class RuinedBuildings : MonoBehaviour {
             case (int)RuinedBuildingsBackStack.Lobby:
                 LoadingGirl.instance.changeScene("scLobby");
                 break;
-            case (int)RuinedBuildingsBackStack.Started:
-                topbar.CurStack = (int)RuinedBuildingsBackStack.Started;
+            case (int)RuinedBuildingsBackStack.RuinedBuildings:
+                topbar.CurStack = (int)RuinedBuildingsBackStack.RuinedBuildings;
                 break;
         }
     }
@@ -324,8 +324,8 @@ public class RuinedBuildings : MonoBehaviour {
         List<string> itemData = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ItemListSequence_dic, itemIdx);
         ImageHelper.setIconImage(detailPopup.itemImage, itemData[(int)ItemListSequence.iconImage]);
         detailPopup.itemNameLabel.text = itemData[(int)ItemListSequence.itemName];
-        detailPopup.itemAbilityLabel.text = GlobalSingleton<Common>.instance.itemBasicAbilityToString(int.Parse(itemData[(int)ItemListSequence.baseStatType]));
-        detailPopup.itemDescLabel.text = itemData[(int)ItemListSequence.itemDesc];
+        detailPopup.itemAbilityLabel.text = GlobalSingleton<Common>.instance.itemBasicAbilityToString(int.Parse(itemData[(int)ItemListSequence.basicAbility]));
+        detailPopup.itemDescLabel.text = itemData[(int)ItemListSequence.desc];
 
         SoundManager.instance.PlaySound("eff_ui_botton_com");
     }

@@ -236,7 +236,7 @@ public class Search : MonoBehaviour {
 
 		SoundManager.instance.PlaySound ("eff_ui_botton_com");
 
-		if (missionManager.ActionType == (int)MissionActionType.BATTLE) {
+		if (missionManager.ActionType == (int)MapActionType.battle) {
 			// The count is raised before the scene changes, so a battle counts as a finished
 			// search step.
 			missionManager.CompletedSearchCount++;
@@ -380,7 +380,7 @@ public class Search : MonoBehaviour {
 	/**/
 	void processSearching() {
 		// 보물상자, 몬스터 인지 단순 처리
-		if (missionManager.ActionType == (int)MissionActionType.BATTLE) {
+		if (missionManager.ActionType == (int)MapActionType.battle) {
 			showAlertWindow(2, bAutoProcess);
 
 			// bgm stop
@@ -389,7 +389,7 @@ public class Search : MonoBehaviour {
 			SoundManager.instance.PlaySound ("eff_explore_getenemy");
 
 		// 아이템 데이블을 참조
-		} else if(missionManager.ActionType == (int)MissionActionType.ITEM){
+		} else if(missionManager.ActionType == (int)MapActionType.search){
 			string rewardSequence = missionManager.ActionName;
 			List<string> dataList = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.RewardListSequence_dic, rewardSequence);
 
@@ -415,9 +415,9 @@ public class Search : MonoBehaviour {
 					break;
 
 				int rewardTypeInt = int.Parse(rewardType);
-				// When the player owns 500 or more equipment items, types from Equipment upward
-				// end the whole roll, and later entries are not tried.
-				if ( rewardTypeInt >= (int)RewardType.Equipment && GlobalSingleton<GameData>.instance.PlayerData.EquipItem_count() >= 500 ){
+				// When the player owns 500 or more equipment items, an equipment entry
+				// ends the whole roll, and later entries are not tried.
+				if ( GlobalSingleton<GameData>.instance.PlayerData.isEquip(rewardTypeInt) && GlobalSingleton<GameData>.instance.PlayerData.EquipItem_count() >= 500 ){
 					break;
 				}
 				

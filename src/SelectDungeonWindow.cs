@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ExitGames.Client.MyClient;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -34,7 +34,7 @@ public class Store : MonoBehaviour {
 	void initStore(){
 		
 		topbar.initTopBar (4);
-		topbar.changeStack( (int)TopbarActionType.Lobby );
+		topbar.changeStack( (int)StoreBackStack.Lobby );
 
 
 		StoreItemTypeSequence selectStoreTab = GlobalSingleton<GameData>.instance.SelectStoreTab;
@@ -60,7 +60,7 @@ public class Store : MonoBehaviour {
 		// Only the Lobby back action leaves the scene; any other popped value does nothing here.
 		Debug.Log ("backActionType : " + backActionType);
 
-		if (backActionType == (int)TopbarActionType.Lobby ) {
+		if (backActionType == (int)StoreBackStack.Lobby ) {
 			LoadingGirl.instance.changeScene("scLobby");
 		} 
 	}

@@ -73,37 +73,37 @@ public class StoreWindow : MonoBehaviour
         {
             // Rows whose type matches none of the branches below are skipped, but still advance
             // the key counter.
-            int stroeItemType = int.Parse(list[(int)StoreItemStr.StoreItemType]);
+            int stroeItemType = int.Parse(list[(int)StoreListSequence.type]);
 
-            if (stroeItemType == (int)StoreItemTypeSequence.COIN)
+            if (stroeItemType == (int)StoreItemTypeSequence.Coin)
             {
                 coinList.Add((i).ToString());
             }
-            else if (stroeItemType == (int)StoreItemTypeSequence.CASH)
+            else if (stroeItemType == (int)StoreItemTypeSequence.Cash)
             {
                 cashList.Add((i).ToString());
             }
-            else if (stroeItemType == (int)StoreItemTypeSequence.SOULSTONE)
+            else if (stroeItemType == (int)StoreItemTypeSequence.SoulStone)
             {
                 soulStoneList.Add((i).ToString());
             }
-            else if (stroeItemType == (int)StoreItemTypeSequence.SKILLPOINT)
+            else if (stroeItemType == (int)StoreItemTypeSequence.SkillPoint)
             {
                 skillpointList.Add((i).ToString());
             }
-            else if (stroeItemType == (int)StoreItemTypeSequence.EQUIPMENT)
+            else if (stroeItemType == (int)StoreItemTypeSequence.Equipment)
             {
                 equipmentList.Add((i).ToString());
             }
-            else if (stroeItemType == (int)StoreItemTypeSequence.ENCHANTSTONE)
+            else if (stroeItemType == (int)StoreItemTypeSequence.EnchantStone)
             {
                 enchantStoneList.Add((i).ToString());
             }
-            else if (stroeItemType == (int)StoreItemTypeSequence.LUCKYSTONE)
+            else if (stroeItemType == (int)StoreItemTypeSequence.LuckyStone)
             {
                 luckyStoneList.Add((i).ToString());
             }
-            else if (stroeItemType == (int)StoreItemTypeSequence.PORTION)
+            else if (stroeItemType == (int)StoreItemTypeSequence.Portion)
             {
                 portionList.Add((i).ToString());
             }
@@ -158,7 +158,7 @@ public class StoreWindow : MonoBehaviour
         contentNodeObj.GetComponent<RectTransform>().sizeDelta = new Vector2(width, height);
     }
     /// <summary>
-    /// iTab must be HEROPANEL or a key added in resetLists; any other value throws
+    /// iTab must be Hero or a key added in resetLists; any other value throws
     /// KeyNotFoundException.
     /// </summary>
     public void pressedTabBtn(int iTab)
@@ -169,7 +169,7 @@ public class StoreWindow : MonoBehaviour
 
         selectType = iTab;
 
-		if (selectType == (int)StoreItemTypeSequence.HEROPANEL) {
+		if (selectType == (int)StoreItemTypeSequence.Hero) {
 			UnityHelper.setActive (heroPanel, true);
 			contentNodeObj.SetActive (false);
 			heroPanel.initStoreHero (false);
@@ -207,7 +207,7 @@ public class StoreWindow : MonoBehaviour
         currentStoreSlot = storeItemSlotObj.GetComponent<StoreItemSlot>();
 
         //free charge
-        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.FREE)
+        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.Free)
         {
             long resetTick = GlobalSingleton<GameData>.instance.PlayerData.getStoreResetTime((StoreItemTypeSequence)(currentStoreSlot.StoreItemType));
 
@@ -231,7 +231,7 @@ public class StoreWindow : MonoBehaviour
         }
         
         //coin chage
-        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.COIN)
+        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.Coin)
         {
             // The price is read back from the slot's displayed label; non-numeric text throws
             // FormatException.
@@ -251,7 +251,7 @@ public class StoreWindow : MonoBehaviour
         }
 
         //cash charge
-        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.CASH)
+        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.Cash)
         {
             int rdCash = int.Parse(currentStoreSlot.payLabel.text);
             if (GlobalSingleton<GameData>.instance.PlayerData.Cash >= rdCash)
@@ -269,7 +269,7 @@ public class StoreWindow : MonoBehaviour
         }
 
         //money charge
-        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.DOLLAR)
+        if(currentStoreSlot.StorePayType == (int)StorePayTypeSequence.Store)
         {
 			CGame.Instance.Window_ok(CGameTable.Instance.Get_text(2041), null);
         }
@@ -333,7 +333,7 @@ public class StoreWindow : MonoBehaviour
 				// below.
 				RewardWindow.show ().addShop ((StoreItemTypeSequence)currentStoreSlot.StoreItemType, cnt, resultIndex)
 				.Begin (() => {
-					if (currentStoreSlot.StoreItemType == (int)StoreItemTypeSequence.EQUIPMENT && CQuest.Instance.QuestCheck ((int)DailyOnePlay.SHOP_BUY)) {
+					if (currentStoreSlot.StoreItemType == (int)StoreItemTypeSequence.Equipment && CQuest.Instance.QuestCheck ((int)DailyOnePlay.SHOP_BUY)) {
 						// A "0" reply from the quest check reloads the lobby scene.
 						CGame.Instance.Quest_ok (string.Empty, (string rtn) => { if(rtn == "0") LoadingGirl.instance.changeScene("scLobby"); });
 					}
@@ -441,13 +441,13 @@ public class StoreWindow : MonoBehaviour
             portionList.Clear();
         }
 
-        storeItemDic.Add((int)StoreItemTypeSequence.COIN, coinList);
-        storeItemDic.Add((int)StoreItemTypeSequence.CASH, cashList);
-        storeItemDic.Add((int)StoreItemTypeSequence.SOULSTONE, soulStoneList);
-        storeItemDic.Add((int)StoreItemTypeSequence.SKILLPOINT, skillpointList);
-        storeItemDic.Add((int)StoreItemTypeSequence.EQUIPMENT, equipmentList);
-        storeItemDic.Add((int)StoreItemTypeSequence.ENCHANTSTONE, enchantStoneList);
-        storeItemDic.Add((int)StoreItemTypeSequence.LUCKYSTONE, luckyStoneList);
-        storeItemDic.Add((int)StoreItemTypeSequence.PORTION, portionList);
+        storeItemDic.Add((int)StoreItemTypeSequence.Coin, coinList);
+        storeItemDic.Add((int)StoreItemTypeSequence.Cash, cashList);
+        storeItemDic.Add((int)StoreItemTypeSequence.SoulStone, soulStoneList);
+        storeItemDic.Add((int)StoreItemTypeSequence.SkillPoint, skillpointList);
+        storeItemDic.Add((int)StoreItemTypeSequence.Equipment, equipmentList);
+        storeItemDic.Add((int)StoreItemTypeSequence.EnchantStone, enchantStoneList);
+        storeItemDic.Add((int)StoreItemTypeSequence.LuckyStone, luckyStoneList);
+        storeItemDic.Add((int)StoreItemTypeSequence.Portion, portionList);
     }
 }

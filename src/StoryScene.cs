@@ -117,9 +117,9 @@ public class StoryScene : MonoBehaviour
         // Story rows are looked up by the index as a string key.
         List<string> lines = missionManager.getStoryLine(idx.ToString());
 
-        string command = lines[(int)StoryStr.Command];
-        string value = lines[(int)StoryStr.Command_value];
-        string script = lines[(int)StoryStr.Script];
+        string command = lines[(int)StoryTableSequence.command];
+        string value = lines[(int)StoryTableSequence.com_value];
+        string script = lines[(int)StoryTableSequence.ko];
 
         excuteCommand(command, value, script);
     }

@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 
 using UnityEngine.UI;
 using ExitGames.Client.Photon;
-using ExitGames.Client.MyClient;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 

@@ -70,7 +70,7 @@ public class TopBar : MonoBehaviour {
     {
         // Only the lobby shows the name tag and options button. Every other scene shows the back
         // button instead.
-        if (sceneType == (int)SceneType.LobbyScene)
+        if (sceneType == (int)SceneTypeSequence.Lobby)
         {
             nameTagObj.SetActive(true);
             optionBtn.gameObject.SetActive(true);
@@ -101,7 +101,7 @@ public class TopBar : MonoBehaviour {
 
     public void changeIconImage()
     {
-        if (sceneType == (int)SceneType.LobbyScene)
+        if (sceneType == (int)SceneTypeSequence.Lobby)
         {
             ImageHelper.setIconImage(iconImage, GlobalSingleton<GameData>.instance.PlayerData.IconName);
         }
@@ -157,7 +157,7 @@ public class TopBar : MonoBehaviour {
         Debug.Log("pressed PlayerIcon btn ...");
 
         Canvas_popup.SetActive(true);
-        popupNode.GetComponent<BasePopup>().showPopup((int)TopbarPopupType.PlayerInfo);
+        popupNode.GetComponent<BasePopup>().showPopup((int)LobbyPopupSequence.PlayerInfo);
         PlayerInfoPopup popup = popupNode.GetComponent<BasePopup>().getActivePopup().GetComponent<PlayerInfoPopup>();
         popup.initWindow();
         SoundManager.instance.PlaySound("eff_ui_botton_com");

@@ -71,8 +71,8 @@ public class Tower : MonoBehaviour
         slot_attr4.text = CGameTable.Instance.Get_text(1213);                //폭풍'
         slot_attr5.text = CGameTable.Instance.Get_text(1212);                //냉기
 
-        GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeManager.TOWERBATTLE;
-        GlobalSingleton<GameData>.instance.PlayerData.BattleMode = BattleModeManager.TOWERBATTLE;
+        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.Tower;
+        GlobalSingleton<GameData>.instance.PlayerData.BattleMode = (int)BattleModeType.Tower;
 
     }
  

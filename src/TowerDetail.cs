@@ -25,8 +25,8 @@ public class TowerDetail : MonoBehaviour
 
         this.gameObject.SetActive(true);
 
-        GlobalSingleton<BattleModeManager>.instance.BattleMode = BattleModeManager.TOWERBATTLE;
-        GlobalSingleton<GameData>.instance.PlayerData.BattleMode = BattleModeManager.TOWERBATTLE;
+        GlobalSingleton<BattleModeManager>.instance.BattleMode = (int)BattleModeType.Tower;
+        GlobalSingleton<GameData>.instance.PlayerData.BattleMode = (int)BattleModeType.Tower;
 
 		mission_index = kTower.start_mission_index;
         missionManager = GlobalSingleton<BattleModeManager>.instance.currentBattleMode() as TowerBattleManager;

@@ -515,7 +515,7 @@ public class Tutorial : MonoBehaviour
         setCleared(data.name, true);
 		clearDialog();
         if (scene == "scLobby")
-            talker.changeState((int)GuideGirlState.stand);
+            talker.changeState((int)GuideGirlState.idle);
         else
             talker.gameObject.SetActive(false);
         // Only reset when still ours: a nested sub DoPlay finishes first and must not end the

@@ -135,6 +135,12 @@ namespace ExitGames.Client
     {
         MyParameterCode0 = 0,
         MyParameterCode1 = 1,
+
+        // Reply keys: the result at 0, then the values at 1, 2, 3.
+        RESULT = 0,
+        BATTLE_INFO_1,
+        BATTLE_INFO_2,
+        BATTLE_INFO_3,
     }
 
     /// <summary>서버에서 보내는 코드</summary>

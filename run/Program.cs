@@ -1,0 +1,138 @@
+// The start: does the Unity player's part and no more. Sets the stand-ins' folders, starts the game
+// server stand-in, registers the scenes, loads the first one and runs frames; then reads commands
+// (tap, type, wait, screen, quit) from standard input, one a line.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	public static GameServer.Server Server;
+
+	// Sets the folders, starts the server stand-in and registers the scenes: what a test does too.
+	public static void Boot(string prefsFolder, string serverSave)
+	{
+		string root = FindRoot();
+		EngineHost.Reset();
+		EngineHost.ResourcesPath = Path.Combine(root, "Assets", "Resources");
+		EngineHost.WebRoot = Path.Combine(root, "Assets", "cdn");
+		EngineHost.PersistentDataPath = prefsFolder;
+		Directory.CreateDirectory(prefsFolder);
+		if (Server == null)
+		{
+			Server = new GameServer.Server(Path.Combine(root, "Assets"), serverSave);
+			Server.Start();
+		}
+		Scenes.Register();
+	}
+
+	public static int Main(string[] args)
+	{
+		string scene = args.Length > 0 && !args[0].StartsWith("-") ? args[0] : "scLogo";
+		int p = Array.IndexOf(args, "--prefs");
+		string prefs = p >= 0 && p + 1 < args.Length ? args[p + 1]
+			: Environment.GetEnvironmentVariable("GAME_PREFS") ?? Path.Combine(FindRoot(), "run", "prefs");
+		Boot(prefs, Path.Combine(prefs, "server.json"));
+		EngineHost.LoadScene(scene);
+		Settle();
+
+		string line;
+		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0) continue;
+			try
+			{
+				switch (w[0])
+				{
+					case "tap": Tap(w[1], w[2], w.Length > 3 ? w[3] : null); break;
+					case "type": Type(w[1], w[2], w.Length > 3 ? w[3] : ""); break;
+					case "wait": EngineHost.RunSeconds(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+					case "screen": Screen(); break;
+					case "quit": Application.Quit(); break;
+					default: Console.WriteLine("? tap <Component> <method> [argument] | type <Component> <field> <text> | wait <seconds> | screen | quit"); break;
+				}
+			}
+			catch (Exception e) { Console.WriteLine("! " + e.Message); }
+			Settle();
+		}
+		Server.Stop();
+		return 0;
+	}
+
+	// Runs frames until the game waits for the player: no log line for two seconds of game time.
+	public static void Settle(float maxSeconds = 120f)
+	{
+		var counter = Console.Out as CountingWriter ?? new CountingWriter(Console.Out);
+		Console.SetOut(counter);
+		float quietSince = Time.time, start = Time.time;
+		long seen = counter.Lines;
+		while (!EngineHost.QuitRequested && Time.time - start < maxSeconds && Time.time - quietSince < 2f)
+		{
+			EngineHost.Frame();
+			if (counter.Lines != seen) { seen = counter.Lines; quietSince = Time.time; }
+		}
+	}
+
+	// What a button wired to that method does: SendMessage to the first active object holding the component.
+	public static void Tap(string component, string method, string argument)
+	{
+		Component c = Find(component);
+		MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+			.First(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
+		if (argument == null) c.SendMessage(method);
+		else c.SendMessage(method, Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	// Types text into the InputField or Text held in that field of the component.
+	public static void Type(string component, string field, string text)
+	{
+		Component c = Find(component);
+		object target = c.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
+		if (target is InputField input) input.text = text;
+		else ((Text)target).text = text;
+	}
+
+	public static void Screen()
+	{
+		Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+		foreach (string rootName in new[] { "Canvas_window", "Reward_root" })
+		{
+			GameObject r = GameObject.Find(rootName);
+			if (r == null) continue;
+			foreach (Transform t in r.transform)
+				if (t.gameObject.activeSelf) Console.WriteLine("window: " + t.gameObject.name);
+		}
+		foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>())
+			if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text: " + t.gameObject.name + ": " + t.text.Replace("\n", " / "));
+	}
+
+	static Component Find(string component)
+	{
+		System.Type type = typeof(CGame).Assembly.GetType(component) ?? typeof(GameObject).Assembly.GetType(component);
+		return (Component)UnityEngine.Object.FindObjectOfType(type);
+	}
+
+	static string FindRoot()
+	{
+		string d = AppContext.BaseDirectory;
+		while (d != null && !Directory.Exists(Path.Combine(d, "Assets"))) d = Path.GetDirectoryName(d);
+		return d ?? Directory.GetCurrentDirectory();
+	}
+
+	class CountingWriter : TextWriter
+	{
+		readonly TextWriter inner;
+		public long Lines;
+		public CountingWriter(TextWriter inner) { this.inner = inner; }
+		public override System.Text.Encoding Encoding => inner.Encoding;
+		public override void Write(char value) { inner.Write(value); if (value == '\n') Lines++; }
+		public override void Write(string value) { inner.Write(value); if (value != null) Lines += value.Count(ch => ch == '\n'); }
+		public override void WriteLine(string value) { inner.WriteLine(value); Lines++; }
+		public override void Flush() { inner.Flush(); }
+	}
+}

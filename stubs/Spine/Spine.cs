@@ -1,0 +1,30 @@
+// Stand-in for the Spine runtime: a blank skeleton that accepts any animation (each lasts 1 s).
+namespace Spine
+{
+	public class Animation
+	{
+		public string Name { get; internal set; }
+		public float Duration { get; internal set; } = 1f;
+	}
+
+	public class AnimationState
+	{
+		public void SetAnimation(int trackIndex, string animationName, bool loop) { }
+
+		public void AddAnimation(int trackIndex, string animationName, bool loop, float delay) { }
+	}
+
+	public class SkeletonData
+	{
+		public Animation FindAnimation(string animationName) { return new Animation { Name = animationName }; }
+	}
+}
+
+namespace Spine.Unity
+{
+	public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic
+	{
+		public Spine.AnimationState AnimationState { get; } = new Spine.AnimationState();
+		public Spine.SkeletonData SkeletonData { get; } = new Spine.SkeletonData();
+	}
+}

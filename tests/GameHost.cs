@@ -1,0 +1,55 @@
+// Starts the game as a player does: the scenes registered as run/ does, the server stand-in
+// listening, a fresh PlayerPrefs folder; then frames, taps and the screen's texts.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class GameHost
+{
+	public static string NewFolder()
+	{
+		string d = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(d);
+		return d;
+	}
+
+	// Boots the engine in a PlayerPrefs folder (a new one unless given) and loads the scene.
+	public static string Start(string prefs = null, string scene = "scLogo")
+	{
+		prefs = prefs ?? NewFolder();
+		Program.Boot(prefs, null);
+		if (scene != null) EngineHost.LoadScene(scene);
+		return prefs;
+	}
+
+	public static bool RunUntil(Func<bool> done, float seconds = 60f)
+	{
+		return EngineHost.RunUntil(done, (int)(seconds * 60));
+	}
+
+	public static void Tap(string component, string method, string argument = null)
+	{
+		Program.Tap(component, method, argument);
+		EngineHost.Frame();
+	}
+
+	public static void Type(string component, string field, string text)
+	{
+		Program.Type(component, field, text);
+	}
+
+	public static T Find<T>() where T : UnityEngine.Object
+	{
+		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+	}
+
+	public static bool ScreenShows(string text)
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>().Any(t => t.text != null && t.text.Contains(text));
+	}
+}

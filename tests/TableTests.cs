@@ -1,0 +1,18 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TableTests
+{
+	[Fact]
+	public void LineSplitKeepsQuotedCellsAndDropsLineBreaks()
+	{
+		GameHost.Start(scene: null);
+		CGameTable table = new GameObject("table", typeof(CGameTable)).GetComponent<CGameTable>();
+
+		string text = "id\tname\r\n1\t\"a\tb\"\r\n\r\n2\t\"say \"\"hi\"\"\"x\r\n3\t\"two\nlines\"\r\n";
+		var rows = table.LineSplit(text).Where(r => r != "").ToList();
+
+		Assert.Equal(new[] { "id\tname", "1\ta\tb", "2\tsay \"hi\"x", "3\ttwo\nlines" }, rows);
+	}
+}
