@@ -455,7 +455,7 @@ public class Logo : MonoBehaviour
     private IEnumerator LoadGameInfoFromCDN()
     {
         string url = "";
-        if (MyServer.Instance.DatabaseServer == "HRG001")
+        if (MyServer.Instance.DatabaseServer == "VALSANEX001")
         {
             if (MyServer.Instance.ServerType == "Deve")
             {

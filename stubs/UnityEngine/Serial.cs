@@ -24,8 +24,11 @@ namespace UnityEngine
 			return s_Fields[type] = list.ToArray();
 		}
 
+		// As Unity: only primitives, enums, strings, Objects, the engine's structs and [Serializable] types, or arrays/lists of them
 		static bool Skipped(Type t) =>
-			typeof(Delegate).IsAssignableFrom(t) || typeof(IDictionary).IsAssignableFrom(t) || Element(t) != null && Skipped(Element(t));
+			Element(t) != null ? Element(t).IsArray || Skipped(Element(t))
+			: !(t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+				|| t.IsValueType && IsEngineType(t) || t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t));
 
 		// The element type of an array or List<T>
 		static Type Element(Type t) =>
@@ -87,7 +90,7 @@ namespace UnityEngine
 			if (isComponent && reuse && !IsEngineType(t))
 				foreach (GameObject go in Life.SceneObjects())
 					foreach (Component c in go.m_Components)
-						if (t.IsInstanceOfType(c) && !c.m_Destroyed) return c;
+						if (t.IsInstanceOfType(c) && !c.m_Destroyed && go.activeInHierarchy) return c;
 			int depth = 0;
 			for (Transform p = owner.m_Transform; p != null && p.m_GameObject.m_Placeholder; p = p.m_Parent) depth++;
 			if (depth > 6) return null;
