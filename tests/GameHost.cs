@@ -27,6 +27,36 @@ public static class GameHost
 		return prefs;
 	}
 
+	// A new player from the first start to the lobby: terms, nickname, login, Start button.
+	public static string NewPlayer(string nickname)
+	{
+		string prefs = Start();
+		Assert.True(RunUntil(() => Find<CWindowTerm2>() != null));
+		Tap("CWindowTerm2", "pressedOkBtn");
+		Assert.True(RunUntil(() => Find<CWindowNickname>() != null));
+		Type("CWindowNickname", "m_input", nickname);
+		Tap("CWindowNickname", "pressedOkBtn");
+		ToLobby();
+		return prefs;
+	}
+
+	// From the logo screen's Start button to the lobby, once the account is loaded.
+	public static void ToLobby()
+	{
+		Assert.True(RunUntil(() => Find<Logo>() != null && Find<Logo>().startBtnObj.activeSelf));
+		Tap("Logo", "pressedStartBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
+		EngineHost.RunSeconds(1);
+	}
+
+	public static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
+
+	// The server stand-in's account of that nickname.
+	public static GameServer.Account Account(string nickname)
+	{
+		return Program.Server.FindAccount(nickname);
+	}
+
 	public static bool RunUntil(Func<bool> done, float seconds = 60f)
 	{
 		return EngineHost.RunUntil(done, (int)(seconds * 60));
