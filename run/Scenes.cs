@@ -35,6 +35,8 @@ public static class Scenes
 		// The admin tool and the load-test client are scenes of their own, holding the game objects too.
 		EngineHost.RegisterScene("Tool", () => { GameRoot(); Root("Tool", typeof(Tool)); Windows(); });
 		EngineHost.RegisterScene("ToolDummy", () => { GameRoot(); Root("ToolDummy", typeof(ToolDummy)); Windows(); });
+		// The test scene: a sprite whose shader TestClass swaps, and TestScene's mouse handlers.
+		EngineHost.RegisterScene("TestScene", () => { Root("TestScene", typeof(TestScene)); Root("TestClass", typeof(SpriteRenderer), typeof(TestClass)); });
 	}
 
 	static void Scene(string name, Type main, params string[] extra)

@@ -1,0 +1,163 @@
+using ExitGames.Client;
+using ExitGames.Client.Photon;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+public class AccountTests
+{
+	static string Text(int index) { return CGameTable.Instance.Get_text(index); }
+
+	// A later start on the same device, up to the logo screen's account panel and Start button.
+	static void Restart(string prefs)
+	{
+		GameHost.Start(prefs);
+		EngineHost.Frame();
+		Assert.True(GameHost.RunUntil(() => GameHost.Find<Logo>().startBtnObj.activeSelf));
+	}
+
+	static void Input(string text)
+	{
+		GameHost.Tap("Logo", "pressedAccountReset");
+		GameHost.Type("CWindowInput2", "m_input", text);
+		GameHost.Tap("CWindowInput2", "pressedOkBtn");
+		EngineHost.RunSeconds(1);
+	}
+
+	// J03: "nickname:user_id" of another account; the next start logs that account in.
+	[Fact]
+	public void RestoreAnAccount()
+	{
+		GameHost.NewPlayer("t2Rita");
+		GameServer.Account rita = GameHost.Account("t2Rita");
+		string prefs = GameHost.NewPlayer("t2Sam");
+		Restart(prefs);
+
+		Input("t2Rita");
+		Assert.Null(GameHost.Find<CWindowOk>());
+		Input("t2Rita:X" + rita.uid);
+		Assert.True(GameHost.ScreenShows(Text(2032)));
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Input("t2Rita:HR0000");
+		Assert.True(GameHost.ScreenShows(Text(2032)));
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
+
+		Input("t2Rita:" + rita.user_id);
+		Assert.True(GameHost.ScreenShows(Text(2031)));
+		Assert.Equal(rita.user_id, PlayerPrefs.GetString("user_id_Deve"));
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(EngineHost.QuitRequested);
+
+		Restart(prefs);
+		GameHost.ToLobby();
+		Assert.True(GameHost.ScreenShows("t2Rita"));
+		Assert.Equal(rita.uid, CGame.Instance.GetPlayer().player_uid);
+	}
+
+	static void Link()
+	{
+		GameHost.Tap("Logo", "pressedAccountLinkBtn");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+		EngineHost.RunSeconds(1);
+	}
+
+	// J04: players not signed in at start link later; a Google id no account holds goes to this
+	// account, one that another account holds switches to that account.
+	[Fact]
+	public void LinkToGooglePlayGames()
+	{
+		PlayGamesPlatform.FailSignInForTests = true;
+		try
+		{
+			string prefs = GameHost.NewPlayer("t2Lin");
+			Restart(prefs);
+			Link();
+			Assert.True(GameHost.ScreenShows(Text(2032)));
+			GameHost.Tap("CWindowOk", "pressedOkBtn");
+
+			// a Google user that no account has linked yet
+			Program.Server.Accounts.ForEach(a => a.market_id = "");
+			PlayGamesPlatform.FailSignInForTests = false;
+			Link();
+			Assert.True(GameHost.ScreenShows(Text(2034)));
+			Assert.Equal(Social.localUser.id, GameHost.Account("t2Lin").market_id);
+			Assert.Equal(1, PlayerPrefs.GetInt("GoogleLink"));
+			GameHost.Tap("CWindowOk", "pressedOkBtn");
+			Assert.True(EngineHost.QuitRequested);
+
+			// the same Google user on another device, on a new account
+			PlayGamesPlatform.FailSignInForTests = true;
+			Restart(GameHost.NewPlayer("t2Max"));
+			PlayGamesPlatform.FailSignInForTests = false;
+			Link();
+			Assert.True(GameHost.ScreenShows(Text(2035)));
+			GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+			Assert.True(GameHost.ScreenShows(Text(2034)));
+			Assert.Equal(GameHost.Account("t2Lin").user_id, PlayerPrefs.GetString("user_id"));
+			Assert.Equal("t2Lin", PlayerPrefs.GetString("nickname"));
+			GameHost.Tap("CWindowOk", "pressedOkBtn");
+			Assert.True(EngineHost.QuitRequested);
+		}
+		finally { PlayGamesPlatform.FailSignInForTests = false; }
+	}
+
+	// Another client of the server (the admin tool, the player's other device) sends operations.
+	static MyClient Client()
+	{
+		MyClient c = new MyClient("LoadBalancing", "1.0");
+		c.MasterServerAddress = GameServer.Server.MasterAddress;
+		c.ConnectCall();
+		return c;
+	}
+
+	static Hashtable Data(params object[] v)
+	{
+		Hashtable h = new Hashtable();
+		for (int i = 0; i < v.Length; i++)
+			h[i] = v[i];
+		return h;
+	}
+
+	// J05: server events reach the client in any scene.
+	[Fact]
+	public void ServerEventsChangeTheClient()
+	{
+		GameHost.NewPlayer("t2Eve");
+		GameServer.Account eve = GameHost.Account("t2Eve");
+		MyClient other = Client();
+		other.Rq_Packet(5, Data(0, "t2 Server restarts soon", ""), null);
+		other.Rq_Packet(3, Data(0, eve.user_id, "t2Eve", "1.0.0,kr,android"), null);
+		other.Rq_Packet(81, Data(0, "WELCOME"), null);
+		other.Disconnect();
+		EngineHost.RunSeconds(1);
+
+		Assert.NotNull(GameHost.Find<CWindowNotice>());
+		Assert.True(GameHost.ScreenShows("t2 Server restarts soon"));
+		Assert.Equal(eve.coin, CGame.Instance.GetPlayer().kPlayerInfo.coin);
+		Assert.Equal(eve.coin, GlobalSingleton<GameData>.instance.PlayerData.Coin);
+	}
+
+	// J05: the server drops the client; "yes" starts again at the logo and logs in, "no" quits.
+	[Fact]
+	public void DisconnectRestartsOrQuits()
+	{
+		GameHost.NewPlayer("t2Dan");
+		for (int i = 0; i < 2; i++)
+		{
+			Program.Server.Stop();
+			Program.Server.Start();
+			Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowYesNo>() != null));
+			Assert.True(GameHost.ScreenShows("Notice : "));
+			Assert.True(GameHost.ScreenShows(Text(2001)));
+			if (i == 1)
+				break;
+			GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+			Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLogo"));
+			GameHost.ToLobby();
+			Assert.True(GameHost.ScreenShows("t2Dan"));
+			Assert.Equal(GameHost.Account("t2Dan").uid, CGame.Instance.GetPlayer().player_uid);
+		}
+		GameHost.Tap("CWindowYesNo", "pressedNoBtn");
+		Assert.True(EngineHost.QuitRequested);
+	}
+}
