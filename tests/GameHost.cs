@@ -43,6 +43,7 @@ public static class GameHost
 	// From the logo screen's Start button to the lobby, once the account is loaded.
 	public static void ToLobby()
 	{
+		EngineHost.Frame();
 		Assert.True(RunUntil(() => Find<Logo>() != null && Find<Logo>().startBtnObj.activeSelf));
 		Tap("Logo", "pressedStartBtn");
 		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
