@@ -51,10 +51,11 @@ public static class Program
 				{
 					case "tap": Tap(w[1], w[2], w.Length > 3 ? w[3] : null); break;
 					case "type": Type(w[1], w[2], w.Length > 3 ? w[3] : ""); break;
+					case "press": EngineHost.PressMouseButton(); break;
 					case "wait": EngineHost.RunSeconds(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 					case "screen": Screen(); break;
 					case "quit": Application.Quit(); break;
-					default: Console.WriteLine("? tap <Component> <method> [argument] | type <Component> <field> <text> | wait <seconds> | screen | quit"); break;
+					default: Console.WriteLine("? tap <Component> <method> [argument] | type <Component> <field> <text> | press | wait <seconds> | screen | quit"); break;
 				}
 			}
 			catch (Exception e) { Console.WriteLine("! " + e.Message); }
@@ -85,6 +86,7 @@ public static class Program
 		MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
 			.First(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
 		if (argument == null) c.SendMessage(method);
+		else if (m.GetParameters()[0].ParameterType == typeof(GameObject)) c.SendMessage(method, GameObject.Find(argument)); // a button passing an object, by name
 		else c.SendMessage(method, Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture));
 	}
 

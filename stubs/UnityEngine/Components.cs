@@ -97,7 +97,7 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool GetKeyDown(KeyCode key) => false;
-		public static bool GetMouseButtonDown(int button) => false;
+		public static bool GetMouseButtonDown(int button) => button == 0 && EngineHost.s_MouseFrame == EngineHost.s_Frame;
 		public static bool GetMouseButtonUp(int button) => false;
 	}
 

@@ -22,6 +22,10 @@ namespace UnityEngine
 
 		public static bool QuitRequested => s_Quit;
 
+		// The player presses the primary mouse button (or touches the screen) in the next frame
+		public static void PressMouseButton() { s_MouseFrame = s_Frame + 1; }
+		internal static int s_MouseFrame = -1;
+
 		public static void RegisterScene(string name, Action build)
 		{
 			if (!s_Scenes.ContainsKey(name)) s_SceneOrder.Add(name);
@@ -93,6 +97,7 @@ namespace UnityEngine
 			s_ActiveScene = "";
 			s_Time = 0;
 			s_Frame = 0;
+			s_MouseFrame = -1;
 			s_Quit = false;
 			Time.timeScale = 1f;
 			PlayerPrefs.s_Loaded = false;

@@ -11,6 +11,7 @@ namespace UnityEngine
 		internal bool m_Active = true;
 		internal bool m_Placeholder;	// stands for a prefab's or scene's content: look-ups add what is missing
 		internal bool m_Prefab;			// root of an object outside every scene
+		internal bool m_Instance;		// root of an object made by Instantiate
 		internal bool m_Kept;			// DontDestroyOnLoad
 		public int layer;
 

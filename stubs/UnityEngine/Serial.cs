@@ -92,13 +92,15 @@ namespace UnityEngine
 					foreach (Component c in go.m_Components)
 						if (t.IsInstanceOfType(c) && !c.m_Destroyed && go.activeInHierarchy) return c;
 			int depth = 0;
-			for (Transform p = owner.m_Transform; p != null && p.m_GameObject.m_Placeholder; p = p.m_Parent) depth++;
+			bool shown = false;
+			for (Transform p = owner.m_Transform; p != null && p.m_GameObject.m_Placeholder; p = p.m_Parent) { depth++; shown |= p.m_GameObject.m_Instance; }
 			if (depth > 6) return null;
 			GameObject child = owner.m_Transform.NewChild(name).m_GameObject;
 			if (!isComponent) return child;
 			if (t.IsAssignableFrom(typeof(RectTransform))) return child.m_Transform;
-			// A game component the scene does not hold: a window or panel left inactive until the code opens it
-			if (!IsEngineType(t)) child.m_Active = false;
+			// A game component the scene does not hold: a window or panel left inactive until the code opens it;
+			// in an instantiated prefab, part of what the prefab shows
+			if (!IsEngineType(t) && !shown) child.m_Active = false;
 			return child.AddComponent(t);
 		}
 
@@ -112,6 +114,7 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CloneTree(src, map);
 			root.m_Name = src.m_Name + "(Clone)";
+			root.m_Instance = true;
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map, 0);
 			if (parent != null) root.m_Transform.Link(parent);
