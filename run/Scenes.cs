@@ -2,6 +2,7 @@
 // Art and inspector references are left to the engine stand-in's blank placeholders.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -48,9 +49,10 @@ public static class Scenes
 			foreach (string s in extra)
 			{
 				if (s == "IapSample") Root(s, typeof(IapSample));
-				else if (s == "DeckWindow") Root(s, typeof(DeckWindow));
+				else if (s == "DeckWindow") DeckWindowRoot(go.GetComponent(main));
 				else Root(s);
 			}
+			if (main == typeof(Lobby)) LobbyPopups(go.GetComponent<Lobby>());
 		});
 	}
 
@@ -65,6 +67,48 @@ public static class Scenes
 	{
 		Root("Canvas_window");
 		Root("Reward_root");
+	}
+
+	// The deck window, closed: 4 slots, the preset toggles of decks 1-3 and the hero list; the scene
+	// script's deckWindowObj names it.
+	static void DeckWindowRoot(Component main)
+	{
+		GameObject go = Root("DeckWindow", typeof(DeckWindow));
+		DeckWindow w = go.GetComponent<DeckWindow>();
+		w.slotGridObj = Child(go, "slotGrid");
+		for (int i = 0; i < 4; i++) Child(w.slotGridObj, "slot" + i, typeof(DeckSlot));
+		w.presetGrid = Child(go, "presetGrid", typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>();
+		for (int i = 1; i <= 3; i++) Child(w.presetGrid.gameObject, "deck" + i, typeof(Toggle));
+		w.kHeroScrollList = Child(go, "heroList", typeof(HeroScrollList)).GetComponent<HeroScrollList>();
+		main.GetType().GetField("deckWindowObj")?.SetValue(main, go);
+		go.SetActive(false);
+	}
+
+	// The lobby's popup panels, closed, in LobbyPopupSequence order; the calendar holds its 28 day cells.
+	static void LobbyPopups(Lobby lobby)
+	{
+		BasePopup popup = Child(lobby.gameObject, "popupNode", typeof(BasePopup)).GetComponent<BasePopup>();
+		Type[] panels = { typeof(PlayerInfoPopup), typeof(ChangePlayerIconPopup), typeof(RectTransform), typeof(AttendanceRewardWindow), typeof(NicknamePopup) };
+		popup.popupList = new GameObject[panels.Length];
+		for (int i = 0; i < panels.Length; i++)
+		{
+			popup.popupList[i] = Child(popup.gameObject, ((LobbyPopupSequence)i).ToString(), panels[i]);
+			popup.popupList[i].SetActive(false);
+		}
+		popup.popupList[0].GetComponent<PlayerInfoPopup>().popupNode = popup;
+		popup.popupList[1].GetComponent<ChangePlayerIconPopup>().popupNode = popup;
+		AttendanceRewardWindow calendar = popup.popupList[3].GetComponent<AttendanceRewardWindow>();
+		calendar.popupNode = popup;
+		calendar.grid_obj = Child(calendar.gameObject, "grid");
+		for (int i = 1; i <= 28; i++) Child(calendar.grid_obj, "day" + i, typeof(AttendanceRewardBtn));
+		lobby.popupNode = popup;
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Root(name, components);
+		go.transform.SetParent(parent.transform, false);
+		return go;
 	}
 
 	static GameObject Root(string name, params Type[] components)
