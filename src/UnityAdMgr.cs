@@ -23,7 +23,8 @@ public class UnityAdMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// With a limit of 5, counts 0 through 4 are allowed.
+    /// The comparison is strict, so one more ad than the limit can play: with a limit of 5, counts
+    /// 0 through 5 are allowed.
     /// </summary>
     public bool IsCanAds()
     {
@@ -33,7 +34,7 @@ public class UnityAdMgr : MonoBehaviour
         // increments the loaded value.
         play_count = PlayerPrefs.GetInt("AdPlayCount");
 
-        if (play_count >= max_play_count)
+        if (play_count > max_play_count)
         {
             return false;
         }

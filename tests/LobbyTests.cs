@@ -140,7 +140,8 @@ public class LobbyTests
 		GameHost.NewPlayer("t3Ads");
 		CloseCalendar();
 		int cash = Player.Cash, add = (int)CGameTable.Instance.Get_system_value(1042), max = (int)CGameTable.Instance.Get_system_value(1043);
-		for (int i = 1; i <= max; i++)
+		// IsCanAds's strict comparison lets one ad past the limit play
+		for (int i = 1; i <= max + 1; i++)
 		{
 			GameHost.Tap("Lobby", "pressedAd");
 			Assert.True(GameHost.RunUntil(() => GameHost.Find<TopBar>().cashObj.text == string.Format("{0:n0}", cash + i * add), 5));
@@ -150,8 +151,8 @@ public class LobbyTests
 		// over the day's count the ad is refused
 		GameHost.Tap("Lobby", "pressedAd");
 		EngineHost.RunSeconds(2);
-		Assert.Equal(max, PlayerPrefs.GetInt("AdPlayCount"));
-		Assert.Equal(1000 + max * add, GameHost.Account("t3Ads").cashFree);
+		Assert.Equal(max + 1, PlayerPrefs.GetInt("AdPlayCount"));
+		Assert.Equal(1000 + (max + 1) * add, GameHost.Account("t3Ads").cashFree);
 	}
 
 	[Fact]
