@@ -34,7 +34,7 @@ public static class Scenes
 		Scene("scExplorer", typeof(Explorer));
 		// The admin tool and the load-test client are scenes of their own, holding the game objects too.
 		EngineHost.RegisterScene("Tool", () => { GameRoot(); Root("Tool", typeof(Tool)); Windows(); });
-		EngineHost.RegisterScene("ToolDummy", () => { GameRoot(); Root("ToolDummy", typeof(ToolDummy)); Windows(); });
+		EngineHost.RegisterScene("ToolDummy", () => { GameRoot(); Root("ToolDummy", typeof(ToolDummy)); Root("ChattingScrollList", typeof(ChattingScrollList)); Windows(); });
 	}
 
 	static void Scene(string name, Type main, params string[] extra)

@@ -69,6 +69,9 @@ public class AssetBundleManager
     {
         AssetBundle bundle;
         T asset = null;
+        // A bundle never downloaded (the tool scenes read the tables with no download) is the copy shipped in StreamingAssets
+        if (!m_bundles.ContainsKey(bundleName) && !m_downloads.ContainsKey(bundleName))
+            m_bundles[bundleName] = AssetBundle.LoadFromFile(Application.streamingAssetsPath + "/" + bundleName);
         if (m_bundles.TryGetValue(bundleName, out bundle) && bundle != null)
             asset = bundle.LoadAsset<T>(assetName);
 

@@ -412,7 +412,7 @@ namespace GameServer
 			DateTime now = DateTime.Now;
 			Account a = new Account { uid = ++m_uid, nickname = nickname, stamina_time = now, last_login = DateTime.MinValue };
 			a.user_id = "HR" + a.uid.ToString("D4") + m_random.Next(10000, 100000);
-			for (int i = 1; i <= 3; i++)
+			for (int i = 1; i <= 4; i++)
 				a.heroes.Add(NewHero(i, 0, 1));
 			for (int t = 1; t <= 3; t++)
 				for (int s = 0; s < 4; s++)

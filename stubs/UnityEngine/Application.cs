@@ -13,6 +13,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string persistentDataPath => EngineHost.PersistentDataPath;
+		// The bundles shipped with the player: the web root's folders
+		public static string streamingAssetsPath => EngineHost.WebRoot;
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool runInBackground { get; set; }

@@ -106,6 +106,10 @@ namespace UnityEngine
 	{
 		internal string m_Folder;
 
+		// A bundle folder on this machine, at once; null when it is missing
+		public static AssetBundle LoadFromFile(string path) =>
+			Directory.Exists(path) ? new AssetBundle { m_Folder = path, name = Path.GetFileName(path) } : null;
+
 		public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
 
 		public Object LoadAsset(string name, Type type) =>
