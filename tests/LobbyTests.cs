@@ -178,9 +178,9 @@ public class LobbyTests
 		card("2").SendMessage("pressedSelf");
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(0, slot(0));
-		Assert.Equal(2, GameHost.Find<DeckWindow>().kHeroScrollList.itemList.Count);
+		Assert.Equal(3, GameHost.Find<DeckWindow>().kHeroScrollList.itemList.Count);
 		GameHost.Tap("HeroScrollElement", "HandleClick");
-		Assert.Equal(new[] { 2, 0, 3, 0 }, Enumerable.Range(0, 4).Select(slot));
+		Assert.Equal(new[] { 4, 0, 3, 0 }, Enumerable.Range(0, 4).Select(slot));
 
 		GameHost.Tap("DeckWindow", "pressedPresetBtn", "2");
 		Assert.Equal(2, a.selectedDeck);
@@ -188,7 +188,7 @@ public class LobbyTests
 
 		Restart(prefs);
 		Assert.Equal(2, Player.SelectedDeck);
-		Assert.Equal(new[] { "2", "3" }, Player.Deck_get(1).OrderBy(p => p.Key).Select(p => p.Value.HeroIdx));
+		Assert.Equal(new[] { "4", "3" }, Player.Deck_get(1).OrderBy(p => p.Key).Select(p => p.Value.HeroIdx));
 		Assert.Equal(new[] { 0, 2 }, Player.Deck_get(1).Keys.OrderBy(k => k));
 	}
 }

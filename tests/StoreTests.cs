@@ -155,7 +155,7 @@ public class StoreTests
 		OpenStore();
 		GameHost.Tap("StoreHeroPanel", "openHero");
 		Assert.True(GameHost.ScreenShows(CGameTable.Instance.Get_text(2017)));
-		Assert.Equal(1 + 3, a.heroes.Count);
+		Assert.Equal(1 + 4, a.heroes.Count);
 	}
 
 	[Fact]
