@@ -25,6 +25,7 @@ public static class Program
 		if (Server == null)
 		{
 			Server = new GameServer.Server(Path.Combine(root, "Assets"), serverSave);
+			GameServer.Server.Now = () => CGameTime.Instance.GetNow();
 			Server.Start();
 		}
 		Scenes.Register();

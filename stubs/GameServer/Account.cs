@@ -33,7 +33,7 @@ namespace GameServer
 		public int quest_cur = 1000, tower_cur, tower_max, tower_point, tower_coin;
 		public int ticket_dungeon = 5, ticket_tower = 5, ticket_raid = 5, ticket_pvp = 5, dungeon_cur = 10001, dungeon_max = 10001;
 		// battleTicket (stamina) as of this time; one point comes back every 300 s up to 500
-		public DateTime stamina_time = DateTime.Now;
+		public DateTime stamina_time = Server.Now();
 
 		public List<Hero> heroes = new List<Hero>();
 		public List<Deck> decks = new List<Deck>();

@@ -33,6 +33,9 @@ namespace GameServer
 			{ "CASH100", new[] { 80000, 100 } },
 		};
 
+		// the server's clock; the host sets the game's own so that times agree with the client's
+		public static Func<DateTime> Now = () => DateTime.Now;
+
 		static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { IncludeFields = true };
 
 		readonly string m_assets, m_save;
@@ -288,7 +291,7 @@ namespace GameServer
 			if ((flags & LEVEL) != 0)
 				Event(a, 32, a.level, a.exp);
 			if ((flags & STAMINA) != 0)
-				Event(a, 31, DateTime.Now.ToString("yyyy-MM-dd"), a.battleTicket, Account.Time(a.stamina_time));
+				Event(a, 31, Now().ToString("yyyy-MM-dd"), a.battleTicket, Account.Time(a.stamina_time));
 		}
 
 		Account ByUid(int uid)
@@ -352,7 +355,7 @@ namespace GameServer
 				case 80001: a.coin += count; return MONEY;
 				case 80003: AddExp(a, count); return LEVEL;
 				case 80004:
-					a.Stamina_update(DateTime.Now);
+					a.Stamina_update(Now());
 					a.battleTicket += count;
 					return STAMINA;
 				case 80005: a.skillPoint += count; return 0;
@@ -400,7 +403,7 @@ namespace GameServer
 		{
 			return new Account.Mail
 			{
-				uid = ++m_serial, from_uid = from, reward_index = index, reward_count = count, regist_time = Account.Time(DateTime.Now),
+				uid = ++m_serial, from_uid = from, reward_index = index, reward_count = count, regist_time = Account.Time(Now()),
 				text = text.Replace('@', ' ').Replace('\t', ' ').Replace('\n', ' '),
 			};
 		}
@@ -409,7 +412,7 @@ namespace GameServer
 		#region account
 		Account NewAccount(string nickname)
 		{
-			DateTime now = DateTime.Now;
+			DateTime now = Now();
 			Account a = new Account { uid = ++m_uid, nickname = nickname, stamina_time = now, last_login = DateTime.MinValue };
 			a.user_id = "HR" + a.uid.ToString("D4") + m_random.Next(10000, 100000);
 			for (int i = 1; i <= 3; i++)
@@ -426,7 +429,7 @@ namespace GameServer
 		/// <summary>First login of a day: attendance reward, daily counts.</summary>
 		void DailyLogin(Account a)
 		{
-			DateTime now = DateTime.Now;
+			DateTime now = Now();
 			if (a.last_login.Date != now.Date)
 			{
 				a.login_reward_is = 1;
@@ -466,7 +469,7 @@ namespace GameServer
 				Fail(r, "no such account");
 				return;
 			}
-			if (a.blocked && DateTime.Now < a.block_until)
+			if (a.blocked && Now() < a.block_until)
 			{
 				r[0] = "80001";
 				r[1] = "blocked";
@@ -489,10 +492,10 @@ namespace GameServer
 				return;
 			}
 			m_sessions[p] = a;
-			a.Stamina_update(DateTime.Now);
+			a.Stamina_update(Now());
 			Changes(a, STAMINA);
 			r[2] = a.Blob();
-			r[3] = Account.Time(DateTime.Now);
+			r[3] = Account.Time(Now());
 			r[4] = a.login_reward_is;
 			a.login_reward_is = 0;
 		}
@@ -570,7 +573,7 @@ namespace GameServer
 					{
 						b.blocked = f[1] == "1";
 						int hours = int.Parse(f[2]);
-						b.block_until = hours > 0 ? DateTime.Now.AddHours(hours) : DateTime.MaxValue;
+						b.block_until = hours > 0 ? Now().AddHours(hours) : DateTime.MaxValue;
 					}
 					break;
 				case "raid_clear":
@@ -587,7 +590,7 @@ namespace GameServer
 		#region player info
 		void Stamina_add(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r)
 		{
-			DateTime now = DateTime.Now;
+			DateTime now = Now();
 			a.Stamina_update(now);
 			a.battleTicket = Math.Max(0, a.battleTicket + I(q, 1));
 			if (a.battleTicket >= 500)
@@ -598,7 +601,7 @@ namespace GameServer
 		void DarkArea(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r)
 		{
 			a.darkAreaCount = I(q, 1);
-			a.darkAreaDay = (int)DateTime.Now.DayOfWeek;
+			a.darkAreaDay = (int)Now().DayOfWeek;
 			r[1] = a.darkAreaDay;
 			r[2] = a.darkAreaCount;
 		}
@@ -728,7 +731,7 @@ namespace GameServer
 			else if (type > 0 && type < goods.Length && goods[type] != 0)
 				rewards.Add(new[] { goods[type], count });
 			r[1] = GrantList(a, rewards);
-			r[2] = Account.Time(DateTime.Now);
+			r[2] = Account.Time(Now());
 		}
 
 		/// <summary>Package store: tid "99999" only asks whether the package may be bought.</summary>
@@ -848,7 +851,7 @@ namespace GameServer
 				if (x == null || x.reward_ok != 0 || x.value_cur < x.value_max)
 					continue;
 				x.reward_ok = 1;
-				x.sRequest_time = Account.Time(DateTime.Now);
+				x.sRequest_time = Account.Time(Now());
 				string[] row = m_achieve.Row(x.index);
 				flags |= Grant(a, Table.Int(row, 4), Table.Int(row, 5), Table.Int(row, 6), Table.Int(row, 7));
 				done.Add(idx);
