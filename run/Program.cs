@@ -1,6 +1,6 @@
 // The start: does the Unity player's part and no more. Sets the stand-ins' folders, starts the game
 // server stand-in, registers the scenes, loads the first one and runs frames; then reads commands
-// (tap, type, wait, screen, quit) from standard input, one a line.
+// (tap, type, wait, click, screen, quit) from standard input, one a line.
 using System;
 using System.IO;
 using System.Linq;
@@ -53,8 +53,9 @@ public static class Program
 					case "type": Type(w[1], w[2], w.Length > 3 ? w[3] : ""); break;
 					case "wait": EngineHost.RunSeconds(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 					case "screen": Screen(); break;
+					case "click": EngineHost.Click(); break;
 					case "quit": Application.Quit(); break;
-					default: Console.WriteLine("? tap <Component> <method> [argument] | type <Component> <field> <text> | wait <seconds> | screen | quit"); break;
+					default: Console.WriteLine("? tap <Component> <method> [argument] | type <Component> <field> <text> | wait <seconds> | click | screen | quit"); break;
 				}
 			}
 			catch (Exception e) { Console.WriteLine("! " + e.Message); }

@@ -51,8 +51,8 @@ public class DetailWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Resets every cached value to empty or zero before rebuilding the grids, so nothing from the
-    /// previously opened stage carries over.
+    /// Takes every cached value from the stage's mission row before rebuilding the grids, so nothing
+    /// from the previously opened stage carries over.
     /// </summary>
     public void initDetailWindow(int idx)
     {
@@ -67,13 +67,15 @@ public class DetailWindow : MonoBehaviour
         }
         missionIdx = idx;
 
-        firstClearRewardIdx = string.Empty;
-        clearRewardIdx = string.Empty;
-        titleObj.text = string.Empty;
-        descObj.text = string.Empty;
-        needBattleticket = 0;
-        needBattleticketLabel.text = string.Empty;
-        limitedPlayerLevel = 0;
+        // The stage's own values come from its mission row.
+        mission = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.MissionSequence_dic, idx.ToString());
+        firstClearRewardIdx = mission[(int)MissionSequence.firstClear_rwd];
+        clearRewardIdx = mission[(int)MissionSequence.clear_rwd];
+        titleObj.text = mission[(int)MissionSequence.name_en];
+        descObj.text = mission[(int)MissionSequence.desc_en];
+        needBattleticket = int.Parse(mission[(int)MissionSequence.req_point]);
+        needBattleticketLabel.text = mission[(int)MissionSequence.req_point];
+        limitedPlayerLevel = int.Parse(mission[(int)MissionSequence.limmited_playerlevel]);
 
         // The enemy grid is rebuilt from the manager's mission data, so missionIdx must be
         // assigned before this call.
@@ -81,8 +83,6 @@ public class DetailWindow : MonoBehaviour
         // Moves the grid back to its origin so a scroll offset left from an earlier stage does not
         // carry over.
         enemyGrid.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-        // clearRewardIdx was just reset to empty, so this looks up the reward row under an empty
-        // key.
         battleRewardGridSetting();
         rewardGrid.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
     }

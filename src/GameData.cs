@@ -93,6 +93,8 @@ public class GameData : GlobalSingleton<GameData>
     private Dictionary<string, List<string>> darkAreaDic;
     private Dictionary<string, List<string>> towerBattleDic;
     private Dictionary<string, List<string>> raidDic;
+    //월드맵 미션 정보 (key: 난이도*10000 + 지역*100 + 서브지역)
+    private Dictionary<string, List<string>> missionDic;
 
     //건물 잠김상태 테이블
     private Dictionary<string, List<string>> ruinedBuildingDic;
@@ -311,6 +313,8 @@ public class GameData : GlobalSingleton<GameData>
                 return towerBattleDic[key];
             case DicSequenceType.Raid_dic:
                 return raidDic[key];
+            case DicSequenceType.MissionSequence_dic:
+                return missionDic[key];
 
             case DicSequenceType.RuinedBuildingsListSequence_dic:
                 return ruinedBuildingDic[key];
@@ -538,6 +542,7 @@ public class GameData : GlobalSingleton<GameData>
         darkAreaDic = loadcsvList("DarkAreaList");
         towerBattleDic = loadcsvList("towerbattlelist");
         raidDic = loadcsvList("raidlist");
+        missionDic = loadcsvList("mission", l => makeMissionIdx(int.Parse(l[0]), int.Parse(l[1]), int.Parse(l[2])).ToString());
 
         ruinedBuildingDic = loadcsvList("RuinedBuildingsList");
 

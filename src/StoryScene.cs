@@ -31,7 +31,8 @@ public class StoryScene : MonoBehaviour
 
     private Vector3 defaultScale;
 
-    private DungeonBattleManager missionManager;
+    // The dungeon's or the world map's manager: both hold the story and go on with nextAction.
+    private dynamic missionManager;
 
     /********************************************/
 
@@ -43,8 +44,7 @@ public class StoryScene : MonoBehaviour
             GlobalSingleton<GameData>.instance.initGameData();
         }
 
-        // The current battle mode must be a DungeonBattleManager, or the next line throws.
-        missionManager = GlobalSingleton<BattleModeManager>.instance.currentBattleMode() as DungeonBattleManager;
+        missionManager = GlobalSingleton<BattleModeManager>.instance.currentBattleMode();
         missionManager.initMissionStory();
 
         commonLabel.text = string.Empty;

@@ -92,13 +92,13 @@ namespace UnityEngine
 
 	public enum KeyCode { Escape = 27, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, L = 108, S = 115, T = 116 }
 
-	// No keyboard, mouse or touch: no key is pressed and no button goes down or up.
+	// No keyboard or touch: no key is pressed; the mouse button goes down and up only for a host's EngineHost.Click().
 	public static class Input
 	{
 		public static Vector3 mousePosition => Vector3.zero;
 		public static bool GetKeyDown(KeyCode key) => false;
-		public static bool GetMouseButtonDown(int button) => false;
-		public static bool GetMouseButtonUp(int button) => false;
+		public static bool GetMouseButtonDown(int button) => button == 0 && EngineHost.s_ClickFrame == EngineHost.s_Frame;
+		public static bool GetMouseButtonUp(int button) => button == 0 && EngineHost.s_ClickFrame == EngineHost.s_Frame;
 	}
 
 	public static class SleepTimeout

@@ -16,6 +16,7 @@ namespace UnityEngine
 		internal static int s_Frame;
 		internal static bool s_Quit;
 		internal static string s_ActiveScene = "";
+		internal static int s_ClickFrame = -1;
 		internal static readonly List<AsyncOperation> s_Ops = new List<AsyncOperation>();
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		static readonly List<string> s_SceneOrder = new List<string>();
@@ -67,6 +68,9 @@ namespace UnityEngine
 			s_Time += kFrameTime * Time.timeScale;
 		}
 
+		// A press and release of the mouse's left button, which Input reports during the next frame
+		public static void Click() { s_ClickFrame = s_Frame + 1; }
+
 		public static bool RunUntil(Func<bool> done, int maxFrames)
 		{
 			for (int i = 0; i < maxFrames && !s_Quit && !done(); i++) Frame();
@@ -93,6 +97,7 @@ namespace UnityEngine
 			s_ActiveScene = "";
 			s_Time = 0;
 			s_Frame = 0;
+			s_ClickFrame = -1;
 			s_Quit = false;
 			Time.timeScale = 1f;
 			PlayerPrefs.s_Loaded = false;

@@ -1,0 +1,180 @@
+// World-map missions, exploration, story, battle and result (J32, J33, J34, J44, J45), played from the lobby.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BattleTests
+{
+	// The game ignores a tap that comes within 0.3 s of the one before (CGame.TimeDelay_is).
+	static void Tap(string component, string method, string argument = null)
+	{
+		EngineHost.RunSeconds(0.4f);
+		GameHost.Tap(component, method, argument);
+	}
+
+	// The lobby's time-travel button, then a stage of the world map: its detail window opens.
+	static void OpenMission(string mission)
+	{
+		Tap("Lobby", "pressedTimeTravelBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
+		Tap("WorldMap", "pressedMissionBtn", mission);
+	}
+
+	// One exploration step: search, then confirm what was found.
+	static void SearchStep()
+	{
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && GameHost.Find<Search>() != null));
+		Tap("Search", "pressedSearchBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Find<Search>().confirmObj.activeSelf));
+		Tap("Search", "pressedConfirmBtn");
+	}
+
+	static Battle BattleStarted()
+	{
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleHeroSlot>() != null));
+		return GameHost.Find<Battle>();
+	}
+
+	// The auto-battle toggle on, then the battle plays itself out to the result scene.
+	static void AutoBattleToResult()
+	{
+		BattleStarted().autoToggleBtn.isOn = true;
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scResult" && GameHost.Find<ResultScene>() != null, 300));
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	static BattleHeroSlot Slot(string name)
+	{
+		return Object.FindObjectsOfType(typeof(BattleHeroSlot)).Cast<BattleHeroSlot>().First(s => s.nameLabel.text == name);
+	}
+
+	// A tap on the hero's skill button of that slot, once it is the hero's turn.
+	static void UseSkill(string hero, int slot)
+	{
+		BattleHeroSlot h = Slot(hero);
+		Assert.True(GameHost.RunUntil(() => h.skillGrid.activeSelf && h.skillGrid.GetComponentInChildren<Button>().interactable));
+		EngineHost.RunSeconds(0.4f);
+		h.skillGrid.GetComponentsInChildren<SkillButton>().First(b => b.SlotIdx == slot).GetComponent<Button>().onClick.Invoke();
+	}
+
+	[Fact]
+	public void MissionPlayedToAWinPutsItsRewardsOnTheServer()
+	{
+		GameHost.NewPlayer("t7Winner");
+		GameServer.Account a = GameHost.Account("t7Winner");
+		int coin = a.coin, tickets = a.battleTicket;
+
+		OpenMission("101");
+		Assert.True(GameHost.ScreenShows("Forest Gate"));
+		Assert.True(GameHost.ScreenShows("x200"));		// the clear reward: rewardList 2
+		Tap("DetailWindow", "pressedStartBtn");
+
+		// The story waits for a press of the screen at its "wait" line.
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStory" && GameHost.ScreenShows("The forest gate is ahead.")));
+		EngineHost.RunSeconds(2);
+		Assert.Equal("scStory", GameHost.Scene);
+		EngineHost.Click();
+
+		SearchStep();		// an item: rewardList 1, 100 coins at 100 %
+		Assert.True(GameHost.RunUntil(() => GameHost.Account("t7Winner").coin == coin + 100));
+		SearchStep();		// the enemy
+		AutoBattleToResult();
+		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
+		Assert.True(GameHost.ScreenShows("Player EXP : +120"));
+		Assert.Equal("2", GameHost.Find<ResultLevelup>().level_text.text);	// the level-up window, 100 exp a level
+
+		int stars = GlobalSingleton<BattleModeManager>.instance.getStarPoint();
+		Assert.True(GameHost.RunUntil(() => a.missions.Any(m => m.mission_index == 101 && m.clear_count == 1 && m.star_count == stars)));
+		Assert.Equal(2, a.level);
+		Assert.True(a.heroes.Where(h => h.heroIdx <= 3).All(h => h.level_cur == 2));	// 120 exp each, sent with HeroInfo_update
+		Assert.Equal(coin + 300, a.coin);
+		Assert.Equal(1, a.items.Single(i => i.item_index == 81004).item_count);
+		Assert.Equal(1001, a.quest_cur);		// quest 1000 "clear 1-1" done, its reward sent by mail
+		Assert.Contains(a.mails, m => m.reward_index == 80000 && m.reward_count == 10);
+		Assert.Equal(tickets, a.battleTicket);	// the first start spends no ticket
+
+		// The quest window's OK goes to the lobby; 1-2 (battle only) then retry and next, each spending 5 tickets.
+		Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
+		OpenMission("102");
+		Tap("DetailWindow", "pressedStartBtn");
+		SearchStep();
+		AutoBattleToResult();
+		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
+		Tap("ResultScene", "pressedRetryBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && a.battleTicket == tickets - 5));
+		SearchStep();
+		AutoBattleToResult();
+		Tap("ResultScene", "pressedNextBtn");		// 1-3 needs player level 30
+		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("Your level is too low.")));
+		Assert.Equal(2, a.missions.Single(m => m.mission_index == 102).clear_count);
+		Tap("CWindowOk", "pressedOkBtn");
+		Tap("ResultScene", "pressedConfirmBtn");		// back to the world map
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
+	}
+
+	[Fact]
+	public void AWeakDeckLosesAndTheDefeatWindowRetriesOrStops()
+	{
+		GameHost.NewPlayer("t7Loser");
+		GameServer.Account a = GameHost.Account("t7Loser");
+		int tickets = a.battleTicket;
+
+		// 7-9: three level-50 knights against the new deck of three level-1 heroes.
+		OpenMission("709");
+		Assert.True(GameHost.ScreenShows("Lv 50"));
+		Tap("DetailWindow", "pressedStartBtn");
+		SearchStep();
+		AutoBattleToResult();
+		Assert.True(GameHost.Find<ResultWindowDefeat>().isActiveAndEnabled);
+		Assert.Null(GameHost.Find<ResultWindowWin>());
+		Assert.True(GameHost.ScreenShows("Defeat"));
+		Assert.DoesNotContain(a.missions, m => m.mission_index == 709);
+
+		Tap("ResultScene", "pressedRetryBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && a.battleTicket == tickets - 5));
+		SearchStep();
+		Battle battle = BattleStarted();
+		Tap("Battle", "pressedPauseBtn");
+		Assert.True(battle.popupNode.getActivePopup() != null);
+		Tap("Battle", "pressedStopBattleBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
+
+		// The detail window's checks: 1-3 needs player level 30.
+		Tap("WorldMap", "pressedMissionBtn", "103");
+		Tap("DetailWindow", "pressedStartBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("Your level is too low.")));
+		Assert.Equal("scWorldMap", GameHost.Scene);
+	}
+
+	[Fact]
+	public void SkillsDealTheTablesDamageAndApplyTheirStatus()
+	{
+		GameHost.NewPlayer("t7Rules");
+		OpenMission("102");		// a wolf (level 2) and an orc (level 3)
+		Tap("DetailWindow", "pressedStartBtn");
+		SearchStep();
+		BattleStarted();
+		BattleHeroSlot wolf = Slot("Wolf"), orc = Slot("Orc");
+		Assert.Equal(100, wolf.Hp);		// heroData type 4 level 2 hp, grade 1
+		Assert.Equal(120, orc.Hp);
+
+		// Aria (fire, attack 46) strikes the wolf: 120 % of 46 = 55, less the wolf's fire defense 4, plus a tenth
+		// of 55; a critical hit (10 %) multiplies the 55 by 1.5 first: 82 - 4 + 8.
+		UseSkill("Aria", 0);
+		Tap("Battle", "pressedTargetBtn", "0");
+		Assert.True(GameHost.RunUntil(() => wolf.Hp < 100));
+		Assert.Contains(100 - wolf.Hp, new[] { 56, 86 });
+		Assert.Equal(120, orc.Hp);
+
+		// Brin (water, attack 55) blasts every enemy: 70 % of 55 = 38, less the orc's water defense 5, plus 3
+		// (critical: 57 - 5 + 5); and raises her own defense by 120 % for 2 turns (skillStatusList 1).
+		UseSkill("Brin", 1);
+		Assert.True(GameHost.RunUntil(() => orc.Hp < 120));
+		Assert.Contains(120 - orc.Hp, new[] { 36, 57 });
+		SkillStatusCalcResult defenseUp = Slot("Brin").GetSameTypeStatusSkill(9);
+		Assert.NotNull(defenseUp);
+		Assert.Equal(120f, defenseUp.calcValue);
+	}
+}
