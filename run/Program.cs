@@ -1,6 +1,6 @@
 // The start: does the Unity player's part and no more. Sets the stand-ins' folders, starts the game
 // server stand-in, registers the scenes, loads the first one and runs frames; then reads commands
-// (tap, type, wait, screen, quit) from standard input, one a line.
+// (tap, type, press, wait, screen, quit) from standard input, one a line.
 using System;
 using System.IO;
 using System.Linq;
