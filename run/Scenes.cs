@@ -69,30 +69,23 @@ public static class Scenes
 		map.detailWindow = Root("DetailWindow", typeof(DetailWindow)).GetComponent<DetailWindow>();
 		map.scrollMap.detailWindow = map.detailWindow.gameObject;
 		map.detailWindow.worldMapObj = go;
-		map.scrollMap.contentFrameObj = Child("content", map.scrollMap.transform);
+		map.scrollMap.contentFrameObj = Child(map.scrollMap.gameObject, "content");
 		for (int r = 1; r <= 7; r++)
 		{
-			GameObject page = Child("region_" + r, map.scrollMap.contentFrameObj.transform, typeof(Region), typeof(UnityEngine.UI.Image));
-			GameObject subs = page.GetComponent<Region>().subRegionsObj = Child("subRegions", page.transform);
-			for (int s = 1; s <= 10; s++) Child("subRegion_" + s, subs.transform, typeof(SubRegion));
+			GameObject page = Child(map.scrollMap.contentFrameObj.gameObject, "region_" + r, typeof(Region), typeof(UnityEngine.UI.Image));
+			GameObject subs = page.GetComponent<Region>().subRegionsObj = Child(page, "subRegions");
+			for (int s = 1; s <= 10; s++) Child(subs, "subRegion_" + s, typeof(SubRegion));
 		}
 	}
 
 	// The result's windows, closed until ResultScene opens the one for the outcome; its deck window is the scene's.
 	static void ResultWindows(ResultScene result)
 	{
-		result.winResultWindowObj = Child("ResultWindowWin", result.transform, typeof(ResultWindowWin));
-		result.defeatResultWindowObj = Child("ResultWindowDefeat", result.transform, typeof(ResultWindowDefeat));
-		result.raidResultWindowObj = Child("ResultRaid", result.transform, typeof(ResultRaid));
+		result.winResultWindowObj = Child(result.gameObject, "ResultWindowWin", typeof(ResultWindowWin));
+		result.defeatResultWindowObj = Child(result.gameObject, "ResultWindowDefeat", typeof(ResultWindowDefeat));
+		result.raidResultWindowObj = Child(result.gameObject, "ResultRaid", typeof(ResultRaid));
 		foreach (GameObject w in new[] { result.winResultWindowObj, result.defeatResultWindowObj, result.raidResultWindowObj }) w.SetActive(false);
 		result.deckWindowObj = GameObject.Find("DeckWindow");
-	}
-
-	static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.SetParent(parent, false);
-		return go;
 	}
 
 	// The object that CGame, MyServer and CGameTable share; it stays across scene loads.

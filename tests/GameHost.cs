@@ -43,7 +43,7 @@ public static class GameHost
 	// From the logo screen's Start button to the lobby, once the account is loaded.
 	public static void ToLobby()
 	{
-		EngineHost.Frame();
+		EngineHost.RunSeconds(0.5f);	// a player taps no sooner than the game's 0.3 s tap guard allows
 		Assert.True(RunUntil(() => Find<Logo>() != null && Find<Logo>().startBtnObj.activeSelf));
 		Tap("Logo", "pressedStartBtn");
 		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
@@ -66,7 +66,7 @@ public static class GameHost
 	public static void Tap(string component, string method, string argument = null)
 	{
 		Program.Tap(component, method, argument);
-		EngineHost.Frame();
+		EngineHost.RunSeconds(0.5f);	// a player taps no sooner than the game's 0.3 s tap guard allows
 	}
 
 	public static void Type(string component, string field, string text)
