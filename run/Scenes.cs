@@ -2,6 +2,7 @@
 // Art and inspector references are left to the engine stand-in's blank placeholders.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -13,11 +14,11 @@ public static class Scenes
 		Scene("scLobby", typeof(Lobby), "PStore_root", "IapSample", "DeckWindow");
 		Scene("scStore", typeof(Store), "IapSample");
 		Scene("scHeroManager", typeof(HeroManager), "DeckWindow");
-		Scene("scInventory", typeof(InventoryScene));
-		Scene("scLetter", typeof(LetterScene));
-		Scene("scFriend", typeof(FriendScene));
-		Scene("scAchievements", typeof(AchievementScene));
-		Scene("scMission", typeof(MissionScene));
+		Scene("scInventory", typeof(InventoryScene), "InventoryWindow", "InventoryItemWindow", "InventoryItemInfo");
+		Scene("scLetter", typeof(LetterScene), "MessageScrollList");
+		Scene("scFriend", typeof(FriendScene), "FriendCurScrollList", "FriendReqScrollList", "FriendRecScrollList");
+		Scene("scAchievements", typeof(AchievementScene), "AchieveScrollList");
+		Scene("scMission", typeof(MissionScene), "MissionWindow");
 		Scene("scWorldMap", typeof(WorldMap), "DeckWindow");
 		Scene("scSearch", typeof(Search));
 		Scene("scStory", typeof(StoryScene));
@@ -48,7 +49,8 @@ public static class Scenes
 			foreach (string s in extra)
 			{
 				if (s == "IapSample") Root(s, typeof(IapSample));
-				else if (s == "DeckWindow") Root(s, typeof(DeckWindow));
+				else if (s == "DeckWindow") DeckWindowRoot(go.GetComponent(main));
+				else if (main.Assembly.GetType(s) != null) Root(s, main.Assembly.GetType(s));
 				else Root(s);
 			}
 		});
@@ -65,6 +67,28 @@ public static class Scenes
 	{
 		Root("Canvas_window");
 		Root("Reward_root");
+	}
+
+	// The deck window, closed: 4 slots, the preset toggles of decks 1-3 and the hero list; the scene
+	// script's deckWindowObj names it.
+	static void DeckWindowRoot(Component main)
+	{
+		GameObject go = Root("DeckWindow", typeof(DeckWindow));
+		DeckWindow w = go.GetComponent<DeckWindow>();
+		w.slotGridObj = Child(go, "slotGrid");
+		for (int i = 0; i < 4; i++) Child(w.slotGridObj, "slot" + i, typeof(DeckSlot));
+		w.presetGrid = Child(go, "presetGrid", typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>();
+		for (int i = 1; i <= 3; i++) Child(w.presetGrid.gameObject, "deck" + i, typeof(Toggle));
+		w.kHeroScrollList = Child(go, "heroList", typeof(HeroScrollList)).GetComponent<HeroScrollList>();
+		main.GetType().GetField("deckWindowObj")?.SetValue(main, go);
+		go.SetActive(false);
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Root(name, components);
+		go.transform.SetParent(parent.transform, false);
+		return go;
 	}
 
 	static GameObject Root(string name, params Type[] components)

@@ -802,7 +802,6 @@ namespace GameServer
 				done.Add(uid);
 			}
 			Changes(a, flags);
-			Event(a, 38, a.MailList());
 			r[1] = Account.List(done);
 		}
 
