@@ -14,11 +14,11 @@ public static class Scenes
 		Scene("scLobby", typeof(Lobby), "PStore_root", "IapSample", "DeckWindow");
 		Scene("scStore", typeof(Store), "IapSample");
 		Scene("scHeroManager", typeof(HeroManager), "DeckWindow");
-		Scene("scInventory", typeof(InventoryScene));
-		Scene("scLetter", typeof(LetterScene));
-		Scene("scFriend", typeof(FriendScene));
-		Scene("scAchievements", typeof(AchievementScene));
-		Scene("scMission", typeof(MissionScene));
+		Scene("scInventory", typeof(InventoryScene), "InventoryWindow", "InventoryItemWindow", "InventoryItemInfo");
+		Scene("scLetter", typeof(LetterScene), "MessageScrollList");
+		Scene("scFriend", typeof(FriendScene), "FriendCurScrollList", "FriendReqScrollList", "FriendRecScrollList");
+		Scene("scAchievements", typeof(AchievementScene), "AchieveScrollList");
+		Scene("scMission", typeof(MissionScene), "MissionWindow");
 		Scene("scWorldMap", typeof(WorldMap), "DeckWindow");
 		Scene("scSearch", typeof(Search));
 		Scene("scStory", typeof(StoryScene));
@@ -50,8 +50,8 @@ public static class Scenes
 			Windows();
 			foreach (string s in extra)
 			{
-				if (s == "IapSample") Root(s, typeof(IapSample));
-				else if (s == "DeckWindow") DeckWindowRoot(go.GetComponent(main));
+				if (s == "DeckWindow") DeckWindowRoot(go.GetComponent(main));
+				else if (main.Assembly.GetType(s) != null) Root(s, main.Assembly.GetType(s));
 				else Root(s);
 			}
 			if (main == typeof(Lobby)) LobbyPopups(go.GetComponent<Lobby>());

@@ -66,7 +66,7 @@ public static class GameHost
 	public static void Tap(string component, string method, string argument = null)
 	{
 		Program.Tap(component, method, argument);
-		EngineHost.RunSeconds(0.5f);	// a player taps no sooner than the game's 0.3 s tap guard allows
+		EngineHost.Frame();
 	}
 
 	public static void Type(string component, string field, string text)
