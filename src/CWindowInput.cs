@@ -32,9 +32,11 @@ public class CWindowInput : MonoBehaviour
         Close(m_input.text);
     }
 
+    protected virtual string CloseReply { get { return string.Empty; } }
+
     public void pressedCloseBtn()
     {
-        Close(string.Empty);
+        Close(CloseReply);
     }
 
     void Close(string _rt)

@@ -1,46 +1,8 @@
-using UnityEngine;
-using UnityEngine.UI;
-
 /// <summary>
 /// Text input window (prefab/Window_input2, account reset "nickname:user_id"). OK answers the typed
 /// text; close answers "close".
 /// </summary>
-public class CWindowInput2 : MonoBehaviour
+public class CWindowInput2 : CWindowInput
 {
-    public Text m_text;
-    public InputField m_input;
-    public Button ok_button;
-    public Button close_button;
-
-    System.Action<string> m_callback;
-
-    void Start()
-    {
-        ok_button.onClick.AddListener(pressedOkBtn);
-        close_button.onClick.AddListener(pressedCloseBtn);
-    }
-
-    public void Show(string _msg, System.Action<string> _callback)
-    {
-        m_text.text = _msg;
-        m_input.text = string.Empty;
-        m_callback = _callback;
-    }
-
-    public void pressedOkBtn()
-    {
-        Close(m_input.text);
-    }
-
-    public void pressedCloseBtn()
-    {
-        Close("close");
-    }
-
-    void Close(string _rt)
-    {
-        Destroy(gameObject);
-        if (m_callback != null)
-            m_callback(_rt);
-    }
+    protected override string CloseReply { get { return "close"; } }
 }

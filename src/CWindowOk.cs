@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Message window with one OK button (prefab/Window_ok, Window_FakeScreen, Quest_ok). OK answers
-/// "0" and closes the window.
+/// Message window with one OK button (prefab/Window_ok, Window_FakeScreen, Quest_ok); the notice
+/// and terms windows are the same window. OK answers "0" and closes the window.
 /// </summary>
 public class CWindowOk : MonoBehaviour
 {
@@ -23,11 +23,13 @@ public class CWindowOk : MonoBehaviour
         m_callback = _callback;
     }
 
+    protected virtual string Reply { get { return "0"; } }
+
     public void pressedOkBtn()
     {
         Destroy(gameObject);
         // Many callers pass no callback.
         if (m_callback != null)
-            m_callback("0");
+            m_callback(Reply);
     }
 }
