@@ -12,7 +12,7 @@ public static class Scenes
 		EngineHost.RegisterScene("scLogo", () => { GameRoot(); Root("Logo", typeof(Logo)); Root("StoreIapManager", typeof(StoreIAPManager)); Windows(); });
 		Scene("scLobby", typeof(Lobby), "PStore_root", "IapSample", "DeckWindow");
 		Scene("scStore", typeof(Store), "IapSample");
-		Scene("scHeroManager", typeof(HeroManager), "DeckWindow");
+		Scene("scHeroManager", typeof(HeroManager), "DeckWindow", "HeroDetail");
 		Scene("scInventory", typeof(InventoryScene));
 		Scene("scLetter", typeof(LetterScene));
 		Scene("scFriend", typeof(FriendScene));
@@ -49,9 +49,72 @@ public static class Scenes
 			{
 				if (s == "IapSample") Root(s, typeof(IapSample));
 				else if (s == "DeckWindow") Root(s, typeof(DeckWindow));
+				else if (s == "HeroDetail") HeroDetail(go);
 				else Root(s);
 			}
 		});
+	}
+
+	// scHeroManager's list and detail view: the left windows in LeftSideType order, the right ones in RightSideType
+	// order, one popup node in HeroManagerPopupType order, grids with room for their items, the references between them.
+	static void HeroDetail(GameObject m)
+	{
+		GameObject d = Child(m, "heroDetailObj", typeof(HeroDetailWindow)), popup = Child(m, "popupWindow", typeof(BasePopup));
+		GameObject view = Child(d, "heroView", typeof(HeroViewWindow), typeof(HeroBaseInfo), typeof(HeroSkillPointInfo), typeof(HeroAttributeInfo), typeof(HeroItemSlotInfo), typeof(HeroSkillSlotInfo));
+		GameObject[] left = { view, Child(d, "itemLevelUp", typeof(HeroItemLevelUpWindow)), Child(d, "itemEnchant", typeof(HeroItemEnchantWindow)), Child(d, "heroLevelUp", typeof(HeroLevelUpWindow)), Child(d, "itemSell", typeof(HeroItemSellWindow)) };
+		GameObject[] right = { Child(d, "equipInfo", typeof(EquipInfoWindow)), Child(d, "itemInfo", typeof(ItemInfoWindow)) };
+		HeroManager hm = m.GetComponent<HeroManager>();
+		hm.heroDetailObj = d;
+		hm.heroList = Child(m, "heroList", typeof(HeroList)).GetComponent<HeroList>();
+		hm.heroList.heroList = Grid(hm.heroList.gameObject);
+		HeroDetailWindow w = d.GetComponent<HeroDetailWindow>();
+		w.heroManagerObj = m;
+		w.leftWindows = left;
+		w.rightWindows = right;
+		EquipInfoWindow equip = right[0].GetComponent<EquipInfoWindow>();
+		equip.heroViewObj = view;
+		equip.grid = Grid(right[0]);
+		ItemInfoWindow info = right[1].GetComponent<ItemInfoWindow>();
+		info.heroDetailWindowObj = d;
+		info.heroItemLevelUpWindowObj = left[1];
+		info.heroItemEnchantWindowObj = left[2];
+		info.heroLevelUpWindowObj = left[3];
+		info.itemSellWindowObj = left[4];
+		info.grid = Grid(right[1]);
+		left[1].GetComponent<HeroItemLevelUpWindow>().itemInfoWindowObj = right[1];
+		left[1].GetComponent<HeroItemLevelUpWindow>().materialItemGridObj = Slots(left[1]);
+		left[2].GetComponent<HeroItemEnchantWindow>().itemInfoWindowObj = right[1];
+		left[3].GetComponent<HeroLevelUpWindow>().itemInfoWindowObj = right[1];
+		left[3].GetComponent<HeroLevelUpWindow>().materialItemGridObj = Slots(left[3]);
+		left[4].GetComponent<HeroItemSellWindow>().heroDetailWindowObj = d;
+		left[4].GetComponent<HeroItemSellWindow>().grid = Grid(left[4]);
+		GameObject item = Child(popup, "itemDetail", typeof(ItemDetailPopup));
+		item.GetComponent<ItemDetailPopup>().heroDetailObj = d;
+		item.GetComponent<ItemDetailPopup>().itemInfoWindowObj = right[1];
+		popup.GetComponent<BasePopup>().popupList = new[] { Child(popup, "skillDetail", typeof(SkillDetailPopup)), item,
+			Child(popup, "buySkillPoint", typeof(BuySkillPointPopup)), Child(popup, "notice"), Child(popup, "sell", typeof(SellPopup)) };
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = Root(name, components);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	// A material grid of six empty slots
+	static GameObject Slots(GameObject parent)
+	{
+		GameObject go = Child(parent, "materialItemGridObj");
+		for (int i = 0; i < 6; i++) Child(go, "slot" + i);
+		return go;
+	}
+
+	static SmartGrid Grid(GameObject parent)
+	{
+		GameObject go = Child(parent, "grid", typeof(SmartGrid));
+		((RectTransform)go.transform).sizeDelta = new Vector2(600, 600);
+		return go.GetComponent<SmartGrid>();
 	}
 
 	// The object that CGame, MyServer and CGameTable share; it stays across scene loads.

@@ -48,6 +48,7 @@ public class HeroSkillSlotInfo : MonoBehaviour {
 		popupNode.showPopup (0);
 		SkillDetailPopup popup = popupNode.getActivePopup ().GetComponent<SkillDetailPopup> ();
 		popup.initPopup (heroIdx, slotIdx, string.Empty);
+		popup.ResetUI ();
 	}
 	public void updateSkillLevel (int slotIdx) {
 		Hero hero = GlobalSingleton<GameData>.instance.PlayerData.getHero (heroIdx);

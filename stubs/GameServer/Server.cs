@@ -315,7 +315,8 @@ namespace GameServer
 				i.item_count += count;
 				return i;
 			}
-			i = new Account.Item { item_uid = ++m_serial, item_index = index, item_count = count, level_cur = level };
+			// equipment carries its slot type in equipSlot, as the client writes it back and reads it
+			i = new Account.Item { item_uid = ++m_serial, item_index = index, item_count = count, level_cur = level, equipSlot = Table.Int(m_itemList.Row(index), 8) };
 			a.items.Add(i);
 			return i;
 		}

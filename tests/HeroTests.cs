@@ -1,0 +1,341 @@
+using System;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class HeroTests
+{
+	// A new player whose server account is then given what the steps need, started again (the login loads it)
+	// and taken from the lobby to the hero manager.
+	static Account Player(string nick, Action<Account> give)
+	{
+		string prefs = GameHost.NewPlayer(nick);
+		give(GameHost.Account(nick));
+		GameHost.Start(prefs);
+		EngineHost.RunSeconds(1);
+		GameHost.ToLobby();
+		ToHeroManager();
+		return GameHost.Account(nick);
+	}
+
+	static void ToHeroManager()
+	{
+		Tap("Lobby", "pressedHeroManagerBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scHeroManager" && GameHost.Find<HeroList>() != null));
+		EngineHost.RunSeconds(1);
+	}
+
+	// An item as the server keeps it: equipment with its slot type in equipSlot
+	static long Give(Account a, int index, int count = 1, int hero = 0)
+	{
+		long uid = 1000000 + a.items.Count;
+		a.items.Add(new Account.Item { item_uid = uid, item_index = index, item_count = count, level_cur = 1, equipHeroIdx = hero,
+			equipSlot = index < 82000 ? 0 : int.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ItemListSequence_dic, index.ToString())[8]) });
+		return uid;
+	}
+
+	// Taps are 0.3 s apart at least, or the game drops them
+	static void Tap(string component, string method, string argument = null)
+	{
+		GameHost.Tap(component, method, argument);
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	// The player's press on the item button of that item inside the window T
+	static void Press<T>(long useIdx) where T : Component
+	{
+		Transform w = GameHost.Find<T>().transform;
+		HeroManagerItemBtn b = UnityEngine.Object.FindObjectsOfType(typeof(HeroManagerItemBtn)).Cast<HeroManagerItemBtn>()
+			.First(x => x.UseIdx == useIdx && Under(x.transform, w));
+		b.GetComponent<Button>().onClick.Invoke();
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	static bool Under(Transform t, Transform w)
+	{
+		for (; t != null; t = t.parent)
+			if (t == w) return true;
+		return false;
+	}
+
+	// Picks a hero in the list
+	static void Pick(string heroIdx)
+	{
+		GameHost.Find<HeroList>().GetComponentsInChildren<HeroListSlot>().First(s => s.HeroIdx == heroIdx).GetComponent<Button>().onClick.Invoke();
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	// Picks a hero and opens its detail
+	static void Open(string heroIdx)
+	{
+		Pick(heroIdx);
+		Tap("HeroList", "pressedSelected");
+	}
+
+	static Hero MyHero(string idx) { return GlobalSingleton<GameData>.instance.PlayerData.getHero(idx); }
+
+	static void Refused(int text)
+	{
+		Assert.True(GameHost.ScreenShows(CGameTable.Instance.Get_text(text)));
+		Tap("CWindowOk", "pressedOkBtn");
+	}
+
+	[Fact]
+	public void ListShowsOwnedHeroesAndDetailShowsStatsSkillsAndEquipment()
+	{
+		long sword = 0;
+		Player("t5Browse", a => sword = Give(a, 82001, 1, 1));
+
+		Assert.True(GameHost.ScreenShows("Aria") && GameHost.ScreenShows("Brin") && GameHost.ScreenShows("Cael"));
+		Assert.False(GameHost.ScreenShows("Dara"));
+		Open("1");
+		// heroData type 1, level 1: hp 250, x 1 for one star (chrGrade)
+		Assert.Equal("250", GameHost.Find<HeroViewInfo>().hpLabel.text);
+		Assert.True(GameHost.ScreenShows("A fire knight"));
+		Assert.Equal(2, GameHost.Find<HeroSkillSlotInfo>().skillGridObj.transform.childCount);
+		Assert.Equal(sword, GameHost.Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
+	}
+
+	[Fact]
+	public void HeroLevelUpSpendsPotionsForTheTablesExperience()
+	{
+		long potion = 0;
+		Account a = Player("t5LevelUp", x => potion = Give(x, 81001, 5));
+		Open("2");
+		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		Press<ItemInfoWindow>(potion);
+		Press<ItemInfoWindow>(potion);
+		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+
+		// 2 x 100 exp: 60 to level 2, 90 to level 3, 50 left (heroData exp x chrGrade 1)
+		Assert.Equal(new[] { 3, 50, 3, 3 }, new[] { MyHero("2").Level, MyHero("2").Exp, MyHero("2").getEquipSkillLevel(0), MyHero("2").getEquipSkillLevel(1) });
+		Account.Hero h = a.FindHero(2);
+		Assert.Equal(new[] { 3, 50, 3 }, new[] { h.level_cur, h.exp_cur, h.skill_1_level });
+		Assert.Equal(3, a.FindItem(potion).item_count);
+	}
+
+	[Fact]
+	public void HeroLevelUpNeedsMaterialAndStopsAtMaxLevel()
+	{
+		Player("t5LevelMax", a => a.FindHero(1).level_cur = 10);
+		Open("2");
+		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		Refused(2025);
+
+		Tap("HeroManager", "pressedBackBtn");
+		Open("1");
+		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		Refused(2022);
+	}
+
+	[Fact]
+	public void PromoteSpendsSoulStonesAndRaisesTheStar()
+	{
+		Account a = Player("t5Promote", x => { });
+		Open("3");
+		Tap("HeroBaseInfo", "pressedStarUpBtn");
+		Tap("CWindowYesNo", "pressedYesBtn");
+
+		Assert.Equal(2, MyHero("3").Star);
+		Assert.Equal(2, a.FindHero(3).star);
+		Assert.Equal(100 - (int)CGameTable.Instance.Get_system_value(1021), a.soulstone);
+	}
+
+	[Fact]
+	public void PromoteStopsAtMaxStarAndWhenShortOfStones()
+	{
+		Player("t5PromoteNo", a => { a.FindHero(1).star = 6; a.soulstone = 5; });
+		Open("1");
+		Tap("HeroBaseInfo", "pressedStarUpBtn");
+		Refused(2016);
+
+		Tap("HeroManager", "pressedBackBtn");
+		Open("2");
+		Tap("HeroBaseInfo", "pressedStarUpBtn");
+		Refused(2017);
+		Assert.Equal(1, MyHero("2").Star);
+	}
+
+	[Fact]
+	public void SellReleasesAHeroOutOfDecksWithItsEquipment()
+	{
+		long ring = 0;
+		Account a = Player("t5Sell", x => { x.heroes.Add(new Account.Hero { heroIdx = 4 }); ring = Give(x, 82001, 1, 4); });
+		Pick("1");
+		Tap("HeroList", "pressed_HeroSell");
+		Tap("CWindowYesNo", "pressedYesBtn");
+		Refused(2026);
+		Assert.NotNull(a.FindHero(1));
+
+		Pick("4");
+		Tap("HeroList", "pressed_HeroSell");
+		Tap("CWindowYesNo", "pressedYesBtn");
+		Assert.Null(a.FindHero(4));
+		Assert.Null(a.FindItem(ring));
+		Assert.Null(MyHero("4"));
+		Assert.False(GameHost.ScreenShows("Dara"));
+	}
+
+	[Fact]
+	public void SkillUpgradeSpendsSkillPoints()
+	{
+		Account a = Player("t5Skill", x => x.level = 5);
+		Open("1");
+		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
+		Tap("SkillDetailPopup", "pressedStatBtn");
+
+		Assert.Equal(2, MyHero("1").getEquipSkillLevel(0));
+		Assert.Equal(2, a.FindHero(1).skill_1_level);
+		Assert.Equal(8, a.skillPoint);
+	}
+
+	[Fact]
+	public void SkillUpgradeWithoutPointsLeadsToTheStore()
+	{
+		Player("t5SkillBuy", x => { x.level = 5; x.skillPoint = 1; });
+		Open("1");
+		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
+		SkillDetailPopup popup = GameHost.Find<SkillDetailPopup>();
+		Assert.False(popup.statBtn.gameObject.activeSelf);
+		Assert.True(popup.buySkillPointBtn.gameObject.activeSelf);
+		Tap("SkillDetailPopup", "pressedBuySkillPointBtn");
+		Tap("BuySkillPointPopup", "pressedBuySkillPointBtn");
+
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStore"));
+		Assert.Equal(StoreItemTypeSequence.SkillPoint, GlobalSingleton<GameData>.instance.SelectStoreTab);
+	}
+
+	[Fact]
+	public void EquipAndUnequipAnItemBoughtInTheStore()
+	{
+		GameHost.NewPlayer("t5Equip");
+		Tap("Lobby", "pressedStoreBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStore" && GameHost.Find<StoreWindow>() != null));
+		EngineHost.RunSeconds(1);
+		Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
+		GameHost.Find<StoreItemSlot>().payBtn.onClick.Invoke();
+		Account a = GameHost.Account("t5Equip");
+		Assert.True(GameHost.RunUntil(() => a.items.Count == 1 && GlobalSingleton<GameData>.instance.PlayerData.getItem_Equips().Count == 1));
+		long sword = a.items[0].item_uid;
+		EngineHost.RunSeconds(0.5f);
+		Tap("Store", "pressedBackBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
+		EngineHost.RunSeconds(1);
+		ToHeroManager();
+		Open("1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Press<EquipInfoWindow>(sword);
+		Tap("EquipInfoWindow", "pressedItemEquipBtn");
+
+		Assert.Equal(new[] { 1, 1 }, new[] { a.FindItem(sword).equipSlot, a.FindItem(sword).equipHeroIdx });
+		Assert.Equal(sword, MyHero("1").getEquipItem(1).UseIdx);
+		Assert.Equal(sword, GameHost.Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
+
+		Press<HeroItemSlotInfo>(sword);
+		Tap("EquipInfoWindow", "pressedItemReleaseBtn");
+		Assert.Equal(0, a.FindItem(sword).equipHeroIdx);
+		Assert.Null(MyHero("1").getEquipItem(1));
+	}
+
+	[Fact]
+	public void SlotFiveItemOfAnotherElementIsRefused()
+	{
+		long charm = 0;
+		Account a = Player("t5Element", x => charm = Give(x, 82006));
+		Open("1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "5");
+		Press<EquipInfoWindow>(charm);
+		Tap("EquipInfoWindow", "pressedItemEquipBtn");
+
+		Refused(2118);
+		Assert.Equal(0, a.FindItem(charm).equipHeroIdx);
+	}
+
+	[Fact]
+	public void ItemLevelUpSpendsPotionsAndEquipment()
+	{
+		long sword = 0, potion = 0, charm = 0;
+		Account a = Player("t5ItemLevel", x => { x.level = 5; sword = Give(x, 82001); potion = Give(x, 81001, 3); charm = Give(x, 82006); });
+		Open("1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Press<EquipInfoWindow>(sword);
+		Tap("EquipInfoWindow", "pressedItemLevelUpBtn");
+		Press<ItemInfoWindow>(potion);
+		Press<ItemInfoWindow>(potion);
+		Tap("ItemInfoWindow", "pressedTabBtn", "0");
+		Press<ItemInfoWindow>(charm);
+		Tap("HeroItemLevelUpWindow", "pressedItemLevelUpBtn");
+
+		// 50 + 50 + 100 exp reach level 2 (equipItemLevelExp 200)
+		Assert.Equal(2, a.FindItem(sword).level_cur);
+		Assert.Equal(1, a.FindItem(potion).item_count);
+		Assert.Null(a.FindItem(charm));
+	}
+
+	[Fact]
+	public void EnchantWithStonesRaisesTheEnchantAndCostsCoins()
+	{
+		long sword = 0, stone = 0;
+		Account a = Player("t5Enchant", x => { sword = Give(x, 82001); stone = Give(x, 81008, 2); });
+		Open("1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Press<EquipInfoWindow>(sword);
+		Tap("EquipInfoWindow", "pressedItemEnchantBtn");
+		Press<ItemInfoWindow>(stone);
+		int coin = GlobalSingleton<GameData>.instance.PlayerData.Coin;
+		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+
+		// stone V: 100 %; the +1 fee of itemStrengthen is taken on this side only
+		Assert.Equal(1, a.FindItem(sword).enchantNum);
+		Assert.Equal(1, a.FindItem(stone).item_count);
+		Assert.Equal(coin - 100, GlobalSingleton<GameData>.instance.PlayerData.Coin);
+	}
+
+	[Fact]
+	public void EnchantNeedsAStoneAndCoinsAndSpendsStonesEitherWay()
+	{
+		long sword = 0, stone = 0;
+		Account a = Player("t5EnchantNo", x => { sword = Give(x, 82001); stone = Give(x, 81004, 2); x.coin = 150; });
+		Open("1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Press<EquipInfoWindow>(sword);
+		Tap("EquipInfoWindow", "pressedItemEnchantBtn");
+		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		Refused(2020);
+
+		// stone I: 20 %, success or not
+		Press<ItemInfoWindow>(stone);
+		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		EngineHost.RunSeconds(3);
+		Assert.Equal(1, a.FindItem(stone).item_count);
+		Assert.Equal(50, GlobalSingleton<GameData>.instance.PlayerData.Coin);
+
+		Press<ItemInfoWindow>(stone);
+		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		Refused(2021);
+		Assert.Equal(1, a.FindItem(stone).item_count);
+	}
+
+	[Fact]
+	public void SellEquipmentPaysTheTablesPrice()
+	{
+		long sword = 0, charm = 0;
+		Player("t5ItemSell", x => { sword = Give(x, 82001); charm = Give(x, 82006); });
+		Open("1");
+		int coin = GlobalSingleton<GameData>.instance.PlayerData.Coin;
+		Tap("EquipInfoWindow", "pressedItemSellBtn");
+		Press<ItemInfoWindow>(sword);
+		Press<ItemInfoWindow>(charm);
+		Assert.Equal("200", GameHost.Find<HeroItemSellWindow>().price.text);
+		Tap("HeroItemSellWindow", "pressedSellBtn");
+
+		// the hero manager's sell window changes this side only, as written
+		Assert.Equal(coin + 200, GlobalSingleton<GameData>.instance.PlayerData.Coin);
+		Assert.Null(GlobalSingleton<GameData>.instance.PlayerData.getItem_equip(sword));
+		Assert.Null(GlobalSingleton<GameData>.instance.PlayerData.getItem_equip(charm));
+	}
+}
