@@ -57,7 +57,23 @@ public static class Scenes
 			if (main == typeof(Lobby)) LobbyPopups(go.GetComponent<Lobby>());
 			if (main == typeof(WorldMap)) WorldMapPages(go);
 			if (main == typeof(ResultScene)) ResultWindows(go.GetComponent<ResultScene>());
+			if (main == typeof(PvpMain)) PvpPanels(go.GetComponent<PvpMain>());
 		});
+	}
+
+	// The rank panel with its list, the duel panel and its buff shop, closed; the shop's start button names the
+	// same duel panel.
+	static void PvpPanels(PvpMain main)
+	{
+		main.kPvpInit = Child("PvpInit", main.transform, typeof(PvpInit)).GetComponent<PvpInit>();
+		PvpRank rank = main.kPvpInit.kPvpRank = Child("PvpRank", main.kPvpInit.transform, typeof(PvpRank)).GetComponent<PvpRank>();
+		rank.kRankScroll = Child("RankScrollList", rank.transform, typeof(RankScrollList)).GetComponent<RankScrollList>();
+		rank.gameObject.SetActive(false);
+		PvpBattle battle = main.kPvpBattle = Child("PvpBattle", main.transform, typeof(PvpBattle)).GetComponent<PvpBattle>();
+		battle.kPvpShop = Child("PvpShop", battle.transform, typeof(PvpShop)).GetComponent<PvpShop>();
+		battle.kPvpShop.kPvpBattle = battle;
+		battle.kPvpShop.gameObject.SetActive(false);
+		battle.gameObject.SetActive(false);
 	}
 
 	// The world map's pages under the ScrollMap (seven regions of ten stages, each a Region of SubRegions) and the

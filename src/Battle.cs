@@ -449,8 +449,9 @@ public class Battle : MonoBehaviour
 
         enemies	= new List<BattleEnemySlot>();
 
-		if( battleMode == 6 )				// 스토리 미션전투
+		if( battleMode == 6 )				// fallen hero
 		{
+			this.sequenceEnemy(1);				// 1 boss
 		}
 		else if( battleMode == 4  )					// raid
 		{
@@ -540,7 +541,7 @@ public class Battle : MonoBehaviour
 
 		bes.PositionType = positionType;
 
-		if( battleMode == 6 ) 				// boss battle - 스토리 미션전투 mode
+		if( battleMode == 6 ) 				// boss battle - fallen hero mode
 		{
 			bes.hpGageBar.gameObject.SetActive(false);
 			bossGage.gameObject.SetActive(true);

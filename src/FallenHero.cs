@@ -68,12 +68,12 @@ public class FallenHero : MonoBehaviour {
 			missionManager.initMission (7);
 		}
 
-		// Column 5 is the boss's monster key and column 4 the reward key; the monster row in turn
-		// gives the hero key.
+		// Column 5 is the boss's battle-monster key (its first enemy is the boss) and column 4 the
+		// reward key; the monster row in turn gives the hero key.
 		List<string> fallenHeroList = GlobalSingleton<GameData>.instance.getDataDicLine (DicSequenceType.FallenHeroListSequence_dic, missionManager.MissionIdx.ToString());
 
 
-		int monsterIdx = Int32.Parse(fallenHeroList[5]);
+		int monsterIdx = Int32.Parse(GlobalSingleton<GameData>.instance.getDataDicLine (DicSequenceType.BattleMonsterListSequence_dic, fallenHeroList[5])[1]);
 		List<string> monsterList = GlobalSingleton<GameData>.instance.getDataDicLine (DicSequenceType.MonsterListSequence_dic, monsterIdx.ToString());
 
 		int heroIdx = Int32.Parse(monsterList [2]);

@@ -20,6 +20,8 @@ namespace GameServer
 		public List<Account> Accounts = new List<Account>();
 		// "nickname:command:param" of each store_r / log master request
 		public List<string> Log = new List<string>();
+		// the PvP season's state that Pvp_start reports (0: closed)
+		public int PvpState = 1;
 
 		delegate void Op(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r);
 
@@ -107,7 +109,7 @@ namespace GameServer
 				{ 65, (p, a, q, r) => r[1] = Account.List(Friends(a.friends).Select(b => b.RaidFriendInfo())) },
 				{ 66, (p, a, q, r) => a.raid_friend = I(q, 1) },
 				{ 67, RaidMissionSet },
-				{ 68, (p, a, q, r) => { r[1] = PvpInfo(a); r[2] = 1; } },
+				{ 68, (p, a, q, r) => { r[1] = PvpInfo(a); r[2] = PvpState; } },
 				{ 69, PvpHeroList },
 				{ 70, PvpHeroSelect },
 				{ 71, PvpReward },

@@ -1,0 +1,269 @@
+// PvP duel, ruined buildings and fallen hero (J39, J41, J42), played from the lobby; the arena (J40) and the
+// explorer (J43) stop where their code stops and have no test.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ArenaTests
+{
+	// The game ignores a tap that comes within 0.3 s of the one before (CGame.TimeDelay_is).
+	static void Tap(string component, string method, string argument = null)
+	{
+		EngineHost.RunSeconds(0.4f);
+		GameHost.Tap(component, method, argument);
+	}
+
+	static void Enter(string button, string scene)
+	{
+		Tap("Lobby", button);
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene));
+		EngineHost.RunSeconds(1);
+	}
+
+	static MyPlayer Player { get { return CGame.Instance.GetPlayer(); } }
+
+	// The PvP entry page (Pvp_start answered), its Battle button, the random hero's Select button: the
+	// opponent list is shown.
+	static PvpMain ToOpponents()
+	{
+		PvpMain main = GameHost.Find<PvpMain>();
+		Tap("PvpInit", "pressedStartBtn");
+		Assert.True(main.MyHero != null && main.kPvpMyHero.isActiveAndEnabled);
+		Tap("PvpMyHero", "pressedStartBtn");
+		Assert.True(GameHost.RunUntil(() => main.kPvpSelect.InfoNode1.activeSelf));
+		return main;
+	}
+
+	// The shop's Battle button: the duel plays itself out and Pvp_reward answers.
+	static PvpResult Duel(GameServer.Account a)
+	{
+		int count = a.pvp_count;
+		Tap("PvpShop", "OnClick_ok");
+		Assert.True(GameHost.RunUntil(() => a.pvp_count == count + 1 && Player.pvp_count == a.pvp_count));
+		return GameHost.Find<PvpResult>();
+	}
+
+	static void Yes()
+	{
+		Tap("CWindowYesNo", "pressedYesBtn");
+		EngineHost.RunSeconds(1);
+	}
+
+	static void Ok(string window, string text)
+	{
+		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows(text), 2));
+		Tap(window, "pressedOkBtn");
+	}
+
+	static void AutoBattleToResult()
+	{
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleHeroSlot>() != null));
+		GameHost.Find<Battle>().autoToggleBtn.isOn = true;
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scResult" && GameHost.Find<ResultScene>() != null, 300));
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	// Modes 5 and 6 get neither rewards nor exp on the result screen, win or lose; confirm goes back.
+	static void NoRewardThenBack(GameServer.Account a, int coin, int exp, string scene)
+	{
+		Assert.True(GameHost.Find<ResultWindowWin>() != null || GameHost.Find<ResultWindowDefeat>() != null);
+		Assert.Equal(coin, a.coin);
+		Assert.Equal(exp, a.exp);
+		Tap("ResultScene", "pressedConfirmBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene));
+	}
+
+	static void Press(GameObject grid, int child)
+	{
+		grid.transform.GetChild(child).GetComponent<Button>().onClick.Invoke();
+	}
+
+	[Fact]
+	public void PvpDuelAgainstAnotherAccountsHeroIsRewardedAndRanked()
+	{
+		GameHost.NewPlayer("t10Rival");
+		GameHost.NewPlayer("t10Duelist");
+		GameServer.Account a = GameHost.Account("t10Duelist");
+		Enter("pressedPvpBtn", "scPvp");
+		Assert.Equal("5", GameHost.Find<PvpInit>().ticket_value.text);
+
+		PvpMain main = ToOpponents();
+		GameServer.Account b = Program.Server.Accounts.Single(x => x.uid == Player.kPvpHeroList.player_uid);
+		Assert.NotSame(a, b);
+		Assert.True(GameHost.ScreenShows(b.nickname));
+		Assert.Equal(4, a.ticket_pvp);
+
+		// The opponent's first hero wears a sword: Pvp_hero_select returns it with the hero.
+		int opIdx = Player.kPvpHeroList.kHeroInfo1.heroIdx;
+		b.items.Add(new GameServer.Account.Item { item_uid = 9100000 + b.uid, item_index = 82001, item_count = 1, level_cur = 1, equipSlot = 1, equipHeroIdx = opIdx });
+		Tap("PvpSelect", "OnClick_select1");
+		Assert.True(GameHost.RunUntil(() => GameHost.Find<PvpShop>() != null));
+		Assert.Equal(opIdx.ToString(), main.OpHero.HeroIdx);
+		Assert.Equal("82001", main.OpHero.getEquipItem(1).ItemIdx);
+
+		PvpResult result = Duel(a);
+		bool win = a.pvp_win == 1;
+		Assert.Equal(win, result.title_win.activeSelf);
+		Assert.True(win ? main.OpHero.Hp == 0 && main.MyHero.Hp > 0 : main.MyHero.Hp <= 0);	// a won duel's penalty may lose it
+		Assert.Equal(a.pvp_point.ToString(), result.point_text.text);
+		Assert.Equal(a.tower_coin, Player.kPlayerInfo.tower_coin);	// the PvP coin
+		Assert.Equal(4, Player.kPlayerInfo.ticket_pvp);
+
+		// Give up, then the rank list: Pvp_rank_list's ranking, best points first.
+		Tap("PvpResult", "OnClick_stop");
+		Yes();
+		Tap("PvpInit", "pressedRankBtn");
+		PvpRank rank = GameHost.Find<PvpRank>();
+		Assert.True(GameHost.RunUntil(() => rank.kRankScroll.contentPanel.childCount > 1));
+		GameServer.Account top = Program.Server.Accounts.OrderByDescending(x => x.pvp_point).First();
+		Assert.Equal(top.nickname, rank.kRankScroll.contentPanel.GetChild(0).GetComponent<RankScrollElement>().nickname_text.text);
+		Assert.Equal((Program.Server.Accounts.OrderByDescending(x => x.pvp_point).ToList().IndexOf(a) + 1).ToString(), rank.my_ranknum.text);
+		Tap("PvpRank", "OnClick_close");
+
+		// Three more heroes taken to the opponent list and back: the fifth start finds none left.
+		for (int i = 0; i < 3; i++)
+		{
+			ToOpponents();
+			Tap("PvpSelect", "pressedBackBtn");
+			Yes();
+		}
+		Tap("PvpInit", "pressedStartBtn");
+		Ok("CWindowOk", "No heroes left to use today.");
+	}
+
+	[Fact]
+	public void PvpRefusesAClosedSeasonARepeatedBuffAndNoTickets()
+	{
+		GameHost.NewPlayer("t10Spender");
+		GameServer.Account a = GameHost.Account("t10Spender");
+		Program.Server.PvpState = 0;
+		try
+		{
+			Enter("pressedPvpBtn", "scPvp");
+			Tap("PvpInit", "pressedStartBtn");
+			Ok("CWindowNotice", "PvP is closed now.");
+			Tap("PvpInit", "pressedRankBtn");
+			Ok("CWindowNotice", "PvP is closed now.");
+		}
+		finally { Program.Server.PvpState = 1; }
+		Tap("PvpMain", "pressedBackBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
+		Enter("pressedPvpBtn", "scPvp");
+
+		// Four other opponents for 50 gems each: each list spends a ticket.
+		ToOpponents();
+		for (int i = 0; i < 4; i++)
+		{
+			Tap("PvpSelect", "pressedHeroChangeBtn");
+			Yes();
+		}
+		Assert.True(GameHost.RunUntil(() => a.ticket_pvp == 0));
+		Assert.Equal(800, a.cashFree + a.cashPaid);
+		Tap("PvpSelect", "OnClick_select2");
+		Assert.True(GameHost.RunUntil(() => GameHost.Find<PvpShop>() != null));
+		Tap("PvpShop", "OnClick_buy_1");
+		Tap("PvpShop", "OnClick_buy_2");
+		Ok("CWindowNotice", "Already bought.");
+		Assert.Equal(1, GameHost.Find<PvpMain>().MyHero_buf_ap);
+
+		Duel(a);
+		Assert.Equal(0, Player.kPlayerInfo.ticket_pvp);
+		Tap("PvpResult", "OnClick_stop");
+		Yes();
+		Tap("PvpInit", "pressedStartBtn");
+		Ok("CWindowOk", "Not enough tickets.");
+	}
+
+	[Fact]
+	public void RuinedBuildingsShowAFloorsEnemiesAndRewardsAndPlayItsBattle()
+	{
+		GameHost.NewPlayer("t10Ruins");
+		GameServer.Account a = GameHost.Account("t10Ruins");
+		int coin = a.coin, exp = a.exp, tickets = a.battleTicket;
+		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		RuinedBuildings ruins = GameHost.Find<RuinedBuildings>();
+		Assert.Equal(50, ruins.floorGrid.transform.childCount);
+		Assert.Equal("Floor : 1", ruins.floorTitleLabel.text);
+
+		// Floor 3: battleMonsterList 103 (Orc 3, Slime 4, Imp 5), rewardList 3 shown as equipment.
+		Press(ruins.floorGrid, 2);
+		Assert.Equal("Floor : 3", ruins.floorTitleLabel.text);
+		Assert.Equal("1", ruins.needBattleticketLabel.text);
+		Assert.Equal(new[] { "Lv 3", "Lv 4", "Lv 5" }, ruins.enemyGrid.GetComponentsInChildren<HeroManagerHeroBtn>().Select(e => e.levelLabel.text));
+		Press(ruins.enemyGrid, 1);
+		Assert.Equal("Slime", ruins.popupNode.getActivePopup().GetComponent<WorldMapEnemyDetailPopup>().enemyNameLabel.text);
+		Assert.Equal(2, ruins.rewardGrid.transform.childCount);
+		Press(ruins.rewardGrid, 0);
+		Assert.Equal("Leather Armor", ruins.popupNode.getActivePopup().GetComponent<WorldMapItemDetailPopup>().itemNameLabel.text);
+
+		Tap("RuinedBuildings", "pressedStartBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
+		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(BattleEnemySlot)).Length);
+		AutoBattleToResult();
+		Assert.Equal(tickets, a.battleTicket);
+		NoRewardThenBack(a, coin, exp, "scRuinedBuildings");
+	}
+
+	[Fact]
+	public void FallenHeroFightsTodaysBoss()
+	{
+		GameHost.NewPlayer("t10Boss");
+		GameServer.Account a = GameHost.Account("t10Boss");
+		int coin = a.coin, exp = a.exp;
+		Enter("pressedFallenHeroBtn", "scFallenHero");
+		// fallenHeroList rows 1-7 are Monday to Sunday; column 5 is a battleMonsterList key: 901 on weekdays,
+		// 906 (an orc) at the weekend.
+		bool weekend = DateTime.Now.DayOfWeek == DayOfWeek.Saturday || DateTime.Now.DayOfWeek == DayOfWeek.Sunday;
+		FallenHero screen = GameHost.Find<FallenHero>();
+		Assert.Equal(weekend ? "Orc" : "Fallen Knight", screen.bossNameLabel.text);
+		Assert.Equal(weekend ? "Lv. 6" : "Lv. 8", screen.bossLevelLabel.text);
+
+		Tap("FallenHero", "pressedStartBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
+		BattleEnemySlot boss = GameHost.Find<BattleEnemySlot>();
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(BattleEnemySlot)));
+		Assert.Equal(weekend ? "Orc" : "Fallen Knight", boss.nameLabel.text);
+		Assert.True(GameHost.Find<Battle>().bossGage.gameObject.activeSelf);
+		AutoBattleToResult();
+		NoRewardThenBack(a, coin, exp, "scFallenHero");
+	}
+
+	[Fact]
+	public void RuinedBuildingsAndFallenHeroCheckTheDeckAndTheBattleTickets()
+	{
+		GameHost.NewPlayer("t10Empty");
+		GameHost.Tap("AttendanceRewardWindow", "Close");
+		Tap("Lobby", "pressedDeckBtn");
+		Tap("DeckWindow", "pressedPresetBtn", "2");		// deck 2 is empty
+		Tap("DeckWindow", "OnClick_close");
+		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		Tap("RuinedBuildings", "pressedStartBtn");
+		Ok("CWindowOk", "Your deck is empty.");
+		Tap("RuinedBuildings", "pressedBackBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
+		Enter("pressedFallenHeroBtn", "scFallenHero");
+		Tap("FallenHero", "pressedStartBtn");
+		Ok("CWindowOk", "Your deck is empty.");
+
+		// Deck 1 again, and every battle ticket spent.
+		Tap("FallenHero", "pressedBackBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
+		Tap("Lobby", "pressedDeckBtn");
+		Tap("DeckWindow", "pressedPresetBtn", "1");
+		Tap("DeckWindow", "OnClick_close");
+		CPlayer p = GlobalSingleton<GameData>.instance.PlayerData;
+		p.subBattleTicket(p.BattleTicket, true);
+		Assert.True(GameHost.RunUntil(() => GameHost.Account("t10Empty").battleTicket == 0));
+		Enter("pressedFallenHeroBtn", "scFallenHero");
+		Tap("FallenHero", "pressedStartBtn");
+		Ok("CWindowOk", "Not enough battle tickets.");
+		Tap("FallenHero", "pressedBackBtn");
+		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
+		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		Tap("RuinedBuildings", "pressedStartBtn");
+		Ok("CWindowOk", "Not enough battle tickets.");
+		Assert.Equal("scRuinedBuildings", GameHost.Scene);
+	}
+}
