@@ -66,12 +66,12 @@ public static class Scenes
 	// same duel panel.
 	static void PvpPanels(PvpMain main)
 	{
-		main.kPvpInit = Child("PvpInit", main.transform, typeof(PvpInit)).GetComponent<PvpInit>();
-		PvpRank rank = main.kPvpInit.kPvpRank = Child("PvpRank", main.kPvpInit.transform, typeof(PvpRank)).GetComponent<PvpRank>();
-		rank.kRankScroll = Child("RankScrollList", rank.transform, typeof(RankScrollList)).GetComponent<RankScrollList>();
+		main.kPvpInit = Child(main.gameObject, "PvpInit", typeof(PvpInit)).GetComponent<PvpInit>();
+		PvpRank rank = main.kPvpInit.kPvpRank = Child(main.kPvpInit.gameObject, "PvpRank", typeof(PvpRank)).GetComponent<PvpRank>();
+		rank.kRankScroll = Child(rank.gameObject, "RankScrollList", typeof(RankScrollList)).GetComponent<RankScrollList>();
 		rank.gameObject.SetActive(false);
-		PvpBattle battle = main.kPvpBattle = Child("PvpBattle", main.transform, typeof(PvpBattle)).GetComponent<PvpBattle>();
-		battle.kPvpShop = Child("PvpShop", battle.transform, typeof(PvpShop)).GetComponent<PvpShop>();
+		PvpBattle battle = main.kPvpBattle = Child(main.gameObject, "PvpBattle", typeof(PvpBattle)).GetComponent<PvpBattle>();
+		battle.kPvpShop = Child(battle.gameObject, "PvpShop", typeof(PvpShop)).GetComponent<PvpShop>();
 		battle.kPvpShop.kPvpBattle = battle;
 		battle.kPvpShop.gameObject.SetActive(false);
 		battle.gameObject.SetActive(false);
