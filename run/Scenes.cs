@@ -57,6 +57,9 @@ public static class Scenes
 			if (main == typeof(Lobby)) LobbyPopups(go.GetComponent<Lobby>());
 			if (main == typeof(WorldMap)) WorldMapPages(go);
 			if (main == typeof(ResultScene)) ResultWindows(go.GetComponent<ResultScene>());
+			if (main == typeof(DarkArea)) DarkAreaWindows(go.GetComponent<DarkArea>());
+			if (main == typeof(Tower)) TowerPanels(go.GetComponent<Tower>());
+			if (main == typeof(Raid)) RaidPanels(go.GetComponent<Raid>());
 		});
 	}
 
@@ -86,6 +89,45 @@ public static class Scenes
 		result.raidResultWindowObj = Child("ResultRaid", result.transform, typeof(ResultRaid));
 		foreach (GameObject w in new[] { result.winResultWindowObj, result.defeatResultWindowObj, result.raidResultWindowObj }) w.SetActive(false);
 		result.deckWindowObj = GameObject.Find("DeckWindow");
+	}
+
+	// The dark area's day list and the ready window it opens, one window as the scene wires it.
+	static void DarkAreaWindows(DarkArea area)
+	{
+		area.selectDungeonWindow = Child("SelectDungeonWindow", area.transform, typeof(SelectDungeonWindow)).GetComponent<SelectDungeonWindow>();
+		area.readyDungeonWindow = Child("ReadyDungeonWindow", area.transform, typeof(ReadyDungeonWindow)).GetComponent<ReadyDungeonWindow>();
+		area.selectDungeonWindow.readyDungeonWindow = area.readyDungeonWindow;
+	}
+
+	// The tower's panels: the tower choice open (its five tower slots), the floor panel with its detail window,
+	// the rank panel with its list and the store closed.
+	static void TowerPanels(Tower tower)
+	{
+		tower.kTowerSelect = Child("TowerSelect", tower.transform, typeof(TowerSelect)).GetComponent<TowerSelect>();
+		tower.kTowerSelect.boss_slot_1 = Child("boss_slot_1", tower.kTowerSelect.transform);
+		foreach (int m in new[] { 10001, 20001, 30001, 40001, 50001 })
+			Child("slot_" + m, tower.kTowerSelect.boss_slot_1.transform, typeof(TowerSlot)).GetComponent<TowerSlot>().mission_index = m;
+		tower.kTowerMain = Child("TowerMain", tower.transform, typeof(TowerMain)).GetComponent<TowerMain>();
+		tower.kTowerMain.kTowerDetail = Child("TowerDetail", tower.kTowerMain.transform, typeof(TowerDetail)).GetComponent<TowerDetail>();
+		tower.kTowerRank = Child("TowerRank", tower.transform, typeof(TowerRank)).GetComponent<TowerRank>();
+		tower.kTowerRank.kRankScroll = Child("RankScrollList", tower.kTowerRank.transform, typeof(RankScrollList)).GetComponent<RankScrollList>();
+		tower.kTowerStore = Child("TowerStore", tower.transform, typeof(TowerStore)).GetComponent<TowerStore>();
+		foreach (Component c in new Component[] { tower.kTowerMain, tower.kTowerRank, tower.kTowerStore }) c.gameObject.SetActive(false);
+	}
+
+	// The raid's boss slots on its two tabs (normal 10001-10005, hard 20001-20005) and the friend window with its
+	// list (Raid.Start closes the window).
+	static void RaidPanels(Raid raid)
+	{
+		raid.boss_slot_1 = Child("boss_slot_1", raid.transform);
+		raid.boss_slot_2 = Child("boss_slot_2", raid.transform);
+		for (int m = 1; m <= 5; m++)
+		{
+			Child("slot_1000" + m, raid.boss_slot_1.transform, typeof(RaidBossSlot)).GetComponent<RaidBossSlot>().mission_index = 10000 + m;
+			Child("slot_2000" + m, raid.boss_slot_2.transform, typeof(RaidBossSlot)).GetComponent<RaidBossSlot>().mission_index = 20000 + m;
+		}
+		raid.kRaidFriend = Child("RaidFriend", raid.transform, typeof(RaidFriend)).GetComponent<RaidFriend>();
+		raid.kRaidFriend.kRaidFriendScrollList = Child("RaidFriendScrollList", raid.kRaidFriend.transform, typeof(RaidFriendScrollList)).GetComponent<RaidFriendScrollList>();
 	}
 
 	static GameObject Child(string name, Transform parent, params Type[] components)
