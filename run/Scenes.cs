@@ -59,6 +59,9 @@ public static class Scenes
 			if (main == typeof(WorldMap)) WorldMapPages(go);
 			if (main == typeof(ResultScene)) ResultWindows(go.GetComponent<ResultScene>());
 			if (main == typeof(PvpMain)) PvpPanels(go.GetComponent<PvpMain>());
+			if (main == typeof(DarkArea)) DarkAreaWindows(go.GetComponent<DarkArea>());
+			if (main == typeof(Tower)) TowerPanels(go.GetComponent<Tower>());
+			if (main == typeof(Raid)) RaidPanels(go.GetComponent<Raid>());
 		});
 	}
 
@@ -103,6 +106,45 @@ public static class Scenes
 		result.raidResultWindowObj = Child(result.gameObject, "ResultRaid", typeof(ResultRaid));
 		foreach (GameObject w in new[] { result.winResultWindowObj, result.defeatResultWindowObj, result.raidResultWindowObj }) w.SetActive(false);
 		result.deckWindowObj = GameObject.Find("DeckWindow");
+	}
+
+	// The dark area's day list and the ready window it opens, one window as the scene wires it.
+	static void DarkAreaWindows(DarkArea area)
+	{
+		area.selectDungeonWindow = Child(area.gameObject, "SelectDungeonWindow", typeof(SelectDungeonWindow)).GetComponent<SelectDungeonWindow>();
+		area.readyDungeonWindow = Child(area.gameObject, "ReadyDungeonWindow", typeof(ReadyDungeonWindow)).GetComponent<ReadyDungeonWindow>();
+		area.selectDungeonWindow.readyDungeonWindow = area.readyDungeonWindow;
+	}
+
+	// The tower's panels: the tower choice open (its five tower slots), the floor panel with its detail window,
+	// the rank panel with its list and the store closed.
+	static void TowerPanels(Tower tower)
+	{
+		tower.kTowerSelect = Child(tower.gameObject, "TowerSelect", typeof(TowerSelect)).GetComponent<TowerSelect>();
+		tower.kTowerSelect.boss_slot_1 = Child(tower.kTowerSelect.gameObject, "boss_slot_1");
+		foreach (int m in new[] { 10001, 20001, 30001, 40001, 50001 })
+			Child(tower.kTowerSelect.boss_slot_1.gameObject, "slot_" + m, typeof(TowerSlot)).GetComponent<TowerSlot>().mission_index = m;
+		tower.kTowerMain = Child(tower.gameObject, "TowerMain", typeof(TowerMain)).GetComponent<TowerMain>();
+		tower.kTowerMain.kTowerDetail = Child(tower.kTowerMain.gameObject, "TowerDetail", typeof(TowerDetail)).GetComponent<TowerDetail>();
+		tower.kTowerRank = Child(tower.gameObject, "TowerRank", typeof(TowerRank)).GetComponent<TowerRank>();
+		tower.kTowerRank.kRankScroll = Child(tower.kTowerRank.gameObject, "RankScrollList", typeof(RankScrollList)).GetComponent<RankScrollList>();
+		tower.kTowerStore = Child(tower.gameObject, "TowerStore", typeof(TowerStore)).GetComponent<TowerStore>();
+		foreach (Component c in new Component[] { tower.kTowerMain, tower.kTowerRank, tower.kTowerStore }) c.gameObject.SetActive(false);
+	}
+
+	// The raid's boss slots on its two tabs (normal 10001-10005, hard 20001-20005) and the friend window with its
+	// list (Raid.Start closes the window).
+	static void RaidPanels(Raid raid)
+	{
+		raid.boss_slot_1 = Child(raid.gameObject, "boss_slot_1");
+		raid.boss_slot_2 = Child(raid.gameObject, "boss_slot_2");
+		for (int m = 1; m <= 5; m++)
+		{
+			Child(raid.boss_slot_1.gameObject, "slot_1000" + m, typeof(RaidBossSlot)).GetComponent<RaidBossSlot>().mission_index = 10000 + m;
+			Child(raid.boss_slot_2.gameObject, "slot_2000" + m, typeof(RaidBossSlot)).GetComponent<RaidBossSlot>().mission_index = 20000 + m;
+		}
+		raid.kRaidFriend = Child(raid.gameObject, "RaidFriend", typeof(RaidFriend)).GetComponent<RaidFriend>();
+		raid.kRaidFriend.kRaidFriendScrollList = Child(raid.kRaidFriend.gameObject, "RaidFriendScrollList", typeof(RaidFriendScrollList)).GetComponent<RaidFriendScrollList>();
 	}
 
 	// scHeroManager's list and detail view: the left windows in LeftSideType order, the right ones in RightSideType
