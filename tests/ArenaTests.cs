@@ -8,16 +8,9 @@ using Xunit;
 
 public class ArenaTests
 {
-	// The game ignores a tap that comes within 0.3 s of the one before (CGame.TimeDelay_is).
-	static void Tap(string component, string method, string argument = null)
-	{
-		EngineHost.RunSeconds(0.4f);
-		GameHost.Tap(component, method, argument);
-	}
-
 	static void Enter(string button, string scene)
 	{
-		Tap("Lobby", button);
+		GameHost.Tap("Lobby", button);
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene));
 		EngineHost.RunSeconds(1);
 	}
@@ -29,9 +22,9 @@ public class ArenaTests
 	static PvpMain ToOpponents()
 	{
 		PvpMain main = GameHost.Find<PvpMain>();
-		Tap("PvpInit", "pressedStartBtn");
+		GameHost.Tap("PvpInit", "pressedStartBtn");
 		Assert.True(main.MyHero != null && main.kPvpMyHero.isActiveAndEnabled);
-		Tap("PvpMyHero", "pressedStartBtn");
+		GameHost.Tap("PvpMyHero", "pressedStartBtn");
 		Assert.True(GameHost.RunUntil(() => main.kPvpSelect.InfoNode1.activeSelf));
 		return main;
 	}
@@ -40,29 +33,21 @@ public class ArenaTests
 	static PvpResult Duel(GameServer.Account a)
 	{
 		int count = a.pvp_count;
-		Tap("PvpShop", "OnClick_ok");
+		GameHost.Tap("PvpShop", "OnClick_ok");
 		Assert.True(GameHost.RunUntil(() => a.pvp_count == count + 1 && Player.pvp_count == a.pvp_count));
 		return GameHost.Find<PvpResult>();
 	}
 
 	static void Yes()
 	{
-		Tap("CWindowYesNo", "pressedYesBtn");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		EngineHost.RunSeconds(1);
 	}
 
 	static void Ok(string window, string text)
 	{
 		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows(text), 2));
-		Tap(window, "pressedOkBtn");
-	}
-
-	static void AutoBattleToResult()
-	{
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleHeroSlot>() != null));
-		GameHost.Find<Battle>().autoToggleBtn.isOn = true;
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scResult" && GameHost.Find<ResultScene>() != null, 300));
-		EngineHost.RunSeconds(0.5f);
+		GameHost.Tap(window, "pressedOkBtn");
 	}
 
 	// Modes 5 and 6 get neither rewards nor exp on the result screen, win or lose; confirm goes back.
@@ -71,7 +56,7 @@ public class ArenaTests
 		Assert.True(GameHost.Find<ResultWindowWin>() != null || GameHost.Find<ResultWindowDefeat>() != null);
 		Assert.Equal(coin, a.coin);
 		Assert.Equal(exp, a.exp);
-		Tap("ResultScene", "pressedConfirmBtn");
+		GameHost.Tap("ResultScene", "pressedConfirmBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene));
 	}
 
@@ -98,7 +83,7 @@ public class ArenaTests
 		// The opponent's first hero wears a sword: Pvp_hero_select returns it with the hero.
 		int opIdx = Player.kPvpHeroList.kHeroInfo1.heroIdx;
 		b.items.Add(new GameServer.Account.Item { item_uid = 9100000 + b.uid, item_index = 82001, item_count = 1, level_cur = 1, equipSlot = 1, equipHeroIdx = opIdx });
-		Tap("PvpSelect", "OnClick_select1");
+		GameHost.Tap("PvpSelect", "OnClick_select1");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<PvpShop>() != null));
 		Assert.Equal(opIdx.ToString(), main.OpHero.HeroIdx);
 		Assert.Equal("82001", main.OpHero.getEquipItem(1).ItemIdx);
@@ -112,24 +97,24 @@ public class ArenaTests
 		Assert.Equal(4, Player.kPlayerInfo.ticket_pvp);
 
 		// Give up, then the rank list: Pvp_rank_list's ranking, best points first.
-		Tap("PvpResult", "OnClick_stop");
+		GameHost.Tap("PvpResult", "OnClick_stop");
 		Yes();
-		Tap("PvpInit", "pressedRankBtn");
+		GameHost.Tap("PvpInit", "pressedRankBtn");
 		PvpRank rank = GameHost.Find<PvpRank>();
 		Assert.True(GameHost.RunUntil(() => rank.kRankScroll.contentPanel.childCount > 1));
 		GameServer.Account top = Program.Server.Accounts.OrderByDescending(x => x.pvp_point).First();
 		Assert.Equal(top.nickname, rank.kRankScroll.contentPanel.GetChild(0).GetComponent<RankScrollElement>().nickname_text.text);
 		Assert.Equal((Program.Server.Accounts.OrderByDescending(x => x.pvp_point).ToList().IndexOf(a) + 1).ToString(), rank.my_ranknum.text);
-		Tap("PvpRank", "OnClick_close");
+		GameHost.Tap("PvpRank", "OnClick_close");
 
 		// Three more heroes taken to the opponent list and back: the fifth start finds none left.
 		for (int i = 0; i < 3; i++)
 		{
 			ToOpponents();
-			Tap("PvpSelect", "pressedBackBtn");
+			GameHost.Tap("PvpSelect", "pressedBackBtn");
 			Yes();
 		}
-		Tap("PvpInit", "pressedStartBtn");
+		GameHost.Tap("PvpInit", "pressedStartBtn");
 		Ok("CWindowOk", "No heroes left to use today.");
 	}
 
@@ -142,13 +127,13 @@ public class ArenaTests
 		try
 		{
 			Enter("pressedPvpBtn", "scPvp");
-			Tap("PvpInit", "pressedStartBtn");
+			GameHost.Tap("PvpInit", "pressedStartBtn");
 			Ok("CWindowNotice", "PvP is closed now.");
-			Tap("PvpInit", "pressedRankBtn");
+			GameHost.Tap("PvpInit", "pressedRankBtn");
 			Ok("CWindowNotice", "PvP is closed now.");
 		}
 		finally { Program.Server.PvpState = 1; }
-		Tap("PvpMain", "pressedBackBtn");
+		GameHost.Tap("PvpMain", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
 		Enter("pressedPvpBtn", "scPvp");
 
@@ -156,23 +141,23 @@ public class ArenaTests
 		ToOpponents();
 		for (int i = 0; i < 4; i++)
 		{
-			Tap("PvpSelect", "pressedHeroChangeBtn");
+			GameHost.Tap("PvpSelect", "pressedHeroChangeBtn");
 			Yes();
 		}
 		Assert.True(GameHost.RunUntil(() => a.ticket_pvp == 0));
 		Assert.Equal(800, a.cashFree + a.cashPaid);
-		Tap("PvpSelect", "OnClick_select2");
+		GameHost.Tap("PvpSelect", "OnClick_select2");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<PvpShop>() != null));
-		Tap("PvpShop", "OnClick_buy_1");
-		Tap("PvpShop", "OnClick_buy_2");
+		GameHost.Tap("PvpShop", "OnClick_buy_1");
+		GameHost.Tap("PvpShop", "OnClick_buy_2");
 		Ok("CWindowNotice", "Already bought.");
 		Assert.Equal(1, GameHost.Find<PvpMain>().MyHero_buf_ap);
 
 		Duel(a);
 		Assert.Equal(0, Player.kPlayerInfo.ticket_pvp);
-		Tap("PvpResult", "OnClick_stop");
+		GameHost.Tap("PvpResult", "OnClick_stop");
 		Yes();
-		Tap("PvpInit", "pressedStartBtn");
+		GameHost.Tap("PvpInit", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough tickets.");
 	}
 
@@ -198,10 +183,10 @@ public class ArenaTests
 		Press(ruins.rewardGrid, 0);
 		Assert.Equal("Leather Armor", ruins.popupNode.getActivePopup().GetComponent<WorldMapItemDetailPopup>().itemNameLabel.text);
 
-		Tap("RuinedBuildings", "pressedStartBtn");
+		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
 		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(BattleEnemySlot)).Length);
-		AutoBattleToResult();
+		GameHost.AutoBattleToResult();
 		Assert.Equal(tickets, a.battleTicket);
 		NoRewardThenBack(a, coin, exp, "scRuinedBuildings");
 	}
@@ -220,13 +205,13 @@ public class ArenaTests
 		Assert.Equal(weekend ? "Orc" : "Fallen Knight", screen.bossNameLabel.text);
 		Assert.Equal(weekend ? "Lv. 6" : "Lv. 8", screen.bossLevelLabel.text);
 
-		Tap("FallenHero", "pressedStartBtn");
+		GameHost.Tap("FallenHero", "pressedStartBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
 		BattleEnemySlot boss = GameHost.Find<BattleEnemySlot>();
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(BattleEnemySlot)));
 		Assert.Equal(weekend ? "Orc" : "Fallen Knight", boss.nameLabel.text);
 		Assert.True(GameHost.Find<Battle>().bossGage.gameObject.activeSelf);
-		AutoBattleToResult();
+		GameHost.AutoBattleToResult();
 		NoRewardThenBack(a, coin, exp, "scFallenHero");
 	}
 
@@ -235,34 +220,34 @@ public class ArenaTests
 	{
 		GameHost.NewPlayer("t10Empty");
 		GameHost.Tap("AttendanceRewardWindow", "Close");
-		Tap("Lobby", "pressedDeckBtn");
-		Tap("DeckWindow", "pressedPresetBtn", "2");		// deck 2 is empty
-		Tap("DeckWindow", "OnClick_close");
+		GameHost.Tap("Lobby", "pressedDeckBtn");
+		GameHost.Tap("DeckWindow", "pressedPresetBtn", "2");		// deck 2 is empty
+		GameHost.Tap("DeckWindow", "OnClick_close");
 		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
-		Tap("RuinedBuildings", "pressedStartBtn");
+		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
 		Ok("CWindowOk", "Your deck is empty.");
-		Tap("RuinedBuildings", "pressedBackBtn");
+		GameHost.Tap("RuinedBuildings", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
 		Enter("pressedFallenHeroBtn", "scFallenHero");
-		Tap("FallenHero", "pressedStartBtn");
+		GameHost.Tap("FallenHero", "pressedStartBtn");
 		Ok("CWindowOk", "Your deck is empty.");
 
 		// Deck 1 again, and every battle ticket spent.
-		Tap("FallenHero", "pressedBackBtn");
+		GameHost.Tap("FallenHero", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		Tap("Lobby", "pressedDeckBtn");
-		Tap("DeckWindow", "pressedPresetBtn", "1");
-		Tap("DeckWindow", "OnClick_close");
+		GameHost.Tap("Lobby", "pressedDeckBtn");
+		GameHost.Tap("DeckWindow", "pressedPresetBtn", "1");
+		GameHost.Tap("DeckWindow", "OnClick_close");
 		CPlayer p = GlobalSingleton<GameData>.instance.PlayerData;
 		p.subBattleTicket(p.BattleTicket, true);
 		Assert.True(GameHost.RunUntil(() => GameHost.Account("t10Empty").battleTicket == 0));
 		Enter("pressedFallenHeroBtn", "scFallenHero");
-		Tap("FallenHero", "pressedStartBtn");
+		GameHost.Tap("FallenHero", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
-		Tap("FallenHero", "pressedBackBtn");
+		GameHost.Tap("FallenHero", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
 		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
-		Tap("RuinedBuildings", "pressedStartBtn");
+		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
 		Assert.Equal("scRuinedBuildings", GameHost.Scene);
 	}

@@ -6,42 +6,21 @@ using Xunit;
 
 public class BattleTests
 {
-	// The game ignores a tap that comes within 0.3 s of the one before (CGame.TimeDelay_is).
-	static void Tap(string component, string method, string argument = null)
-	{
-		EngineHost.RunSeconds(0.4f);
-		GameHost.Tap(component, method, argument);
-	}
-
 	// The lobby's time-travel button, then a stage of the world map: its detail window opens.
 	static void OpenMission(string mission)
 	{
-		Tap("Lobby", "pressedTimeTravelBtn");
+		GameHost.Tap("Lobby", "pressedTimeTravelBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
-		Tap("WorldMap", "pressedMissionBtn", mission);
+		GameHost.Tap("WorldMap", "pressedMissionBtn", mission);
 	}
 
 	// One exploration step: search, then confirm what was found.
 	static void SearchStep()
 	{
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && GameHost.Find<Search>() != null));
-		Tap("Search", "pressedSearchBtn");
+		GameHost.Tap("Search", "pressedSearchBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<Search>().confirmObj.activeSelf));
-		Tap("Search", "pressedConfirmBtn");
-	}
-
-	static Battle BattleStarted()
-	{
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleHeroSlot>() != null));
-		return GameHost.Find<Battle>();
-	}
-
-	// The auto-battle toggle on, then the battle plays itself out to the result scene.
-	static void AutoBattleToResult()
-	{
-		BattleStarted().autoToggleBtn.isOn = true;
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scResult" && GameHost.Find<ResultScene>() != null, 300));
-		EngineHost.RunSeconds(0.5f);
+		GameHost.Tap("Search", "pressedConfirmBtn");
 	}
 
 	static BattleHeroSlot Slot(string name)
@@ -68,7 +47,7 @@ public class BattleTests
 		OpenMission("101");
 		Assert.True(GameHost.ScreenShows("Forest Gate"));
 		Assert.True(GameHost.ScreenShows("x200"));		// the clear reward: rewardList 2
-		Tap("DetailWindow", "pressedStartBtn");
+		GameHost.Tap("DetailWindow", "pressedStartBtn");
 
 		// The story waits for a press of the screen at its "wait" line.
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStory" && GameHost.ScreenShows("The forest gate is ahead.")));
@@ -79,7 +58,7 @@ public class BattleTests
 		SearchStep();		// an item: rewardList 1, 100 coins at 100 %
 		Assert.True(GameHost.RunUntil(() => GameHost.Account("t7Winner").coin == coin + 100));
 		SearchStep();		// the enemy
-		AutoBattleToResult();
+		GameHost.AutoBattleToResult();
 		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
 		Assert.True(GameHost.ScreenShows("Player EXP : +120"));
 		Assert.Equal("2", GameHost.Find<ResultLevelup>().level_text.text);	// the level-up window, 100 exp a level
@@ -95,22 +74,22 @@ public class BattleTests
 		Assert.Equal(tickets, a.battleTicket);	// the first start spends no ticket
 
 		// The quest window's OK goes to the lobby; 1-2 (battle only) then retry and next, each spending 5 tickets.
-		Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
 		OpenMission("102");
-		Tap("DetailWindow", "pressedStartBtn");
+		GameHost.Tap("DetailWindow", "pressedStartBtn");
 		SearchStep();
-		AutoBattleToResult();
+		GameHost.AutoBattleToResult();
 		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
-		Tap("ResultScene", "pressedRetryBtn");
+		GameHost.Tap("ResultScene", "pressedRetryBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && a.battleTicket == tickets - 5));
 		SearchStep();
-		AutoBattleToResult();
-		Tap("ResultScene", "pressedNextBtn");		// 1-3 needs player level 30
+		GameHost.AutoBattleToResult();
+		GameHost.Tap("ResultScene", "pressedNextBtn");		// 1-3 needs player level 30
 		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("Your level is too low.")));
 		Assert.Equal(2, a.missions.Single(m => m.mission_index == 102).clear_count);
-		Tap("CWindowOk", "pressedOkBtn");
-		Tap("ResultScene", "pressedConfirmBtn");		// back to the world map
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("ResultScene", "pressedConfirmBtn");		// back to the world map
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
 	}
 
@@ -124,26 +103,26 @@ public class BattleTests
 		// 7-9: three level-50 knights against the new deck of three level-1 heroes.
 		OpenMission("709");
 		Assert.True(GameHost.ScreenShows("Lv 50"));
-		Tap("DetailWindow", "pressedStartBtn");
+		GameHost.Tap("DetailWindow", "pressedStartBtn");
 		SearchStep();
-		AutoBattleToResult();
+		GameHost.AutoBattleToResult();
 		Assert.True(GameHost.Find<ResultWindowDefeat>().isActiveAndEnabled);
 		Assert.Null(GameHost.Find<ResultWindowWin>());
 		Assert.True(GameHost.ScreenShows("Defeat"));
 		Assert.DoesNotContain(a.missions, m => m.mission_index == 709);
 
-		Tap("ResultScene", "pressedRetryBtn");
+		GameHost.Tap("ResultScene", "pressedRetryBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && a.battleTicket == tickets - 5));
 		SearchStep();
-		Battle battle = BattleStarted();
-		Tap("Battle", "pressedPauseBtn");
+		Battle battle = GameHost.BattleStarted();
+		GameHost.Tap("Battle", "pressedPauseBtn");
 		Assert.True(battle.popupNode.getActivePopup() != null);
-		Tap("Battle", "pressedStopBattleBtn");
+		GameHost.Tap("Battle", "pressedStopBattleBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
 
 		// The detail window's checks: 1-3 needs player level 30.
-		Tap("WorldMap", "pressedMissionBtn", "103");
-		Tap("DetailWindow", "pressedStartBtn");
+		GameHost.Tap("WorldMap", "pressedMissionBtn", "103");
+		GameHost.Tap("DetailWindow", "pressedStartBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("Your level is too low.")));
 		Assert.Equal("scWorldMap", GameHost.Scene);
 	}
@@ -153,9 +132,9 @@ public class BattleTests
 	{
 		GameHost.NewPlayer("t7Rules");
 		OpenMission("102");		// a wolf (level 2) and an orc (level 3)
-		Tap("DetailWindow", "pressedStartBtn");
+		GameHost.Tap("DetailWindow", "pressedStartBtn");
 		SearchStep();
-		BattleStarted();
+		GameHost.BattleStarted();
 		BattleHeroSlot wolf = Slot("Wolf"), orc = Slot("Orc");
 		Assert.Equal(100, wolf.Hp);		// heroData type 4 level 2 hp, grade 1
 		Assert.Equal(120, orc.Hp);
@@ -163,7 +142,7 @@ public class BattleTests
 		// Aria (fire, attack 46) strikes the wolf: 120 % of 46 = 55, less the wolf's fire defense 4, plus a tenth
 		// of 55; a critical hit (10 %) multiplies the 55 by 1.5 first: 82 - 4 + 8.
 		UseSkill("Aria", 0);
-		Tap("Battle", "pressedTargetBtn", "0");
+		GameHost.Tap("Battle", "pressedTargetBtn", "0");
 		Assert.True(GameHost.RunUntil(() => wolf.Hp < 100));
 		Assert.Contains(100 - wolf.Hp, new[] { 56, 86 });
 		Assert.Equal(120, orc.Hp);

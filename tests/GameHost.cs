@@ -63,10 +63,26 @@ public static class GameHost
 		return EngineHost.RunUntil(done, (int)(seconds * 60));
 	}
 
+	// A player's tap: after the game's 0.3 s tap guard (CGame.TimeDelay_is), then time for what it starts.
 	public static void Tap(string component, string method, string argument = null)
 	{
+		EngineHost.RunSeconds(0.4f);
 		Program.Tap(component, method, argument);
-		EngineHost.Frame();
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	public static Battle BattleStarted()
+	{
+		Assert.True(RunUntil(() => Scene == "scBattle" && Find<BattleHeroSlot>() != null));
+		return Find<Battle>();
+	}
+
+	// The auto-battle toggle on: the battles play themselves out to the result scene.
+	public static void AutoBattleToResult()
+	{
+		BattleStarted().autoToggleBtn.isOn = true;
+		Assert.True(RunUntil(() => Scene == "scResult" && Find<ResultScene>() != null, 600));
+		EngineHost.RunSeconds(0.5f);
 	}
 
 	public static void Type(string component, string field, string text)

@@ -22,7 +22,7 @@ public class HeroTests
 
 	static void ToHeroManager()
 	{
-		Tap("Lobby", "pressedHeroManagerBtn");
+		GameHost.Tap("Lobby", "pressedHeroManagerBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scHeroManager" && GameHost.Find<HeroList>() != null));
 		EngineHost.RunSeconds(1);
 	}
@@ -34,13 +34,6 @@ public class HeroTests
 		a.items.Add(new Account.Item { item_uid = uid, item_index = index, item_count = count, level_cur = 1, equipHeroIdx = hero,
 			equipSlot = index < 82000 ? 0 : int.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ItemListSequence_dic, index.ToString())[8]) });
 		return uid;
-	}
-
-	// Taps are 0.3 s apart at least, or the game drops them
-	static void Tap(string component, string method, string argument = null)
-	{
-		GameHost.Tap(component, method, argument);
-		EngineHost.RunSeconds(0.5f);
 	}
 
 	// The player's press on the item button of that item inside the window T
@@ -71,7 +64,7 @@ public class HeroTests
 	static void Open(string heroIdx)
 	{
 		Pick(heroIdx);
-		Tap("HeroList", "pressedSelected");
+		GameHost.Tap("HeroList", "pressedSelected");
 	}
 
 	static Hero MyHero(string idx) { return GlobalSingleton<GameData>.instance.PlayerData.getHero(idx); }
@@ -79,7 +72,7 @@ public class HeroTests
 	static void Refused(int text)
 	{
 		Assert.True(GameHost.ScreenShows(CGameTable.Instance.Get_text(text)));
-		Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
 	}
 
 	[Fact]
@@ -104,10 +97,10 @@ public class HeroTests
 		long potion = 0;
 		Account a = Player("t5LevelUp", x => potion = Give(x, 81001, 5));
 		Open("2");
-		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
 		Press<ItemInfoWindow>(potion);
 		Press<ItemInfoWindow>(potion);
-		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		GameHost.Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
 
 		// 2 x 100 exp: 60 to level 2, 90 to level 3, 50 left (heroData exp x chrGrade 1)
 		Assert.Equal(new[] { 3, 50, 3, 3 }, new[] { MyHero("2").Level, MyHero("2").Exp, MyHero("2").getEquipSkillLevel(0), MyHero("2").getEquipSkillLevel(1) });
@@ -121,14 +114,14 @@ public class HeroTests
 	{
 		Player("t5LevelMax", a => a.FindHero(1).level_cur = 10);
 		Open("2");
-		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
-		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		GameHost.Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
 		Refused(2025);
 
-		Tap("HeroManager", "pressedBackBtn");
+		GameHost.Tap("HeroManager", "pressedBackBtn");
 		Open("1");
-		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
-		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		GameHost.Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
 		Refused(2022);
 	}
 
@@ -137,8 +130,8 @@ public class HeroTests
 	{
 		Account a = Player("t5Promote", x => { });
 		Open("3");
-		Tap("HeroBaseInfo", "pressedStarUpBtn");
-		Tap("CWindowYesNo", "pressedYesBtn");
+		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 
 		Assert.Equal(2, MyHero("3").Star);
 		Assert.Equal(2, a.FindHero(3).star);
@@ -150,12 +143,12 @@ public class HeroTests
 	{
 		Player("t5PromoteNo", a => { a.FindHero(1).star = 6; a.soulstone = 5; });
 		Open("1");
-		Tap("HeroBaseInfo", "pressedStarUpBtn");
+		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
 		Refused(2016);
 
-		Tap("HeroManager", "pressedBackBtn");
+		GameHost.Tap("HeroManager", "pressedBackBtn");
 		Open("2");
-		Tap("HeroBaseInfo", "pressedStarUpBtn");
+		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
 		Refused(2017);
 		Assert.Equal(1, MyHero("2").Star);
 	}
@@ -166,14 +159,14 @@ public class HeroTests
 		long ring = 0;
 		Account a = Player("t5Sell", x => { x.heroes.Add(new Account.Hero { heroIdx = 4 }); ring = Give(x, 82001, 1, 4); });
 		Pick("1");
-		Tap("HeroList", "pressed_HeroSell");
-		Tap("CWindowYesNo", "pressedYesBtn");
+		GameHost.Tap("HeroList", "pressed_HeroSell");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Refused(2026);
 		Assert.NotNull(a.FindHero(1));
 
 		Pick("4");
-		Tap("HeroList", "pressed_HeroSell");
-		Tap("CWindowYesNo", "pressedYesBtn");
+		GameHost.Tap("HeroList", "pressed_HeroSell");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.Null(a.FindHero(4));
 		Assert.Null(a.FindItem(ring));
 		Assert.Null(MyHero("4"));
@@ -185,8 +178,8 @@ public class HeroTests
 	{
 		Account a = Player("t5Skill", x => x.level = 5);
 		Open("1");
-		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
-		Tap("SkillDetailPopup", "pressedStatBtn");
+		GameHost.Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
+		GameHost.Tap("SkillDetailPopup", "pressedStatBtn");
 
 		Assert.Equal(2, MyHero("1").getEquipSkillLevel(0));
 		Assert.Equal(2, a.FindHero(1).skill_1_level);
@@ -198,12 +191,12 @@ public class HeroTests
 	{
 		Player("t5SkillBuy", x => { x.level = 5; x.skillPoint = 1; });
 		Open("1");
-		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
+		GameHost.Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
 		SkillDetailPopup popup = GameHost.Find<SkillDetailPopup>();
 		Assert.False(popup.statBtn.gameObject.activeSelf);
 		Assert.True(popup.buySkillPointBtn.gameObject.activeSelf);
-		Tap("SkillDetailPopup", "pressedBuySkillPointBtn");
-		Tap("BuySkillPointPopup", "pressedBuySkillPointBtn");
+		GameHost.Tap("SkillDetailPopup", "pressedBuySkillPointBtn");
+		GameHost.Tap("BuySkillPointPopup", "pressedBuySkillPointBtn");
 
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStore"));
 		Assert.Equal(StoreItemTypeSequence.SkillPoint, GlobalSingleton<GameData>.instance.SelectStoreTab);
@@ -213,30 +206,30 @@ public class HeroTests
 	public void EquipAndUnequipAnItemBoughtInTheStore()
 	{
 		GameHost.NewPlayer("t5Equip");
-		Tap("Lobby", "pressedStoreBtn");
+		GameHost.Tap("Lobby", "pressedStoreBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStore" && GameHost.Find<StoreWindow>() != null));
 		EngineHost.RunSeconds(1);
-		Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
+		GameHost.Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
 		GameHost.Find<StoreItemSlot>().payBtn.onClick.Invoke();
 		Account a = GameHost.Account("t5Equip");
 		Assert.True(GameHost.RunUntil(() => a.items.Count == 1 && GlobalSingleton<GameData>.instance.PlayerData.getItem_Equips().Count == 1));
 		long sword = a.items[0].item_uid;
 		EngineHost.RunSeconds(0.5f);
-		Tap("Store", "pressedBackBtn");
+		GameHost.Tap("Store", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
 		EngineHost.RunSeconds(1);
 		ToHeroManager();
 		Open("1");
-		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
-		Tap("EquipInfoWindow", "pressedItemEquipBtn");
+		GameHost.Tap("EquipInfoWindow", "pressedItemEquipBtn");
 
 		Assert.Equal(new[] { 1, 1 }, new[] { a.FindItem(sword).equipSlot, a.FindItem(sword).equipHeroIdx });
 		Assert.Equal(sword, MyHero("1").getEquipItem(1).UseIdx);
 		Assert.Equal(sword, GameHost.Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
 
 		Press<HeroItemSlotInfo>(sword);
-		Tap("EquipInfoWindow", "pressedItemReleaseBtn");
+		GameHost.Tap("EquipInfoWindow", "pressedItemReleaseBtn");
 		Assert.Equal(0, a.FindItem(sword).equipHeroIdx);
 		Assert.Null(MyHero("1").getEquipItem(1));
 	}
@@ -247,9 +240,9 @@ public class HeroTests
 		long charm = 0;
 		Account a = Player("t5Element", x => charm = Give(x, 82006));
 		Open("1");
-		Tap("EquipInfoWindow", "pressedTabBtn", "5");
+		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "5");
 		Press<EquipInfoWindow>(charm);
-		Tap("EquipInfoWindow", "pressedItemEquipBtn");
+		GameHost.Tap("EquipInfoWindow", "pressedItemEquipBtn");
 
 		Refused(2118);
 		Assert.Equal(0, a.FindItem(charm).equipHeroIdx);
@@ -261,14 +254,14 @@ public class HeroTests
 		long sword = 0, potion = 0, charm = 0;
 		Account a = Player("t5ItemLevel", x => { x.level = 5; sword = Give(x, 82001); potion = Give(x, 81001, 3); charm = Give(x, 82006); });
 		Open("1");
-		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
-		Tap("EquipInfoWindow", "pressedItemLevelUpBtn");
+		GameHost.Tap("EquipInfoWindow", "pressedItemLevelUpBtn");
 		Press<ItemInfoWindow>(potion);
 		Press<ItemInfoWindow>(potion);
-		Tap("ItemInfoWindow", "pressedTabBtn", "0");
+		GameHost.Tap("ItemInfoWindow", "pressedTabBtn", "0");
 		Press<ItemInfoWindow>(charm);
-		Tap("HeroItemLevelUpWindow", "pressedItemLevelUpBtn");
+		GameHost.Tap("HeroItemLevelUpWindow", "pressedItemLevelUpBtn");
 
 		// 50 + 50 + 100 exp reach level 2 (equipItemLevelExp 200)
 		Assert.Equal(2, a.FindItem(sword).level_cur);
@@ -282,12 +275,12 @@ public class HeroTests
 		long sword = 0, stone = 0;
 		Account a = Player("t5Enchant", x => { sword = Give(x, 82001); stone = Give(x, 81008, 2); });
 		Open("1");
-		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
-		Tap("EquipInfoWindow", "pressedItemEnchantBtn");
+		GameHost.Tap("EquipInfoWindow", "pressedItemEnchantBtn");
 		Press<ItemInfoWindow>(stone);
 		int coin = GlobalSingleton<GameData>.instance.PlayerData.Coin;
-		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 
 		// stone V: 100 %; the +1 fee of itemStrengthen is taken on this side only
 		Assert.Equal(1, a.FindItem(sword).enchantNum);
@@ -301,21 +294,21 @@ public class HeroTests
 		long sword = 0, stone = 0;
 		Account a = Player("t5EnchantNo", x => { sword = Give(x, 82001); stone = Give(x, 81004, 2); x.coin = 150; });
 		Open("1");
-		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
-		Tap("EquipInfoWindow", "pressedItemEnchantBtn");
-		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		GameHost.Tap("EquipInfoWindow", "pressedItemEnchantBtn");
+		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Refused(2020);
 
 		// stone I: 20 %, success or not
 		Press<ItemInfoWindow>(stone);
-		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		EngineHost.RunSeconds(3);
 		Assert.Equal(1, a.FindItem(stone).item_count);
 		Assert.Equal(50, GlobalSingleton<GameData>.instance.PlayerData.Coin);
 
 		Press<ItemInfoWindow>(stone);
-		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Refused(2021);
 		Assert.Equal(1, a.FindItem(stone).item_count);
 	}
@@ -327,11 +320,11 @@ public class HeroTests
 		Player("t5ItemSell", x => { sword = Give(x, 82001); charm = Give(x, 82006); });
 		Open("1");
 		int coin = GlobalSingleton<GameData>.instance.PlayerData.Coin;
-		Tap("EquipInfoWindow", "pressedItemSellBtn");
+		GameHost.Tap("EquipInfoWindow", "pressedItemSellBtn");
 		Press<ItemInfoWindow>(sword);
 		Press<ItemInfoWindow>(charm);
 		Assert.Equal("200", GameHost.Find<HeroItemSellWindow>().price.text);
-		Tap("HeroItemSellWindow", "pressedSellBtn");
+		GameHost.Tap("HeroItemSellWindow", "pressedSellBtn");
 
 		// the hero manager's sell window changes this side only, as written
 		Assert.Equal(coin + 200, GlobalSingleton<GameData>.instance.PlayerData.Coin);

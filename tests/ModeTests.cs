@@ -7,39 +7,18 @@ public class ModeTests
 {
 	static MyPlayer Player { get { return CGame.Instance.GetPlayer(); } }
 
-	// The game ignores a tap that comes within 0.3 s of the one before (CGame.TimeDelay_is).
-	static void Tap(string component, string method, string argument = null)
-	{
-		EngineHost.RunSeconds(0.4f);
-		GameHost.Tap(component, method, argument);
-	}
-
 	static void To(string scene)
 	{
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene && GameHost.Find<TopBar>() != null));
 		EngineHost.RunSeconds(1);
 	}
 
-	static Battle BattleStarted()
-	{
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleHeroSlot>() != null));
-		return GameHost.Find<Battle>();
-	}
-
-	// The auto-battle toggle on: the mode's battles play themselves out to the result scene.
-	static void AutoBattleToResult()
-	{
-		BattleStarted().autoToggleBtn.isOn = true;
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scResult" && GameHost.Find<ResultScene>() != null, 600));
-		EngineHost.RunSeconds(0.5f);
-	}
-
 	// A start that the player leaves from the battle's pause popup, back to the mode's scene.
 	static void StopBattle(string scene)
 	{
-		BattleStarted();
-		Tap("Battle", "pressedPauseBtn");
-		Tap("Battle", "pressedStopBattleBtn");
+		GameHost.BattleStarted();
+		GameHost.Tap("Battle", "pressedPauseBtn");
+		GameHost.Tap("Battle", "pressedStopBattleBtn");
 		To(scene);
 	}
 
@@ -53,29 +32,29 @@ public class ModeTests
 	{
 		GameHost.NewPlayer("t9Dungeon");
 		GameServer.Account a = GameHost.Account("t9Dungeon");
-		Tap("Lobby", "pressedDungeonBtn");
+		GameHost.Tap("Lobby", "pressedDungeonBtn");
 		To("scDungeon");
 		Dungeon d = GameHost.Find<Dungeon>();
 		Assert.Equal("1", d.stage_cur_text.text);
 		Assert.Equal("5", d.ticket_value.text);
 
 		// Stage 1: its story, then three battles; the win sends Dungeon_reward and the server's stage comes back.
-		Tap("Dungeon", "pressedBattleStart");
+		GameHost.Tap("Dungeon", "pressedBattleStart");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStory" && GameHost.ScreenShows("The dungeon gate opens.")));
 		Assert.True(GameHost.RunUntil(() => a.ticket_dungeon == 4));
-		AutoBattleToResult();
+		GameHost.AutoBattleToResult();
 		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
 		Assert.True(GameHost.ScreenShows("Player EXP : +20"));
 		Assert.True(GameHost.RunUntil(() => Player.kPlayerInfo.dungeon_cur == 10002));
 		Assert.Equal(new[] { 10002, 10002, 4 }, new[] { a.dungeon_cur, a.dungeon_max, Player.kPlayerInfo.ticket_dungeon });
-		Tap("ResultScene", "pressedConfirmBtn");
+		GameHost.Tap("ResultScene", "pressedConfirmBtn");
 		To("scDungeon");
 		Assert.Equal("2", GameHost.Find<Dungeon>().stage_max_text.text);
 
 		// Challenge again: yes/no 1204, Dungeon_reset, stage 1 starts over on a ticket.
-		Tap("Dungeon", "pressedBattleStart2");
+		GameHost.Tap("Dungeon", "pressedBattleStart2");
 		Says("Restart the dungeon from stage 1?");
-		Tap("CWindowYesNo", "pressedYesBtn");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStory"));
 		Assert.Equal(new[] { 10001, 10002, 3 }, new[] { a.dungeon_cur, a.dungeon_max, a.ticket_dungeon });
 		Assert.Equal(10001, GlobalSingleton<BattleModeManager>.instance.getMissionIdx());
@@ -84,14 +63,14 @@ public class ModeTests
 		StopBattle("scDungeon");
 		for (int i = 0; i < 3; i++)
 		{
-			Tap("Dungeon", "pressedBattleStart");
+			GameHost.Tap("Dungeon", "pressedBattleStart");
 			StopBattle("scDungeon");
 		}
 		Assert.Equal(0, a.ticket_dungeon);
-		Tap("Dungeon", "pressedBattleStart");
+		GameHost.Tap("Dungeon", "pressedBattleStart");
 		Says("Not enough tickets.");
-		Tap("CWindowOk", "pressedOkBtn");
-		Tap("Dungeon", "pressedBattleStart2");
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("Dungeon", "pressedBattleStart2");
 		Says("Not enough tickets.");
 		Assert.Equal("scDungeon", GameHost.Scene);
 	}
@@ -102,35 +81,35 @@ public class ModeTests
 		GameHost.NewPlayer("t9Dark");
 		GameServer.Account a = GameHost.Account("t9Dark");
 		string day = System.DateTime.Now.DayOfWeek + " Ruins ";
-		Tap("Lobby", "pressedDarkAreaBtn");
+		GameHost.Tap("Lobby", "pressedDarkAreaBtn");
 		To("scDarkArea");
 		SelectDungeonWindow select = GameHost.Find<SelectDungeonWindow>();
 		Assert.Equal(new[] { day + "I", day + "II", day + "III" }, select.descLabel.Take(3).Select(t => t.text));
 		Assert.Equal("3 / 3", select.clearCountLabel.text);
 
 		// The second and third dungeons wait for levels 21 and 41.
-		Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "1");
+		GameHost.Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "1");
 		Says("Needs player level 21.");
-		Tap("CWindowOk", "pressedOkBtn");
-		Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "2");
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "2");
 		Says("Needs player level 41.");
-		Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
 
 		// Each win of the first one's three battles counts a try; set_darkarea brings the count back.
 		for (int n = 1; n <= 3; n++)
 		{
-			Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "0");
+			GameHost.Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "0");
 			Assert.Equal(day + "I", GameHost.Find<ReadyDungeonWindow>().titleObj.text);
-			Tap("ReadyDungeonWindow", "pressedStarBtn");
-			AutoBattleToResult();
+			GameHost.Tap("ReadyDungeonWindow", "pressedStarBtn");
+			GameHost.AutoBattleToResult();
 			Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
 			Assert.True(GameHost.RunUntil(() => a.darkAreaCount == n && Player.kPlayerInfo.darkAreaCount == n));
-			Tap("ResultScene", "pressedConfirmBtn");
+			GameHost.Tap("ResultScene", "pressedConfirmBtn");
 			To("scDarkArea");
 			Assert.Equal(3 - n + " / 3", GameHost.Find<SelectDungeonWindow>().clearCountLabel.text);
 		}
 		Assert.Equal((int)System.DateTime.Now.DayOfWeek, Player.kPlayerInfo.darkAreaDay);
-		Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "0");
+		GameHost.Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "0");
 		Says("No tries left today.");
 		Assert.Null(GameHost.Find<ReadyDungeonWindow>());
 	}
@@ -138,9 +117,9 @@ public class ModeTests
 	// From the tower choice to a floor's battle: the floor panel's start, then the detail window's.
 	static void StartTower()
 	{
-		Tap("TowerSelect", "pressed_TowerSelect_StartBtn");
-		Tap("TowerMain", "pressed_TowerMain_StartBtn");
-		Tap("TowerDetail", "pressedStartBtn");
+		GameHost.Tap("TowerSelect", "pressed_TowerSelect_StartBtn");
+		GameHost.Tap("TowerMain", "pressed_TowerMain_StartBtn");
+		GameHost.Tap("TowerDetail", "pressedStartBtn");
 	}
 
 	[Fact]
@@ -148,40 +127,40 @@ public class ModeTests
 	{
 		GameHost.NewPlayer("t9Tower");
 		GameServer.Account a = GameHost.Account("t9Tower");
-		Tap("Lobby", "pressedTowerBtn");
+		GameHost.Tap("Lobby", "pressedTowerBtn");
 		To("scTower");
 
 		// The water tower instead of the fire one: yes/no 2145.
 		Object.FindObjectsOfType(typeof(TowerSlot)).Cast<TowerSlot>().Single(s => s.mission_index == 20001).slot_btn.onClick.Invoke();
 		Says("Change the start tower? Progress resets.");
-		Tap("CWindowYesNo", "pressedYesBtn");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.Equal(20001, GameHost.Find<TowerSelect>().select_mission);
 
 		// Floor 1 on a ticket; its win sends Tower_reward (towerbattlelist col 7 points, col 8 coins).
 		StartTower();
 		Assert.True(GameHost.RunUntil(() => a.ticket_tower == 4 && a.tower_cur == 1));
-		AutoBattleToResult();
+		GameHost.AutoBattleToResult();
 		Assert.True(GameHost.ScreenShows("Tower points : 10"));
 		Assert.Equal("5", GameHost.Find<ResultWindowWin>().reward_tower_coin.text);
 		Assert.Equal(new[] { 1, 10, 5, 4 }, new[] { a.tower_max, a.tower_point, a.tower_coin, a.ticket_tower });
 		Assert.Equal(5, Player.kPlayerInfo.tower_coin);
-		Tap("ResultScene", "pressedConfirmBtn");		// before the next floor starts on its own
+		GameHost.Tap("ResultScene", "pressedConfirmBtn");		// before the next floor starts on its own
 		To("scTower");
 
 		// The rank list from Tower_RankList.
-		Tap("Tower", "pressedRankBtn");
+		GameHost.Tap("Tower", "pressedRankBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<RankScrollElement>() != null));
 		RankScrollElement me = Object.FindObjectsOfType(typeof(RankScrollElement)).Cast<RankScrollElement>().Single(r => r.nickname_text.text == "t9Tower");
 		Assert.Equal("10", me.rank_point_text.text);
 		Assert.Equal(me.rank_num_text.text, GameHost.Find<TowerRank>().my_ranknum.text);
 
 		// The store: 50 coins is too much (2123); the 5-coin row is bought with Tower_store_buy.
-		Tap("Tower", "pressedBackBtn");
-		Tap("Tower", "pressedStoreBtn");
-		Tap("TowerStore", "onClick_tower_buy", "1");
+		GameHost.Tap("Tower", "pressedBackBtn");
+		GameHost.Tap("Tower", "pressedStoreBtn");
+		GameHost.Tap("TowerStore", "onClick_tower_buy", "1");
 		Says("Not enough tower coins.");
-		Tap("CWindowOk", "pressedOkBtn");
-		Tap("TowerStore", "onClick_tower_buy", "5");
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("TowerStore", "onClick_tower_buy", "5");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<RewardWindow2>() != null));
 		Assert.Equal(0, a.tower_coin);
 		Assert.Equal("0", GameHost.Find<TowerStore>().m_text_tower_coin.text);
@@ -195,8 +174,8 @@ public class ModeTests
 			StopBattle("scTower");
 		}
 		Assert.Equal(0, a.ticket_tower);
-		Tap("TowerSelect", "pressed_TowerSelect_StartBtn");
-		Tap("TowerMain", "pressed_TowerMain_StartBtn");
+		GameHost.Tap("TowerSelect", "pressed_TowerSelect_StartBtn");
+		GameHost.Tap("TowerMain", "pressed_TowerMain_StartBtn");
 		Says("Not enough tickets.");
 		Assert.Null(GameHost.Find<TowerDetail>());
 	}
@@ -221,28 +200,28 @@ public class ModeTests
 		GameHost.Start(prefs);
 		GameHost.ToLobby();
 
-		Tap("Lobby", "pressedRaidBtn");
+		GameHost.Tap("Lobby", "pressedRaidBtn");
 		To("scRaid");
 		Raid raid = GameHost.Find<Raid>();
 		Assert.Equal(10001, raid.select_mission);		// RaidRequest: no boss chosen yet
 
 		// Deck 2 gets the fourth hero.
-		Tap("Raid", "pressedDeckBtn");
-		Tap("DeckWindow", "pressedPresetBtn", "2");
-		Tap("HeroScrollElement", "HandleClick");
-		Tap("DeckWindow", "pressedClosedBtn");
+		GameHost.Tap("Raid", "pressedDeckBtn");
+		GameHost.Tap("DeckWindow", "pressedPresetBtn", "2");
+		GameHost.Tap("HeroScrollElement", "HandleClick");
+		GameHost.Tap("DeckWindow", "pressedClosedBtn");
 		Assert.Contains(a.decks, d => d.deckType == 2 && d.heroIdx == 4);
 
 		// The second boss: yes/no 2144, RaidMissionSet.
 		Object.FindObjectsOfType(typeof(RaidBossSlot)).Cast<RaidBossSlot>().Single(s => s.mission_index == 10002).slot_btn.onClick.Invoke();
 		Says("Fight this boss?");
-		Tap("CWindowYesNo", "pressedYesBtn");
+		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.True(GameHost.RunUntil(() => a.raid_mission == 10002));
-		Tap("Raid", "OnClick_boss_select");
+		GameHost.Tap("Raid", "OnClick_boss_select");
 		Assert.Equal("1", raid.ticket_value.text);
 
 		// RaidFriendList shows the helper; choosing him sends RaidFriendSelect and starts the battle.
-		Tap("Raid", "pressedStartBtn");
+		GameHost.Tap("Raid", "pressedStartBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<RaidFriendScrollElement>() != null));
 		RaidFriendScrollElement row = GameHost.Find<RaidFriendScrollElement>();
 		Assert.Equal("t9Helper", row.name_text.text);
@@ -251,7 +230,7 @@ public class ModeTests
 		Assert.True(GameHost.RunUntil(() => a.raid_friend == helper.uid));
 
 		// Deck 1 fights the golem, then deck 2, then the helper's deck 1.
-		BattleStarted().autoToggleBtn.isOn = true;
+		GameHost.BattleStarted().autoToggleBtn.isOn = true;
 		Assert.Equal(new[] { "Aria", "Brin", "Cael" }, HeroesFighting());
 		Assert.True(GameHost.RunUntil(() => HeroesFighting().SequenceEqual(new[] { "Dara" }), 300));
 		Assert.True(GameHost.RunUntil(() => HeroesFighting().SequenceEqual(new[] { "Aria", "Brin", "Cael" }), 300));
@@ -262,10 +241,10 @@ public class ModeTests
 		Assert.True(Player.raid_progress > 0);
 		Assert.Equal(new[] { 10002, Player.raid_progress, 0 }, new[] { a.raid_mission, a.raid_progress, a.ticket_raid });
 		Assert.Equal(0, Player.kPlayerInfo.ticket_raid);
-		Tap("ResultScene", "pressedConfirmBtn");
+		GameHost.Tap("ResultScene", "pressedConfirmBtn");
 		To("scRaid");
-		Tap("Raid", "OnClick_boss_select");
-		Tap("Raid", "pressedStartBtn");
+		GameHost.Tap("Raid", "OnClick_boss_select");
+		GameHost.Tap("Raid", "pressedStartBtn");
 		Says("Not enough tickets.");
 	}
 }

@@ -18,14 +18,6 @@ public class SocialTests
 		GameHost.ToLobby();
 	}
 
-	// A tap after the game's double-tap delay has passed.
-	static void Tap(string component, string method, string argument = null)
-	{
-		EngineHost.RunSeconds(0.5f);
-		GameHost.Tap(component, method, argument);
-		EngineHost.RunSeconds(0.5f);
-	}
-
 	static void Press(Button b)
 	{
 		EngineHost.RunSeconds(0.5f);
@@ -53,20 +45,20 @@ public class SocialTests
 		Restart(prefs);
 		int coin = Player.Coin;
 
-		Tap("Lobby", "pressedInventoryBtn");
+		GameHost.Tap("Lobby", "pressedInventoryBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<InventoryItemWindow>() != null));
 		InventoryItemBtn[] cells = GameHost.Find<InventoryItemWindow>().contentNodeObj.GetComponentsInChildren<InventoryItemBtn>();
 		Assert.Single(cells);
 		Assert.Equal("Small EXP Potion", cells[0].ItemName);
 
 		// the tab handler only logs: equipment and soul stones are never listed
-		Tap("InventoryItemWindow", "pressedTabBtn", "1");
+		GameHost.Tap("InventoryItemWindow", "pressedTabBtn", "1");
 		Assert.Single(GameHost.Find<InventoryItemWindow>().contentNodeObj.GetComponentsInChildren<InventoryItemBtn>());
 
 		Press(cells[0].GetComponent<Button>());
 		Assert.True(GameHost.ScreenShows("Count : 5"));
-		Tap("InventoryItemInfo", "pressedSellBtn");
-		Tap("InventorySellPopup", "pressedSellBtn");
+		GameHost.Tap("InventoryItemInfo", "pressedSellBtn");
+		GameHost.Tap("InventorySellPopup", "pressedSellBtn");
 
 		Assert.Equal(coin + 5 * 10, Player.Coin);
 		Assert.Equal(0, Player.getHaveConsumableItemCount());
@@ -82,7 +74,7 @@ public class SocialTests
 		Mail(a, 2, "t6 potions", 81001, 3);
 		int coin = a.coin;
 
-		Tap("Lobby", "pressedMailBtn");
+		GameHost.Tap("Lobby", "pressedMailBtn");
 		Assert.True(GameHost.RunUntil(() => All<MessageScrollElement>().Length == 2));
 		Assert.Equal(2, Net.MessageList.Count);
 		Assert.True(GameHost.ScreenShows("t6 coins") && GameHost.ScreenShows("t6 potions"));
@@ -104,9 +96,9 @@ public class SocialTests
 
 	static void Search(string nickname)
 	{
-		Tap("FriendScene", "pressedBtn_friend_search");
+		GameHost.Tap("FriendScene", "pressedBtn_friend_search");
 		GameHost.Type("FriendSearch", "nickname_input", nickname);
-		Tap("FriendSearch", "pressedBtn_search");
+		GameHost.Tap("FriendSearch", "pressedBtn_search");
 	}
 
 	[Fact]
@@ -114,10 +106,10 @@ public class SocialTests
 	{
 		string gusPrefs = GameHost.NewPlayer("t6Gus");
 		GameHost.NewPlayer("t6Hal");
-		Tap("Lobby", "pressedFriendBtn");
+		GameHost.Tap("Lobby", "pressedFriendBtn");
 		Search("t6Gus");
 		GameHost.NewPlayer("t6Fay");
-		Tap("Lobby", "pressedFriendBtn");
+		GameHost.Tap("Lobby", "pressedFriendBtn");
 		Search("t6Nobody");
 		Assert.True(GameHost.ScreenShows("Player not found."));
 		Search("t6Gus");
@@ -126,7 +118,7 @@ public class SocialTests
 		Assert.Equal(new[] { hal.uid, fay.uid }, gus.friend_reqs);
 
 		// recommended: other accounts, not yet asked; a request goes to the one tapped
-		Tap("FriendScene", "pressedBtn_friend_recommend");
+		GameHost.Tap("FriendScene", "pressedBtn_friend_recommend");
 		Assert.True(GameHost.RunUntil(() => All<FriendRecScrollElement>().Length > 0));
 		Assert.DoesNotContain(Net.FriendRecList, f => f.name == "t6Fay" || f.name == "t6Gus");
 		string rec = Net.FriendRecList[0].name;
@@ -136,10 +128,10 @@ public class SocialTests
 
 		// Gus: the requests arrive by event 40; he accepts Fay and refuses Hal
 		Restart(gusPrefs);
-		Tap("Lobby", "pressedFriendBtn");
+		GameHost.Tap("Lobby", "pressedFriendBtn");
 		Assert.True(GameHost.RunUntil(() => Net.FriendReqList.Count == 2));
 		Assert.True(GameHost.Find<FriendScene>().Alert_friend_req.activeSelf);
-		Tap("FriendScene", "pressedBtn_friend_req");
+		GameHost.Tap("FriendScene", "pressedBtn_friend_req");
 		Assert.True(GameHost.RunUntil(() => All<FriendReqScrollElement>().Length == 2));
 		Press(All<FriendReqScrollElement>().First(e => e.name_text.text == "t6Fay").accept_button);
 		Press(All<FriendReqScrollElement>().First(e => e.name_text.text == "t6Hal").reject_button);
@@ -150,7 +142,7 @@ public class SocialTests
 		Assert.Empty(All<FriendReqScrollElement>());
 
 		// the friend list (event 39) shows Fay; deleting her changes both accounts
-		Tap("FriendRequest", "pressedBtn_close");
+		GameHost.Tap("FriendRequest", "pressedBtn_close");
 		FriendCurScrollElement row = All<FriendCurScrollElement>().Single();
 		Assert.Equal("t6Fay", row.name_text.text);
 		Press(row.get_button);
@@ -175,7 +167,7 @@ public class SocialTests
 
 		// a hero from the mail raises the total at the next start; hero opening has ended
 		Mail(a, 1, "t6 hero", 7, 1);
-		Tap("Lobby", "pressedMailBtn");
+		GameHost.Tap("Lobby", "pressedMailBtn");
 		Assert.True(GameHost.RunUntil(() => All<MessageScrollElement>().Length == 1));
 		Press(All<MessageScrollElement>()[0].get_button);
 		Assert.NotNull(a.FindHero(7));
@@ -185,7 +177,7 @@ public class SocialTests
 		Assert.Equal(before + 2, a.achieves.Single(x => x.index == 30001).value_cur);
 
 		int cash = a.cashFree;
-		Tap("Lobby", "pressedAchievemantsBtn");
+		GameHost.Tap("Lobby", "pressedAchievemantsBtn");
 		Assert.True(GameHost.RunUntil(() => All<AchieveScrollElement>().Length > 0));
 		AchieveScrollElement level = All<AchieveScrollElement>().Single(e => e.desc_text.text == "Reach the player level.");
 		Assert.Equal("0/2", level.value_text.text);
@@ -213,7 +205,7 @@ public class SocialTests
 		Restart(prefs);
 
 		// the new hero, tapped in the deck window's list, goes into the deck's free slot
-		Tap("Lobby", "pressedDeckBtn");
+		GameHost.Tap("Lobby", "pressedDeckBtn");
 		Press(All<HeroScrollElement>()[0].buttonComponent);
 		Assert.Equal(1003, a.quest_cur);
 		Assert.Equal(1003, Net.kPlayerInfo.quest_cur);
@@ -223,11 +215,11 @@ public class SocialTests
 		Assert.Equal(500, m.reward_count);
 		Assert.True(GameHost.ScreenShows("Check your reward in your mailbox."));
 
-		Tap("CWindowOk", "pressedOkBtn");
+		GameHost.Tap("CWindowOk", "pressedOkBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
 
 		// the same change again (the card out of its slot and back): not the current quest any more
-		Tap("Lobby", "pressedDeckBtn");
+		GameHost.Tap("Lobby", "pressedDeckBtn");
 		EngineHost.RunSeconds(0.5f);
 		All<DeckHeroBtn>().Single(b => b.HeroIdx == a.DeckHero(1, 3).heroIdx.ToString()).pressedSelf();
 		Press(All<HeroScrollElement>()[0].buttonComponent);
@@ -236,7 +228,7 @@ public class SocialTests
 		Assert.Single(a.mails);
 		Assert.Null(GameHost.Find<CWindowOk>());
 
-		Tap("Lobby", "pressedMailBtn");
+		GameHost.Tap("Lobby", "pressedMailBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("Quest reward")));
 	}
 
@@ -244,12 +236,12 @@ public class SocialTests
 	public void MissionScreenSwitchesItsTabs()
 	{
 		GameHost.NewPlayer("t6Max");
-		Tap("Lobby", "pressedMissionBtn");
+		GameHost.Tap("Lobby", "pressedMissionBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<MissionWindow>() != null));
 		Assert.Equal(0, GameHost.Find<MissionWindow>().SelectType);
-		Tap("MissionWindow", "pressedTabBtn", "1");
+		GameHost.Tap("MissionWindow", "pressedTabBtn", "1");
 		Assert.Equal(1, GameHost.Find<MissionWindow>().SelectType);
-		Tap("MissionScene", "pressedBackBtn");
+		GameHost.Tap("MissionScene", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
 	}
 }
