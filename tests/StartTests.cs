@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -94,7 +95,8 @@ public class StartTests
 	static void StartWithGameInfo(string info)
 	{
 		GameHost.Start();
+		string name = Path.GetFileName(Directory.GetFiles(EngineHost.WebRoot, "*.txt").Single());
 		EngineHost.WebRoot = GameHost.NewFolder();
-		File.WriteAllText(Path.Combine(EngineHost.WebRoot, "godofheroes.txt"), info);
+		File.WriteAllText(Path.Combine(EngineHost.WebRoot, name), info);
 	}
 }
