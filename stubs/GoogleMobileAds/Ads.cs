@@ -36,10 +36,7 @@ namespace GoogleMobileAds.Api
 		public string Message { get; set; }
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : AdErrorEventArgs { }
 
 	public class BannerView
 	{

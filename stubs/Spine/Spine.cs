@@ -3,8 +3,7 @@ namespace Spine
 {
 	public class Animation
 	{
-		public string Name { get; internal set; }
-		public float Duration { get; internal set; } = 1f;
+		public float Duration => 1f;
 	}
 
 	public class AnimationState
@@ -16,7 +15,7 @@ namespace Spine
 
 	public class SkeletonData
 	{
-		public Animation FindAnimation(string animationName) { return new Animation { Name = animationName }; }
+		public Animation FindAnimation(string animationName) { return new Animation(); }
 	}
 }
 

@@ -7,8 +7,8 @@ using System.Text.Json;
 namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { English = 10, Korean = 23 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
+	public enum SystemLanguage { English = 10 }
 
 	public static class Application
 	{
@@ -89,7 +89,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
 		public static void SetString(string key, string value) => Set(key, value ?? "");
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()

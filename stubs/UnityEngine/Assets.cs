@@ -14,15 +14,11 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width { get; set; } = 64;
-		public int height { get; set; } = 64;
+		public int width { get; } = 64;
+		public int height { get; } = 64;
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Texture { }
 
 	public class Sprite : Object
 	{
@@ -35,12 +31,12 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get; set; }
+		public float length { get; }
 	}
 
 	public class AnimationClip : Object
 	{
-		public float length { get; set; }
+		public float length { get; }
 	}
 
 	public class Shader : Object
@@ -60,16 +56,13 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 		static readonly string[] kTextExtensions = { "", ".txt", ".csv", ".json", ".bytes" };
 
-		public static Object Load(string path) => Load(path, typeof(Object));
+		// What src loads without a type is a prefab
+		public static Object Load(string path) => Load(path, typeof(GameObject));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-		// A text file at that path is a TextAsset; anything else is a blank placeholder
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			if (systemTypeInstance == typeof(TextAsset)) return Text(EngineHost.ResourcesPath, path);
-			if (systemTypeInstance == typeof(Object)) return (Object)Text(EngineHost.ResourcesPath, path) ?? Placeholder(typeof(GameObject), path, path);
-			return Placeholder(systemTypeInstance, path, path);
-		}
+		// A TextAsset is read from a text file at that path; anything else is a blank placeholder
+		public static Object Load(string path, Type systemTypeInstance) =>
+			systemTypeInstance == typeof(TextAsset) ? Text(EngineHost.ResourcesPath, path) : Placeholder(systemTypeInstance, path, path);
 
 		internal static TextAsset Text(string folder, string path)
 		{

@@ -13,9 +13,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-		public Component GetComponent(string type) => m_GameObject.GetComponent(type);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_GameObject.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
 		public void SendMessage(string methodName, object value = null) => m_GameObject.SendMessage(methodName, value);
 	}
@@ -48,14 +46,12 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(IEnumerator routine) => Life.StopCoroutines(this, co => co.m_Routine == routine);
-		public void StopCoroutine(Coroutine routine) => Life.StopCoroutines(this, co => co == routine);
 		public void StopCoroutine(string methodName) => Life.StopCoroutines(this, co => co.m_Method == methodName);
 		public void StopAllCoroutines() => Life.StopCoroutines(this, null);
 
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0f);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Life.s_Invokes.Add(new Life.Invoker { owner = this, method = methodName, due = EngineHost.s_Time + time, rate = repeatRate });
-		public void CancelInvoke() => Life.s_Invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => Life.s_Invokes.RemoveAll(i => i.owner == this && i.method == methodName);
 
 		public static void print(object message) => Debug.Log(message);

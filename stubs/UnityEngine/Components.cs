@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: built-in components (camera, canvas, renderers, animation, audio), input, screen, device and random numbers
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -41,15 +40,8 @@ namespace UnityEngine
 		public AnimationClip clip;
 
 		// A blank animation holds every clip asked for, as a blank clip of that name; nothing moves.
-		Dictionary<string, AnimationClip> m_Clips;
-		public AnimationClip GetClip(string name)
-		{
-			if (clip != null && clip.name == name) return clip;
-			m_Clips ??= new Dictionary<string, AnimationClip>();
-			if (!m_Clips.TryGetValue(name, out AnimationClip c)) m_Clips[name] = c = new AnimationClip { name = name };
-			return c;
-		}
-		public bool Play(string animation) => GetClip(animation) != null;
+		public AnimationClip GetClip(string name) => new AnimationClip { name = name };
+		public bool Play(string animation) => true;
 	}
 
 	// Nothing is heard: playing only keeps the settings.
@@ -62,37 +54,16 @@ namespace UnityEngine
 		public void Stop() { }
 	}
 
-	[Serializable]
-	public struct Keyframe
-	{
-		public float time, value;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
-	}
-
+	// No keys are held: a curve returns its argument.
 	[Serializable]
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
-		public AnimationCurve() { }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-		// Linear between keys and flat beyond them; a curve without keys returns its argument.
-		public float Evaluate(float time)
-		{
-			if (keys == null || keys.Length == 0) return time;
-			if (time <= keys[0].time) return keys[0].value;
-			for (int i = 1; i < keys.Length; i++)
-			{
-				Keyframe a = keys[i - 1], b = keys[i];
-				if (time <= b.time) return b.time > a.time ? a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time) : b.value;
-			}
-			return keys[keys.Length - 1].value;
-		}
+		public float Evaluate(float time) => time;
 	}
 
 	public enum KeyCode { Escape = 27, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, L = 108, S = 115, T = 116 }
 
-	// No keyboard or touch: no key is pressed; the mouse button goes down and up only for a host's EngineHost.Click().
+	// No keyboard or touch: no key is pressed; the mouse button goes down and up only for the host's EngineHost.PressMouseButton().
 	public static class Input
 	{
 		public static Vector3 mousePosition => Vector3.zero;
@@ -132,10 +103,9 @@ namespace UnityEngine
 	{
 		static readonly System.Random s_Random = new System.Random();
 
-		public static float value => (float)s_Random.NextDouble();
 		// The int form excludes max; with max below min it gives a number in (max, min].
 		public static int Range(int min, int max) => min == max ? min : min < max ? s_Random.Next(min, max) : s_Random.Next(max + 1, min + 1);
-		public static float Range(float min, float max) => min + (max - min) * value;
+		public static float Range(float min, float max) => min + (max - min) * (float)s_Random.NextDouble();
 		public static Vector3 insideUnitSphere
 		{
 			get

@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static int s_Frame;
 		internal static bool s_Quit;
 		internal static string s_ActiveScene = "";
-		internal static readonly List<AsyncOperation> s_Ops = new List<AsyncOperation>();
+		static readonly List<AsyncOperation> s_Ops = new List<AsyncOperation>();
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		static readonly List<string> s_SceneOrder = new List<string>();
 
@@ -50,9 +50,10 @@ namespace UnityEngine
 			finally { Life.EndBuild(); }
 		}
 
-		internal static T Queue<T>(T op, Action action) where T : AsyncOperation
+		// An operation done at the start of the next frame
+		internal static AsyncOperation Queue(Action action)
 		{
-			op.m_Action = action;
+			var op = new AsyncOperation { m_Action = action };
 			s_Ops.Add(op);
 			return op;
 		}

@@ -35,12 +35,9 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public static Object Instantiate(Object original) => Serial.Clone(original, null, null, Quaternion.identity);
-		public static Object Instantiate(Object original, Transform parent) => Serial.Clone(original, parent, null, Quaternion.identity);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Serial.Clone(original, null, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Serial.Clone(original, null, null, Quaternion.identity);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Serial.Clone(original, parent, null, Quaternion.identity);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Serial.Clone(original, null, position, rotation);
 
 		public static void Destroy(Object obj, float t = 0f) => Life.DestroyLater(obj, t);
 		public static void DestroyImmediate(Object obj) => Life.DestroyNow(obj);
@@ -53,11 +50,8 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject go in Life.SceneObjects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.m_Components)
-						if (type.IsInstanceOfType(c)) return c;
-			return null;
+			Object[] found = FindObjectsOfType(type);
+			return found.Length > 0 ? found[0] : null;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));

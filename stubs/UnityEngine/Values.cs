@@ -11,38 +11,22 @@ namespace UnityEngine
 		public static Vector2 one => new Vector2(1, 1);
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override bool Equals(object o) => o is Vector2 v && v == this;
-		public override int GetHashCode() => HashCode.Combine(x, y);
-		public override string ToString() => $"({x:F1}, {y:F1})";
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-		public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
-		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-		public override bool Equals(object o) => o is Vector3 v && v == this;
-		public override int GetHashCode() => HashCode.Combine(x, y, z);
-		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 	}
 
 	public struct Quaternion
@@ -58,7 +42,6 @@ namespace UnityEngine
 			return new Quaternion((float)(cy * sx * cz + sy * cx * sz), (float)(sy * cx * cz - cy * sx * sz),
 				(float)(cy * cx * sz - sy * sx * cz), (float)(cy * cx * cz + sy * sx * sz));
 		}
-		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1}, {w:F1})";
 	}
 
 	public struct Color
@@ -68,27 +51,19 @@ namespace UnityEngine
 		public static Color white => new Color(1, 1, 1, 1);
 		public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
 		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-		public static bool operator ==(Color a, Color b) => a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
-		public static bool operator !=(Color a, Color b) => !(a == b);
-		public override bool Equals(object o) => o is Color c && c == this;
-		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-		public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
 	}
 
 	public struct Color32
 	{
 		public byte r, g, b, a;
 		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static implicit operator Color32(Color c) => new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
-		static byte B(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255);
 	}
 
 	public struct Rect
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public Vector2 size { get => new Vector2(width, height); set { width = value.x; height = value.y; } }
-		public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
+		public Vector2 size => new Vector2(width, height);
 	}
 
 	[Serializable]
@@ -105,8 +80,7 @@ namespace UnityEngine
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Clamp01(float f) => f < 0 ? 0 : f > 1 ? 1 : f;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-		public static float Max(float a, float b) => a > b ? a : b;
-		public static float Max(params float[] v) { float m = v.Length > 0 ? v[0] : 0; foreach (float f in v) m = Max(m, f); return m; }
+		public static float Max(params float[] v) { float m = v.Length > 0 ? v[0] : 0; foreach (float f in v) if (f > m) m = f; return m; }
 		public static float Min(float a, float b) => a < b ? a : b;
 	}
 }

@@ -1,18 +1,16 @@
 // Stand-in for the Unity engine: UnityWebRequest and WWW, served from the web-root folder (no network)
-using System;
 using System.IO;
 using UnityEngine.Networking;
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest : IDisposable
+	public class UnityWebRequest
 	{
-		public string url { get; set; }
-		public DownloadHandler downloadHandler { get; set; }
+		public string url { get; }
+		public DownloadHandler downloadHandler { get; }
 		public bool isDone { get; private set; }
 		public bool isNetworkError { get; private set; }
 		public bool isHttpError { get; private set; }
-		public long responseCode { get; private set; }
 		public string error { get; private set; }
 
 		public UnityWebRequest(string url, DownloadHandler handler) { this.url = url; downloadHandler = handler; }
@@ -20,19 +18,15 @@ namespace UnityEngine.Networking
 		public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, new DownloadHandler());
 
 		// Done at the start of the next frame: the URL's path under the web root, or a 404
-		public UnityWebRequestAsyncOperation SendWebRequest() =>
-			EngineHost.Queue(new UnityWebRequestAsyncOperation { webRequest = this }, Fetch);
+		public AsyncOperation SendWebRequest() => EngineHost.Queue(Fetch);
 
 		void Fetch()
 		{
 			string path = EngineHost.UrlToPath(url);
 			if (path == null) { isNetworkError = true; error = "Cannot resolve destination host"; }
-			else if (downloadHandler.Receive(path)) responseCode = 200;
-			else { isHttpError = true; responseCode = 404; error = "HTTP/1.1 404 Not Found"; }
+			else if (!downloadHandler.Receive(path)) { isHttpError = true; error = "HTTP/1.1 404 Not Found"; }
 			isDone = true;
 		}
-
-		public void Dispose() { }
 	}
 
 	public class DownloadHandler
@@ -51,12 +45,7 @@ namespace UnityEngine.Networking
 	{
 		AssetBundle m_Bundle;
 
-		internal override bool Receive(string path)
-		{
-			if (!Directory.Exists(path)) return false;
-			m_Bundle = new AssetBundle { m_Folder = path, name = Path.GetFileName(path.TrimEnd('/')) };
-			return true;
-		}
+		internal override bool Receive(string path) => (m_Bundle = AssetBundle.LoadFromFile(path.TrimEnd('/'))) != null;
 
 		public static AssetBundle GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAssetBundle)?.m_Bundle;
 	}
@@ -65,19 +54,13 @@ namespace UnityEngine.Networking
 	{
 		public static UnityWebRequest GetAssetBundle(string uri) => new UnityWebRequest(uri, new DownloadHandlerAssetBundle());
 	}
-
-	public class UnityWebRequestAsyncOperation : AsyncOperation
-	{
-		public UnityWebRequest webRequest { get; internal set; }
-	}
 }
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		readonly UnityWebRequest m_Request;
-		Texture2D m_Texture;
 
 		public WWW(string url)
 		{
@@ -85,12 +68,10 @@ namespace UnityEngine
 			m_Request.SendWebRequest();
 		}
 
-		public string url => m_Request.url;
 		public bool isDone => m_Request.isDone;
 		public string error => m_Request.error;
-		public string text => m_Request.downloadHandler.text;
-		public Texture2D texture => m_Texture ??= new Texture2D { name = Path.GetFileName(EngineHost.UrlToPath(url) ?? "") };
+		// A new blank texture each time, as in Unity, named after the file
+		public Texture2D texture => new Texture2D { name = Path.GetFileName(EngineHost.UrlToPath(m_Request.url) ?? "") };
 		public override bool keepWaiting => !isDone;
-		public void Dispose() { }
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; internal set; }
 		public string storeSpecificId { get; internal set; }
-		public ProductType type { get; internal set; }
 	}
 
 	public class Product
@@ -42,16 +41,14 @@ namespace UnityEngine.Purchasing
 		public Product purchasedProduct { get; internal set; }
 	}
 
-	public interface IStoreExtension { }
-
-	public interface IAppleExtensions : IStoreExtension
+	public interface IAppleExtensions
 	{
 		void RestoreTransactions(Action<bool> callback);
 	}
 
 	public interface IExtensionProvider
 	{
-		T GetExtension<T>() where T : IStoreExtension;
+		T GetExtension<T>();
 	}
 
 	public interface IStoreController
@@ -80,11 +77,11 @@ namespace UnityEngine.Purchasing
 	{
 		internal readonly ProductCollection m_Products = new ProductCollection();
 
-		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
+		public static ConfigurationBuilder Instance(IPurchasingModule first) { return new ConfigurationBuilder(); }
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			m_Products.m_List.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type }, availableToPurchase = true });
+			m_Products.m_List.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id }, availableToPurchase = true });
 			return this;
 		}
 	}
@@ -114,7 +111,7 @@ namespace UnityEngine.Purchasing
 				m_Listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 			}
 
-			public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
+			public T GetExtension<T>() { return (T)(object)this; }
 
 			public void RestoreTransactions(Action<bool> callback) { callback(true); }
 		}

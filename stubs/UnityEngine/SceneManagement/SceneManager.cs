@@ -11,8 +11,7 @@ namespace UnityEngine.SceneManagement
 		public static Scene GetActiveScene() => new Scene { name = EngineHost.s_ActiveScene };
 
 		// Loaded at the start of the next frame
-		public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
 		public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(EngineHost.SceneName(sceneBuildIndex));
-		public static AsyncOperation LoadSceneAsync(string sceneName) => EngineHost.Queue(new AsyncOperation(), () => EngineHost.LoadScene(sceneName));
+		public static AsyncOperation LoadSceneAsync(string sceneName) => EngineHost.Queue(() => EngineHost.LoadScene(sceneName));
 	}
 }

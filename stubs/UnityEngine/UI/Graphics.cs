@@ -9,8 +9,8 @@ namespace UnityEngine.UI
 		public Material material;
 
 		// The fades tween only what is drawn, and nothing is drawn here: color stays as it is.
-		public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { }
-		public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
+		public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { }
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -20,10 +20,10 @@ namespace UnityEngine.UI
 		const float kLineHeight = 16f;	// one line of the default 14-point font
 
 		[SerializeField] string m_Text = "";
-		public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
+		public string text { get => m_Text; set => m_Text = value ?? ""; }
 
 		// No font is laid out: the height is the number of lines times one line's height.
-		public virtual float preferredHeight => m_Text.Length == 0 ? 0 : m_Text.Split('\n').Length * kLineHeight;
+		public float preferredHeight => m_Text.Length == 0 ? 0 : m_Text.Split('\n').Length * kLineHeight;
 	}
 
 	public class Image : MaskableGraphic

@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 	// Nothing is laid out or scrolled here: these hold the values their users set and read.
 	public class ScrollRect : UIBehaviour
 	{
-		public bool horizontal = true;
 		public bool vertical = true;
 		public Vector2 normalizedPosition = new Vector2(0f, 1f);	// top left
 	}

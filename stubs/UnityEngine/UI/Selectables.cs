@@ -20,7 +20,6 @@ namespace UnityEngine.UI
 				if (m_Image == null) m_Image = gameObject.AddComponent<Image>();
 				return m_Image;
 			}
-			set => m_Image = value;
 		}
 	}
 
@@ -111,8 +110,6 @@ namespace UnityEngine.UI
 		public class OptionData
 		{
 			public string text;
-			public OptionData() { }
-			public OptionData(string text) { this.text = text; }
 		}
 
 		[Serializable] public class DropdownEvent : UnityEvent<int> { }
