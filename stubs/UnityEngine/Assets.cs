@@ -23,10 +23,8 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Rect rect { get; private set; } = new Rect(0, 0, 64, 64);
-		public Texture2D texture { get; private set; }
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-			new Sprite { texture = texture, rect = rect, m_Name = texture?.name ?? "" };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect, m_Name = texture?.name ?? "" };
 	}
 
 	public class AudioClip : Object

@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		internal class Invoker { public MonoBehaviour owner; public string method; public double due; public float rate; }
 
-		const BindingFlags kAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		internal const BindingFlags kAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		const double kEpsilon = 1e-6;
 
 		internal static readonly List<GameObject> s_Roots = new List<GameObject>();		// root objects of the loaded scenes

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	internal static class Serial
 	{
-		const BindingFlags kAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		const int kArrayPlaceholders = 8;
 		static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 
@@ -18,7 +17,7 @@ namespace UnityEngine
 			if (s_Fields.TryGetValue(type, out FieldInfo[] found)) return found;
 			var list = new List<FieldInfo>();
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(kAll))
+				foreach (FieldInfo f in t.GetFields(Life.kAll))
 					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && !Skipped(f.FieldType))
 						list.Add(f);
 			return s_Fields[type] = list.ToArray();
