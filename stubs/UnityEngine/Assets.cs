@@ -54,7 +54,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 		static readonly string[] kTextExtensions = { "", ".txt", ".csv", ".json", ".bytes" };
 
-		// What src loads without a type is a prefab
+		// Without a type: a prefab, as everything the game loads so
 		public static Object Load(string path) => Load(path, typeof(GameObject));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 

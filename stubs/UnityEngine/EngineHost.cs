@@ -50,7 +50,6 @@ namespace UnityEngine
 			finally { Life.EndBuild(); }
 		}
 
-		// An operation done at the start of the next frame
 		internal static AsyncOperation Queue(Action action)
 		{
 			var op = new AsyncOperation { m_Action = action };

@@ -5,7 +5,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		string id { get; }
 		string userName { get; }
-		bool authenticated { get; }
 	}
 }
 
