@@ -12,6 +12,7 @@ using UnityEngine.SceneManagement;
 public static class Program
 {
 	public static GameServer.Server Server;
+	static CountingWriter s_out;
 
 	// Sets the folders, starts the server stand-in and registers the scenes: what a test does too.
 	public static void Boot(string prefsFolder, string serverSave)
@@ -67,16 +68,15 @@ public static class Program
 	}
 
 	// Runs frames until the game waits for the player: no log line for two seconds of game time.
-	public static void Settle(float maxSeconds = 120f)
+	static void Settle()
 	{
-		var counter = Console.Out as CountingWriter ?? new CountingWriter(Console.Out);
-		Console.SetOut(counter);
+		if (s_out == null) Console.SetOut(s_out = new CountingWriter(Console.Out));
 		float quietSince = Time.time, start = Time.time;
-		long seen = counter.Lines;
-		while (!EngineHost.QuitRequested && Time.time - start < maxSeconds && Time.time - quietSince < 2f)
+		long seen = s_out.Lines;
+		while (!EngineHost.QuitRequested && Time.time - start < 120f && Time.time - quietSince < 2f)
 		{
 			EngineHost.Frame();
-			if (counter.Lines != seen) { seen = counter.Lines; quietSince = Time.time; }
+			if (s_out.Lines != seen) { seen = s_out.Lines; quietSince = Time.time; }
 		}
 	}
 
@@ -100,7 +100,7 @@ public static class Program
 		else ((Text)target).text = text;
 	}
 
-	public static void Screen()
+	static void Screen()
 	{
 		Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
 		foreach (string rootName in new[] { "Canvas_window", "Reward_root" })

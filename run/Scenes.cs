@@ -13,7 +13,7 @@ public static class Scenes
 		EngineHost.RegisterScene("scLogo", () => { GameRoot(); Root("Logo", typeof(Logo)); Root("StoreIapManager", typeof(StoreIAPManager)); Windows(); });
 		Scene("scLobby", typeof(Lobby), "PStore_root", "IapSample", "DeckWindow");
 		Scene("scStore", typeof(Store), "IapSample");
-		Scene("scHeroManager", typeof(HeroManager), "DeckWindow", "HeroDetail");
+		Scene("scHeroManager", typeof(HeroManager), "DeckWindow");
 		Scene("scInventory", typeof(InventoryScene), "InventoryWindow", "InventoryItemWindow", "InventoryItemInfo");
 		Scene("scLetter", typeof(LetterScene), "MessageScrollList");
 		Scene("scFriend", typeof(FriendScene), "FriendCurScrollList", "FriendReqScrollList", "FriendRecScrollList");
@@ -52,9 +52,9 @@ public static class Scenes
 			{
 				if (s == "DeckWindow") DeckWindowRoot(go.GetComponent(main));
 				else if (main.Assembly.GetType(s) != null) Root(s, main.Assembly.GetType(s));
-				else if (s == "HeroDetail") HeroDetail(go);
 				else Root(s);
 			}
+			if (main == typeof(HeroManager)) HeroDetail(go);
 			if (main == typeof(Lobby)) LobbyPopups(go.GetComponent<Lobby>());
 			if (main == typeof(WorldMap)) WorldMapPages(go);
 			if (main == typeof(ResultScene)) ResultWindows(go.GetComponent<ResultScene>());
@@ -69,12 +69,12 @@ public static class Scenes
 	// same duel panel.
 	static void PvpPanels(PvpMain main)
 	{
-		main.kPvpInit = Child(main.gameObject, "PvpInit", typeof(PvpInit)).GetComponent<PvpInit>();
-		PvpRank rank = main.kPvpInit.kPvpRank = Child(main.kPvpInit.gameObject, "PvpRank", typeof(PvpRank)).GetComponent<PvpRank>();
-		rank.kRankScroll = Child(rank.gameObject, "RankScrollList", typeof(RankScrollList)).GetComponent<RankScrollList>();
+		main.kPvpInit = Child<PvpInit>(main);
+		PvpRank rank = main.kPvpInit.kPvpRank = Child<PvpRank>(main.kPvpInit);
+		rank.kRankScroll = Child<RankScrollList>(rank);
 		rank.gameObject.SetActive(false);
-		PvpBattle battle = main.kPvpBattle = Child(main.gameObject, "PvpBattle", typeof(PvpBattle)).GetComponent<PvpBattle>();
-		battle.kPvpShop = Child(battle.gameObject, "PvpShop", typeof(PvpShop)).GetComponent<PvpShop>();
+		PvpBattle battle = main.kPvpBattle = Child<PvpBattle>(main);
+		battle.kPvpShop = Child<PvpShop>(battle);
 		battle.kPvpShop.kPvpBattle = battle;
 		battle.kPvpShop.gameObject.SetActive(false);
 		battle.gameObject.SetActive(false);
@@ -98,21 +98,20 @@ public static class Scenes
 		}
 	}
 
-	// The result's windows, closed until ResultScene opens the one for the outcome; its deck window is the scene's.
+	// The result's windows, closed until ResultScene opens the one for the outcome.
 	static void ResultWindows(ResultScene result)
 	{
 		result.winResultWindowObj = Child(result.gameObject, "ResultWindowWin", typeof(ResultWindowWin));
 		result.defeatResultWindowObj = Child(result.gameObject, "ResultWindowDefeat", typeof(ResultWindowDefeat));
 		result.raidResultWindowObj = Child(result.gameObject, "ResultRaid", typeof(ResultRaid));
 		foreach (GameObject w in new[] { result.winResultWindowObj, result.defeatResultWindowObj, result.raidResultWindowObj }) w.SetActive(false);
-		result.deckWindowObj = GameObject.Find("DeckWindow");
 	}
 
 	// The dark area's day list and the ready window it opens, one window as the scene wires it.
 	static void DarkAreaWindows(DarkArea area)
 	{
-		area.selectDungeonWindow = Child(area.gameObject, "SelectDungeonWindow", typeof(SelectDungeonWindow)).GetComponent<SelectDungeonWindow>();
-		area.readyDungeonWindow = Child(area.gameObject, "ReadyDungeonWindow", typeof(ReadyDungeonWindow)).GetComponent<ReadyDungeonWindow>();
+		area.selectDungeonWindow = Child<SelectDungeonWindow>(area);
+		area.readyDungeonWindow = Child<ReadyDungeonWindow>(area);
 		area.selectDungeonWindow.readyDungeonWindow = area.readyDungeonWindow;
 	}
 
@@ -120,15 +119,15 @@ public static class Scenes
 	// the rank panel with its list and the store closed.
 	static void TowerPanels(Tower tower)
 	{
-		tower.kTowerSelect = Child(tower.gameObject, "TowerSelect", typeof(TowerSelect)).GetComponent<TowerSelect>();
+		tower.kTowerSelect = Child<TowerSelect>(tower);
 		tower.kTowerSelect.boss_slot_1 = Child(tower.kTowerSelect.gameObject, "boss_slot_1");
 		foreach (int m in new[] { 10001, 20001, 30001, 40001, 50001 })
 			Child(tower.kTowerSelect.boss_slot_1.gameObject, "slot_" + m, typeof(TowerSlot)).GetComponent<TowerSlot>().mission_index = m;
-		tower.kTowerMain = Child(tower.gameObject, "TowerMain", typeof(TowerMain)).GetComponent<TowerMain>();
-		tower.kTowerMain.kTowerDetail = Child(tower.kTowerMain.gameObject, "TowerDetail", typeof(TowerDetail)).GetComponent<TowerDetail>();
-		tower.kTowerRank = Child(tower.gameObject, "TowerRank", typeof(TowerRank)).GetComponent<TowerRank>();
-		tower.kTowerRank.kRankScroll = Child(tower.kTowerRank.gameObject, "RankScrollList", typeof(RankScrollList)).GetComponent<RankScrollList>();
-		tower.kTowerStore = Child(tower.gameObject, "TowerStore", typeof(TowerStore)).GetComponent<TowerStore>();
+		tower.kTowerMain = Child<TowerMain>(tower);
+		tower.kTowerMain.kTowerDetail = Child<TowerDetail>(tower.kTowerMain);
+		tower.kTowerRank = Child<TowerRank>(tower);
+		tower.kTowerRank.kRankScroll = Child<RankScrollList>(tower.kTowerRank);
+		tower.kTowerStore = Child<TowerStore>(tower);
 		foreach (Component c in new Component[] { tower.kTowerMain, tower.kTowerRank, tower.kTowerStore }) c.gameObject.SetActive(false);
 	}
 
@@ -143,8 +142,8 @@ public static class Scenes
 			Child(raid.boss_slot_1.gameObject, "slot_1000" + m, typeof(RaidBossSlot)).GetComponent<RaidBossSlot>().mission_index = 10000 + m;
 			Child(raid.boss_slot_2.gameObject, "slot_2000" + m, typeof(RaidBossSlot)).GetComponent<RaidBossSlot>().mission_index = 20000 + m;
 		}
-		raid.kRaidFriend = Child(raid.gameObject, "RaidFriend", typeof(RaidFriend)).GetComponent<RaidFriend>();
-		raid.kRaidFriend.kRaidFriendScrollList = Child(raid.kRaidFriend.gameObject, "RaidFriendScrollList", typeof(RaidFriendScrollList)).GetComponent<RaidFriendScrollList>();
+		raid.kRaidFriend = Child<RaidFriend>(raid);
+		raid.kRaidFriend.kRaidFriendScrollList = Child<RaidFriendScrollList>(raid.kRaidFriend);
 	}
 
 	// scHeroManager's list and detail view: the left windows in LeftSideType order, the right ones in RightSideType
@@ -248,6 +247,12 @@ public static class Scenes
 		calendar.grid_obj = Child(calendar.gameObject, "grid");
 		for (int i = 1; i <= 28; i++) Child(calendar.grid_obj, "day" + i, typeof(AttendanceRewardBtn));
 		lobby.popupNode = popup;
+	}
+
+	// A child named after its component T
+	static T Child<T>(Component parent) where T : Component
+	{
+		return Child(parent.gameObject, typeof(T).Name, typeof(T)).GetComponent<T>();
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)

@@ -13,9 +13,9 @@ namespace GameServer
 		public class Hero { public int heroIdx, level_cur = 1, star = 1, exp_cur, skill_1_level = 1, skill_2_level = 1; }
 		public class Deck { public long uid; public int deckType, deckSlot, heroIdx; }
 		public class Item { public long item_uid; public int item_index, item_count, level_cur, enchantNum, exp_cur, equipSlot, equipHeroIdx; }
-		public class Mission { public int mission_index, mission_type, clear_count, star_count; }
+		public class Mission { public int mission_index, clear_count, star_count; }
 		public class Achieve { public int index, value_max, value_cur, reward_ok; public string sRequest_time; }
-		public class Mail { public long uid; public int from_uid, reward_index, reward_count, reward_star, reward_level; public string text, regist_time; }
+		public class Mail { public long uid; public int from_uid, reward_index, reward_count; public string text, regist_time; }
 
 		public string user_id, nickname, market_id = string.Empty;
 		public int uid;
@@ -47,7 +47,7 @@ namespace GameServer
 		public List<int> friend_reqs = new List<int>();
 
 		public int raid_count, raid_mission, raid_progress, raid_friend;
-		public int pvp_point, pvp_count, pvp_win, pvp_lose, pvp_wins, pvp_bonus;
+		public int pvp_point, pvp_count, pvp_win, pvp_lose, pvp_wins;
 
 		// pstore index → times bought; coupon codes used
 		public Dictionary<int, int> pstore_bought = new Dictionary<int, int>();
@@ -111,13 +111,13 @@ namespace GameServer
 
 		public string Str(Deck d) { return string.Join("@", d.uid, uid, d.deckType, d.deckSlot, d.heroIdx, 0); }
 
-		public string Str(Mission m) { return string.Join("@", m.mission_index, m.mission_type, m.clear_count, m.star_count); }
+		public string Str(Mission m) { return string.Join("@", m.mission_index, m.mission_index / 10000, m.clear_count, m.star_count); }
 
 		public string Str(Achieve a) { return string.Join("@", uid, a.index, a.value_max, a.value_cur, a.reward_ok, a.sRequest_time); }
 
 		public string Str(Mail m)
 		{
-			return string.Join("@", m.uid, uid, m.from_uid, m.text, m.reward_index, m.reward_count, m.reward_star, m.reward_level, m.regist_time);
+			return string.Join("@", m.uid, uid, m.from_uid, m.text, m.reward_index, m.reward_count, 0, 0, m.regist_time);
 		}
 
 		/// <summary>"count\tentry\t...\t", the game's list form.</summary>
@@ -132,7 +132,6 @@ namespace GameServer
 		public string HeroList() { return List(heroes.Select(Str)); }
 		public string ItemList() { return List(items.Select(Str)); }
 		public string MailList() { return List(mails.Select(Str)); }
-		public string FriendList(IEnumerable<Account> list) { return List(list.Select(a => a.FriendInfo())); }
 
 		/// <summary>The player blob (MyPlayer.SetString_player).</summary>
 		public string Blob()

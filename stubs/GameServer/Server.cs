@@ -97,8 +97,8 @@ namespace GameServer
 				{ 53, (p, a, q, r) => Ranks(a, b => b.tower_point, r) },
 				{ 54, (p, a, q, r) => Accounts.ForEach(b => b.tower_point = 0) },
 				{ 55, TowerStoreBuy },
-				{ 56, (p, a, q, r) => Event(a, 39, a.FriendList(Friends(a.friends))) },
-				{ 57, (p, a, q, r) => Event(a, 40, a.FriendList(Friends(a.friend_reqs))) },
+				{ 56, (p, a, q, r) => FriendEvent(a, 39) },
+				{ 57, (p, a, q, r) => FriendEvent(a, 40) },
 				{ 58, FriendRecommendList },
 				{ 59, FriendSearch },
 				{ 60, FriendRequest },
@@ -158,12 +158,9 @@ namespace GameServer
 		{
 			PeerHosts.Close(MasterAddress);
 			PeerHosts.Close(GameAddress);
-			lock (this)
-			{
-				foreach (PhotonPeer p in m_sessions.Keys)
-					p.DisconnectByServer();
-				m_sessions.Clear();
-			}
+			foreach (PhotonPeer p in m_sessions.Keys)
+				p.DisconnectByServer();
+			m_sessions.Clear();
 		}
 
 		public Account FindAccount(string nickname)
@@ -174,37 +171,34 @@ namespace GameServer
 		#region IPeerHost
 		public void OnConnect(PhotonPeer peer)
 		{
-			lock (this) m_sessions[peer] = null;
+			m_sessions[peer] = null;
 		}
 
 		public void OnDisconnect(PhotonPeer peer)
 		{
-			lock (this) m_sessions.Remove(peer);
+			m_sessions.Remove(peer);
 		}
 
 		public void OnOperationRequest(PhotonPeer peer, OperationRequest request)
 		{
 			OperationResponse res = new OperationResponse { OperationCode = request.OperationCode };
-			lock (this)
+			Account a;
+			m_sessions.TryGetValue(peer, out a);
+			if (request.OperationCode == OperationCode.JoinGame)
 			{
-				Account a;
-				m_sessions.TryGetValue(peer, out a);
-				if (request.OperationCode == OperationCode.JoinGame)
-				{
-					// the master names the game server; the game server puts the player in the room
-					if (peer.ServerAddress == MasterAddress)
-						res.Parameters[ParameterCode.Address] = GameAddress;
-					else
-					{
-						res.Parameters[ParameterCode.ActorNr] = 1;
-						res.Parameters[ParameterCode.RoomName] = request.Parameters[ParameterCode.RoomName];
-					}
-				}
+				// the master names the game server; the game server puts the player in the room
+				if (peer.ServerAddress == MasterAddress)
+					res.Parameters[ParameterCode.Address] = GameAddress;
 				else
-					Dispatch(peer, a, request.OperationCode, request.Parameters, res.Parameters);
-				if (m_save != null)
-					File.WriteAllText(m_save, JsonSerializer.Serialize(Accounts, s_json));
+				{
+					res.Parameters[ParameterCode.ActorNr] = 1;
+					res.Parameters[ParameterCode.RoomName] = request.Parameters[ParameterCode.RoomName];
+				}
 			}
+			else
+				Dispatch(peer, a, request.OperationCode, request.Parameters, res.Parameters);
+			if (m_save != null)
+				File.WriteAllText(m_save, JsonSerializer.Serialize(Accounts, s_json));
 			peer.SendOperationResponse(res);
 		}
 		#endregion
@@ -306,6 +300,12 @@ namespace GameServer
 			return uids.Select(ByUid).Where(b => b != null);
 		}
 
+		/// <summary>Event 39 (friends) or 40 (friend requests) with a's list.</summary>
+		void FriendEvent(Account a, byte code)
+		{
+			Event(a, code, Account.List(Friends(code == 39 ? a.friends : a.friend_reqs).Select(b => b.FriendInfo())));
+		}
+
 		Account.Hero NewHero(int heroIdx, int star, int level)
 		{
 			int s = Table.Int(m_heroInfo.Row(heroIdx), 5);
@@ -397,18 +397,21 @@ namespace GameServer
 			r[2] = list.IndexOf(a) + 1;
 		}
 
+		// point, count, win, lose, wins, bonus (none)
 		static string PvpInfo(Account a)
 		{
-			return string.Join("\t", a.pvp_point, a.pvp_count, a.pvp_win, a.pvp_lose, a.pvp_wins, a.pvp_bonus) + "\t";
+			return string.Join("\t", a.pvp_point, a.pvp_count, a.pvp_win, a.pvp_lose, a.pvp_wins, 0) + "\t";
 		}
 
-		Account.Mail NewMail(int from, string text, int index, int count)
+		/// <summary>Mails b (from a; the admin tool when null); b's clients get the new list.</summary>
+		void SendMail(Account a, Account b, string text, int index, int count)
 		{
-			return new Account.Mail
+			b.mails.Add(new Account.Mail
 			{
-				uid = ++m_serial, from_uid = from, reward_index = index, reward_count = count, regist_time = Account.Time(Now()),
+				uid = ++m_serial, from_uid = a != null ? a.uid : 0, reward_index = index, reward_count = count, regist_time = Account.Time(Now()),
 				text = text.Replace('@', ' ').Replace('\t', ' ').Replace('\n', ' '),
-			};
+			});
+			Event(b, 38, b.MailList());
 		}
 		#endregion
 
@@ -685,7 +688,7 @@ namespace GameServer
 			int idx = I(q, 1);
 			Account.Mission m = a.missions.Find(x => x.mission_index == idx);
 			if (m == null)
-				a.missions.Add(m = new Account.Mission { mission_index = idx, mission_type = idx / 10000 });
+				a.missions.Add(m = new Account.Mission { mission_index = idx });
 			if (S(q, 2) == "win")
 			{
 				m.clear_count++;
@@ -803,7 +806,7 @@ namespace GameServer
 				Account.Mail m = a.mails.Find(x => x.uid.ToString() == uid);
 				if (m == null)
 					continue;
-				flags |= Grant(a, m.reward_index, m.reward_count, m.reward_star, m.reward_level);
+				flags |= Grant(a, m.reward_index, m.reward_count, 0, 0);
 				a.mails.Remove(m);
 				done.Add(uid);
 			}
@@ -817,20 +820,14 @@ namespace GameServer
 			if (b == null)
 				Fail(r, "no such player");
 			else
-			{
-				b.mails.Add(NewMail(a != null ? a.uid : 0, S(q, 2), I(q, 3), I(q, 4)));
-				Event(b, 38, b.MailList());
-			}
+				SendMail(a, b, S(q, 2), I(q, 3), I(q, 4));
 			r[2] = S(q, 1);
 		}
 
 		void MessageSendAll(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r)
 		{
 			foreach (Account b in Accounts)
-			{
-				b.mails.Add(NewMail(a != null ? a.uid : 0, S(q, 1), I(q, 2), I(q, 3)));
-				Event(b, 38, b.MailList());
-			}
+				SendMail(a, b, S(q, 1), I(q, 2), I(q, 3));
 		}
 
 		void AchieveValueAdd(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r)
@@ -891,7 +888,7 @@ namespace GameServer
 			}
 			if (!b.friend_reqs.Contains(a.uid))
 				b.friend_reqs.Add(a.uid);
-			Event(b, 40, b.FriendList(Friends(b.friend_reqs)));
+			FriendEvent(b, 40);
 			r[1] = b.uid;
 		}
 
@@ -906,10 +903,10 @@ namespace GameServer
 				a.friends.Add(uid);
 				b.friends.Add(a.uid);
 				b.friend_reqs.Remove(a.uid);
-				Event(b, 39, b.FriendList(Friends(b.friends)));
+				FriendEvent(b, 39);
 			}
-			Event(a, 39, a.FriendList(Friends(a.friends)));
-			Event(a, 40, a.FriendList(Friends(a.friend_reqs)));
+			FriendEvent(a, 39);
+			FriendEvent(a, 40);
 			r[1] = uid;
 		}
 
@@ -921,9 +918,9 @@ namespace GameServer
 			if (b != null)
 			{
 				b.friends.Remove(a.uid);
-				Event(b, 39, b.FriendList(Friends(b.friends)));
+				FriendEvent(b, 39);
 			}
-			Event(a, 39, a.FriendList(Friends(a.friends)));
+			FriendEvent(a, 39);
 			r[1] = uid;
 		}
 		#endregion

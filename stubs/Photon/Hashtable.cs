@@ -6,10 +6,6 @@ namespace ExitGames.Client.Photon
 	/// <summary>Photon's key/value table; reading a missing key gives null.</summary>
 	public class Hashtable : Dictionary<object, object>
 	{
-		public Hashtable() { }
-
-		public Hashtable(int x) : base(x) { }
-
 		public new object this[object key]
 		{
 			get { object v; return TryGetValue(key, out v) ? v : null; }

@@ -37,36 +37,18 @@ namespace ExitGames.Client.Photon.LoadBalancing
 		}
 	}
 
+	// MyPlayer and MyRoom read nothing of their bases
 	public class Player
 	{
-		public string NickName;
-		public int ID;
-		public bool IsLocal;
-		public Hashtable CustomProperties;
-
-		public Player(string nickName, int actorID, bool isLocal, Hashtable actorProperties)
-		{
-			NickName = nickName;
-			ID = actorID;
-			IsLocal = isLocal;
-			CustomProperties = actorProperties ?? new Hashtable();
-		}
+		public Player(string nickName, int actorID, bool isLocal, Hashtable actorProperties) { }
 	}
 
 	public class RoomOptions
 	{
-		public byte MaxPlayers;
 	}
 
 	public class Room
 	{
-		public string Name;
-		public byte MaxPlayers;
-
-		protected internal Room(string roomName, RoomOptions opt)
-		{
-			Name = roomName;
-			MaxPlayers = opt != null ? opt.MaxPlayers : (byte)0;
-		}
+		protected internal Room(string roomName, RoomOptions opt) { }
 	}
 }

@@ -10,15 +10,7 @@ namespace ExitGames.Client.Photon
 	{
 		ExceptionOnConnect = 1023,
 		Connect = 1024,
-		Disconnect = 1025,
 		DisconnectByServer = 2041,
-	}
-
-	public enum PeerStateValue : byte
-	{
-		Disconnected = 0,
-		Connecting = 1,
-		Connected = 3,
 	}
 
 	public interface IPhotonPeerListener
@@ -61,14 +53,14 @@ namespace ExitGames.Client.Photon
 	{
 		static readonly Dictionary<string, IPeerHost> s_hosts = new Dictionary<string, IPeerHost>();
 
-		public static void Listen(string address, IPeerHost host) { lock (s_hosts) s_hosts[address] = host; }
+		public static void Listen(string address, IPeerHost host) { s_hosts[address] = host; }
 
-		public static void Close(string address) { lock (s_hosts) s_hosts.Remove(address); }
+		public static void Close(string address) { s_hosts.Remove(address); }
 
 		public static IPeerHost Find(string address)
 		{
 			IPeerHost host;
-			lock (s_hosts) return address != null && s_hosts.TryGetValue(address, out host) ? host : null;
+			return address != null && s_hosts.TryGetValue(address, out host) ? host : null;
 		}
 	}
 
@@ -80,7 +72,6 @@ namespace ExitGames.Client.Photon
 		int m_generation;
 
 		public string ServerAddress { get; private set; }
-		public PeerStateValue PeerState { get; private set; }
 
 		public PhotonPeer(IPhotonPeerListener listener)
 		{
@@ -88,43 +79,36 @@ namespace ExitGames.Client.Photon
 		}
 
 		/// <summary>Starts connecting; the outcome comes as a status change on a later Service().</summary>
-		public virtual bool Connect(string serverAddress, string applicationName)
+		public bool Connect(string serverAddress, string applicationName)
 		{
 			Disconnect();
 			ServerAddress = serverAddress;
-			PeerState = PeerStateValue.Connecting;
 			m_host = PeerHosts.Find(serverAddress);
 			if (m_host == null)
 			{
-				Post(() => { PeerState = PeerStateValue.Disconnected; m_listener.OnStatusChanged(StatusCode.ExceptionOnConnect); });
+				Post(() => m_listener.OnStatusChanged(StatusCode.ExceptionOnConnect));
 				return true;
 			}
-			PeerState = PeerStateValue.Connected;
 			m_host.OnConnect(this);
 			Post(() => m_listener.OnStatusChanged(StatusCode.Connect));
 			return true;
 		}
 
 		/// <summary>Closes the connection at once; what was still queued is dropped.</summary>
-		public virtual void Disconnect()
+		public void Disconnect()
 		{
 			IPeerHost host = m_host;
 			m_host = null;
-			PeerState = PeerStateValue.Disconnected;
 			m_generation++;
-			lock (m_queue) m_queue.Clear();
+			m_queue.Clear();
 			if (host != null) host.OnDisconnect(this);
 		}
 
 		/// <summary>Hands on what was queued before this call (the rest, if it disconnects).</summary>
-		public virtual void Service()
+		public void Service()
 		{
-			Action[] list;
-			lock (m_queue)
-			{
-				list = m_queue.ToArray();
-				m_queue.Clear();
-			}
+			Action[] list = m_queue.ToArray();
+			m_queue.Clear();
 			int generation = m_generation;
 			foreach (Action a in list)
 			{
@@ -134,12 +118,11 @@ namespace ExitGames.Client.Photon
 			}
 		}
 
-		public virtual bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
+		public bool OpCustom(byte customOpCode, Dictionary<byte, object> customOpParameters, bool sendReliable)
 		{
-			IPeerHost host = m_host;
-			if (host == null || PeerState != PeerStateValue.Connected)
+			if (m_host == null)
 				return false;
-			host.OnOperationRequest(this, new OperationRequest { OperationCode = customOpCode, Parameters = customOpParameters ?? new Dictionary<byte, object>() });
+			m_host.OnOperationRequest(this, new OperationRequest { OperationCode = customOpCode, Parameters = customOpParameters ?? new Dictionary<byte, object>() });
 			return true;
 		}
 
@@ -155,12 +138,12 @@ namespace ExitGames.Client.Photon
 		public void DisconnectByServer()
 		{
 			m_host = null;
-			Post(() => { PeerState = PeerStateValue.Disconnected; m_listener.OnStatusChanged(StatusCode.DisconnectByServer); });
+			Post(() => m_listener.OnStatusChanged(StatusCode.DisconnectByServer));
 		}
 
 		void Post(Action a)
 		{
-			lock (m_queue) m_queue.Enqueue(a);
+			m_queue.Enqueue(a);
 		}
 	}
 }

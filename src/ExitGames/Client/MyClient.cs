@@ -16,7 +16,6 @@ namespace ExitGames.Client
 		public delegate void CallbackFunction(Hashtable data);
 
 		public string AppId;
-		public string AppVersion;
 
 		public string MasterServerAddress = string.Empty;
 		public string GameServerAddress = string.Empty;
@@ -45,7 +44,6 @@ namespace ExitGames.Client
 		public MyClient(string _appId, string _gameVersion)
 		{
 			AppId = _appId;
-			AppVersion = _gameVersion;
 
 			loadBalancingPeer = new LoadBalancingPeer(this);
 
@@ -80,7 +78,7 @@ namespace ExitGames.Client
 
 			LocalRoom = null;
 			State = ClientState.Disconnected;
-			lock (m_callbacks) m_callbacks.Clear();
+			m_callbacks.Clear();
 		}
 
 		public void UpdateLoop()
@@ -102,20 +100,15 @@ namespace ExitGames.Client
 			foreach (KeyValuePair<object, object> kv in _data)
 				_param[Convert.ToByte(kv.Key)] = kv.Value;
 
-			byte _op = (byte)_code;
-			Queue<CallbackFunction> kQueue;
-			lock (m_callbacks)
-			{
-				if (!m_callbacks.TryGetValue(_op, out kQueue))
-					m_callbacks[_op] = kQueue = new Queue<CallbackFunction>();
-				kQueue.Enqueue(_callback);
-			}
-
 			// 연결이 없으면 버린다
+			byte _op = (byte)_code;
 			if (!loadBalancingPeer.OpCustom(_op, _param, true))
-			{
-				lock (m_callbacks) m_callbacks.Remove(_op);
-			}
+				return;
+
+			Queue<CallbackFunction> kQueue;
+			if (!m_callbacks.TryGetValue(_op, out kQueue))
+				m_callbacks[_op] = kQueue = new Queue<CallbackFunction>();
+			kQueue.Enqueue(_callback);
 		}
 
 
@@ -129,12 +122,9 @@ namespace ExitGames.Client
 			}
 
 			CallbackFunction _callback = null;
-			lock (m_callbacks)
-			{
-				Queue<CallbackFunction> kQueue;
-				if (m_callbacks.TryGetValue(_response.OperationCode, out kQueue) && kQueue.Count > 0)
-					_callback = kQueue.Dequeue();
-			}
+			Queue<CallbackFunction> kQueue;
+			if (m_callbacks.TryGetValue(_response.OperationCode, out kQueue) && kQueue.Count > 0)
+				_callback = kQueue.Dequeue();
 
 			if (_callback != null)
 				_callback(ToHashtable(_response.Parameters));
@@ -150,10 +140,7 @@ namespace ExitGames.Client
 					Server_callback("JoinLobby", null);
 				}
 				else if (State == ClientState.ConnectingToGameserver)
-				{
-					State = ClientState.Joining;
-					loadBalancingPeer.OpJoinOrCreateRoom("room_" + kPlayer.player_uid);
-				}
+					JoinOrCreateRoom();
 				return;
 			}
 
@@ -186,7 +173,7 @@ namespace ExitGames.Client
 				GameServerAddress = GameServerAddress_custom != string.Empty ? GameServerAddress_custom : GameServerAddress_org;
 
 				loadBalancingPeer.Disconnect();
-				lock (m_callbacks) m_callbacks.Clear();
+				m_callbacks.Clear();
 				State = ClientState.ConnectingToGameserver;
 				loadBalancingPeer.Connect(GameServerAddress, AppId);
 				return;
