@@ -29,8 +29,6 @@ namespace ExitGames.Client.Photon
 	public class OperationResponse
 	{
 		public byte OperationCode;
-		public short ReturnCode;
-		public string DebugMessage;
 		public Dictionary<byte, object> Parameters = new Dictionary<byte, object>();
 	}
 
@@ -81,7 +79,6 @@ namespace ExitGames.Client.Photon
 		/// <summary>Starts connecting; the outcome comes as a status change on a later Service().</summary>
 		public bool Connect(string serverAddress, string applicationName)
 		{
-			Disconnect();
 			ServerAddress = serverAddress;
 			m_host = PeerHosts.Find(serverAddress);
 			if (m_host == null)
@@ -104,7 +101,7 @@ namespace ExitGames.Client.Photon
 			if (host != null) host.OnDisconnect(this);
 		}
 
-		/// <summary>Hands on what was queued before this call (the rest, if it disconnects).</summary>
+		/// <summary>Hands on what was queued before this call; a disconnect drops the rest.</summary>
 		public void Service()
 		{
 			Action[] list = m_queue.ToArray();
@@ -122,7 +119,7 @@ namespace ExitGames.Client.Photon
 		{
 			if (m_host == null)
 				return false;
-			m_host.OnOperationRequest(this, new OperationRequest { OperationCode = customOpCode, Parameters = customOpParameters ?? new Dictionary<byte, object>() });
+			m_host.OnOperationRequest(this, new OperationRequest { OperationCode = customOpCode, Parameters = customOpParameters });
 			return true;
 		}
 

@@ -159,13 +159,6 @@ namespace ExitGames.Client
 
 		void OnJoinGame(OperationResponse _response)
 		{
-			if (_response.ReturnCode != 0)
-			{
-				Disconnect();
-				Server_callback("Disconnect", _response.DebugMessage);
-				return;
-			}
-
 			// 마스터: 게임 서버로 이동
 			if (_response.Parameters.ContainsKey(ParameterCode.Address))
 			{
