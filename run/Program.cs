@@ -116,8 +116,7 @@ public static class Program
 
 	static Component Find(string component)
 	{
-		System.Type type = typeof(CGame).Assembly.GetType(component) ?? typeof(GameObject).Assembly.GetType(component);
-		return (Component)UnityEngine.Object.FindObjectOfType(type);
+		return (Component)UnityEngine.Object.FindObjectOfType(typeof(CGame).Assembly.GetType(component));
 	}
 
 	static string FindRoot()

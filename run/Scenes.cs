@@ -92,7 +92,7 @@ public static class Scenes
 		map.scrollMap.contentFrameObj = Child(map.scrollMap.gameObject, "content");
 		for (int r = 1; r <= 7; r++)
 		{
-			GameObject page = Child(map.scrollMap.contentFrameObj.gameObject, "region_" + r, typeof(Region), typeof(UnityEngine.UI.Image));
+			GameObject page = Child(map.scrollMap.contentFrameObj.gameObject, "region_" + r, typeof(Region), typeof(Image));
 			GameObject subs = page.GetComponent<Region>().subRegionsObj = Child(page, "subRegions");
 			for (int s = 1; s <= 10; s++) Child(subs, "subRegion_" + s, typeof(SubRegion));
 		}
