@@ -63,21 +63,17 @@ public class AssetBundleManager
     }
 
     /// <summary>
-    /// Null when the bundle is not loaded or lacks the asset; bLogMissing also logs that case.
+    /// Null when the bundle is not loaded or lacks the asset. Every caller passes bLogMissing false.
     /// </summary>
     public static T LoadAsset<T>(string bundleName, string assetName, bool bLogMissing) where T : Object
     {
         AssetBundle bundle;
-        T asset = null;
-        // A bundle never downloaded (the tool scenes read the tables with no download) is the copy shipped in StreamingAssets
+        // A bundle never downloaded (the tool scenes) is the copy in StreamingAssets.
         if (!m_bundles.ContainsKey(bundleName) && !m_downloads.ContainsKey(bundleName))
             m_bundles[bundleName] = AssetBundle.LoadFromFile(Application.streamingAssetsPath + "/" + bundleName);
         if (m_bundles.TryGetValue(bundleName, out bundle) && bundle != null)
-            asset = bundle.LoadAsset<T>(assetName);
-
-        if (asset == null && bLogMissing)
-            Debug.LogWarning("LoadAsset missing: " + bundleName + "/" + assetName);
-        return asset;
+            return bundle.LoadAsset<T>(assetName);
+        return null;
     }
 
     public static Sprite LoadSprite(string bundleName, string assetName)

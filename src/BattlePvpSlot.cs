@@ -61,13 +61,12 @@ public class BattlePvpSlot : MonoBehaviour
 
         int tmpCalcValue = (int)result.calcValue;
 
-        // Attr 1 fire, 2 water, 3 wind, 4 lightning, 5 ground, as PvpBattle numbers them.
         int victimDef = 0;
-        if (attacker.Attr == 1) victimDef = victim.Fire_def;
-        if (attacker.Attr == 2) victimDef = victim.Water_def;
-        if (attacker.Attr == 3) victimDef = victim.Wind_def;
-        if (attacker.Attr == 4) victimDef = victim.Lightning_def;
-        if (attacker.Attr == 5) victimDef = victim.Ground_def;
+        if (attacker.Attr == (int)HeroAttrType.H) victimDef = victim.Fire_def;
+        if (attacker.Attr == (int)HeroAttrType.S) victimDef = victim.Water_def;
+        if (attacker.Attr == (int)HeroAttrType.M) victimDef = victim.Wind_def;
+        if (attacker.Attr == (int)HeroAttrType.G) victimDef = victim.Lightning_def;
+        if (attacker.Attr == (int)HeroAttrType.T) victimDef = victim.Ground_def;
 
         int calcValue = tmpCalcValue - victimDef;
         if (calcValue < 0)

@@ -53,7 +53,6 @@ public class CSVReader
         bool quoted = false;
         bool blank = true;      // 아무것도 없는 줄
 
-        text = (text ?? string.Empty).TrimStart('\uFEFF');
         for (int i = 0; i <= text.Length; i++)
         {
             char c = (i < text.Length) ? text[i] : '\n';

@@ -14,7 +14,7 @@ public class CTimePoint
 
     public void TimePoint_init_client(int _interval, int _cur, int _max, string _time_last)
     {
-        m_interval      = Math.Max(1, _interval);
+        m_interval      = _interval;
         m_point_cur     = _cur;
         m_point_max     = _max;
         m_time_last     = CGameTime.Instance.StringToDate(_time_last);

@@ -17,14 +17,12 @@ public class IapSample : MonoBehaviour
 
     void Payment_ok(string _product_id, string _tid)
     {
-        Debug.Log("IapSample paid : " + _product_id);
         if (kPStore != null) { kPStore.storePurchaseComplete(_product_id, _tid); }
         else if (kStoreWindow != null) { kStoreWindow.storePurchaseComplete(_product_id, _tid); }
     }
 
     void Payment_fail(string _reason)
     {
-        Debug.Log("IapSample failed : " + _reason);
         if (kPStore != null) { kPStore.storePurchaseError(_reason); }
         else if (kStoreWindow != null) { kStoreWindow.storePurchaseError(_reason); }
     }

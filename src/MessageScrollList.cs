@@ -53,7 +53,6 @@ public class MessageScrollList : MonoBehaviour
         {
             MessageScrollItem item = new MessageScrollItem();
             item.uid = p.uid;
-            item.item_index = p.reward_index;
             item.desc = p.text;
             item.time = p.regist_time;
             itemList.Add(item);

@@ -45,8 +45,6 @@ public class NetPlayerInfo
     public int dungeon_cur = 0;
     public int dungeon_max = 0;
 
-    public NetPlayerInfo(){}
-
     // Every field back to its default.
     public void Clear()
     {
