@@ -449,7 +449,7 @@ public class Battle : MonoBehaviour
 
         enemies	= new List<BattleEnemySlot>();
 
-		if( battleMode == 6 )				// fallen hero
+		if( battleMode == 6 )				// 스토리 미션전투
 		{
 			this.sequenceEnemy(1);				// 1 boss
 		}
@@ -541,7 +541,7 @@ public class Battle : MonoBehaviour
 
 		bes.PositionType = positionType;
 
-		if( battleMode == 6 ) 				// boss battle - fallen hero mode
+		if( battleMode == 6 ) 				// boss battle - 스토리 미션전투 mode
 		{
 			bes.hpGageBar.gameObject.SetActive(false);
 			bossGage.gameObject.SetActive(true);

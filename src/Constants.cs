@@ -257,25 +257,6 @@ public enum HeroExpListSequence
     Shard_exp_x4,
 }
 
-public enum HeroInfoSequence
-{
-    idx,
-    name,
-    desc,
-    range_type,
-    hatIcon,
-    race_type,
-    sp_Type,
-    attribute_type,
-    sp_skill_img,
-    icon_image,
-    zen_cost,
-    // Column 3 also holds the full image, and 17 and 18 the English texts.
-    fullImage = 3,
-    name_en = 17,
-    desc_en = 18,
-}
-
 public enum HeroStarSequence
 {
     idx,

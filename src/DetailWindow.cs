@@ -67,7 +67,6 @@ public class DetailWindow : MonoBehaviour
         }
         missionIdx = idx;
 
-        // The stage's own values come from its mission row.
         mission = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.MissionSequence_dic, idx.ToString());
         firstClearRewardIdx = mission[(int)MissionSequence.firstClear_rwd];
         clearRewardIdx = mission[(int)MissionSequence.clear_rwd];

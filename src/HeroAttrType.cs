@@ -1,6 +1,5 @@
 /// <summary>
 /// Hero attribute codes start at 1, so 0 is not a valid attribute.
-/// H fire, S water, M wind, G lightning, T ground (the order of the hero view decorations).
 /// </summary>
 public enum HeroAttrType
 {

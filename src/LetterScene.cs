@@ -89,8 +89,8 @@ public class LetterScene : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Claims a reward. The result string is split on the character DefineKey.Index_09 (a tab). The first
-	/// field is a count N, then N message uids follow. For example, "2\t11\t12" claims uids 11 and
+	/// Claims a reward. The result string is split on the character DefineKey.Index_09. The first
+	/// field is a count N, then N message uids follow. For example, "2|11|12" claims uids 11 and
 	/// 12.
 	/// </summary>
 	void Callback_Rq_MessageReward(ExitGames.Client.Photon.Hashtable _data)

@@ -759,10 +759,9 @@ public class ReadyDungeonWindow : MonoBehaviour
         List<string> rewardList = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.RewardListSequence_dic, clearRewardIdx.ToString());
         for (int i = 0; i < Constants.MaxRewardTurm; i++)
         {
-            // Each reward entry takes a stride of item_idx2 - item_idx1 columns, with the
-            // item id at the start and the amount in the next column. The stride is
-            // 3, so entry i reads its id at 1 +
-            // 3i and its amount at 2 + 3i.
+            // Each reward entry takes a stride of item_idx2 - item_idx1 (3) columns, with the item
+            // id at the start and the amount in the next column, so entry i reads its id at 1 + 3i
+            // and its amount at 2 + 3i.
             int itemIdJumpValue = (int)RewardListSequence.item_idx2 - (int)RewardListSequence.item_idx1;
             string itemIdx = rewardList[(int)RewardListSequence.item_idx1 + (i * itemIdJumpValue)];
             string amount = rewardList[(int)RewardListSequence.item_idx1 + (i * itemIdJumpValue) + 1];

@@ -58,7 +58,7 @@ public class ResultWindowWin : MonoBehaviour {
 		//mission_idx
 		int missionIdx = GlobalSingleton<BattleModeManager>.instance.getMissionIdx();
 
-		// World-map missions get experience, rewards and their quest check here too (Quest_check names their indices).
+		// World-map missions too (Quest_check names their indices).
 		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Scenario
 			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon
 			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
