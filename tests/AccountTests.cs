@@ -51,7 +51,7 @@ public class AccountTests
 		Restart(prefs);
 		GameHost.ToLobby();
 		Assert.True(GameHost.ScreenShows("t2Rita"));
-		Assert.Equal(rita.uid, CGame.Instance.GetPlayer().player_uid);
+		Assert.Equal(rita.uid, GameHost.Net.player_uid);
 	}
 
 	static void Link()
@@ -133,8 +133,8 @@ public class AccountTests
 
 		Assert.NotNull(GameHost.Find<CWindowNotice>());
 		Assert.True(GameHost.ScreenShows("t2 Server restarts soon"));
-		Assert.Equal(eve.coin, CGame.Instance.GetPlayer().kPlayerInfo.coin);
-		Assert.Equal(eve.coin, GlobalSingleton<GameData>.instance.PlayerData.Coin);
+		Assert.Equal(eve.coin, GameHost.Net.kPlayerInfo.coin);
+		Assert.Equal(eve.coin, GameHost.Player.Coin);
 	}
 
 	// J05: the server drops the client; "yes" starts again at the logo and logs in, "no" quits.
@@ -155,7 +155,7 @@ public class AccountTests
 			Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLogo"));
 			GameHost.ToLobby();
 			Assert.True(GameHost.ScreenShows("t2Dan"));
-			Assert.Equal(GameHost.Account("t2Dan").uid, CGame.Instance.GetPlayer().player_uid);
+			Assert.Equal(GameHost.Account("t2Dan").uid, GameHost.Net.player_uid);
 		}
 		GameHost.Tap("CWindowYesNo", "pressedNoBtn");
 		Assert.True(EngineHost.QuitRequested);

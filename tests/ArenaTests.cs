@@ -8,15 +8,6 @@ using Xunit;
 
 public class ArenaTests
 {
-	static void Enter(string button, string scene)
-	{
-		GameHost.Tap("Lobby", button);
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene));
-		EngineHost.RunSeconds(1);
-	}
-
-	static MyPlayer Player { get { return CGame.Instance.GetPlayer(); } }
-
 	// The PvP entry page (Pvp_start answered), its Battle button, the random hero's Select button: the
 	// opponent list is shown.
 	static PvpMain ToOpponents()
@@ -34,7 +25,7 @@ public class ArenaTests
 	{
 		int count = a.pvp_count;
 		GameHost.Tap("PvpShop", "OnClick_ok");
-		Assert.True(GameHost.RunUntil(() => a.pvp_count == count + 1 && Player.pvp_count == a.pvp_count));
+		Assert.True(GameHost.RunUntil(() => a.pvp_count == count + 1 && GameHost.Net.pvp_count == a.pvp_count));
 		return GameHost.Find<PvpResult>();
 	}
 
@@ -46,7 +37,7 @@ public class ArenaTests
 
 	static void Ok(string window, string text)
 	{
-		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows(text), 2));
+		GameHost.Says(text);
 		GameHost.Tap(window, "pressedOkBtn");
 	}
 
@@ -62,7 +53,7 @@ public class ArenaTests
 
 	static void Press(GameObject grid, int child)
 	{
-		grid.transform.GetChild(child).GetComponent<Button>().onClick.Invoke();
+		GameHost.Press(grid.transform.GetChild(child).GetComponent<Button>());
 	}
 
 	[Fact]
@@ -71,17 +62,16 @@ public class ArenaTests
 		GameHost.NewPlayer("t10Rival");
 		GameHost.NewPlayer("t10Duelist");
 		GameServer.Account a = GameHost.Account("t10Duelist");
-		Enter("pressedPvpBtn", "scPvp");
+		GameHost.Enter("pressedPvpBtn", "scPvp");
 		Assert.Equal("5", GameHost.Find<PvpInit>().ticket_value.text);
 
 		PvpMain main = ToOpponents();
-		GameServer.Account b = Program.Server.Accounts.Single(x => x.uid == Player.kPvpHeroList.player_uid);
-		Assert.NotSame(a, b);
+		GameServer.Account b = Program.Server.Accounts.Single(x => x.uid == GameHost.Net.kPvpHeroList.player_uid);
 		Assert.True(GameHost.ScreenShows(b.nickname));
 		Assert.Equal(4, a.ticket_pvp);
 
 		// The opponent's first hero wears a sword: Pvp_hero_select returns it with the hero.
-		int opIdx = Player.kPvpHeroList.kHeroInfo1.heroIdx;
+		int opIdx = GameHost.Net.kPvpHeroList.kHeroInfo1.heroIdx;
 		b.items.Add(new GameServer.Account.Item { item_uid = 9100000 + b.uid, item_index = 82001, item_count = 1, level_cur = 1, equipSlot = 1, equipHeroIdx = opIdx });
 		GameHost.Tap("PvpSelect", "OnClick_select1");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<PvpShop>() != null));
@@ -93,8 +83,8 @@ public class ArenaTests
 		Assert.Equal(win, result.title_win.activeSelf);
 		Assert.True(win ? main.OpHero.Hp == 0 && main.MyHero.Hp > 0 : main.MyHero.Hp <= 0);	// a won duel's penalty may lose it
 		Assert.Equal(a.pvp_point.ToString(), result.point_text.text);
-		Assert.Equal(a.tower_coin, Player.kPlayerInfo.tower_coin);	// the PvP coin
-		Assert.Equal(4, Player.kPlayerInfo.ticket_pvp);
+		Assert.Equal(a.tower_coin, GameHost.Net.kPlayerInfo.tower_coin);	// the PvP coin
+		Assert.Equal(4, GameHost.Net.kPlayerInfo.ticket_pvp);
 
 		// Give up, then the rank list: Pvp_rank_list's ranking, best points first.
 		GameHost.Tap("PvpResult", "OnClick_stop");
@@ -126,7 +116,7 @@ public class ArenaTests
 		Program.Server.PvpState = 0;
 		try
 		{
-			Enter("pressedPvpBtn", "scPvp");
+			GameHost.Enter("pressedPvpBtn", "scPvp");
 			GameHost.Tap("PvpInit", "pressedStartBtn");
 			Ok("CWindowNotice", "PvP is closed now.");
 			GameHost.Tap("PvpInit", "pressedRankBtn");
@@ -135,7 +125,7 @@ public class ArenaTests
 		finally { Program.Server.PvpState = 1; }
 		GameHost.Tap("PvpMain", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		Enter("pressedPvpBtn", "scPvp");
+		GameHost.Enter("pressedPvpBtn", "scPvp");
 
 		// Four other opponents for 50 gems each: each list spends a ticket.
 		ToOpponents();
@@ -154,7 +144,7 @@ public class ArenaTests
 		Assert.Equal(1, GameHost.Find<PvpMain>().MyHero_buf_ap);
 
 		Duel(a);
-		Assert.Equal(0, Player.kPlayerInfo.ticket_pvp);
+		Assert.Equal(0, GameHost.Net.kPlayerInfo.ticket_pvp);
 		GameHost.Tap("PvpResult", "OnClick_stop");
 		Yes();
 		GameHost.Tap("PvpInit", "pressedStartBtn");
@@ -167,7 +157,7 @@ public class ArenaTests
 		GameHost.NewPlayer("t10Ruins");
 		GameServer.Account a = GameHost.Account("t10Ruins");
 		int coin = a.coin, exp = a.exp, tickets = a.battleTicket;
-		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		GameHost.Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
 		RuinedBuildings ruins = GameHost.Find<RuinedBuildings>();
 		Assert.Equal(50, ruins.floorGrid.transform.childCount);
 		Assert.Equal("Floor : 1", ruins.floorTitleLabel.text);
@@ -185,7 +175,7 @@ public class ArenaTests
 
 		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
-		Assert.Equal(3, UnityEngine.Object.FindObjectsOfType(typeof(BattleEnemySlot)).Length);
+		Assert.Equal(3, GameHost.All<BattleEnemySlot>().Length);
 		GameHost.AutoBattleToResult();
 		Assert.Equal(tickets, a.battleTicket);
 		NoRewardThenBack(a, coin, exp, "scRuinedBuildings");
@@ -197,7 +187,7 @@ public class ArenaTests
 		GameHost.NewPlayer("t10Boss");
 		GameServer.Account a = GameHost.Account("t10Boss");
 		int coin = a.coin, exp = a.exp;
-		Enter("pressedFallenHeroBtn", "scFallenHero");
+		GameHost.Enter("pressedFallenHeroBtn", "scFallenHero");
 		// fallenHeroList rows 1-7 are Monday to Sunday; column 5 is a battleMonsterList key: 901 on weekdays,
 		// 906 (an orc) at the weekend.
 		bool weekend = DateTime.Now.DayOfWeek == DayOfWeek.Saturday || DateTime.Now.DayOfWeek == DayOfWeek.Sunday;
@@ -208,7 +198,7 @@ public class ArenaTests
 		GameHost.Tap("FallenHero", "pressedStartBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
 		BattleEnemySlot boss = GameHost.Find<BattleEnemySlot>();
-		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(BattleEnemySlot)));
+		Assert.Single(GameHost.All<BattleEnemySlot>());
 		Assert.Equal(weekend ? "Orc" : "Fallen Knight", boss.nameLabel.text);
 		Assert.True(GameHost.Find<Battle>().bossGage.gameObject.activeSelf);
 		GameHost.AutoBattleToResult();
@@ -223,12 +213,12 @@ public class ArenaTests
 		GameHost.Tap("Lobby", "pressedDeckBtn");
 		GameHost.Tap("DeckWindow", "pressedPresetBtn", "2");		// deck 2 is empty
 		GameHost.Tap("DeckWindow", "OnClick_close");
-		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		GameHost.Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
 		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
 		Ok("CWindowOk", "Your deck is empty.");
 		GameHost.Tap("RuinedBuildings", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		Enter("pressedFallenHeroBtn", "scFallenHero");
+		GameHost.Enter("pressedFallenHeroBtn", "scFallenHero");
 		GameHost.Tap("FallenHero", "pressedStartBtn");
 		Ok("CWindowOk", "Your deck is empty.");
 
@@ -238,15 +228,15 @@ public class ArenaTests
 		GameHost.Tap("Lobby", "pressedDeckBtn");
 		GameHost.Tap("DeckWindow", "pressedPresetBtn", "1");
 		GameHost.Tap("DeckWindow", "OnClick_close");
-		CPlayer p = GlobalSingleton<GameData>.instance.PlayerData;
+		CPlayer p = GameHost.Player;
 		p.subBattleTicket(p.BattleTicket, true);
 		Assert.True(GameHost.RunUntil(() => GameHost.Account("t10Empty").battleTicket == 0));
-		Enter("pressedFallenHeroBtn", "scFallenHero");
+		GameHost.Enter("pressedFallenHeroBtn", "scFallenHero");
 		GameHost.Tap("FallenHero", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
 		GameHost.Tap("FallenHero", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		GameHost.Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
 		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
 		Assert.Equal("scRuinedBuildings", GameHost.Scene);

@@ -9,8 +9,7 @@ public class BattleTests
 	// The lobby's time-travel button, then a stage of the world map: its detail window opens.
 	static void OpenMission(string mission)
 	{
-		GameHost.Tap("Lobby", "pressedTimeTravelBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
+		GameHost.Enter("pressedTimeTravelBtn", "scWorldMap");
 		GameHost.Tap("WorldMap", "pressedMissionBtn", mission);
 	}
 
@@ -25,7 +24,7 @@ public class BattleTests
 
 	static BattleHeroSlot Slot(string name)
 	{
-		return Object.FindObjectsOfType(typeof(BattleHeroSlot)).Cast<BattleHeroSlot>().First(s => s.nameLabel.text == name);
+		return GameHost.All<BattleHeroSlot>().First(s => s.nameLabel.text == name);
 	}
 
 	// A tap on the hero's skill button of that slot, once it is the hero's turn.
@@ -155,5 +154,21 @@ public class BattleTests
 		SkillStatusCalcResult defenseUp = Slot("Brin").GetSameTypeStatusSkill(9);
 		Assert.NotNull(defenseUp);
 		Assert.Equal(120f, defenseUp.calcValue);
+	}
+
+	// Battle tickets spent as ResultScene spends them come back one every 300 s of game time, up to 500.
+	[Fact]
+	public void StaminaRefillsOverGameTimeUpToItsMaximum()
+	{
+		GameHost.NewPlayer("t1Stam");
+		NetPlayerInfo info = GameHost.Net.kPlayerInfo;
+		Assert.Equal(500, info.battleTicket);
+		GameHost.Player.subBattleTicket(3, true);
+		EngineHost.RunSeconds(1);
+		Assert.Equal(497, info.battleTicket);
+		EngineHost.RunSeconds(600);
+		Assert.Equal(499, info.battleTicket);
+		EngineHost.RunSeconds(600);
+		Assert.Equal(500, info.battleTicket);
 	}
 }

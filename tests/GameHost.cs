@@ -50,6 +50,26 @@ public static class GameHost
 		EngineHost.RunSeconds(1);
 	}
 
+	// The same player starts the game again (what the server changed arrives with the login).
+	public static void Restart(string prefs)
+	{
+		Start(prefs);
+		ToLobby();
+	}
+
+	// A lobby button to its scene, and time for the scene to start.
+	public static void Enter(string button, string scene)
+	{
+		Tap("Lobby", button);
+		Assert.True(RunUntil(() => Scene == scene));
+		EngineHost.RunSeconds(1);
+	}
+
+	public static CPlayer Player { get { return GlobalSingleton<GameData>.instance.PlayerData; } }
+
+	// The player as the server's replies fill it.
+	public static MyPlayer Net { get { return CGame.Instance.GetPlayer(); } }
+
 	public static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
 	// The server stand-in's account of that nickname.
@@ -68,6 +88,14 @@ public static class GameHost
 	{
 		EngineHost.RunSeconds(0.4f);
 		Program.Tap(component, method, argument);
+		EngineHost.RunSeconds(0.5f);
+	}
+
+	// A player's press on a button, timed as a tap.
+	public static void Press(Button b)
+	{
+		EngineHost.RunSeconds(0.4f);
+		b.onClick.Invoke();
 		EngineHost.RunSeconds(0.5f);
 	}
 
@@ -95,8 +123,18 @@ public static class GameHost
 		return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 	}
 
+	public static T[] All<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+	}
+
 	public static bool ScreenShows(string text)
 	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>().Any(t => t.text != null && t.text.Contains(text));
+		return All<Text>().Any(t => t.text != null && t.text.Contains(text));
+	}
+
+	public static void Says(string text)
+	{
+		Assert.True(RunUntil(() => ScreenShows(text), 5));
 	}
 }

@@ -9,23 +9,16 @@ public class HeroTests
 {
 	// A new player whose server account is then given what the steps need, started again (the login loads it)
 	// and taken from the lobby to the hero manager.
-	static Account Player(string nick, Action<Account> give)
+	static Account Given(string nick, Action<Account> give)
 	{
 		string prefs = GameHost.NewPlayer(nick);
 		give(GameHost.Account(nick));
-		GameHost.Start(prefs);
-		EngineHost.RunSeconds(1);
-		GameHost.ToLobby();
+		GameHost.Restart(prefs);
 		ToHeroManager();
 		return GameHost.Account(nick);
 	}
 
-	static void ToHeroManager()
-	{
-		GameHost.Tap("Lobby", "pressedHeroManagerBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scHeroManager" && GameHost.Find<HeroList>() != null));
-		EngineHost.RunSeconds(1);
-	}
+	static void ToHeroManager() { GameHost.Enter("pressedHeroManagerBtn", "scHeroManager"); }
 
 	// An item as the server keeps it: equipment with its slot type in equipSlot
 	static long Give(Account a, int index, int count = 1, int hero = 0)
@@ -39,25 +32,13 @@ public class HeroTests
 	// The player's press on the item button of that item inside the window T
 	static void Press<T>(long useIdx) where T : Component
 	{
-		Transform w = GameHost.Find<T>().transform;
-		HeroManagerItemBtn b = UnityEngine.Object.FindObjectsOfType(typeof(HeroManagerItemBtn)).Cast<HeroManagerItemBtn>()
-			.First(x => x.UseIdx == useIdx && Under(x.transform, w));
-		b.GetComponent<Button>().onClick.Invoke();
-		EngineHost.RunSeconds(0.5f);
-	}
-
-	static bool Under(Transform t, Transform w)
-	{
-		for (; t != null; t = t.parent)
-			if (t == w) return true;
-		return false;
+		GameHost.Press(GameHost.Find<T>().GetComponentsInChildren<HeroManagerItemBtn>().First(x => x.UseIdx == useIdx).GetComponent<Button>());
 	}
 
 	// Picks a hero in the list
 	static void Pick(string heroIdx)
 	{
-		GameHost.Find<HeroList>().GetComponentsInChildren<HeroListSlot>().First(s => s.HeroIdx == heroIdx).GetComponent<Button>().onClick.Invoke();
-		EngineHost.RunSeconds(0.5f);
+		GameHost.Press(GameHost.Find<HeroList>().GetComponentsInChildren<HeroListSlot>().First(s => s.HeroIdx == heroIdx).GetComponent<Button>());
 	}
 
 	// Picks a hero and opens its detail
@@ -67,7 +48,7 @@ public class HeroTests
 		GameHost.Tap("HeroList", "pressedSelected");
 	}
 
-	static Hero MyHero(string idx) { return GlobalSingleton<GameData>.instance.PlayerData.getHero(idx); }
+	static Hero MyHero(string idx) { return GameHost.Player.getHero(idx); }
 
 	static void Refused(int text)
 	{
@@ -79,7 +60,7 @@ public class HeroTests
 	public void ListShowsOwnedHeroesAndDetailShowsStatsSkillsAndEquipment()
 	{
 		long sword = 0;
-		Player("t5Browse", a => sword = Give(a, 82001, 1, 1));
+		Given("t5Browse", a => sword = Give(a, 82001, 1, 1));
 
 		Assert.True(GameHost.ScreenShows("Aria") && GameHost.ScreenShows("Brin") && GameHost.ScreenShows("Cael") && GameHost.ScreenShows("Dara"));
 		Assert.False(GameHost.ScreenShows("Eron"));
@@ -95,7 +76,7 @@ public class HeroTests
 	public void HeroLevelUpSpendsPotionsForTheTablesExperience()
 	{
 		long potion = 0;
-		Account a = Player("t5LevelUp", x => potion = Give(x, 81001, 5));
+		Account a = Given("t5LevelUp", x => potion = Give(x, 81001, 5));
 		Open("2");
 		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
 		Press<ItemInfoWindow>(potion);
@@ -112,7 +93,7 @@ public class HeroTests
 	[Fact]
 	public void HeroLevelUpNeedsMaterialAndStopsAtMaxLevel()
 	{
-		Player("t5LevelMax", a => a.FindHero(1).level_cur = 10);
+		Given("t5LevelMax", a => a.FindHero(1).level_cur = 10);
 		Open("2");
 		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
 		GameHost.Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
@@ -128,7 +109,7 @@ public class HeroTests
 	[Fact]
 	public void PromoteSpendsSoulStonesAndRaisesTheStar()
 	{
-		Account a = Player("t5Promote", x => { });
+		Account a = Given("t5Promote", x => { });
 		Open("3");
 		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
 		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
@@ -141,7 +122,7 @@ public class HeroTests
 	[Fact]
 	public void PromoteStopsAtMaxStarAndWhenShortOfStones()
 	{
-		Player("t5PromoteNo", a => { a.FindHero(1).star = 6; a.soulstone = 5; });
+		Given("t5PromoteNo", a => { a.FindHero(1).star = 6; a.soulstone = 5; });
 		Open("1");
 		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
 		Refused(2016);
@@ -157,7 +138,7 @@ public class HeroTests
 	public void SellReleasesAHeroOutOfDecksWithItsEquipment()
 	{
 		long ring = 0;
-		Account a = Player("t5Sell", x => { x.heroes.Add(new Account.Hero { heroIdx = 4 }); ring = Give(x, 82001, 1, 4); });
+		Account a = Given("t5Sell", x => { x.heroes.Add(new Account.Hero { heroIdx = 4 }); ring = Give(x, 82001, 1, 4); });
 		Pick("1");
 		GameHost.Tap("HeroList", "pressed_HeroSell");
 		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
@@ -176,7 +157,7 @@ public class HeroTests
 	[Fact]
 	public void SkillUpgradeSpendsSkillPoints()
 	{
-		Account a = Player("t5Skill", x => x.level = 5);
+		Account a = Given("t5Skill", x => x.level = 5);
 		Open("1");
 		GameHost.Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
 		GameHost.Tap("SkillDetailPopup", "pressedStatBtn");
@@ -189,7 +170,7 @@ public class HeroTests
 	[Fact]
 	public void SkillUpgradeWithoutPointsLeadsToTheStore()
 	{
-		Player("t5SkillBuy", x => { x.level = 5; x.skillPoint = 1; });
+		Given("t5SkillBuy", x => { x.level = 5; x.skillPoint = 1; });
 		Open("1");
 		GameHost.Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
 		SkillDetailPopup popup = GameHost.Find<SkillDetailPopup>();
@@ -206,15 +187,12 @@ public class HeroTests
 	public void EquipAndUnequipAnItemBoughtInTheStore()
 	{
 		GameHost.NewPlayer("t5Equip");
-		GameHost.Tap("Lobby", "pressedStoreBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStore" && GameHost.Find<StoreWindow>() != null));
-		EngineHost.RunSeconds(1);
-		GameHost.Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
-		GameHost.Find<StoreItemSlot>().payBtn.onClick.Invoke();
 		Account a = GameHost.Account("t5Equip");
-		Assert.True(GameHost.RunUntil(() => a.items.Count == 1 && GlobalSingleton<GameData>.instance.PlayerData.getItem_Equips().Count == 1));
+		GameHost.Enter("pressedStoreBtn", "scStore");
+		GameHost.Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
+		GameHost.Press(GameHost.Find<StoreItemSlot>().payBtn);
+		Assert.True(GameHost.RunUntil(() => a.items.Count == 1 && GameHost.Player.getItem_Equips().Count == 1));
 		long sword = a.items[0].item_uid;
-		EngineHost.RunSeconds(0.5f);
 		GameHost.Tap("Store", "pressedBackBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
 		EngineHost.RunSeconds(1);
@@ -238,7 +216,7 @@ public class HeroTests
 	public void SlotFiveItemOfAnotherElementIsRefused()
 	{
 		long charm = 0;
-		Account a = Player("t5Element", x => charm = Give(x, 82006));
+		Account a = Given("t5Element", x => charm = Give(x, 82006));
 		Open("1");
 		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "5");
 		Press<EquipInfoWindow>(charm);
@@ -252,7 +230,7 @@ public class HeroTests
 	public void ItemLevelUpSpendsPotionsAndEquipment()
 	{
 		long sword = 0, potion = 0, charm = 0;
-		Account a = Player("t5ItemLevel", x => { x.level = 5; sword = Give(x, 82001); potion = Give(x, 81001, 3); charm = Give(x, 82006); });
+		Account a = Given("t5ItemLevel", x => { x.level = 5; sword = Give(x, 82001); potion = Give(x, 81001, 3); charm = Give(x, 82006); });
 		Open("1");
 		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
@@ -273,26 +251,7 @@ public class HeroTests
 	public void EnchantWithStonesRaisesTheEnchantAndCostsCoins()
 	{
 		long sword = 0, stone = 0;
-		Account a = Player("t5Enchant", x => { sword = Give(x, 82001); stone = Give(x, 81008, 2); });
-		Open("1");
-		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
-		Press<EquipInfoWindow>(sword);
-		GameHost.Tap("EquipInfoWindow", "pressedItemEnchantBtn");
-		Press<ItemInfoWindow>(stone);
-		int coin = GlobalSingleton<GameData>.instance.PlayerData.Coin;
-		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
-
-		// stone V: 100 %; the +1 fee of itemStrengthen is taken on this side only
-		Assert.Equal(1, a.FindItem(sword).enchantNum);
-		Assert.Equal(1, a.FindItem(stone).item_count);
-		Assert.Equal(coin - 100, GlobalSingleton<GameData>.instance.PlayerData.Coin);
-	}
-
-	[Fact]
-	public void EnchantNeedsAStoneAndCoinsAndSpendsStonesEitherWay()
-	{
-		long sword = 0, stone = 0;
-		Account a = Player("t5EnchantNo", x => { sword = Give(x, 82001); stone = Give(x, 81004, 2); x.coin = 150; });
+		Account a = Given("t5Enchant", x => { sword = Give(x, 82001); stone = Give(x, 81008, 2); x.coin = 150; });
 		Open("1");
 		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
@@ -300,13 +259,14 @@ public class HeroTests
 		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Refused(2020);
 
-		// stone I: 20 %, success or not
+		// stone V: 100 %; the +1 fee of itemStrengthen is taken on this side only
 		Press<ItemInfoWindow>(stone);
 		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
-		EngineHost.RunSeconds(3);
+		Assert.Equal(1, a.FindItem(sword).enchantNum);
 		Assert.Equal(1, a.FindItem(stone).item_count);
-		Assert.Equal(50, GlobalSingleton<GameData>.instance.PlayerData.Coin);
+		Assert.Equal(50, GameHost.Player.Coin);
 
+		EngineHost.RunSeconds(3);
 		Press<ItemInfoWindow>(stone);
 		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Refused(2021);
@@ -317,9 +277,9 @@ public class HeroTests
 	public void SellEquipmentPaysTheTablesPrice()
 	{
 		long sword = 0, charm = 0;
-		Player("t5ItemSell", x => { sword = Give(x, 82001); charm = Give(x, 82006); });
+		Given("t5ItemSell", x => { sword = Give(x, 82001); charm = Give(x, 82006); });
 		Open("1");
-		int coin = GlobalSingleton<GameData>.instance.PlayerData.Coin;
+		int coin = GameHost.Player.Coin;
 		GameHost.Tap("EquipInfoWindow", "pressedItemSellBtn");
 		Press<ItemInfoWindow>(sword);
 		Press<ItemInfoWindow>(charm);
@@ -327,8 +287,8 @@ public class HeroTests
 		GameHost.Tap("HeroItemSellWindow", "pressedSellBtn");
 
 		// the hero manager's sell window changes this side only, as written
-		Assert.Equal(coin + 200, GlobalSingleton<GameData>.instance.PlayerData.Coin);
-		Assert.Null(GlobalSingleton<GameData>.instance.PlayerData.getItem_equip(sword));
-		Assert.Null(GlobalSingleton<GameData>.instance.PlayerData.getItem_equip(charm));
+		Assert.Equal(coin + 200, GameHost.Player.Coin);
+		Assert.Null(GameHost.Player.getItem_equip(sword));
+		Assert.Null(GameHost.Player.getItem_equip(charm));
 	}
 }

@@ -6,16 +6,6 @@ using Xunit;
 
 public class LobbyTests
 {
-	static CPlayer Player { get { return GlobalSingleton<GameData>.instance.PlayerData; } }
-
-	// The same player starts the game again (the same day: no attendance window).
-	static void Restart(string prefs)
-	{
-		GameHost.Start(prefs);
-		EngineHost.RunSeconds(1);
-		GameHost.ToLobby();
-	}
-
 	static void CloseCalendar()
 	{
 		GameHost.Tap("AttendanceRewardWindow", "Close");
@@ -29,7 +19,7 @@ public class LobbyTests
 		Lobby lobby = GameHost.Find<Lobby>();
 		TopBar bar = GameHost.Find<TopBar>();
 		Assert.Equal("t3Hub", bar.nickNameObj.text);
-		Assert.Equal(string.Format("{0:n0}", Player.Cash), bar.cashObj.text);
+		Assert.Equal(string.Format("{0:n0}", GameHost.Player.Cash), bar.cashObj.text);
 		Assert.Equal(CGameTable.Instance.Get_text(1005), lobby.m_btn_text_stroe.text);
 		CloseCalendar();
 		// no store reset time set yet, no ended achievement, no mail
@@ -58,7 +48,7 @@ public class LobbyTests
 		a.achieves[0].value_cur = a.achieves[0].value_max;
 		a.storeHeroResetTime = a.storeSoulStoneResetTime = a.storeSkillPointResetTime = a.storeEquipResetTime
 			= a.storeStoneResetTime = a.storeTicketResetTime = a.storeCoinResetTime = DateTime.UtcNow.AddHours(1).Ticks;
-		Restart(prefs);
+		GameHost.Restart(prefs);
 		lobby = GameHost.Find<Lobby>();
 		Assert.False(lobby.Alert_store.gameObject.activeSelf);
 		Assert.True(lobby.Alert_achieve.gameObject.activeSelf);
@@ -74,8 +64,8 @@ public class LobbyTests
 		Assert.Equal(28, days.Length);
 		Assert.Equal(CGame.Instance.Item_name_get(row.reward_index[0]), days[0].itemname.text);
 		Assert.Equal(row.reward_count[27].ToString(), days[27].count.text);
-		Assert.Equal(0, CGame.Instance.GetPlayer().login_reward_is);
-		Assert.Equal(1, Player.Attendance);
+		Assert.Equal(0, GameHost.Net.login_reward_is);
+		Assert.Equal(1, GameHost.Player.Attendance);
 		Assert.False(days[0].received.activeSelf);
 		CloseCalendar();
 		Assert.True(days[0].received.activeSelf);
@@ -85,9 +75,9 @@ public class LobbyTests
 		GameServer.Account a = GameHost.Account("t3Attend");
 		a.attendance = 4;
 		a.last_login = DateTime.Now.AddDays(-1);
-		Restart(prefs);
+		GameHost.Restart(prefs);
 		days = GameHost.Find<AttendanceRewardWindow>().grid_obj.GetComponentsInChildren<AttendanceRewardBtn>();
-		Assert.Equal(5, Player.Attendance);
+		Assert.Equal(5, GameHost.Player.Attendance);
 		Assert.Equal(new[] { true, true, true, true, false }, days.Take(5).Select(d => d.received.activeSelf));
 		CloseCalendar();
 		Assert.True(days[4].received.activeSelf);
@@ -103,7 +93,7 @@ public class LobbyTests
 		Assert.Equal("t3Profile", info.playerNameLabel.text);
 		Assert.Equal("Lv 1", info.playerLevelLabel.text);
 		Assert.Equal(GameHost.Account("t3Profile").user_id, info.playerUserID.text);
-		Assert.Equal("0 / " + CGame.Instance.GetPlayer().Exp_max_get(1), info.expGage.gageLabel.GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal("0 / " + GameHost.Net.Exp_max_get(1), info.expGage.gageLabel.GetComponent<UnityEngine.UI.Text>().text);
 
 		// a tap on icon 7 turns its toggle on
 		GameHost.Tap("PlayerInfoPopup", "pressedIconBtn");
@@ -112,24 +102,21 @@ public class LobbyTests
 		Assert.Equal(7, GameHost.Account("t3Profile").iconIdx);
 		Assert.Equal("hero_007_icon", GameHost.Find<PlayerInfoPopup>().iconImage.sprite.name);
 
-		GameHost.Tap("PlayerInfoPopup", "pressedCouponBtn");
-		GameHost.Type("CWindowInput", "m_input", "CASH100");
-		GameHost.Tap("CWindowInput", "pressedOkBtn");
-		EngineHost.RunSeconds(1);
-		Assert.Equal(CGameTable.Instance.Get_text(2028), GameHost.Find<CWindowOk>().m_text.text);
-		Assert.Equal(1100, GameHost.Account("t3Profile").cashFree);
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
-		// a code used once is refused
-		GameHost.Tap("PlayerInfoPopup", "pressedCouponBtn");
-		GameHost.Type("CWindowInput", "m_input", "CASH100");
-		GameHost.Tap("CWindowInput", "pressedOkBtn");
-		EngineHost.RunSeconds(1);
-		Assert.Equal(CGameTable.Instance.Get_text(2029), GameHost.Find<CWindowOk>().m_text.text);
-		Assert.Equal(1100, GameHost.Account("t3Profile").cashFree);
+		// a coupon code is taken once, then refused
+		foreach (int text in new[] { 2028, 2029 })
+		{
+			GameHost.Tap("PlayerInfoPopup", "pressedCouponBtn");
+			GameHost.Type("CWindowInput", "m_input", "CASH100");
+			GameHost.Tap("CWindowInput", "pressedOkBtn");
+			EngineHost.RunSeconds(1);
+			Assert.Equal(CGameTable.Instance.Get_text(text), GameHost.Find<CWindowOk>().m_text.text);
+			Assert.Equal(1100, GameHost.Account("t3Profile").cashFree);
+			GameHost.Tap("CWindowOk", "pressedOkBtn");
+		}
 
 		GameHost.Tap("PlayerInfoPopup", "toggleBGMOnBtn", "False");
 		GameHost.Tap("PlayerInfoPopup", "toggleEffectSoundOnBtn", "False");
-		Restart(prefs);
+		GameHost.Restart(prefs);
 		Assert.True(SoundManager.instance.bgmMute);
 		Assert.True(SoundManager.instance.effectMute);
 	}
@@ -139,7 +126,7 @@ public class LobbyTests
 	{
 		GameHost.NewPlayer("t3Ads");
 		CloseCalendar();
-		int cash = Player.Cash, add = (int)CGameTable.Instance.Get_system_value(1042), max = (int)CGameTable.Instance.Get_system_value(1043);
+		int cash = GameHost.Player.Cash, add = (int)CGameTable.Instance.Get_system_value(1042), max = (int)CGameTable.Instance.Get_system_value(1043);
 		// IsCanAds's strict comparison lets one ad past the limit play
 		for (int i = 1; i <= max + 1; i++)
 		{
@@ -163,7 +150,7 @@ public class LobbyTests
 		GameHost.Tap("Lobby", "pressedDeckBtn");
 		GameServer.Account a = GameHost.Account("t3Deck");
 		Func<int, int> slot = s => a.decks.Find(d => d.deckType == 1 && d.deckSlot == s).heroIdx;
-		Func<string, DeckHeroBtn> card = h => UnityEngine.Object.FindObjectsOfType(typeof(DeckHeroBtn)).Cast<DeckHeroBtn>().First(b => b.HeroIdx == h);
+		Func<string, DeckHeroBtn> card = h => GameHost.All<DeckHeroBtn>().First(b => b.HeroIdx == h);
 		DeckSlot[] slots = GameHost.Find<DeckWindow>().slotGridObj.GetComponentsInChildren<DeckSlot>();
 		Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(s => slots[s].item.GetComponent<DeckHeroBtn>().HeroIdx));
 
@@ -184,11 +171,11 @@ public class LobbyTests
 
 		GameHost.Tap("DeckWindow", "pressedPresetBtn", "2");
 		Assert.Equal(2, a.selectedDeck);
-		Assert.Empty(Player.SelectedDeck_get());
+		Assert.Empty(GameHost.Player.SelectedDeck_get());
 
-		Restart(prefs);
-		Assert.Equal(2, Player.SelectedDeck);
-		Assert.Equal(new[] { "4", "3" }, Player.Deck_get(1).OrderBy(p => p.Key).Select(p => p.Value.HeroIdx));
-		Assert.Equal(new[] { 0, 2 }, Player.Deck_get(1).Keys.OrderBy(k => k));
+		GameHost.Restart(prefs);
+		Assert.Equal(2, GameHost.Player.SelectedDeck);
+		Assert.Equal(new[] { "4", "3" }, GameHost.Player.Deck_get(1).OrderBy(p => p.Key).Select(p => p.Value.HeroIdx));
+		Assert.Equal(new[] { 0, 2 }, GameHost.Player.Deck_get(1).Keys.OrderBy(k => k));
 	}
 }

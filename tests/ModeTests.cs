@@ -5,8 +5,6 @@ using Xunit;
 
 public class ModeTests
 {
-	static MyPlayer Player { get { return CGame.Instance.GetPlayer(); } }
-
 	static void To(string scene)
 	{
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene && GameHost.Find<TopBar>() != null));
@@ -22,18 +20,12 @@ public class ModeTests
 		To(scene);
 	}
 
-	static void Says(string text)
-	{
-		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows(text), 5));
-	}
-
 	[Fact]
 	public void DungeonStagesSpendTicketsClearOnTheServerAndReset()
 	{
 		GameHost.NewPlayer("t9Dungeon");
 		GameServer.Account a = GameHost.Account("t9Dungeon");
-		GameHost.Tap("Lobby", "pressedDungeonBtn");
-		To("scDungeon");
+		GameHost.Enter("pressedDungeonBtn", "scDungeon");
 		Dungeon d = GameHost.Find<Dungeon>();
 		Assert.Equal("1", d.stage_cur_text.text);
 		Assert.Equal("5", d.ticket_value.text);
@@ -45,15 +37,15 @@ public class ModeTests
 		GameHost.AutoBattleToResult();
 		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
 		Assert.True(GameHost.ScreenShows("Player EXP : +20"));
-		Assert.True(GameHost.RunUntil(() => Player.kPlayerInfo.dungeon_cur == 10002));
-		Assert.Equal(new[] { 10002, 10002, 4 }, new[] { a.dungeon_cur, a.dungeon_max, Player.kPlayerInfo.ticket_dungeon });
+		Assert.True(GameHost.RunUntil(() => GameHost.Net.kPlayerInfo.dungeon_cur == 10002));
+		Assert.Equal(new[] { 10002, 10002, 4 }, new[] { a.dungeon_cur, a.dungeon_max, GameHost.Net.kPlayerInfo.ticket_dungeon });
 		GameHost.Tap("ResultScene", "pressedConfirmBtn");
 		To("scDungeon");
 		Assert.Equal("2", GameHost.Find<Dungeon>().stage_max_text.text);
 
 		// Challenge again: yes/no 1204, Dungeon_reset, stage 1 starts over on a ticket.
 		GameHost.Tap("Dungeon", "pressedBattleStart2");
-		Says("Restart the dungeon from stage 1?");
+		GameHost.Says("Restart the dungeon from stage 1?");
 		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStory"));
 		Assert.Equal(new[] { 10001, 10002, 3 }, new[] { a.dungeon_cur, a.dungeon_max, a.ticket_dungeon });
@@ -68,10 +60,10 @@ public class ModeTests
 		}
 		Assert.Equal(0, a.ticket_dungeon);
 		GameHost.Tap("Dungeon", "pressedBattleStart");
-		Says("Not enough tickets.");
+		GameHost.Says("Not enough tickets.");
 		GameHost.Tap("CWindowOk", "pressedOkBtn");
 		GameHost.Tap("Dungeon", "pressedBattleStart2");
-		Says("Not enough tickets.");
+		GameHost.Says("Not enough tickets.");
 		Assert.Equal("scDungeon", GameHost.Scene);
 	}
 
@@ -81,18 +73,17 @@ public class ModeTests
 		GameHost.NewPlayer("t9Dark");
 		GameServer.Account a = GameHost.Account("t9Dark");
 		string day = System.DateTime.Now.DayOfWeek + " Ruins ";
-		GameHost.Tap("Lobby", "pressedDarkAreaBtn");
-		To("scDarkArea");
+		GameHost.Enter("pressedDarkAreaBtn", "scDarkArea");
 		SelectDungeonWindow select = GameHost.Find<SelectDungeonWindow>();
 		Assert.Equal(new[] { day + "I", day + "II", day + "III" }, select.descLabel.Take(3).Select(t => t.text));
 		Assert.Equal("3 / 3", select.clearCountLabel.text);
 
 		// The second and third dungeons wait for levels 21 and 41.
 		GameHost.Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "1");
-		Says("Needs player level 21.");
+		GameHost.Says("Needs player level 21.");
 		GameHost.Tap("CWindowOk", "pressedOkBtn");
 		GameHost.Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "2");
-		Says("Needs player level 41.");
+		GameHost.Says("Needs player level 41.");
 		GameHost.Tap("CWindowOk", "pressedOkBtn");
 
 		// Each win of the first one's three battles counts a try; set_darkarea brings the count back.
@@ -103,14 +94,14 @@ public class ModeTests
 			GameHost.Tap("ReadyDungeonWindow", "pressedStarBtn");
 			GameHost.AutoBattleToResult();
 			Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
-			Assert.True(GameHost.RunUntil(() => a.darkAreaCount == n && Player.kPlayerInfo.darkAreaCount == n));
+			Assert.True(GameHost.RunUntil(() => a.darkAreaCount == n && GameHost.Net.kPlayerInfo.darkAreaCount == n));
 			GameHost.Tap("ResultScene", "pressedConfirmBtn");
 			To("scDarkArea");
 			Assert.Equal(3 - n + " / 3", GameHost.Find<SelectDungeonWindow>().clearCountLabel.text);
 		}
-		Assert.Equal((int)System.DateTime.Now.DayOfWeek, Player.kPlayerInfo.darkAreaDay);
+		Assert.Equal((int)System.DateTime.Now.DayOfWeek, GameHost.Net.kPlayerInfo.darkAreaDay);
 		GameHost.Tap("SelectDungeonWindow", "pressedEnterDungeonBtn", "0");
-		Says("No tries left today.");
+		GameHost.Says("No tries left today.");
 		Assert.Null(GameHost.Find<ReadyDungeonWindow>());
 	}
 
@@ -127,12 +118,11 @@ public class ModeTests
 	{
 		GameHost.NewPlayer("t9Tower");
 		GameServer.Account a = GameHost.Account("t9Tower");
-		GameHost.Tap("Lobby", "pressedTowerBtn");
-		To("scTower");
+		GameHost.Enter("pressedTowerBtn", "scTower");
 
 		// The water tower instead of the fire one: yes/no 2145.
-		Object.FindObjectsOfType(typeof(TowerSlot)).Cast<TowerSlot>().Single(s => s.mission_index == 20001).slot_btn.onClick.Invoke();
-		Says("Change the start tower? Progress resets.");
+		GameHost.All<TowerSlot>().Single(s => s.mission_index == 20001).slot_btn.onClick.Invoke();
+		GameHost.Says("Change the start tower? Progress resets.");
 		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.Equal(20001, GameHost.Find<TowerSelect>().select_mission);
 
@@ -143,14 +133,14 @@ public class ModeTests
 		Assert.True(GameHost.ScreenShows("Tower points : 10"));
 		Assert.Equal("5", GameHost.Find<ResultWindowWin>().reward_tower_coin.text);
 		Assert.Equal(new[] { 1, 10, 5, 4 }, new[] { a.tower_max, a.tower_point, a.tower_coin, a.ticket_tower });
-		Assert.Equal(5, Player.kPlayerInfo.tower_coin);
+		Assert.Equal(5, GameHost.Net.kPlayerInfo.tower_coin);
 		GameHost.Tap("ResultScene", "pressedConfirmBtn");		// before the next floor starts on its own
 		To("scTower");
 
 		// The rank list from Tower_RankList.
 		GameHost.Tap("Tower", "pressedRankBtn");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<RankScrollElement>() != null));
-		RankScrollElement me = Object.FindObjectsOfType(typeof(RankScrollElement)).Cast<RankScrollElement>().Single(r => r.nickname_text.text == "t9Tower");
+		RankScrollElement me = GameHost.All<RankScrollElement>().Single(r => r.nickname_text.text == "t9Tower");
 		Assert.Equal("10", me.rank_point_text.text);
 		Assert.Equal(me.rank_num_text.text, GameHost.Find<TowerRank>().my_ranknum.text);
 
@@ -158,7 +148,7 @@ public class ModeTests
 		GameHost.Tap("Tower", "pressedBackBtn");
 		GameHost.Tap("Tower", "pressedStoreBtn");
 		GameHost.Tap("TowerStore", "onClick_tower_buy", "1");
-		Says("Not enough tower coins.");
+		GameHost.Says("Not enough tower coins.");
 		GameHost.Tap("CWindowOk", "pressedOkBtn");
 		GameHost.Tap("TowerStore", "onClick_tower_buy", "5");
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<RewardWindow2>() != null));
@@ -176,13 +166,13 @@ public class ModeTests
 		Assert.Equal(0, a.ticket_tower);
 		GameHost.Tap("TowerSelect", "pressed_TowerSelect_StartBtn");
 		GameHost.Tap("TowerMain", "pressed_TowerMain_StartBtn");
-		Says("Not enough tickets.");
+		GameHost.Says("Not enough tickets.");
 		Assert.Null(GameHost.Find<TowerDetail>());
 	}
 
 	static string[] HeroesFighting()
 	{
-		return Object.FindObjectsOfType(typeof(BattleHeroSlot)).Cast<BattleHeroSlot>().Where(h => h.transform.parent.parent == GameHost.Find<Battle>().heroNode.transform).Select(h => h.nameLabel.text).OrderBy(n => n).ToArray();
+		return GameHost.All<BattleHeroSlot>().Where(h => h.transform.parent.parent == GameHost.Find<Battle>().heroNode.transform).Select(h => h.nameLabel.text).OrderBy(n => n).ToArray();
 	}
 
 	[Fact]
@@ -197,11 +187,9 @@ public class ModeTests
 		helper.friends.Add(a.uid);
 		a.dungeon_max = 10100;
 		a.ticket_raid = 1;
-		GameHost.Start(prefs);
-		GameHost.ToLobby();
+		GameHost.Restart(prefs);
 
-		GameHost.Tap("Lobby", "pressedRaidBtn");
-		To("scRaid");
+		GameHost.Enter("pressedRaidBtn", "scRaid");
 		Raid raid = GameHost.Find<Raid>();
 		Assert.Equal(10001, raid.select_mission);		// RaidRequest: no boss chosen yet
 
@@ -213,8 +201,8 @@ public class ModeTests
 		Assert.Contains(a.decks, d => d.deckType == 2 && d.heroIdx == 4);
 
 		// The second boss: yes/no 2144, RaidMissionSet.
-		Object.FindObjectsOfType(typeof(RaidBossSlot)).Cast<RaidBossSlot>().Single(s => s.mission_index == 10002).slot_btn.onClick.Invoke();
-		Says("Fight this boss?");
+		GameHost.All<RaidBossSlot>().Single(s => s.mission_index == 10002).slot_btn.onClick.Invoke();
+		GameHost.Says("Fight this boss?");
 		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.True(GameHost.RunUntil(() => a.raid_mission == 10002));
 		GameHost.Tap("Raid", "OnClick_boss_select");
@@ -225,8 +213,7 @@ public class ModeTests
 		Assert.True(GameHost.RunUntil(() => GameHost.Find<RaidFriendScrollElement>() != null));
 		RaidFriendScrollElement row = GameHost.Find<RaidFriendScrollElement>();
 		Assert.Equal("t9Helper", row.name_text.text);
-		EngineHost.RunSeconds(0.4f);
-		row.get_button.onClick.Invoke();
+		GameHost.Press(row.get_button);
 		Assert.True(GameHost.RunUntil(() => a.raid_friend == helper.uid));
 
 		// Deck 1 fights the golem, then deck 2, then the helper's deck 1.
@@ -238,13 +225,13 @@ public class ModeTests
 
 		// RaidResult keeps the progress and spends the ticket; its reward (rewardList 5: 10 gems) is shown.
 		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("x10")));
-		Assert.True(Player.raid_progress > 0);
-		Assert.Equal(new[] { 10002, Player.raid_progress, 0 }, new[] { a.raid_mission, a.raid_progress, a.ticket_raid });
-		Assert.Equal(0, Player.kPlayerInfo.ticket_raid);
+		Assert.True(GameHost.Net.raid_progress > 0);
+		Assert.Equal(new[] { 10002, GameHost.Net.raid_progress, 0 }, new[] { a.raid_mission, a.raid_progress, a.ticket_raid });
+		Assert.Equal(0, GameHost.Net.kPlayerInfo.ticket_raid);
 		GameHost.Tap("ResultScene", "pressedConfirmBtn");
 		To("scRaid");
 		GameHost.Tap("Raid", "OnClick_boss_select");
 		GameHost.Tap("Raid", "pressedStartBtn");
-		Says("Not enough tickets.");
+		GameHost.Says("Not enough tickets.");
 	}
 }

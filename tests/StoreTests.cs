@@ -5,15 +5,7 @@ using Xunit;
 
 public class StoreTests
 {
-	static CPlayer Player { get { return GlobalSingleton<GameData>.instance.PlayerData; } }
-
-	// From the lobby's Store button to the store scene.
-	static void OpenStore()
-	{
-		GameHost.Tap("Lobby", "pressedStoreBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStore" && GameHost.Find<StoreHeroPanel>() != null));
-		EngineHost.RunSeconds(1);
-	}
+	static void OpenStore() { GameHost.Enter("pressedStoreBtn", "scStore"); }
 
 	// The pay button of a tab's slot, as the player presses it.
 	static void Pay(int tab, int slot)
@@ -21,15 +13,6 @@ public class StoreTests
 		GameHost.Tap("StoreWindow", "pressedTabBtn", tab.ToString());
 		GameHost.Tap("StoreWindow", "pressedPayBtn", "storeItemSlot_" + slot);
 		EngineHost.RunSeconds(1);
-	}
-
-	// The server's account changed as a player's would have been, then the next start of the game.
-	static void Restart(string prefs, Action<GameServer.Account> change, string nick)
-	{
-		change(GameHost.Account(nick));
-		GameHost.Start(prefs);
-		EngineHost.RunSeconds(1);
-		GameHost.ToLobby();
 	}
 
 	[Fact]
@@ -44,7 +27,7 @@ public class StoreTests
 		Assert.True(GameHost.ScreenShows("Coin Pouch") && GameHost.ScreenShows("Free Coins"));
 		Assert.Equal(cash - 50, a.cashFree);
 		Assert.Equal(coin + 5000, a.coin);
-		Assert.Equal(coin + 5000, Player.Coin);
+		Assert.Equal(coin + 5000, GameHost.Player.Coin);
 		Assert.Equal("5000", GameHost.Find<RewardWindow>().rewardWidget.coin.label.text);
 		Assert.True(GameHost.ScreenShows((coin + 5000).ToString("#,##0")));
 
@@ -64,15 +47,17 @@ public class StoreTests
 	public void StoreRefusesWhatThePlayerCannotPay()
 	{
 		string prefs = GameHost.NewPlayer("t4Tom");
-		Restart(prefs, a => { a.coin = 10; a.cashFree = 10; }, "t4Tom");
+		GameServer.Account a = GameHost.Account("t4Tom");
+		a.coin = a.cashFree = 10;
+		GameHost.Restart(prefs);
 		OpenStore();
 
 		Pay(5, 0);
 		Assert.True(GameHost.ScreenShows("Not enough coins."));
 		Pay(1, 1);
 		Assert.True(GameHost.ScreenShows("Not enough gems."));
-		Assert.Equal(10, GameHost.Account("t4Tom").coin);
-		Assert.Equal(10, GameHost.Account("t4Tom").cashFree);
+		Assert.Equal(10, a.coin);
+		Assert.Equal(10, a.cashFree);
 	}
 
 	[Fact]
@@ -146,12 +131,13 @@ public class StoreTests
 		EngineHost.RunSeconds(5);
 		Assert.Null(a.FindHero(int.Parse(idx)));
 		EngineHost.PressMouseButton();	// the player touches the effect's screen
-		Assert.True(GameHost.RunUntil(() => Player.isHaveHero(idx), 5));
+		Assert.True(GameHost.RunUntil(() => GameHost.Player.isHaveHero(idx), 5));
 		Assert.NotNull(a.FindHero(int.Parse(idx)));
 		Assert.Equal(stones - need, a.soulstone);
 		Assert.DoesNotContain(idx + ";", a.storeHeroList);
 
-		Restart(prefs, b => b.soulstone = 0, "t4Ida");
+		a.soulstone = 0;
+		GameHost.Restart(prefs);
 		OpenStore();
 		GameHost.Tap("StoreHeroPanel", "openHero");
 		Assert.True(GameHost.ScreenShows(CGameTable.Instance.Get_text(2017)));

@@ -19,12 +19,6 @@ public class ToolTests
 		return GameHost.Find<Tool>();
 	}
 
-	static void Press(UnityEngine.UI.Button b, float seconds = 1f)
-	{
-		b.onClick.Invoke();
-		EngineHost.RunSeconds(seconds);
-	}
-
 	[Fact]
 	public void ToolPanelsActOnTheNamedPlayersAccount()
 	{
@@ -32,33 +26,33 @@ public class ToolTests
 		GameServer.Account bob = GameHost.Account("t8Bob");
 		Tool tool = StartTool("t8Admin1");
 
-		Press(tool.player_button);
+		GameHost.Press(tool.player_button);
 		GameHost.Type("Panel_playerinfo", "search_inputfield", "t8Bob");
-		Press(tool.kPanel_playerinfo.search_button);
+		GameHost.Press(tool.kPanel_playerinfo.search_button);
 		Assert.Equal("" + bob.coin, tool.kPanel_playerinfo.coin_text.text);
 		Assert.Equal("" + bob.cashFree, tool.kPanel_playerinfo.cashfree_text.text);
 		Assert.Equal("" + bob.quest_cur, tool.kPanel_playerinfo.quest_text.text);
 
-		Press(tool.message_button);
+		GameHost.Press(tool.message_button);
 		Panel_message mail = tool.kPanel_message;
 		GameHost.Type("Panel_message", "name_inputfield", "t8Bob");
 		GameHost.Type("Panel_message", "text_inputfield", "t8 gift");
 		GameHost.Type("Panel_message", "index1_inputfield", "80001");
 		GameHost.Type("Panel_message", "count1_inputfield", "500");
-		Press(mail.send_button);
+		GameHost.Press(mail.send_button);
 		Assert.Equal("success", mail.msg_text.text);
 		Assert.Contains("@t8 gift@80001@500@", bob.MailList());
 
 		GameHost.Type("Panel_message", "all_text_inputfield", "t8 for all");
 		GameHost.Type("Panel_message", "all_index_inputfield", "80001");
 		GameHost.Type("Panel_message", "all_count_inputfield", "100");
-		Press(mail.all_send_button);
+		GameHost.Press(mail.all_send_button);
 		Assert.Contains("@t8 for all@80001@100@", bob.MailList());
 		Assert.Contains("@t8 for all@", GameHost.Account("t8Admin1").MailList());
 
 		// The bulk send runs on a 2-second timer thread and logs each recipient.
 		string log = Path.Combine(Environment.CurrentDirectory, "itemsend_log.txt");
-		Press(mail.text_send_button);
+		GameHost.Press(mail.text_send_button);
 		Stopwatch watch = Stopwatch.StartNew();
 		while (watch.Elapsed.TotalSeconds < 15 && !(File.Exists(log) && File.ReadAllText(log).Contains("success : t8Bob")))
 		{
@@ -69,34 +63,34 @@ public class ToolTests
 		Assert.Contains("error : tester", File.ReadAllText(log));
 		Assert.Contains("@Bulk gift@80001@10@", bob.MailList());
 
-		Press(tool.broadcast_button);
+		GameHost.Press(tool.broadcast_button);
 		GameHost.Type("Panel_broadcast", "notice_input", "t8 maintenance");
-		Press(tool.kPanel_broadcast.notice_button);
+		GameHost.Press(tool.kPanel_broadcast.notice_button);
 		Assert.True(GameHost.ScreenShows("t8 maintenance"));
-		Press(tool.kPanel_broadcast.broadcast_button);
+		GameHost.Press(tool.kPanel_broadcast.broadcast_button);
 		Assert.True(GameHost.ScreenShows("hello"));
 		Assert.Equal("success", tool.kPanel_broadcast.msg_text.text);
 
 		bob.tower_point = 7;
 		bob.raid_count = 2;
-		Press(tool.tower_button);
-		Press(tool.kPanel_tower.tower_clear_button);
+		GameHost.Press(tool.tower_button);
+		GameHost.Press(tool.kPanel_tower.tower_clear_button);
 		Assert.Equal(0, bob.tower_point);
-		Press(tool.raid_button);
-		Press(tool.kPanel_raid.raid_clear_button);
+		GameHost.Press(tool.raid_button);
+		GameHost.Press(tool.kPanel_raid.raid_clear_button);
 		Assert.Equal(0, bob.raid_count);
 
-		Press(tool.player_del_button);
+		GameHost.Press(tool.player_del_button);
 		Panel_player_del del = tool.kPanel_player_del;
 		GameHost.Type("Panel_player_del", "block_name_inputfield", "t8Bob");
 		GameHost.Type("Panel_player_del", "block_hour_inputfield", "24");
-		Press(del.block_button);
+		GameHost.Press(del.block_button);
 		Assert.True(bob.blocked);
 		GameHost.Type("Panel_player_del", "unlock_name_inputfield", "t8Bob");
-		Press(del.unblock_button);
+		GameHost.Press(del.unblock_button);
 		Assert.False(bob.blocked);
 		GameHost.Type("Panel_player_del", "search_inputfield", "t8Bob");
-		Press(del.search_button);
+		GameHost.Press(del.search_button);
 		Assert.Equal("success", del.msg_text.text);
 		Assert.Null(GameHost.Account("t8Bob"));
 	}
@@ -106,27 +100,27 @@ public class ToolTests
 	{
 		Tool tool = StartTool("t8Admin2");
 
-		Press(tool.player_button);
+		GameHost.Press(tool.player_button);
 		GameHost.Type("Panel_playerinfo", "search_inputfield", "t8Nobody");
-		Press(tool.kPanel_playerinfo.search_button);
+		GameHost.Press(tool.kPanel_playerinfo.search_button);
 		Assert.Equal("", tool.kPanel_playerinfo.coin_text.text);
 
-		Press(tool.message_button);
+		GameHost.Press(tool.message_button);
 		GameHost.Type("Panel_message", "name_inputfield", "t8Nobody");
 		GameHost.Type("Panel_message", "text_inputfield", "t8 lost");
 		GameHost.Type("Panel_message", "index1_inputfield", "80001");
 		GameHost.Type("Panel_message", "count1_inputfield", "1");
-		Press(tool.kPanel_message.send_button);
+		GameHost.Press(tool.kPanel_message.send_button);
 		Assert.Equal("error 80002", tool.kPanel_message.msg_text.text);
 
-		Press(tool.player_del_button);
+		GameHost.Press(tool.player_del_button);
 		Panel_player_del del = tool.kPanel_player_del;
 		GameHost.Type("Panel_player_del", "block_name_inputfield", "t8Nobody");
 		GameHost.Type("Panel_player_del", "block_hour_inputfield", "1");
-		Press(del.block_button);
+		GameHost.Press(del.block_button);
 		Assert.Equal("error 1", del.msg_text.text);
 		GameHost.Type("Panel_player_del", "search_inputfield", "t8Nobody");
-		Press(del.search_button);
+		GameHost.Press(del.search_button);
 		Assert.Equal("error", del.msg_text.text);
 	}
 
