@@ -3,6 +3,7 @@ using ExitGames.Client.Photon;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 public class AccountTests
 {
@@ -11,16 +12,16 @@ public class AccountTests
 	// A later start on the same device, up to the logo screen's account panel and Start button.
 	static void Restart(string prefs)
 	{
-		GameHost.Start(prefs);
+		Start(prefs);
 		EngineHost.Frame();
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<Logo>().startBtnObj.activeSelf));
+		Assert.True(RunUntil(() => Find<Logo>().startBtnObj.activeSelf));
 	}
 
 	static void Input(string text)
 	{
-		GameHost.Tap("Logo", "pressedAccountReset");
-		GameHost.Type("CWindowInput2", "m_input", text);
-		GameHost.Tap("CWindowInput2", "pressedOkBtn");
+		Tap("Logo", "pressedAccountReset");
+		Type("CWindowInput2", "m_input", text);
+		Tap("CWindowInput2", "pressedOkBtn");
 		EngineHost.RunSeconds(1);
 	}
 
@@ -28,36 +29,36 @@ public class AccountTests
 	[Fact]
 	public void RestoreAnAccount()
 	{
-		GameHost.NewPlayer("t2Rita");
-		GameServer.Account rita = GameHost.Account("t2Rita");
-		string prefs = GameHost.NewPlayer("t2Sam");
+		NewPlayer("t2Rita");
+		GameServer.Account rita = Account("t2Rita");
+		string prefs = NewPlayer("t2Sam");
 		Restart(prefs);
 
 		Input("t2Rita");
-		Assert.Null(GameHost.Find<CWindowOk>());
+		Assert.Null(Find<CWindowOk>());
 		Input("t2Rita:X" + rita.uid);
-		Assert.True(GameHost.ScreenShows(Text(2032)));
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(ScreenShows(Text(2032)));
+		Tap("CWindowOk", "pressedOkBtn");
 		Input("t2Rita:HR0000");
-		Assert.True(GameHost.ScreenShows(Text(2032)));
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(ScreenShows(Text(2032)));
+		Tap("CWindowOk", "pressedOkBtn");
 
 		Input("t2Rita:" + rita.user_id);
-		Assert.True(GameHost.ScreenShows(Text(2031)));
+		Assert.True(ScreenShows(Text(2031)));
 		Assert.Equal(rita.user_id, PlayerPrefs.GetString("user_id_Deve"));
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Tap("CWindowOk", "pressedOkBtn");
 		Assert.True(EngineHost.QuitRequested);
 
 		Restart(prefs);
-		GameHost.ToLobby();
-		Assert.True(GameHost.ScreenShows("t2Rita"));
-		Assert.Equal(rita.uid, GameHost.Net.player_uid);
+		ToLobby();
+		Assert.True(ScreenShows("t2Rita"));
+		Assert.Equal(rita.uid, Net.player_uid);
 	}
 
 	static void Link()
 	{
-		GameHost.Tap("Logo", "pressedAccountLinkBtn");
-		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+		Tap("Logo", "pressedAccountLinkBtn");
+		Tap("CWindowYesNo", "pressedYesBtn");
 		EngineHost.RunSeconds(1);
 	}
 
@@ -69,33 +70,33 @@ public class AccountTests
 		PlayGamesPlatform.FailSignInForTests = true;
 		try
 		{
-			string prefs = GameHost.NewPlayer("t2Lin");
+			string prefs = NewPlayer("t2Lin");
 			Restart(prefs);
 			Link();
-			Assert.True(GameHost.ScreenShows(Text(2032)));
-			GameHost.Tap("CWindowOk", "pressedOkBtn");
+			Assert.True(ScreenShows(Text(2032)));
+			Tap("CWindowOk", "pressedOkBtn");
 
 			// a Google user that no account has linked yet
 			Program.Server.Accounts.ForEach(a => a.market_id = "");
 			PlayGamesPlatform.FailSignInForTests = false;
 			Link();
-			Assert.True(GameHost.ScreenShows(Text(2034)));
-			Assert.Equal(Social.localUser.id, GameHost.Account("t2Lin").market_id);
+			Assert.True(ScreenShows(Text(2034)));
+			Assert.Equal(Social.localUser.id, Account("t2Lin").market_id);
 			Assert.Equal(1, PlayerPrefs.GetInt("GoogleLink"));
-			GameHost.Tap("CWindowOk", "pressedOkBtn");
+			Tap("CWindowOk", "pressedOkBtn");
 			Assert.True(EngineHost.QuitRequested);
 
 			// the same Google user on another device, on a new account
 			PlayGamesPlatform.FailSignInForTests = true;
-			Restart(GameHost.NewPlayer("t2Max"));
+			Restart(NewPlayer("t2Max"));
 			PlayGamesPlatform.FailSignInForTests = false;
 			Link();
-			Assert.True(GameHost.ScreenShows(Text(2035)));
-			GameHost.Tap("CWindowYesNo", "pressedYesBtn");
-			Assert.True(GameHost.ScreenShows(Text(2034)));
-			Assert.Equal(GameHost.Account("t2Lin").user_id, PlayerPrefs.GetString("user_id"));
+			Assert.True(ScreenShows(Text(2035)));
+			Tap("CWindowYesNo", "pressedYesBtn");
+			Assert.True(ScreenShows(Text(2034)));
+			Assert.Equal(Account("t2Lin").user_id, PlayerPrefs.GetString("user_id"));
 			Assert.Equal("t2Lin", PlayerPrefs.GetString("nickname"));
-			GameHost.Tap("CWindowOk", "pressedOkBtn");
+			Tap("CWindowOk", "pressedOkBtn");
 			Assert.True(EngineHost.QuitRequested);
 		}
 		finally { PlayGamesPlatform.FailSignInForTests = false; }
@@ -122,8 +123,8 @@ public class AccountTests
 	[Fact]
 	public void ServerEventsChangeTheClient()
 	{
-		GameHost.NewPlayer("t2Eve");
-		GameServer.Account eve = GameHost.Account("t2Eve");
+		NewPlayer("t2Eve");
+		GameServer.Account eve = Account("t2Eve");
 		MyClient other = Client();
 		other.Rq_Packet(5, Data(0, "t2 Server restarts soon", ""), null);
 		other.Rq_Packet(3, Data(0, eve.user_id, "t2Eve", "1.0.0,kr,android"), null);
@@ -131,33 +132,33 @@ public class AccountTests
 		other.Disconnect();
 		EngineHost.RunSeconds(1);
 
-		Assert.NotNull(GameHost.Find<CWindowNotice>());
-		Assert.True(GameHost.ScreenShows("t2 Server restarts soon"));
-		Assert.Equal(eve.coin, GameHost.Net.kPlayerInfo.coin);
-		Assert.Equal(eve.coin, GameHost.Player.Coin);
+		Assert.NotNull(Find<CWindowNotice>());
+		Assert.True(ScreenShows("t2 Server restarts soon"));
+		Assert.Equal(eve.coin, Net.kPlayerInfo.coin);
+		Assert.Equal(eve.coin, Player.Coin);
 	}
 
 	// J05: the server drops the client; "yes" starts again at the logo and logs in, "no" quits.
 	[Fact]
 	public void DisconnectRestartsOrQuits()
 	{
-		GameHost.NewPlayer("t2Dan");
+		NewPlayer("t2Dan");
 		for (int i = 0; i < 2; i++)
 		{
 			Program.Server.Stop();
 			Program.Server.Start();
-			Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowYesNo>() != null));
-			Assert.True(GameHost.ScreenShows("Notice : "));
-			Assert.True(GameHost.ScreenShows(Text(2001)));
+			Assert.True(RunUntil(() => Find<CWindowYesNo>() != null));
+			Assert.True(ScreenShows("Notice : "));
+			Assert.True(ScreenShows(Text(2001)));
 			if (i == 1)
 				break;
-			GameHost.Tap("CWindowYesNo", "pressedYesBtn");
-			Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLogo"));
-			GameHost.ToLobby();
-			Assert.True(GameHost.ScreenShows("t2Dan"));
-			Assert.Equal(GameHost.Account("t2Dan").uid, GameHost.Net.player_uid);
+			Tap("CWindowYesNo", "pressedYesBtn");
+			Assert.True(RunUntil(() => Scene == "scLogo"));
+			ToLobby();
+			Assert.True(ScreenShows("t2Dan"));
+			Assert.Equal(Account("t2Dan").uid, Net.player_uid);
 		}
-		GameHost.Tap("CWindowYesNo", "pressedNoBtn");
+		Tap("CWindowYesNo", "pressedNoBtn");
 		Assert.True(EngineHost.QuitRequested);
 	}
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class ArenaTests
 {
@@ -12,11 +13,11 @@ public class ArenaTests
 	// opponent list is shown.
 	static PvpMain ToOpponents()
 	{
-		PvpMain main = GameHost.Find<PvpMain>();
-		GameHost.Tap("PvpInit", "pressedStartBtn");
+		PvpMain main = Find<PvpMain>();
+		Tap("PvpInit", "pressedStartBtn");
 		Assert.True(main.MyHero != null && main.kPvpMyHero.isActiveAndEnabled);
-		GameHost.Tap("PvpMyHero", "pressedStartBtn");
-		Assert.True(GameHost.RunUntil(() => main.kPvpSelect.InfoNode1.activeSelf));
+		Tap("PvpMyHero", "pressedStartBtn");
+		Assert.True(RunUntil(() => main.kPvpSelect.InfoNode1.activeSelf));
 		return main;
 	}
 
@@ -24,31 +25,31 @@ public class ArenaTests
 	static PvpResult Duel(GameServer.Account a)
 	{
 		int count = a.pvp_count;
-		GameHost.Tap("PvpShop", "OnClick_ok");
-		Assert.True(GameHost.RunUntil(() => a.pvp_count == count + 1 && GameHost.Net.pvp_count == a.pvp_count));
-		return GameHost.Find<PvpResult>();
+		Tap("PvpShop", "OnClick_ok");
+		Assert.True(RunUntil(() => a.pvp_count == count + 1 && Net.pvp_count == a.pvp_count));
+		return Find<PvpResult>();
 	}
 
 	static void Yes()
 	{
-		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+		Tap("CWindowYesNo", "pressedYesBtn");
 		EngineHost.RunSeconds(1);
 	}
 
 	static void Ok(string window, string text)
 	{
-		GameHost.Says(text);
-		GameHost.Tap(window, "pressedOkBtn");
+		Says(text);
+		Tap(window, "pressedOkBtn");
 	}
 
 	// Modes 5 and 6 get neither rewards nor exp on the result screen, win or lose; confirm goes back.
 	static void NoRewardThenBack(GameServer.Account a, int coin, int exp, string scene)
 	{
-		Assert.True(GameHost.Find<ResultWindowWin>() != null || GameHost.Find<ResultWindowDefeat>() != null);
+		Assert.True(Find<ResultWindowWin>() != null || Find<ResultWindowDefeat>() != null);
 		Assert.Equal(coin, a.coin);
 		Assert.Equal(exp, a.exp);
-		GameHost.Tap("ResultScene", "pressedConfirmBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == scene));
+		Tap("ResultScene", "pressedConfirmBtn");
+		Assert.True(RunUntil(() => Scene == scene));
 	}
 
 	static void Press(GameObject grid, int child)
@@ -59,22 +60,22 @@ public class ArenaTests
 	[Fact]
 	public void PvpDuelAgainstAnotherAccountsHeroIsRewardedAndRanked()
 	{
-		GameHost.NewPlayer("t10Rival");
-		GameHost.NewPlayer("t10Duelist");
-		GameServer.Account a = GameHost.Account("t10Duelist");
-		GameHost.Enter("pressedPvpBtn", "scPvp");
-		Assert.Equal("5", GameHost.Find<PvpInit>().ticket_value.text);
+		NewPlayer("t10Rival");
+		NewPlayer("t10Duelist");
+		GameServer.Account a = Account("t10Duelist");
+		Enter("pressedPvpBtn", "scPvp");
+		Assert.Equal("5", Find<PvpInit>().ticket_value.text);
 
 		PvpMain main = ToOpponents();
-		GameServer.Account b = Program.Server.Accounts.Single(x => x.uid == GameHost.Net.kPvpHeroList.player_uid);
-		Assert.True(GameHost.ScreenShows(b.nickname));
+		GameServer.Account b = Program.Server.Accounts.Single(x => x.uid == Net.kPvpHeroList.player_uid);
+		Assert.True(ScreenShows(b.nickname));
 		Assert.Equal(4, a.ticket_pvp);
 
 		// The opponent's first hero wears a sword: Pvp_hero_select returns it with the hero.
-		int opIdx = GameHost.Net.kPvpHeroList.kHeroInfo1.heroIdx;
+		int opIdx = Net.kPvpHeroList.kHeroInfo1.heroIdx;
 		b.items.Add(new GameServer.Account.Item { item_uid = 9100000 + b.uid, item_index = 82001, item_count = 1, level_cur = 1, equipSlot = 1, equipHeroIdx = opIdx });
-		GameHost.Tap("PvpSelect", "OnClick_select1");
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<PvpShop>() != null));
+		Tap("PvpSelect", "OnClick_select1");
+		Assert.True(RunUntil(() => Find<PvpShop>() != null));
 		Assert.Equal(opIdx.ToString(), main.OpHero.HeroIdx);
 		Assert.Equal("82001", main.OpHero.getEquipItem(1).ItemIdx);
 
@@ -83,82 +84,82 @@ public class ArenaTests
 		Assert.Equal(win, result.title_win.activeSelf);
 		Assert.True(win ? main.OpHero.Hp == 0 && main.MyHero.Hp > 0 : main.MyHero.Hp <= 0);	// a won duel's penalty may lose it
 		Assert.Equal(a.pvp_point.ToString(), result.point_text.text);
-		Assert.Equal(a.tower_coin, GameHost.Net.kPlayerInfo.tower_coin);	// the PvP coin
-		Assert.Equal(4, GameHost.Net.kPlayerInfo.ticket_pvp);
+		Assert.Equal(a.tower_coin, Net.kPlayerInfo.tower_coin);	// the PvP coin
+		Assert.Equal(4, Net.kPlayerInfo.ticket_pvp);
 
 		// Give up, then the rank list: Pvp_rank_list's ranking, best points first.
-		GameHost.Tap("PvpResult", "OnClick_stop");
+		Tap("PvpResult", "OnClick_stop");
 		Yes();
-		GameHost.Tap("PvpInit", "pressedRankBtn");
-		PvpRank rank = GameHost.Find<PvpRank>();
-		Assert.True(GameHost.RunUntil(() => rank.kRankScroll.contentPanel.childCount > 1));
+		Tap("PvpInit", "pressedRankBtn");
+		PvpRank rank = Find<PvpRank>();
+		Assert.True(RunUntil(() => rank.kRankScroll.contentPanel.childCount > 1));
 		GameServer.Account top = Program.Server.Accounts.OrderByDescending(x => x.pvp_point).First();
 		Assert.Equal(top.nickname, rank.kRankScroll.contentPanel.GetChild(0).GetComponent<RankScrollElement>().nickname_text.text);
 		Assert.Equal((Program.Server.Accounts.OrderByDescending(x => x.pvp_point).ToList().IndexOf(a) + 1).ToString(), rank.my_ranknum.text);
-		GameHost.Tap("PvpRank", "OnClick_close");
+		Tap("PvpRank", "OnClick_close");
 
 		// Three more heroes taken to the opponent list and back: the fifth start finds none left.
 		for (int i = 0; i < 3; i++)
 		{
 			ToOpponents();
-			GameHost.Tap("PvpSelect", "pressedBackBtn");
+			Tap("PvpSelect", "pressedBackBtn");
 			Yes();
 		}
-		GameHost.Tap("PvpInit", "pressedStartBtn");
+		Tap("PvpInit", "pressedStartBtn");
 		Ok("CWindowOk", "No heroes left to use today.");
 	}
 
 	[Fact]
 	public void PvpRefusesAClosedSeasonARepeatedBuffAndNoTickets()
 	{
-		GameHost.NewPlayer("t10Spender");
-		GameServer.Account a = GameHost.Account("t10Spender");
+		NewPlayer("t10Spender");
+		GameServer.Account a = Account("t10Spender");
 		Program.Server.PvpState = 0;
 		try
 		{
-			GameHost.Enter("pressedPvpBtn", "scPvp");
-			GameHost.Tap("PvpInit", "pressedStartBtn");
+			Enter("pressedPvpBtn", "scPvp");
+			Tap("PvpInit", "pressedStartBtn");
 			Ok("CWindowNotice", "PvP is closed now.");
-			GameHost.Tap("PvpInit", "pressedRankBtn");
+			Tap("PvpInit", "pressedRankBtn");
 			Ok("CWindowNotice", "PvP is closed now.");
 		}
 		finally { Program.Server.PvpState = 1; }
-		GameHost.Tap("PvpMain", "pressedBackBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		GameHost.Enter("pressedPvpBtn", "scPvp");
+		Tap("PvpMain", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby"));
+		Enter("pressedPvpBtn", "scPvp");
 
 		// Four other opponents for 50 gems each: each list spends a ticket.
 		ToOpponents();
 		for (int i = 0; i < 4; i++)
 		{
-			GameHost.Tap("PvpSelect", "pressedHeroChangeBtn");
+			Tap("PvpSelect", "pressedHeroChangeBtn");
 			Yes();
 		}
-		Assert.True(GameHost.RunUntil(() => a.ticket_pvp == 0));
+		Assert.True(RunUntil(() => a.ticket_pvp == 0));
 		Assert.Equal(800, a.cashFree + a.cashPaid);
-		GameHost.Tap("PvpSelect", "OnClick_select2");
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<PvpShop>() != null));
-		GameHost.Tap("PvpShop", "OnClick_buy_1");
-		GameHost.Tap("PvpShop", "OnClick_buy_2");
+		Tap("PvpSelect", "OnClick_select2");
+		Assert.True(RunUntil(() => Find<PvpShop>() != null));
+		Tap("PvpShop", "OnClick_buy_1");
+		Tap("PvpShop", "OnClick_buy_2");
 		Ok("CWindowNotice", "Already bought.");
-		Assert.Equal(1, GameHost.Find<PvpMain>().MyHero_buf_ap);
+		Assert.Equal(1, Find<PvpMain>().MyHero_buf_ap);
 
 		Duel(a);
-		Assert.Equal(0, GameHost.Net.kPlayerInfo.ticket_pvp);
-		GameHost.Tap("PvpResult", "OnClick_stop");
+		Assert.Equal(0, Net.kPlayerInfo.ticket_pvp);
+		Tap("PvpResult", "OnClick_stop");
 		Yes();
-		GameHost.Tap("PvpInit", "pressedStartBtn");
+		Tap("PvpInit", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough tickets.");
 	}
 
 	[Fact]
 	public void RuinedBuildingsShowAFloorsEnemiesAndRewardsAndPlayItsBattle()
 	{
-		GameHost.NewPlayer("t10Ruins");
-		GameServer.Account a = GameHost.Account("t10Ruins");
+		NewPlayer("t10Ruins");
+		GameServer.Account a = Account("t10Ruins");
 		int coin = a.coin, exp = a.exp, tickets = a.battleTicket;
-		GameHost.Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
-		RuinedBuildings ruins = GameHost.Find<RuinedBuildings>();
+		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		RuinedBuildings ruins = Find<RuinedBuildings>();
 		Assert.Equal(50, ruins.floorGrid.transform.childCount);
 		Assert.Equal("Floor : 1", ruins.floorTitleLabel.text);
 
@@ -173,10 +174,10 @@ public class ArenaTests
 		Press(ruins.rewardGrid, 0);
 		Assert.Equal("Leather Armor", ruins.popupNode.getActivePopup().GetComponent<WorldMapItemDetailPopup>().itemNameLabel.text);
 
-		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
-		Assert.Equal(3, GameHost.All<BattleEnemySlot>().Length);
-		GameHost.AutoBattleToResult();
+		Tap("RuinedBuildings", "pressedStartBtn");
+		Assert.True(RunUntil(() => Scene == "scBattle" && Find<BattleEnemySlot>() != null));
+		Assert.Equal(3, All<BattleEnemySlot>().Length);
+		AutoBattleToResult();
 		Assert.Equal(tickets, a.battleTicket);
 		NoRewardThenBack(a, coin, exp, "scRuinedBuildings");
 	}
@@ -184,61 +185,61 @@ public class ArenaTests
 	[Fact]
 	public void FallenHeroFightsTodaysBoss()
 	{
-		GameHost.NewPlayer("t10Boss");
-		GameServer.Account a = GameHost.Account("t10Boss");
+		NewPlayer("t10Boss");
+		GameServer.Account a = Account("t10Boss");
 		int coin = a.coin, exp = a.exp;
-		GameHost.Enter("pressedFallenHeroBtn", "scFallenHero");
+		Enter("pressedFallenHeroBtn", "scFallenHero");
 		// fallenHeroList rows 1-7 are Monday to Sunday; column 5 is a battleMonsterList key: 901 on weekdays,
 		// 906 (an orc) at the weekend.
 		bool weekend = DateTime.Now.DayOfWeek == DayOfWeek.Saturday || DateTime.Now.DayOfWeek == DayOfWeek.Sunday;
-		FallenHero screen = GameHost.Find<FallenHero>();
+		FallenHero screen = Find<FallenHero>();
 		Assert.Equal(weekend ? "Orc" : "Fallen Knight", screen.bossNameLabel.text);
 		Assert.Equal(weekend ? "Lv. 6" : "Lv. 8", screen.bossLevelLabel.text);
 
-		GameHost.Tap("FallenHero", "pressedStartBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scBattle" && GameHost.Find<BattleEnemySlot>() != null));
-		BattleEnemySlot boss = GameHost.Find<BattleEnemySlot>();
-		Assert.Single(GameHost.All<BattleEnemySlot>());
+		Tap("FallenHero", "pressedStartBtn");
+		Assert.True(RunUntil(() => Scene == "scBattle" && Find<BattleEnemySlot>() != null));
+		BattleEnemySlot boss = Find<BattleEnemySlot>();
+		Assert.Single(All<BattleEnemySlot>());
 		Assert.Equal(weekend ? "Orc" : "Fallen Knight", boss.nameLabel.text);
-		Assert.True(GameHost.Find<Battle>().bossGage.gameObject.activeSelf);
-		GameHost.AutoBattleToResult();
+		Assert.True(Find<Battle>().bossGage.gameObject.activeSelf);
+		AutoBattleToResult();
 		NoRewardThenBack(a, coin, exp, "scFallenHero");
 	}
 
 	[Fact]
 	public void RuinedBuildingsAndFallenHeroCheckTheDeckAndTheBattleTickets()
 	{
-		GameHost.NewPlayer("t10Empty");
-		GameHost.Tap("AttendanceRewardWindow", "Close");
-		GameHost.Tap("Lobby", "pressedDeckBtn");
-		GameHost.Tap("DeckWindow", "pressedPresetBtn", "2");		// deck 2 is empty
-		GameHost.Tap("DeckWindow", "OnClick_close");
-		GameHost.Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
-		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
+		NewPlayer("t10Empty");
+		Tap("AttendanceRewardWindow", "Close");
+		Tap("Lobby", "pressedDeckBtn");
+		Tap("DeckWindow", "pressedPresetBtn", "2");		// deck 2 is empty
+		Tap("DeckWindow", "OnClick_close");
+		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		Tap("RuinedBuildings", "pressedStartBtn");
 		Ok("CWindowOk", "Your deck is empty.");
-		GameHost.Tap("RuinedBuildings", "pressedBackBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		GameHost.Enter("pressedFallenHeroBtn", "scFallenHero");
-		GameHost.Tap("FallenHero", "pressedStartBtn");
+		Tap("RuinedBuildings", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby"));
+		Enter("pressedFallenHeroBtn", "scFallenHero");
+		Tap("FallenHero", "pressedStartBtn");
 		Ok("CWindowOk", "Your deck is empty.");
 
 		// Deck 1 again, and every battle ticket spent.
-		GameHost.Tap("FallenHero", "pressedBackBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		GameHost.Tap("Lobby", "pressedDeckBtn");
-		GameHost.Tap("DeckWindow", "pressedPresetBtn", "1");
-		GameHost.Tap("DeckWindow", "OnClick_close");
-		CPlayer p = GameHost.Player;
+		Tap("FallenHero", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby"));
+		Tap("Lobby", "pressedDeckBtn");
+		Tap("DeckWindow", "pressedPresetBtn", "1");
+		Tap("DeckWindow", "OnClick_close");
+		CPlayer p = Player;
 		p.subBattleTicket(p.BattleTicket, true);
-		Assert.True(GameHost.RunUntil(() => GameHost.Account("t10Empty").battleTicket == 0));
-		GameHost.Enter("pressedFallenHeroBtn", "scFallenHero");
-		GameHost.Tap("FallenHero", "pressedStartBtn");
+		Assert.True(RunUntil(() => Account("t10Empty").battleTicket == 0));
+		Enter("pressedFallenHeroBtn", "scFallenHero");
+		Tap("FallenHero", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
-		GameHost.Tap("FallenHero", "pressedBackBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby"));
-		GameHost.Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
-		GameHost.Tap("RuinedBuildings", "pressedStartBtn");
+		Tap("FallenHero", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby"));
+		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
+		Tap("RuinedBuildings", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
-		Assert.Equal("scRuinedBuildings", GameHost.Scene);
+		Assert.Equal("scRuinedBuildings", Scene);
 	}
 }

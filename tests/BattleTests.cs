@@ -3,35 +3,36 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class BattleTests
 {
 	// The lobby's time-travel button, then a stage of the world map: its detail window opens.
 	static void OpenMission(string mission)
 	{
-		GameHost.Enter("pressedTimeTravelBtn", "scWorldMap");
-		GameHost.Tap("WorldMap", "pressedMissionBtn", mission);
+		Enter("pressedTimeTravelBtn", "scWorldMap");
+		Tap("WorldMap", "pressedMissionBtn", mission);
 	}
 
 	// One exploration step: search, then confirm what was found.
 	static void SearchStep()
 	{
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && GameHost.Find<Search>() != null));
-		GameHost.Tap("Search", "pressedSearchBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<Search>().confirmObj.activeSelf));
-		GameHost.Tap("Search", "pressedConfirmBtn");
+		Assert.True(RunUntil(() => Scene == "scSearch" && Find<Search>() != null));
+		Tap("Search", "pressedSearchBtn");
+		Assert.True(RunUntil(() => Find<Search>().confirmObj.activeSelf));
+		Tap("Search", "pressedConfirmBtn");
 	}
 
 	static BattleHeroSlot Slot(string name)
 	{
-		return GameHost.All<BattleHeroSlot>().First(s => s.nameLabel.text == name);
+		return All<BattleHeroSlot>().First(s => s.nameLabel.text == name);
 	}
 
 	// A tap on the hero's skill button of that slot, once it is the hero's turn.
 	static void UseSkill(string hero, int slot)
 	{
 		BattleHeroSlot h = Slot(hero);
-		Assert.True(GameHost.RunUntil(() => h.skillGrid.activeSelf && h.skillGrid.GetComponentInChildren<Button>().interactable));
+		Assert.True(RunUntil(() => h.skillGrid.activeSelf && h.skillGrid.GetComponentInChildren<Button>().interactable));
 		EngineHost.RunSeconds(0.4f);
 		h.skillGrid.GetComponentsInChildren<SkillButton>().First(b => b.SlotIdx == slot).GetComponent<Button>().onClick.Invoke();
 	}
@@ -39,31 +40,31 @@ public class BattleTests
 	[Fact]
 	public void MissionPlayedToAWinPutsItsRewardsOnTheServer()
 	{
-		GameHost.NewPlayer("t7Winner");
-		GameServer.Account a = GameHost.Account("t7Winner");
+		NewPlayer("t7Winner");
+		GameServer.Account a = Account("t7Winner");
 		int coin = a.coin, tickets = a.battleTicket;
 
 		OpenMission("101");
-		Assert.True(GameHost.ScreenShows("Forest Gate"));
-		Assert.True(GameHost.ScreenShows("x200"));		// the clear reward: rewardList 2
-		GameHost.Tap("DetailWindow", "pressedStartBtn");
+		Assert.True(ScreenShows("Forest Gate"));
+		Assert.True(ScreenShows("x200"));		// the clear reward: rewardList 2
+		Tap("DetailWindow", "pressedStartBtn");
 
 		// The story waits for a press of the screen at its "wait" line.
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStory" && GameHost.ScreenShows("The forest gate is ahead.")));
+		Assert.True(RunUntil(() => Scene == "scStory" && ScreenShows("The forest gate is ahead.")));
 		EngineHost.RunSeconds(2);
-		Assert.Equal("scStory", GameHost.Scene);
+		Assert.Equal("scStory", Scene);
 		EngineHost.PressMouseButton();
 
 		SearchStep();		// an item: rewardList 1, 100 coins at 100 %
-		Assert.True(GameHost.RunUntil(() => GameHost.Account("t7Winner").coin == coin + 100));
+		Assert.True(RunUntil(() => Account("t7Winner").coin == coin + 100));
 		SearchStep();		// the enemy
-		GameHost.AutoBattleToResult();
-		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
-		Assert.True(GameHost.ScreenShows("Player EXP : +120"));
-		Assert.Equal("2", GameHost.Find<ResultLevelup>().level_text.text);	// the level-up window, 100 exp a level
+		AutoBattleToResult();
+		Assert.True(Find<ResultWindowWin>().isActiveAndEnabled);
+		Assert.True(ScreenShows("Player EXP : +120"));
+		Assert.Equal("2", Find<ResultLevelup>().level_text.text);	// the level-up window, 100 exp a level
 
 		int stars = GlobalSingleton<BattleModeManager>.instance.getStarPoint();
-		Assert.True(GameHost.RunUntil(() => a.missions.Any(m => m.mission_index == 101 && m.clear_count == 1 && m.star_count == stars)));
+		Assert.True(RunUntil(() => a.missions.Any(m => m.mission_index == 101 && m.clear_count == 1 && m.star_count == stars)));
 		Assert.Equal(2, a.level);
 		Assert.True(a.heroes.Where(h => h.heroIdx <= 3).All(h => h.level_cur == 2));	// 120 exp each, sent with HeroInfo_update
 		Assert.Equal(coin + 300, a.coin);
@@ -73,67 +74,67 @@ public class BattleTests
 		Assert.Equal(tickets, a.battleTicket);	// the first start spends no ticket
 
 		// The quest window's OK goes to the lobby; 1-2 (battle only) then retry and next, each spending 5 tickets.
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
+		Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
 		OpenMission("102");
-		GameHost.Tap("DetailWindow", "pressedStartBtn");
+		Tap("DetailWindow", "pressedStartBtn");
 		SearchStep();
-		GameHost.AutoBattleToResult();
-		Assert.True(GameHost.Find<ResultWindowWin>().isActiveAndEnabled);
-		GameHost.Tap("ResultScene", "pressedRetryBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && a.battleTicket == tickets - 5));
+		AutoBattleToResult();
+		Assert.True(Find<ResultWindowWin>().isActiveAndEnabled);
+		Tap("ResultScene", "pressedRetryBtn");
+		Assert.True(RunUntil(() => Scene == "scSearch" && a.battleTicket == tickets - 5));
 		SearchStep();
-		GameHost.AutoBattleToResult();
-		GameHost.Tap("ResultScene", "pressedNextBtn");		// 1-3 needs player level 30
-		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("Your level is too low.")));
+		AutoBattleToResult();
+		Tap("ResultScene", "pressedNextBtn");		// 1-3 needs player level 30
+		Assert.True(RunUntil(() => ScreenShows("Your level is too low.")));
 		Assert.Equal(2, a.missions.Single(m => m.mission_index == 102).clear_count);
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
-		GameHost.Tap("ResultScene", "pressedConfirmBtn");		// back to the world map
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
+		Tap("CWindowOk", "pressedOkBtn");
+		Tap("ResultScene", "pressedConfirmBtn");		// back to the world map
+		Assert.True(RunUntil(() => Scene == "scWorldMap" && Find<WorldMap>() != null));
 	}
 
 	[Fact]
 	public void AWeakDeckLosesAndTheDefeatWindowRetriesOrStops()
 	{
-		GameHost.NewPlayer("t7Loser");
-		GameServer.Account a = GameHost.Account("t7Loser");
+		NewPlayer("t7Loser");
+		GameServer.Account a = Account("t7Loser");
 		int tickets = a.battleTicket;
 
 		// 7-9: three level-50 knights against the new deck of three level-1 heroes.
 		OpenMission("709");
-		Assert.True(GameHost.ScreenShows("Lv 50"));
-		GameHost.Tap("DetailWindow", "pressedStartBtn");
+		Assert.True(ScreenShows("Lv 50"));
+		Tap("DetailWindow", "pressedStartBtn");
 		SearchStep();
-		GameHost.AutoBattleToResult();
-		Assert.True(GameHost.Find<ResultWindowDefeat>().isActiveAndEnabled);
-		Assert.Null(GameHost.Find<ResultWindowWin>());
-		Assert.True(GameHost.ScreenShows("Defeat"));
+		AutoBattleToResult();
+		Assert.True(Find<ResultWindowDefeat>().isActiveAndEnabled);
+		Assert.Null(Find<ResultWindowWin>());
+		Assert.True(ScreenShows("Defeat"));
 		Assert.DoesNotContain(a.missions, m => m.mission_index == 709);
 
-		GameHost.Tap("ResultScene", "pressedRetryBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scSearch" && a.battleTicket == tickets - 5));
+		Tap("ResultScene", "pressedRetryBtn");
+		Assert.True(RunUntil(() => Scene == "scSearch" && a.battleTicket == tickets - 5));
 		SearchStep();
-		Battle battle = GameHost.BattleStarted();
-		GameHost.Tap("Battle", "pressedPauseBtn");
+		Battle battle = BattleStarted();
+		Tap("Battle", "pressedPauseBtn");
 		Assert.True(battle.popupNode.getActivePopup() != null);
-		GameHost.Tap("Battle", "pressedStopBattleBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scWorldMap" && GameHost.Find<WorldMap>() != null));
+		Tap("Battle", "pressedStopBattleBtn");
+		Assert.True(RunUntil(() => Scene == "scWorldMap" && Find<WorldMap>() != null));
 
 		// The detail window's checks: 1-3 needs player level 30.
-		GameHost.Tap("WorldMap", "pressedMissionBtn", "103");
-		GameHost.Tap("DetailWindow", "pressedStartBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.ScreenShows("Your level is too low.")));
-		Assert.Equal("scWorldMap", GameHost.Scene);
+		Tap("WorldMap", "pressedMissionBtn", "103");
+		Tap("DetailWindow", "pressedStartBtn");
+		Assert.True(RunUntil(() => ScreenShows("Your level is too low.")));
+		Assert.Equal("scWorldMap", Scene);
 	}
 
 	[Fact]
 	public void SkillsDealTheTablesDamageAndApplyTheirStatus()
 	{
-		GameHost.NewPlayer("t7Rules");
+		NewPlayer("t7Rules");
 		OpenMission("102");		// a wolf (level 2) and an orc (level 3)
-		GameHost.Tap("DetailWindow", "pressedStartBtn");
+		Tap("DetailWindow", "pressedStartBtn");
 		SearchStep();
-		GameHost.BattleStarted();
+		BattleStarted();
 		BattleHeroSlot wolf = Slot("Wolf"), orc = Slot("Orc");
 		Assert.Equal(100, wolf.Hp);		// heroData type 4 level 2 hp, grade 1
 		Assert.Equal(120, orc.Hp);
@@ -141,15 +142,15 @@ public class BattleTests
 		// Aria (fire, attack 46) strikes the wolf: 120 % of 46 = 55, less the wolf's fire defense 4, plus a tenth
 		// of 55; a critical hit (10 %) multiplies the 55 by 1.5 first: 82 - 4 + 8.
 		UseSkill("Aria", 0);
-		GameHost.Tap("Battle", "pressedTargetBtn", "0");
-		Assert.True(GameHost.RunUntil(() => wolf.Hp < 100));
+		Tap("Battle", "pressedTargetBtn", "0");
+		Assert.True(RunUntil(() => wolf.Hp < 100));
 		Assert.Contains(100 - wolf.Hp, new[] { 56, 86 });
 		Assert.Equal(120, orc.Hp);
 
 		// Brin (water, attack 55) blasts every enemy: 70 % of 55 = 38, less the orc's water defense 5, plus 3
 		// (critical: 57 - 5 + 5); and raises her own defense by 120 % for 2 turns (skillStatusList 1).
 		UseSkill("Brin", 1);
-		Assert.True(GameHost.RunUntil(() => orc.Hp < 120));
+		Assert.True(RunUntil(() => orc.Hp < 120));
 		Assert.Contains(120 - orc.Hp, new[] { 36, 57 });
 		SkillStatusCalcResult defenseUp = Slot("Brin").GetSameTypeStatusSkill(9);
 		Assert.NotNull(defenseUp);
@@ -160,10 +161,10 @@ public class BattleTests
 	[Fact]
 	public void StaminaRefillsOverGameTimeUpToItsMaximum()
 	{
-		GameHost.NewPlayer("t1Stam");
-		NetPlayerInfo info = GameHost.Net.kPlayerInfo;
+		NewPlayer("t1Stam");
+		NetPlayerInfo info = Net.kPlayerInfo;
 		Assert.Equal(500, info.battleTicket);
-		GameHost.Player.subBattleTicket(3, true);
+		Player.subBattleTicket(3, true);
 		EngineHost.RunSeconds(1);
 		Assert.Equal(497, info.battleTicket);
 		EngineHost.RunSeconds(600);

@@ -4,6 +4,7 @@ using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameHost;
 
 public class HeroTests
 {
@@ -11,14 +12,14 @@ public class HeroTests
 	// and taken from the lobby to the hero manager.
 	static Account Given(string nick, Action<Account> give)
 	{
-		string prefs = GameHost.NewPlayer(nick);
-		give(GameHost.Account(nick));
-		GameHost.Restart(prefs);
+		string prefs = NewPlayer(nick);
+		give(Account(nick));
+		Restart(prefs);
 		ToHeroManager();
-		return GameHost.Account(nick);
+		return Account(nick);
 	}
 
-	static void ToHeroManager() { GameHost.Enter("pressedHeroManagerBtn", "scHeroManager"); }
+	static void ToHeroManager() { Enter("pressedHeroManagerBtn", "scHeroManager"); }
 
 	// An item as the server keeps it: equipment with its slot type in equipSlot
 	static long Give(Account a, int index, int count = 1, int hero = 0)
@@ -32,28 +33,28 @@ public class HeroTests
 	// The player's press on the item button of that item inside the window T
 	static void Press<T>(long useIdx) where T : Component
 	{
-		GameHost.Press(GameHost.Find<T>().GetComponentsInChildren<HeroManagerItemBtn>().First(x => x.UseIdx == useIdx).GetComponent<Button>());
+		GameHost.Press(Find<T>().GetComponentsInChildren<HeroManagerItemBtn>().First(x => x.UseIdx == useIdx).GetComponent<Button>());
 	}
 
 	// Picks a hero in the list
 	static void Pick(string heroIdx)
 	{
-		GameHost.Press(GameHost.Find<HeroList>().GetComponentsInChildren<HeroListSlot>().First(s => s.HeroIdx == heroIdx).GetComponent<Button>());
+		GameHost.Press(Find<HeroList>().GetComponentsInChildren<HeroListSlot>().First(s => s.HeroIdx == heroIdx).GetComponent<Button>());
 	}
 
 	// Picks a hero and opens its detail
 	static void Open(string heroIdx)
 	{
 		Pick(heroIdx);
-		GameHost.Tap("HeroList", "pressedSelected");
+		Tap("HeroList", "pressedSelected");
 	}
 
-	static Hero MyHero(string idx) { return GameHost.Player.getHero(idx); }
+	static Hero MyHero(string idx) { return Player.getHero(idx); }
 
 	static void Refused(int text)
 	{
-		Assert.True(GameHost.ScreenShows(CGameTable.Instance.Get_text(text)));
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(ScreenShows(CGameTable.Instance.Get_text(text)));
+		Tap("CWindowOk", "pressedOkBtn");
 	}
 
 	[Fact]
@@ -62,14 +63,14 @@ public class HeroTests
 		long sword = 0;
 		Given("t5Browse", a => sword = Give(a, 82001, 1, 1));
 
-		Assert.True(GameHost.ScreenShows("Aria") && GameHost.ScreenShows("Brin") && GameHost.ScreenShows("Cael") && GameHost.ScreenShows("Dara"));
-		Assert.False(GameHost.ScreenShows("Eron"));
+		Assert.True(ScreenShows("Aria") && ScreenShows("Brin") && ScreenShows("Cael") && ScreenShows("Dara"));
+		Assert.False(ScreenShows("Eron"));
 		Open("1");
 		// heroData type 1, level 1: hp 250, x 1 for one star (chrGrade)
-		Assert.Equal("250", GameHost.Find<HeroViewInfo>().hpLabel.text);
-		Assert.True(GameHost.ScreenShows("A fire knight"));
-		Assert.Equal(2, GameHost.Find<HeroSkillSlotInfo>().skillGridObj.transform.childCount);
-		Assert.Equal(sword, GameHost.Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
+		Assert.Equal("250", Find<HeroViewInfo>().hpLabel.text);
+		Assert.True(ScreenShows("A fire knight"));
+		Assert.Equal(2, Find<HeroSkillSlotInfo>().skillGridObj.transform.childCount);
+		Assert.Equal(sword, Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
 	}
 
 	[Fact]
@@ -78,10 +79,10 @@ public class HeroTests
 		long potion = 0;
 		Account a = Given("t5LevelUp", x => potion = Give(x, 81001, 5));
 		Open("2");
-		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
 		Press<ItemInfoWindow>(potion);
 		Press<ItemInfoWindow>(potion);
-		GameHost.Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
 
 		// 2 x 100 exp: 60 to level 2, 90 to level 3, 50 left (heroData exp x chrGrade 1)
 		Assert.Equal(new[] { 3, 50, 3, 3 }, new[] { MyHero("2").Level, MyHero("2").Exp, MyHero("2").getEquipSkillLevel(0), MyHero("2").getEquipSkillLevel(1) });
@@ -95,14 +96,14 @@ public class HeroTests
 	{
 		Given("t5LevelMax", a => a.FindHero(1).level_cur = 10);
 		Open("2");
-		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
-		GameHost.Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
 		Refused(2025);
 
-		GameHost.Tap("HeroManager", "pressedBackBtn");
+		Tap("HeroManager", "pressedBackBtn");
 		Open("1");
-		GameHost.Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
-		GameHost.Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
+		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
+		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
 		Refused(2022);
 	}
 
@@ -111,8 +112,8 @@ public class HeroTests
 	{
 		Account a = Given("t5Promote", x => { });
 		Open("3");
-		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
-		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+		Tap("HeroBaseInfo", "pressedStarUpBtn");
+		Tap("CWindowYesNo", "pressedYesBtn");
 
 		Assert.Equal(2, MyHero("3").Star);
 		Assert.Equal(2, a.FindHero(3).star);
@@ -124,12 +125,12 @@ public class HeroTests
 	{
 		Given("t5PromoteNo", a => { a.FindHero(1).star = 6; a.soulstone = 5; });
 		Open("1");
-		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
+		Tap("HeroBaseInfo", "pressedStarUpBtn");
 		Refused(2016);
 
-		GameHost.Tap("HeroManager", "pressedBackBtn");
+		Tap("HeroManager", "pressedBackBtn");
 		Open("2");
-		GameHost.Tap("HeroBaseInfo", "pressedStarUpBtn");
+		Tap("HeroBaseInfo", "pressedStarUpBtn");
 		Refused(2017);
 		Assert.Equal(1, MyHero("2").Star);
 	}
@@ -140,18 +141,18 @@ public class HeroTests
 		long ring = 0;
 		Account a = Given("t5Sell", x => { x.heroes.Add(new Account.Hero { heroIdx = 4 }); ring = Give(x, 82001, 1, 4); });
 		Pick("1");
-		GameHost.Tap("HeroList", "pressed_HeroSell");
-		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+		Tap("HeroList", "pressed_HeroSell");
+		Tap("CWindowYesNo", "pressedYesBtn");
 		Refused(2026);
 		Assert.NotNull(a.FindHero(1));
 
 		Pick("4");
-		GameHost.Tap("HeroList", "pressed_HeroSell");
-		GameHost.Tap("CWindowYesNo", "pressedYesBtn");
+		Tap("HeroList", "pressed_HeroSell");
+		Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.Null(a.FindHero(4));
 		Assert.Null(a.FindItem(ring));
 		Assert.Null(MyHero("4"));
-		Assert.False(GameHost.ScreenShows("Dara"));
+		Assert.False(ScreenShows("Dara"));
 	}
 
 	[Fact]
@@ -159,8 +160,8 @@ public class HeroTests
 	{
 		Account a = Given("t5Skill", x => x.level = 5);
 		Open("1");
-		GameHost.Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
-		GameHost.Tap("SkillDetailPopup", "pressedStatBtn");
+		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
+		Tap("SkillDetailPopup", "pressedStatBtn");
 
 		Assert.Equal(2, MyHero("1").getEquipSkillLevel(0));
 		Assert.Equal(2, a.FindHero(1).skill_1_level);
@@ -172,42 +173,42 @@ public class HeroTests
 	{
 		Given("t5SkillBuy", x => { x.level = 5; x.skillPoint = 1; });
 		Open("1");
-		GameHost.Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
-		SkillDetailPopup popup = GameHost.Find<SkillDetailPopup>();
+		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
+		SkillDetailPopup popup = Find<SkillDetailPopup>();
 		Assert.False(popup.statBtn.gameObject.activeSelf);
 		Assert.True(popup.buySkillPointBtn.gameObject.activeSelf);
-		GameHost.Tap("SkillDetailPopup", "pressedBuySkillPointBtn");
-		GameHost.Tap("BuySkillPointPopup", "pressedBuySkillPointBtn");
+		Tap("SkillDetailPopup", "pressedBuySkillPointBtn");
+		Tap("BuySkillPointPopup", "pressedBuySkillPointBtn");
 
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scStore"));
+		Assert.True(RunUntil(() => Scene == "scStore"));
 		Assert.Equal(StoreItemTypeSequence.SkillPoint, GlobalSingleton<GameData>.instance.SelectStoreTab);
 	}
 
 	[Fact]
 	public void EquipAndUnequipAnItemBoughtInTheStore()
 	{
-		GameHost.NewPlayer("t5Equip");
-		Account a = GameHost.Account("t5Equip");
-		GameHost.Enter("pressedStoreBtn", "scStore");
-		GameHost.Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
-		GameHost.Press(GameHost.Find<StoreItemSlot>().payBtn);
-		Assert.True(GameHost.RunUntil(() => a.items.Count == 1 && GameHost.Player.getItem_Equips().Count == 1));
+		NewPlayer("t5Equip");
+		Account a = Account("t5Equip");
+		Enter("pressedStoreBtn", "scStore");
+		Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
+		GameHost.Press(Find<StoreItemSlot>().payBtn);
+		Assert.True(RunUntil(() => a.items.Count == 1 && Player.getItem_Equips().Count == 1));
 		long sword = a.items[0].item_uid;
-		GameHost.Tap("Store", "pressedBackBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null));
+		Tap("Store", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
 		EngineHost.RunSeconds(1);
 		ToHeroManager();
 		Open("1");
-		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
-		GameHost.Tap("EquipInfoWindow", "pressedItemEquipBtn");
+		Tap("EquipInfoWindow", "pressedItemEquipBtn");
 
 		Assert.Equal(new[] { 1, 1 }, new[] { a.FindItem(sword).equipSlot, a.FindItem(sword).equipHeroIdx });
 		Assert.Equal(sword, MyHero("1").getEquipItem(1).UseIdx);
-		Assert.Equal(sword, GameHost.Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
+		Assert.Equal(sword, Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
 
 		Press<HeroItemSlotInfo>(sword);
-		GameHost.Tap("EquipInfoWindow", "pressedItemReleaseBtn");
+		Tap("EquipInfoWindow", "pressedItemReleaseBtn");
 		Assert.Equal(0, a.FindItem(sword).equipHeroIdx);
 		Assert.Null(MyHero("1").getEquipItem(1));
 	}
@@ -218,9 +219,9 @@ public class HeroTests
 		long charm = 0;
 		Account a = Given("t5Element", x => charm = Give(x, 82006));
 		Open("1");
-		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "5");
+		Tap("EquipInfoWindow", "pressedTabBtn", "5");
 		Press<EquipInfoWindow>(charm);
-		GameHost.Tap("EquipInfoWindow", "pressedItemEquipBtn");
+		Tap("EquipInfoWindow", "pressedItemEquipBtn");
 
 		Refused(2118);
 		Assert.Equal(0, a.FindItem(charm).equipHeroIdx);
@@ -232,14 +233,14 @@ public class HeroTests
 		long sword = 0, potion = 0, charm = 0;
 		Account a = Given("t5ItemLevel", x => { x.level = 5; sword = Give(x, 82001); potion = Give(x, 81001, 3); charm = Give(x, 82006); });
 		Open("1");
-		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
-		GameHost.Tap("EquipInfoWindow", "pressedItemLevelUpBtn");
+		Tap("EquipInfoWindow", "pressedItemLevelUpBtn");
 		Press<ItemInfoWindow>(potion);
 		Press<ItemInfoWindow>(potion);
-		GameHost.Tap("ItemInfoWindow", "pressedTabBtn", "0");
+		Tap("ItemInfoWindow", "pressedTabBtn", "0");
 		Press<ItemInfoWindow>(charm);
-		GameHost.Tap("HeroItemLevelUpWindow", "pressedItemLevelUpBtn");
+		Tap("HeroItemLevelUpWindow", "pressedItemLevelUpBtn");
 
 		// 50 + 50 + 100 exp reach level 2 (equipItemLevelExp 200)
 		Assert.Equal(2, a.FindItem(sword).level_cur);
@@ -253,22 +254,22 @@ public class HeroTests
 		long sword = 0, stone = 0;
 		Account a = Given("t5Enchant", x => { sword = Give(x, 82001); stone = Give(x, 81008, 2); x.coin = 150; });
 		Open("1");
-		GameHost.Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
-		GameHost.Tap("EquipInfoWindow", "pressedItemEnchantBtn");
-		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		Tap("EquipInfoWindow", "pressedItemEnchantBtn");
+		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Refused(2020);
 
 		// stone V: 100 %; the +1 fee of itemStrengthen is taken on this side only
 		Press<ItemInfoWindow>(stone);
-		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Assert.Equal(1, a.FindItem(sword).enchantNum);
 		Assert.Equal(1, a.FindItem(stone).item_count);
-		Assert.Equal(50, GameHost.Player.Coin);
+		Assert.Equal(50, Player.Coin);
 
 		EngineHost.RunSeconds(3);
 		Press<ItemInfoWindow>(stone);
-		GameHost.Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
+		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Refused(2021);
 		Assert.Equal(1, a.FindItem(stone).item_count);
 	}
@@ -279,16 +280,16 @@ public class HeroTests
 		long sword = 0, charm = 0;
 		Given("t5ItemSell", x => { sword = Give(x, 82001); charm = Give(x, 82006); });
 		Open("1");
-		int coin = GameHost.Player.Coin;
-		GameHost.Tap("EquipInfoWindow", "pressedItemSellBtn");
+		int coin = Player.Coin;
+		Tap("EquipInfoWindow", "pressedItemSellBtn");
 		Press<ItemInfoWindow>(sword);
 		Press<ItemInfoWindow>(charm);
-		Assert.Equal("200", GameHost.Find<HeroItemSellWindow>().price.text);
-		GameHost.Tap("HeroItemSellWindow", "pressedSellBtn");
+		Assert.Equal("200", Find<HeroItemSellWindow>().price.text);
+		Tap("HeroItemSellWindow", "pressedSellBtn");
 
 		// the hero manager's sell window changes this side only, as written
-		Assert.Equal(coin + 200, GameHost.Player.Coin);
-		Assert.Null(GameHost.Player.getItem_equip(sword));
-		Assert.Null(GameHost.Player.getItem_equip(charm));
+		Assert.Equal(coin + 200, Player.Coin);
+		Assert.Null(Player.getItem_equip(sword));
+		Assert.Null(Player.getItem_equip(charm));
 	}
 }

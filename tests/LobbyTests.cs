@@ -3,23 +3,24 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static GameHost;
 
 public class LobbyTests
 {
 	static void CloseCalendar()
 	{
-		GameHost.Tap("AttendanceRewardWindow", "Close");
+		Tap("AttendanceRewardWindow", "Close");
 		EngineHost.RunSeconds(2);
 	}
 
 	[Fact]
 	public void LobbyShowsThePlayerItsAlertsAndEachButtonLoadsItsScene()
 	{
-		string prefs = GameHost.NewPlayer("t3Hub");
-		Lobby lobby = GameHost.Find<Lobby>();
-		TopBar bar = GameHost.Find<TopBar>();
+		string prefs = NewPlayer("t3Hub");
+		Lobby lobby = Find<Lobby>();
+		TopBar bar = Find<TopBar>();
 		Assert.Equal("t3Hub", bar.nickNameObj.text);
-		Assert.Equal(string.Format("{0:n0}", GameHost.Player.Cash), bar.cashObj.text);
+		Assert.Equal(string.Format("{0:n0}", Player.Cash), bar.cashObj.text);
 		Assert.Equal(CGameTable.Instance.Get_text(1005), lobby.m_btn_text_stroe.text);
 		CloseCalendar();
 		// no store reset time set yet, no ended achievement, no mail
@@ -35,21 +36,21 @@ public class LobbyTests
 			new[] { "pressedRuinedBuildingsBtn", "scRuinedBuildings" }, new[] { "pressedExplorerBtn", "scExplorer" }, new[] { "pressedDarkAreaBtn", "scDarkArea" },
 			new[] { "pressedTowerBtn", "scTower" }, new[] { "pressedRaidBtn", "scRaid" }, new[] { "pressedFallenHeroBtn", "scFallenHero" } })
 		{
-			GameHost.Tap("Lobby", b[0]);
-			Assert.True(GameHost.RunUntil(() => GameHost.Scene == b[1], 5), b[0]);
+			Tap("Lobby", b[0]);
+			Assert.True(RunUntil(() => Scene == b[1], 5), b[0]);
 			LoadingGirl.instance.changeScene("scLobby");
-			Assert.True(GameHost.RunUntil(() => GameHost.Scene == "scLobby" && GameHost.Find<Lobby>() != null, 5));
+			Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null, 5));
 			EngineHost.RunSeconds(0.5f);
 		}
 
 		// a mail and an ended achievement wait on the server, the store's reset times lie ahead
-		GameServer.Account a = GameHost.Account("t3Hub");
+		GameServer.Account a = Account("t3Hub");
 		a.mails.Add(new GameServer.Account.Mail { uid = 930001, text = "hi", regist_time = GameServer.Account.Time(DateTime.Now) });
 		a.achieves[0].value_cur = a.achieves[0].value_max;
 		a.storeHeroResetTime = a.storeSoulStoneResetTime = a.storeSkillPointResetTime = a.storeEquipResetTime
 			= a.storeStoneResetTime = a.storeTicketResetTime = a.storeCoinResetTime = DateTime.UtcNow.AddHours(1).Ticks;
-		GameHost.Restart(prefs);
-		lobby = GameHost.Find<Lobby>();
+		Restart(prefs);
+		lobby = Find<Lobby>();
 		Assert.False(lobby.Alert_store.gameObject.activeSelf);
 		Assert.True(lobby.Alert_achieve.gameObject.activeSelf);
 		Assert.True(lobby.Alert_message.gameObject.activeSelf);
@@ -58,26 +59,26 @@ public class LobbyTests
 	[Fact]
 	public void AttendanceWindowShowsTheMonthsRewardsAndMarksTheDay()
 	{
-		string prefs = GameHost.NewPlayer("t3Attend");
-		AttendanceRewardBtn[] days = GameHost.Find<AttendanceRewardWindow>().grid_obj.GetComponentsInChildren<AttendanceRewardBtn>();
+		string prefs = NewPlayer("t3Attend");
+		AttendanceRewardBtn[] days = Find<AttendanceRewardWindow>().grid_obj.GetComponentsInChildren<AttendanceRewardBtn>();
 		TableInfo_rewardlogin row = CGameTable.Instance.Get_TableInfo_rewardlogin(DateTime.Now.Month);
 		Assert.Equal(28, days.Length);
 		Assert.Equal(CGame.Instance.Item_name_get(row.reward_index[0]), days[0].itemname.text);
 		Assert.Equal(row.reward_count[27].ToString(), days[27].count.text);
-		Assert.Equal(0, GameHost.Net.login_reward_is);
-		Assert.Equal(1, GameHost.Player.Attendance);
+		Assert.Equal(0, Net.login_reward_is);
+		Assert.Equal(1, Player.Attendance);
 		Assert.False(days[0].received.activeSelf);
 		CloseCalendar();
 		Assert.True(days[0].received.activeSelf);
-		Assert.Null(GameHost.Find<AttendanceRewardWindow>());
+		Assert.Null(Find<AttendanceRewardWindow>());
 
 		// the fifth day of the month: days 1-4 show as received, today once closed
-		GameServer.Account a = GameHost.Account("t3Attend");
+		GameServer.Account a = Account("t3Attend");
 		a.attendance = 4;
 		a.last_login = DateTime.Now.AddDays(-1);
-		GameHost.Restart(prefs);
-		days = GameHost.Find<AttendanceRewardWindow>().grid_obj.GetComponentsInChildren<AttendanceRewardBtn>();
-		Assert.Equal(5, GameHost.Player.Attendance);
+		Restart(prefs);
+		days = Find<AttendanceRewardWindow>().grid_obj.GetComponentsInChildren<AttendanceRewardBtn>();
+		Assert.Equal(5, Player.Attendance);
 		Assert.Equal(new[] { true, true, true, true, false }, days.Take(5).Select(d => d.received.activeSelf));
 		CloseCalendar();
 		Assert.True(days[4].received.activeSelf);
@@ -86,37 +87,37 @@ public class LobbyTests
 	[Fact]
 	public void ProfileShowsThePlayerChangesTheIconTakesCouponsAndKeepsSoundSettings()
 	{
-		string prefs = GameHost.NewPlayer("t3Profile");
+		string prefs = NewPlayer("t3Profile");
 		CloseCalendar();
-		GameHost.Tap("Lobby", "pressedOptionBtn");
-		PlayerInfoPopup info = GameHost.Find<PlayerInfoPopup>();
+		Tap("Lobby", "pressedOptionBtn");
+		PlayerInfoPopup info = Find<PlayerInfoPopup>();
 		Assert.Equal("t3Profile", info.playerNameLabel.text);
 		Assert.Equal("Lv 1", info.playerLevelLabel.text);
-		Assert.Equal(GameHost.Account("t3Profile").user_id, info.playerUserID.text);
-		Assert.Equal("0 / " + GameHost.Net.Exp_max_get(1), info.expGage.gageLabel.GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal(Account("t3Profile").user_id, info.playerUserID.text);
+		Assert.Equal("0 / " + Net.Exp_max_get(1), info.expGage.gageLabel.GetComponent<UnityEngine.UI.Text>().text);
 
 		// a tap on icon 7 turns its toggle on
-		GameHost.Tap("PlayerInfoPopup", "pressedIconBtn");
-		GameHost.Tap("ChangePlayerIconPopup", "toggleBtnIsOn", "6");
-		GameHost.Tap("ChangePlayerIconPopup", "pressedChangeIconBtn");
-		Assert.Equal(7, GameHost.Account("t3Profile").iconIdx);
-		Assert.Equal("hero_007_icon", GameHost.Find<PlayerInfoPopup>().iconImage.sprite.name);
+		Tap("PlayerInfoPopup", "pressedIconBtn");
+		Tap("ChangePlayerIconPopup", "toggleBtnIsOn", "6");
+		Tap("ChangePlayerIconPopup", "pressedChangeIconBtn");
+		Assert.Equal(7, Account("t3Profile").iconIdx);
+		Assert.Equal("hero_007_icon", Find<PlayerInfoPopup>().iconImage.sprite.name);
 
 		// a coupon code is taken once, then refused
 		foreach (int text in new[] { 2028, 2029 })
 		{
-			GameHost.Tap("PlayerInfoPopup", "pressedCouponBtn");
-			GameHost.Type("CWindowInput", "m_input", "CASH100");
-			GameHost.Tap("CWindowInput", "pressedOkBtn");
+			Tap("PlayerInfoPopup", "pressedCouponBtn");
+			Type("CWindowInput", "m_input", "CASH100");
+			Tap("CWindowInput", "pressedOkBtn");
 			EngineHost.RunSeconds(1);
-			Assert.Equal(CGameTable.Instance.Get_text(text), GameHost.Find<CWindowOk>().m_text.text);
-			Assert.Equal(1100, GameHost.Account("t3Profile").cashFree);
-			GameHost.Tap("CWindowOk", "pressedOkBtn");
+			Assert.Equal(CGameTable.Instance.Get_text(text), Find<CWindowOk>().m_text.text);
+			Assert.Equal(1100, Account("t3Profile").cashFree);
+			Tap("CWindowOk", "pressedOkBtn");
 		}
 
-		GameHost.Tap("PlayerInfoPopup", "toggleBGMOnBtn", "False");
-		GameHost.Tap("PlayerInfoPopup", "toggleEffectSoundOnBtn", "False");
-		GameHost.Restart(prefs);
+		Tap("PlayerInfoPopup", "toggleBGMOnBtn", "False");
+		Tap("PlayerInfoPopup", "toggleEffectSoundOnBtn", "False");
+		Restart(prefs);
 		Assert.True(SoundManager.instance.bgmMute);
 		Assert.True(SoundManager.instance.effectMute);
 	}
@@ -124,34 +125,34 @@ public class LobbyTests
 	[Fact]
 	public void RewardedAdAddsCashUntilTheDailyCount()
 	{
-		GameHost.NewPlayer("t3Ads");
+		NewPlayer("t3Ads");
 		CloseCalendar();
-		int cash = GameHost.Player.Cash, add = (int)CGameTable.Instance.Get_system_value(1042), max = (int)CGameTable.Instance.Get_system_value(1043);
+		int cash = Player.Cash, add = (int)CGameTable.Instance.Get_system_value(1042), max = (int)CGameTable.Instance.Get_system_value(1043);
 		// IsCanAds's strict comparison lets one ad past the limit play
 		for (int i = 1; i <= max + 1; i++)
 		{
-			GameHost.Tap("Lobby", "pressedAd");
-			Assert.True(GameHost.RunUntil(() => GameHost.Find<TopBar>().cashObj.text == string.Format("{0:n0}", cash + i * add), 5));
-			Assert.NotNull(GameHost.Find<RewardWindow3>());
-			Assert.Equal(1000 + i * add, GameHost.Account("t3Ads").cashFree);
+			Tap("Lobby", "pressedAd");
+			Assert.True(RunUntil(() => Find<TopBar>().cashObj.text == string.Format("{0:n0}", cash + i * add), 5));
+			Assert.NotNull(Find<RewardWindow3>());
+			Assert.Equal(1000 + i * add, Account("t3Ads").cashFree);
 		}
 		// over the day's count the ad is refused
-		GameHost.Tap("Lobby", "pressedAd");
+		Tap("Lobby", "pressedAd");
 		EngineHost.RunSeconds(2);
 		Assert.Equal(max + 1, PlayerPrefs.GetInt("AdPlayCount"));
-		Assert.Equal(1000 + (max + 1) * add, GameHost.Account("t3Ads").cashFree);
+		Assert.Equal(1000 + (max + 1) * add, Account("t3Ads").cashFree);
 	}
 
 	[Fact]
 	public void DeckChangesAreKeptByTheServerAndShownOnTheNextStart()
 	{
-		string prefs = GameHost.NewPlayer("t3Deck");
+		string prefs = NewPlayer("t3Deck");
 		CloseCalendar();
-		GameHost.Tap("Lobby", "pressedDeckBtn");
-		GameServer.Account a = GameHost.Account("t3Deck");
+		Tap("Lobby", "pressedDeckBtn");
+		GameServer.Account a = Account("t3Deck");
 		Func<int, int> slot = s => a.decks.Find(d => d.deckType == 1 && d.deckSlot == s).heroIdx;
-		Func<string, DeckHeroBtn> card = h => GameHost.All<DeckHeroBtn>().First(b => b.HeroIdx == h);
-		DeckSlot[] slots = GameHost.Find<DeckWindow>().slotGridObj.GetComponentsInChildren<DeckSlot>();
+		Func<string, DeckHeroBtn> card = h => All<DeckHeroBtn>().First(b => b.HeroIdx == h);
+		DeckSlot[] slots = Find<DeckWindow>().slotGridObj.GetComponentsInChildren<DeckSlot>();
 		Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(s => slots[s].item.GetComponent<DeckHeroBtn>().HeroIdx));
 
 		// a drag of hero 3 onto empty slot 4: DeckSlot.OnDrop is empty, the drop changes nothing
@@ -165,17 +166,17 @@ public class LobbyTests
 		card("2").SendMessage("pressedSelf");
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(0, slot(0));
-		Assert.Equal(3, GameHost.Find<DeckWindow>().kHeroScrollList.itemList.Count);
-		GameHost.Tap("HeroScrollElement", "HandleClick");
+		Assert.Equal(3, Find<DeckWindow>().kHeroScrollList.itemList.Count);
+		Tap("HeroScrollElement", "HandleClick");
 		Assert.Equal(new[] { 4, 0, 3, 0 }, Enumerable.Range(0, 4).Select(slot));
 
-		GameHost.Tap("DeckWindow", "pressedPresetBtn", "2");
+		Tap("DeckWindow", "pressedPresetBtn", "2");
 		Assert.Equal(2, a.selectedDeck);
-		Assert.Empty(GameHost.Player.SelectedDeck_get());
+		Assert.Empty(Player.SelectedDeck_get());
 
-		GameHost.Restart(prefs);
-		Assert.Equal(2, GameHost.Player.SelectedDeck);
-		Assert.Equal(new[] { "4", "3" }, GameHost.Player.Deck_get(1).OrderBy(p => p.Key).Select(p => p.Value.HeroIdx));
-		Assert.Equal(new[] { 0, 2 }, GameHost.Player.Deck_get(1).Keys.OrderBy(k => k));
+		Restart(prefs);
+		Assert.Equal(2, Player.SelectedDeck);
+		Assert.Equal(new[] { "4", "3" }, Player.Deck_get(1).OrderBy(p => p.Key).Select(p => p.Value.HeroIdx));
+		Assert.Equal(new[] { 0, 2 }, Player.Deck_get(1).Keys.OrderBy(k => k));
 	}
 }

@@ -3,23 +3,24 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameHost;
 
 public class StartTests
 {
 	[Fact]
 	public void FirstStartCreatesAnAccountAndReachesTheLobby()
 	{
-		GameHost.NewPlayer("Alice");
+		NewPlayer("Alice");
 
-		Assert.Equal("scLobby", GameHost.Scene);
-		Assert.True(GameHost.ScreenShows("Alice"));
-		GameServer.Account a = GameHost.Account("Alice");
+		Assert.Equal("scLobby", Scene);
+		Assert.True(ScreenShows("Alice"));
+		GameServer.Account a = Account("Alice");
 		// login and player info: the client's player and GameData's player are the server's account
-		MyPlayer p = GameHost.Net;
+		MyPlayer p = Net;
 		Assert.Equal(a.uid, p.player_uid);
 		Assert.Equal(a.user_id, p.user_id_Deve);
 		Assert.Equal(a.user_id, PlayerPrefs.GetString("user_id_Deve"));
-		CPlayer d = GameHost.Player;
+		CPlayer d = Player;
 		Assert.Equal("Alice", d.NickName);
 		Assert.Equal(a.uid, d.puid);
 		Assert.Equal(a.coin, d.Coin);
@@ -41,46 +42,46 @@ public class StartTests
 	[Fact]
 	public void SecondStartLogsTheSameAccountInWithoutWindows()
 	{
-		string prefs = GameHost.NewPlayer("t2Cleo");
-		GameServer.Account a = GameHost.Account("t2Cleo");
+		string prefs = NewPlayer("t2Cleo");
+		GameServer.Account a = Account("t2Cleo");
 		a.iconIdx = 7;
 		a.storeHeroList = "2;3;";
 		a.storeCoinResetTime = 638000000000000000L;
 		int accounts = Program.Server.Accounts.Count;
 
-		GameHost.Start(prefs);
+		Start(prefs);
 		EngineHost.Frame();
 		bool windows = false;
-		Assert.True(GameHost.RunUntil(() =>
+		Assert.True(RunUntil(() =>
 		{
-			windows |= GameHost.Find<CWindowTerm2>() != null || GameHost.Find<CWindowNickname>() != null;
-			return GameHost.Find<Logo>().startBtnObj.activeSelf;
+			windows |= Find<CWindowTerm2>() != null || Find<CWindowNickname>() != null;
+			return Find<Logo>().startBtnObj.activeSelf;
 		}));
 		Assert.False(windows);
-		Assert.Equal("t2Cleo", GameHost.Find<Logo>().m_user.text);
-		Assert.Equal("Deve " + Scenes.Version, GameHost.Find<Logo>().m_version.text);
-		Assert.Equal(a.Info(), GameHost.Net.kPlayerInfo.ToString());
-		GameHost.ToLobby();
+		Assert.Equal("t2Cleo", Find<Logo>().m_user.text);
+		Assert.Equal("Deve " + Scenes.Version, Find<Logo>().m_version.text);
+		Assert.Equal(a.Info(), Net.kPlayerInfo.ToString());
+		ToLobby();
 
-		Assert.True(GameHost.ScreenShows("t2Cleo"));
+		Assert.True(ScreenShows("t2Cleo"));
 		Assert.Equal(accounts, Program.Server.Accounts.Count);
-		Assert.Equal(a.uid, GameHost.Player.puid);
+		Assert.Equal(a.uid, Player.puid);
 	}
 
 	// J02: the server refuses a nickname that an account holds; closing the notice quits.
 	[Fact]
 	public void TakenNicknameEndsTheFirstStart()
 	{
-		GameHost.NewPlayer("t2Ned");
-		GameHost.Start();
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowTerm2>() != null));
-		GameHost.Tap("CWindowTerm2", "pressedOkBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowNickname>() != null));
-		GameHost.Type("CWindowNickname", "m_input", "t2Ned");
-		GameHost.Tap("CWindowNickname", "pressedOkBtn");
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowOk>() != null));
-		Assert.True(GameHost.ScreenShows(CGameTable.Instance.Get_text(2003) + ": nickname in use"));
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		NewPlayer("t2Ned");
+		Start();
+		Assert.True(RunUntil(() => Find<CWindowTerm2>() != null));
+		Tap("CWindowTerm2", "pressedOkBtn");
+		Assert.True(RunUntil(() => Find<CWindowNickname>() != null));
+		Type("CWindowNickname", "m_input", "t2Ned");
+		Tap("CWindowNickname", "pressedOkBtn");
+		Assert.True(RunUntil(() => Find<CWindowOk>() != null));
+		Assert.True(ScreenShows(CGameTable.Instance.Get_text(2003) + ": nickname in use"));
+		Tap("CWindowOk", "pressedOkBtn");
 		Assert.True(EngineHost.QuitRequested);
 	}
 
@@ -90,19 +91,19 @@ public class StartTests
 	public void GameInformationCanStopTheStart()
 	{
 		StartWithGameInfo("service:off:t2 Back soon\nversion:1.0.0\n");
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowOk>() != null));
-		Assert.True(GameHost.ScreenShows("t2 Back soon"));
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(RunUntil(() => Find<CWindowOk>() != null));
+		Assert.True(ScreenShows("t2 Back soon"));
+		Tap("CWindowOk", "pressedOkBtn");
 		Assert.True(EngineHost.QuitRequested);
 
 		StartWithGameInfo("service:on\nversion:1.0.1\n");
-		Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowOk>() != null));
-		Assert.True(GameHost.ScreenShows("게임을 업데이트"));
-		GameHost.Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(RunUntil(() => Find<CWindowOk>() != null));
+		Assert.True(ScreenShows("게임을 업데이트"));
+		Tap("CWindowOk", "pressedOkBtn");
 		EngineHost.RunSeconds(30);
 		Assert.False(EngineHost.QuitRequested);
-		Assert.Null(GameHost.Find<CWindowTerm2>());
-		Assert.False(GameHost.Find<Logo>().startBtnObj.activeSelf);
+		Assert.Null(Find<CWindowTerm2>());
+		Assert.False(Find<Logo>().startBtnObj.activeSelf);
 	}
 
 	[Fact]
@@ -111,11 +112,11 @@ public class StartTests
 		Program.Server.Stop();
 		try
 		{
-			GameHost.Start();
-			Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowTerm2>() != null));
-			GameHost.Tap("CWindowTerm2", "pressedOkBtn");
-			Assert.True(GameHost.RunUntil(() => GameHost.Find<CWindowYesNo>() != null));
-			Assert.True(GameHost.ScreenShows("Notice : "));
+			Start();
+			Assert.True(RunUntil(() => Find<CWindowTerm2>() != null));
+			Tap("CWindowTerm2", "pressedOkBtn");
+			Assert.True(RunUntil(() => Find<CWindowYesNo>() != null));
+			Assert.True(ScreenShows("Notice : "));
 			Assert.False(MyServer.Instance.bGameServer_ok);
 		}
 		finally
@@ -127,9 +128,9 @@ public class StartTests
 	// A new player whose web root serves this game-information file.
 	static void StartWithGameInfo(string info)
 	{
-		GameHost.Start();
+		Start();
 		string name = Path.GetFileName(Directory.GetFiles(EngineHost.WebRoot, "*.txt").Single());
-		EngineHost.WebRoot = GameHost.NewFolder();
+		EngineHost.WebRoot = NewFolder();
 		File.WriteAllText(Path.Combine(EngineHost.WebRoot, name), info);
 	}
 }
