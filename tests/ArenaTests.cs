@@ -112,6 +112,7 @@ public class ArenaTests
 	[Fact]
 	public void PvpRefusesAClosedSeasonARepeatedBuffAndNoTickets()
 	{
+		NewPlayer("t10Foe");	// an opponent, whichever test runs first
 		NewPlayer("t10Spender");
 		GameServer.Account a = Account("t10Spender");
 		Program.Server.PvpState = 0;

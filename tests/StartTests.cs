@@ -109,10 +109,11 @@ public class StartTests
 	[Fact]
 	public void ConnectWithNoServerListeningReportsTheFailure()
 	{
+		Start(scene: null);
 		Program.Server.Stop();
 		try
 		{
-			Start();
+			EngineHost.LoadScene("scLogo");
 			Assert.True(RunUntil(() => Find<CWindowTerm2>() != null));
 			Tap("CWindowTerm2", "pressedOkBtn");
 			Assert.True(RunUntil(() => Find<CWindowYesNo>() != null));
