@@ -36,6 +36,11 @@ public class StartTests
 		foreach (FieldInfo f in typeof(CGameTable).GetFields().Where(f => f.Name.StartsWith("kInfo_")
 			&& !new[] { "kInfo_sound", "kInfo_fx", "kInfo_rewardstore", "kInfo_itemsend" }.Contains(f.Name)))
 			Assert.True(f.GetValue(CGameTable.Instance) != null, f.Name);
+		// one lookup of each kind gives the file's value: a text, a system value, a hero's row, a double-keyed level row
+		Assert.Equal("OK", CGameTable.Instance.Get_text(1004));
+		Assert.Equal(1.2f, CGameTable.Instance.Get_system_value(1001));
+		Assert.Equal("Brin", GlobalSingleton<GameData>.instance.getDataDicData(DicSequenceType.HeroInfoSequence_dic, "2", 1));
+		Assert.Equal("60", GlobalSingleton<GameData>.instance.getDataDoubleDicLine(DoubleDicSequenceType.HeroDataSequence_dic, "1", "2")[(int)HeroDataSequence.exp]);
 	}
 
 	// The saved user id logs the same account in; the player blob brings back what the server keeps.
