@@ -35,7 +35,8 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string scene = args.Length > 0 && !args[0].StartsWith("-") ? args[0] : "scLogo";
-		int p = Array.IndexOf(args, "--prefs");
+		int p = Array.IndexOf(args, "--prefs"), m = Array.IndexOf(args, "--market");
+		if (m >= 0 && m + 1 < args.Length) Scenes.Market = args[m + 1];
 		string prefs = p >= 0 && p + 1 < args.Length ? args[p + 1]
 			: Environment.GetEnvironmentVariable("GAME_PREFS") ?? Path.Combine(FindRoot(), "run", "prefs");
 		Boot(prefs, Path.Combine(prefs, "server.json"));
@@ -54,10 +55,11 @@ public static class Program
 					case "tap": Tap(w[1], w[2], w.Length > 3 ? w[3] : null); break;
 					case "type": Type(w[1], w[2], w.Length > 3 ? w[3] : ""); break;
 					case "press": EngineHost.PressMouseButton(); break;
+					case "drop": Drop(); break;
 					case "wait": EngineHost.RunSeconds(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
 					case "screen": Screen(); break;
 					case "quit": Application.Quit(); break;
-					default: Console.WriteLine("? tap <Component> <method> [argument] | type <Component> <field> <text> | press | wait <seconds> | screen | quit"); break;
+					default: Console.WriteLine("? tap <Component> <method> [argument] | type <Component> <field> <text> | press | drop | wait <seconds> | screen | quit"); break;
 				}
 			}
 			catch (Exception e) { Console.WriteLine("! " + e.Message); }
@@ -88,7 +90,16 @@ public static class Program
 			.First(x => x.Name == method && x.GetParameters().Length == (argument == null ? 0 : 1));
 		if (argument == null) c.SendMessage(method);
 		else if (m.GetParameters()[0].ParameterType == typeof(GameObject)) c.SendMessage(method, GameObject.Find(argument)); // a button passing an object, by name
+		else if (typeof(Component).IsAssignableFrom(m.GetParameters()[0].ParameterType)) // a button passing its component, by its object's name under the tapped one
+			c.SendMessage(method, c.gameObject.GetComponentsInChildren(m.GetParameters()[0].ParameterType).First(x => x.name == argument));
 		else c.SendMessage(method, Convert.ChangeType(argument, m.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture));
+	}
+
+	// The network drops: the server stand-in stops, disconnecting the client, and listens again with its accounts.
+	public static void Drop()
+	{
+		Server.Stop();
+		Server.Start();
 	}
 
 	// Types text into the InputField or Text held in that field of the component.
@@ -110,6 +121,8 @@ public static class Program
 			foreach (Transform t in r.transform)
 				if (t.gameObject.activeSelf) Console.WriteLine("window: " + t.gameObject.name);
 		}
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>())
+			if (t.name.StartsWith("Alert_")) Console.WriteLine("alert: " + t.name);
 		foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>())
 			if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text: " + t.gameObject.name + ": " + t.text.Replace("\n", " / "));
 	}

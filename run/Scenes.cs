@@ -7,11 +7,12 @@ using UnityEngine.UI;
 public static class Scenes
 {
 	public const string Version = "1.0.0";
+	public static string Market;	// the build's market (CGame.sMarket), as its scene sets it; null keeps CGame's own
 
 	public static void Register()
 	{
 		EngineHost.RegisterScene("scLogo", () => { GameRoot(); Root("Logo", typeof(Logo)); Root("StoreIapManager", typeof(StoreIAPManager)); Windows(); });
-		Scene("scLobby", typeof(Lobby), "PStore_root", "IapSample", "DeckWindow");
+		Scene("scLobby", typeof(Lobby), "PStore_root", "IapSample", "DeckWindow", "Guider");
 		Scene("scStore", typeof(Store), "IapSample");
 		Scene("scHeroManager", typeof(HeroManager), "DeckWindow");
 		Scene("scInventory", typeof(InventoryScene), "InventoryWindow", "InventoryItemWindow", "InventoryItemInfo");
@@ -206,6 +207,7 @@ public static class Scenes
 	{
 		GameObject go = Root("CGame", typeof(CGame), typeof(MyServer), typeof(CGameTable));
 		go.GetComponent<CGame>().sVersion_client = Version;
+		if (Market != null) go.GetComponent<CGame>().sMarket = Market;
 	}
 
 	static void Windows()

@@ -138,15 +138,14 @@ public class AccountTests
 		Assert.Equal(eve.coin, Player.Coin);
 	}
 
-	// J05: the server drops the client; "yes" starts again at the logo and logs in, "no" quits.
+	// J05: the connection drops (the start's `drop`); "yes" starts again at the logo and logs in, "no" quits.
 	[Fact]
 	public void DisconnectRestartsOrQuits()
 	{
 		NewPlayer("t2Dan");
 		for (int i = 0; i < 2; i++)
 		{
-			Program.Server.Stop();
-			Program.Server.Start();
+			Program.Drop();
 			Assert.True(RunUntil(() => Find<CWindowYesNo>() != null));
 			Assert.True(ScreenShows("Notice : "));
 			Assert.True(ScreenShows(Text(2001)));

@@ -89,7 +89,7 @@ namespace UnityEngine
 			if (isComponent && reuse && !IsEngineType(t))
 				foreach (GameObject go in Life.SceneObjects())
 					foreach (Component c in go.m_Components)
-						if (t.IsInstanceOfType(c) && !c.m_Destroyed && go.activeInHierarchy) return c;
+						if (t.IsInstanceOfType(c) && !c.m_Destroyed && go.activeInHierarchy && Holds(CloneRoot(go), owner)) return c;
 			int depth = 0;
 			bool shown = false;
 			for (Transform p = owner.m_Transform; p != null && p.m_GameObject.m_Placeholder; p = p.m_Parent) { depth++; shown |= p.m_GameObject.m_Instance; }
@@ -101,6 +101,22 @@ namespace UnityEngine
 			// in an instantiated prefab, part of what the prefab shows
 			if (!IsEngineType(t) && !shown) child.m_Active = false;
 			return child.AddComponent(t);
+		}
+
+		// The root of the instantiated tree that holds go, or null
+		static Transform CloneRoot(GameObject go)
+		{
+			Transform p = go.m_Transform;
+			while (p != null && !p.m_GameObject.m_Instance) p = p.m_Parent;
+			return p;
+		}
+
+		// No clone, or a clone that holds the owner: a component in another clone is that clone's own
+		static bool Holds(Transform root, GameObject owner)
+		{
+			if (root == null) return true;
+			for (Transform p = owner.m_Transform; p != null; p = p.m_Parent) if (p == root) return true;
+			return false;
 		}
 
 		// Instantiate: the whole tree, each component's serialized fields copied, references inside the tree remapped
