@@ -18,6 +18,8 @@ public class Arena : MonoBehaviour
         }
 
         popupNode.GetComponent<BasePopup>().closePopup();
+        topbar.initTopBar((int)SceneTypeSequence.Pvp);
+        topbar.changeStack((int)ArenaBackStack.Arena);
         activeWindow(0);
         // Window 0 is expected to carry ReadyArenaWindow and is shown first.
         arenaWindows[0].GetComponent<ReadyArenaWindow>().initWindow();

@@ -298,7 +298,7 @@ public class HeroItemEnchantWindow : MonoBehaviour
 
 		// The coin fee is taken before the roll, so it is spent whether the enchant succeeds or
 		// fails.
-		GameData.instance.PlayerData.subCoin(enchantCost);
+		GameData.instance.PlayerData.subCoin(enchantCost, true);
 		topbar.updateTopBar();
 
 

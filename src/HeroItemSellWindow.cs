@@ -90,8 +90,8 @@ public class HeroItemSellWindow : MonoBehaviour, SmartGrid.IDataProvider
 		{
 			var item = GameData.instance.PlayerData.getItem_equip(useIdx);
 			if(item == null) continue;
-			GameData.instance.PlayerData.subItem(useIdx);
-			GameData.instance.PlayerData.addCoin(item.SellPrice);
+			GameData.instance.PlayerData.subItem(useIdx, true);
+			GameData.instance.PlayerData.addCoin(item.SellPrice, true);
 			Debug.Log("sell item : " + useIdx + " " + item.ItemName);
 		}
 		// The list is cleared only after the loop finishes, because clearing it while the foreach

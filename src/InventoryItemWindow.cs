@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
-/// Lists consumables with a count above zero as cells under contentNodeObj. It also works as a
+/// Lists consumables with a count above zero and the equipment, by tab, as cells under contentNodeObj. It also works as a
 /// SmartGrid data provider, indexed into the player's consumable list.
 /// </summary>
 public class InventoryItemWindow : MonoBehaviour, SmartGrid.IDataProvider
@@ -72,6 +72,7 @@ public class InventoryItemWindow : MonoBehaviour, SmartGrid.IDataProvider
     public void initInventoryItemWindow(int tabIdx=0)
     {
         Debug.Log("initInventoryItemWindow");
+        selectType = tabIdx;
         refreshGrid();
     }
 
@@ -89,6 +90,8 @@ public class InventoryItemWindow : MonoBehaviour, SmartGrid.IDataProvider
         resetItemGrid();
         {
             int count = 0;
+            if (selectType == (int)InventoryTabSequence.All || selectType == (int)InventoryTabSequence.Consumable)
+            {
             count += GlobalSingleton<GameData>.instance.PlayerData.getHaveConsumableItemCount();
             {
                 var consumableItems = GlobalSingleton<GameData>.instance.PlayerData.getItem_ConsumableItems();
@@ -100,6 +103,14 @@ public class InventoryItemWindow : MonoBehaviour, SmartGrid.IDataProvider
                         setConsumableItemBtn(consumableItem);
                     }
                 }
+            }
+            }
+            if (selectType == (int)InventoryTabSequence.All || selectType == (int)InventoryTabSequence.Equip)
+            {
+                var equipItems = GlobalSingleton<GameData>.instance.PlayerData.getItem_Equips();
+                count += equipItems.Count;
+                foreach (var equipItem in equipItems)
+                    setEquipItemBtn(equipItem);
             }
 
 			// The height is sized from the player data count, not from the number of cells
@@ -191,6 +202,8 @@ public class InventoryItemWindow : MonoBehaviour, SmartGrid.IDataProvider
     public void pressedTabBtn(int iTabIdx)
     {
         Debug.Log("pressed tab btn : " + iTabIdx);
+        selectType = iTabIdx;
+        refreshGrid();
     }
     public void ClearItemBtn()
     {

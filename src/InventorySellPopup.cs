@@ -107,12 +107,12 @@ public class InventorySellPopup : MonoBehaviour
         {
             // Coins are added before the item is removed. The grid is then rebuilt from player
             // data and the selection is cleared.
-            GlobalSingleton<GameData>.instance.PlayerData.addCoin(totPrice);
-            GlobalSingleton<GameData>.instance.PlayerData.subItem(sellItemBtn.UseIdx);
+            GlobalSingleton<GameData>.instance.PlayerData.addCoin(totPrice, true);
+            GlobalSingleton<GameData>.instance.PlayerData.subItem(sellItemBtn.UseIdx, true);
         } else if ( sellItemBtn.InventoryType == 0)     //소비아이템
         {
-            GlobalSingleton<GameData>.instance.PlayerData.addCoin(totPrice);
-            GlobalSingleton<GameData>.instance.PlayerData.subConsumableItem(sellItemBtn.UseIdx, sellCount);
+            GlobalSingleton<GameData>.instance.PlayerData.addCoin(totPrice, true);
+            GlobalSingleton<GameData>.instance.PlayerData.subConsumableItem(sellItemBtn.UseIdx, sellCount, true);
         }
 
         topbar.updateTopBar();

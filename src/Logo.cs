@@ -406,10 +406,22 @@ public class Logo : MonoBehaviour
             {
                 if( rt == "yes")
                 {
-                    // Only the kPlayer fields used for Live are written here, whatever ServerType
-                    // is.
-                    MyServer.Instance.localGame.kPlayer.user_id = (string)_data[1];
-                    MyServer.Instance.localGame.kPlayer.nickname = (string)_data[2];
+                    MyPlayer kPlayer = MyServer.Instance.localGame.kPlayer;
+                    if (MyServer.Instance.ServerType == "Live")
+                    {
+                        kPlayer.user_id = (string)_data[1];
+                        kPlayer.nickname = (string)_data[2];
+                    }
+                    if (MyServer.Instance.ServerType == "Test")
+                    {
+                        kPlayer.user_id_Test = (string)_data[1];
+                        kPlayer.nickname_Test = (string)_data[2];
+                    }
+                    if (MyServer.Instance.ServerType == "Deve")
+                    {
+                        kPlayer.user_id_Deve = (string)_data[1];
+                        kPlayer.nickname_Deve = (string)_data[2];
+                    }
                     CGame.Instance.kDef.LocalDB_save();
                     CGame.Instance.Window_ok(CGameTable.Instance.Get_text(2034), (rttt) =>
                     {

@@ -146,6 +146,7 @@ public class PlayerInfoPopup : MonoBehaviour
 		if (er == "ok")
 		{
 			CGame.Instance.Window_ok (CGameTable.Instance.Get_text(2028), null);
+			TopBar.instance.updateTopBar();
 		}
 		else
 		{

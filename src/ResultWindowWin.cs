@@ -61,7 +61,9 @@ public class ResultWindowWin : MonoBehaviour {
 		// World-map missions too (Quest_check names their indices).
 		if (GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Scenario
 			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.Dungeon
-			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea) {
+			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.DarkArea
+			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.RuinedBuildings
+			|| GlobalSingleton<BattleModeManager>.instance.BattleMode == (int)BattleModeType.FallenHero) {
 
 			int rewardExp = GlobalSingleton<BattleModeManager>.instance.getRewardExp ();
 			if( rewardExp > 0 )

@@ -88,16 +88,21 @@ public class AccountTests
 
 			// the same Google user on another device, on a new account
 			PlayGamesPlatform.FailSignInForTests = true;
-			Restart(NewPlayer("t2Max"));
+			string prefs2 = NewPlayer("t2Max");
+			Restart(prefs2);
 			PlayGamesPlatform.FailSignInForTests = false;
 			Link();
 			Assert.True(ScreenShows(Text(2035)));
 			Tap("CWindowYesNo", "pressedYesBtn");
 			Assert.True(ScreenShows(Text(2034)));
-			Assert.Equal(Account("t2Lin").user_id, PlayerPrefs.GetString("user_id"));
-			Assert.Equal("t2Lin", PlayerPrefs.GetString("nickname"));
+			Assert.Equal(Account("t2Lin").user_id, PlayerPrefs.GetString("user_id_Deve"));
 			Tap("CWindowOk", "pressedOkBtn");
 			Assert.True(EngineHost.QuitRequested);
+
+			// the next start logs the other player in
+			Restart(prefs2);
+			ToLobby();
+			Assert.Equal(Account("t2Lin").uid, Net.player_uid);
 		}
 		finally { PlayGamesPlatform.FailSignInForTests = false; }
 	}

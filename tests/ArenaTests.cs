@@ -1,5 +1,5 @@
-// PvP duel, ruined buildings and fallen hero (J39, J41, J42), played from the lobby; the arena (J40) and the
-// explorer (J43) stop where their code stops and have no test.
+// PvP duel, ruined buildings, fallen hero and the arena (J39, J41, J42, J40), played from the lobby; the
+// arena's battle and the explorer (J43) stop where their code stops.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -42,12 +42,10 @@ public class ArenaTests
 		Tap(window, "pressedOkBtn");
 	}
 
-	// Modes 5 and 6 get neither rewards nor exp on the result screen, win or lose; confirm goes back.
-	static void NoRewardThenBack(GameServer.Account a, int coin, int exp, string scene)
+	// The result screen's confirm goes back to the mode's scene.
+	static void ResultThenBack(string scene)
 	{
 		Assert.True(Find<ResultWindowWin>() != null || Find<ResultWindowDefeat>() != null);
-		Assert.Equal(coin, a.coin);
-		Assert.Equal(exp, a.exp);
 		Tap("ResultScene", "pressedConfirmBtn");
 		Assert.True(RunUntil(() => Scene == scene));
 	}
@@ -158,7 +156,7 @@ public class ArenaTests
 	{
 		NewPlayer("t10Ruins");
 		GameServer.Account a = Account("t10Ruins");
-		int coin = a.coin, exp = a.exp, tickets = a.battleTicket;
+		int exp = a.exp, tickets = a.battleTicket;
 		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
 		RuinedBuildings ruins = Find<RuinedBuildings>();
 		Assert.Equal(50, ruins.floorGrid.transform.childCount);
@@ -180,15 +178,17 @@ public class ArenaTests
 		Assert.Equal(3, All<BattleEnemySlot>().Length);
 		AutoBattleToResult();
 		Assert.Equal(tickets, a.battleTicket);
-		NoRewardThenBack(a, coin, exp, "scRuinedBuildings");
+		// the win grants the floor's exp (RuinedBuildingsList 3: 13)
+		Assert.True(Find<ResultWindowWin>().isActiveAndEnabled);
+		Assert.True(ScreenShows("Player EXP : +13"));
+		Assert.True(RunUntil(() => a.exp == exp + 13));
+		ResultThenBack("scRuinedBuildings");
 	}
 
 	[Fact]
 	public void FallenHeroFightsTodaysBoss()
 	{
 		NewPlayer("t10Boss");
-		GameServer.Account a = Account("t10Boss");
-		int coin = a.coin, exp = a.exp;
 		Enter("pressedFallenHeroBtn", "scFallenHero");
 		// fallenHeroList rows 1-7 are Monday to Sunday; column 5 is a battleMonsterList key: 901 on weekdays,
 		// 906 (an orc) at the weekend.
@@ -204,7 +204,7 @@ public class ArenaTests
 		Assert.Equal(weekend ? "Orc" : "Fallen Knight", boss.nameLabel.text);
 		Assert.True(Find<Battle>().bossGage.gameObject.activeSelf);
 		AutoBattleToResult();
-		NoRewardThenBack(a, coin, exp, "scFallenHero");
+		ResultThenBack("scFallenHero");
 	}
 
 	[Fact]
@@ -242,5 +242,14 @@ public class ArenaTests
 		Tap("RuinedBuildings", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
 		Assert.Equal("scRuinedBuildings", Scene);
+	}
+
+	[Fact]
+	public void ArenaBackButtonReturnsToTheLobby()
+	{
+		NewPlayer("t10Arena");
+		Enter("pressedArenaBtn", "scArena");
+		Tap("Arena", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby"));
 	}
 }

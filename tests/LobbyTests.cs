@@ -112,6 +112,7 @@ public class LobbyTests
 			EngineHost.RunSeconds(1);
 			Assert.Equal(CGameTable.Instance.Get_text(text), Find<CWindowOk>().m_text.text);
 			Assert.Equal(1100, Account("t3Profile").cashFree);
+			Assert.Equal("1,100", Find<TopBar>().cashObj.text);
 			Tap("CWindowOk", "pressedOkBtn");
 		}
 

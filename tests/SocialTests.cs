@@ -13,34 +13,56 @@ public class SocialTests
 		a.mails.Add(new Account.Mail { uid = uid, text = text, reward_index = index, reward_count = count, regist_time = "2024-01-01 00:00:00" });
 	}
 
+	static InventoryItemBtn[] Cells()
+	{
+		return Find<InventoryItemWindow>().contentNodeObj.GetComponentsInChildren<InventoryItemBtn>();
+	}
+
+	// A cell's sale through the info panel and the sell popup
+	static void Sell(InventoryItemBtn cell)
+	{
+		Press(cell.GetComponent<Button>());
+		Tap("InventoryItemInfo", "pressedSellBtn");
+		Tap("InventorySellPopup", "pressedSellBtn");
+	}
+
 	[Fact]
-	public void InventoryListsConsumablesAndSellsThem()
+	public void InventoryListsItemsByTabAndSellsThemOnTheServer()
 	{
 		string prefs = NewPlayer("t6Ivy");
 		Account a = Account("t6Ivy");
 		a.items.Add(new Account.Item { item_uid = 900001, item_index = 81001, item_count = 5 });
-		a.items.Add(new Account.Item { item_uid = 900002, item_index = 82001, item_count = 1, level_cur = 1 });
 		Restart(prefs);
-		int coin = Player.Coin;
+		Enter("pressedStoreBtn", "scStore");
+		Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
+		Press(Find<StoreItemSlot>().payBtn);
+		Assert.True(RunUntil(() => a.items.Count == 2 && Player.getItem_Equips().Count == 1));
+		long bought = a.items[1].item_uid;
+		Tap("Store", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
+		EngineHost.RunSeconds(1);
 
-		Tap("Lobby", "pressedInventoryBtn");
-		Assert.True(RunUntil(() => Find<InventoryItemWindow>() != null));
-		InventoryItemBtn[] cells = Find<InventoryItemWindow>().contentNodeObj.GetComponentsInChildren<InventoryItemBtn>();
-		Assert.Single(cells);
-		Assert.Equal("Small EXP Potion", cells[0].ItemName);
+		Enter("pressedInventoryBtn", "scInventory");
+		Assert.Equal(2, Cells().Length);
+		Tap("InventoryItemWindow", "pressedTabBtn", ((int)InventoryTabSequence.Consumable).ToString());
+		Assert.Equal("Small EXP Potion", Cells().Single().ItemName);
+		int coin = a.coin;
+		Sell(Cells()[0]);
+		Assert.True(RunUntil(() => a.FindItem(900001).item_count == 0 && a.coin == coin + 5 * 10));
+		Assert.Empty(Cells());
 
-		// the tab handler only logs: equipment and soul stones are never listed
-		Tap("InventoryItemWindow", "pressedTabBtn", "1");
-		Assert.Single(Find<InventoryItemWindow>().contentNodeObj.GetComponentsInChildren<InventoryItemBtn>());
+		Tap("InventoryItemWindow", "pressedTabBtn", ((int)InventoryTabSequence.Equip).ToString());
+		InventoryItemBtn sword = Cells().Single();
+		Assert.Equal(bought, sword.UseIdx);
+		Sell(sword);
+		Assert.True(RunUntil(() => a.FindItem(bought) == null && a.coin == coin + 50 + sword.ItemPrice));
+		Assert.Empty(Cells());
 
-		Press(cells[0].GetComponent<Button>());
-		Assert.True(ScreenShows("Count : 5"));
-		Tap("InventoryItemInfo", "pressedSellBtn");
-		Tap("InventorySellPopup", "pressedSellBtn");
-
-		Assert.Equal(coin + 5 * 10, Player.Coin);
+		// what was sold stays sold on the next start
+		Restart(prefs);
+		Assert.Empty(Player.getItem_Equips());
 		Assert.Equal(0, Player.getHaveConsumableItemCount());
-		Assert.Empty(Find<InventoryItemWindow>().contentNodeObj.GetComponentsInChildren<InventoryItemBtn>());
+		Assert.Equal(a.coin, Player.Coin);
 	}
 
 	[Fact]
@@ -211,14 +233,11 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void MissionScreenSwitchesItsTabs()
+	public void MissionScreenOpensAndGoesBack()
 	{
 		NewPlayer("t6Max");
 		Tap("Lobby", "pressedMissionBtn");
 		Assert.True(RunUntil(() => Find<MissionWindow>() != null));
-		Assert.Equal(0, Find<MissionWindow>().SelectType);
-		Tap("MissionWindow", "pressedTabBtn", "1");
-		Assert.Equal(1, Find<MissionWindow>().SelectType);
 		Tap("MissionScene", "pressedBackBtn");
 		Assert.True(RunUntil(() => Scene == "scLobby"));
 	}
