@@ -62,49 +62,42 @@ public class AccountTests
 		EngineHost.RunSeconds(1);
 	}
 
-	// J04: players not signed in at start link later; a Google id no account holds goes to this
-	// account, one that another account holds switches to that account.
+	// J04: a failed sign-in links nothing; a Google id that no other account holds goes to this account, one
+	// that another account holds switches to that account, which the next start logs in.
 	[Fact]
 	public void LinkToGooglePlayGames()
 	{
+		Program.Server.Stop();
+		Program.Server = null;		// a server of its own: no other account holds this device's Google id
+		string prefs = NewPlayer("t2Lin");
+		Restart(prefs);
 		PlayGamesPlatform.FailSignInForTests = true;
-		try
-		{
-			string prefs = NewPlayer("t2Lin");
-			Restart(prefs);
-			Link();
-			Assert.True(ScreenShows(Text(2032)));
-			Tap("CWindowOk", "pressedOkBtn");
-
-			// a Google user that no account has linked yet
-			Program.Server.Accounts.ForEach(a => a.market_id = "");
-			PlayGamesPlatform.FailSignInForTests = false;
-			Link();
-			Assert.True(ScreenShows(Text(2034)));
-			Assert.Equal(Social.localUser.id, Account("t2Lin").market_id);
-			Assert.Equal(1, PlayerPrefs.GetInt("GoogleLink"));
-			Tap("CWindowOk", "pressedOkBtn");
-			Assert.True(EngineHost.QuitRequested);
-
-			// the same Google user on another device, on a new account
-			PlayGamesPlatform.FailSignInForTests = true;
-			string prefs2 = NewPlayer("t2Max");
-			Restart(prefs2);
-			PlayGamesPlatform.FailSignInForTests = false;
-			Link();
-			Assert.True(ScreenShows(Text(2035)));
-			Tap("CWindowYesNo", "pressedYesBtn");
-			Assert.True(ScreenShows(Text(2034)));
-			Assert.Equal(Account("t2Lin").user_id, PlayerPrefs.GetString("user_id_Deve"));
-			Tap("CWindowOk", "pressedOkBtn");
-			Assert.True(EngineHost.QuitRequested);
-
-			// the next start logs the other player in
-			Restart(prefs2);
-			ToLobby();
-			Assert.Equal(Account("t2Lin").uid, Net.player_uid);
-		}
+		try { Link(); }
 		finally { PlayGamesPlatform.FailSignInForTests = false; }
+		Assert.True(ScreenShows(Text(2032)));
+		Tap("CWindowOk", "pressedOkBtn");
+
+		Link();
+		Assert.True(ScreenShows(Text(2034)));
+		Assert.Equal(Social.localUser.id, Account("t2Lin").market_id);
+		Assert.Equal(1, PlayerPrefs.GetInt("GoogleLink"));
+		Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(EngineHost.QuitRequested);
+
+		// the same Google user on another device, on a new account
+		string other = NewPlayer("t2Max");
+		Restart(other);
+		Link();
+		Assert.True(ScreenShows(Text(2035)));
+		Tap("CWindowYesNo", "pressedYesBtn");
+		Assert.True(ScreenShows(Text(2034)));
+		Assert.Equal(Account("t2Lin").user_id, PlayerPrefs.GetString("user_id_Deve"));
+		Tap("CWindowOk", "pressedOkBtn");
+		Assert.True(EngineHost.QuitRequested);
+
+		Restart(other);
+		ToLobby();
+		Assert.Equal(Account("t2Lin").uid, Net.player_uid);
 	}
 
 	// Another client of the server (the admin tool, the player's other device) sends operations.

@@ -157,19 +157,22 @@ public class BattleTests
 		Assert.Equal(120f, defenseUp.calcValue);
 	}
 
-	// Battle tickets spent as ResultScene spends them come back one every 300 s of game time, up to 500.
+	// Battle tickets spent by a retry come back one every 300 s of game time, up to 500.
 	[Fact]
 	public void StaminaRefillsOverGameTimeUpToItsMaximum()
 	{
 		NewPlayer("t1Stam");
 		NetPlayerInfo info = Net.kPlayerInfo;
 		Assert.Equal(500, info.battleTicket);
-		Player.subBattleTicket(3, true);
-		EngineHost.RunSeconds(1);
+		OpenMission("102");
+		Tap("DetailWindow", "pressedStartBtn");
+		SearchStep();
+		AutoBattleToResult();
+		Tap("ResultScene", "pressedRetryBtn");
+		Assert.True(RunUntil(() => info.battleTicket == 495));
+		EngineHost.RunSeconds(600);
 		Assert.Equal(497, info.battleTicket);
-		EngineHost.RunSeconds(600);
-		Assert.Equal(499, info.battleTicket);
-		EngineHost.RunSeconds(600);
+		EngineHost.RunSeconds(900);
 		Assert.Equal(500, info.battleTicket);
 	}
 }

@@ -194,23 +194,26 @@ public class HeroTests
 		GameHost.Press(Find<StoreItemSlot>().payBtn);
 		Assert.True(RunUntil(() => a.items.Count == 1 && Player.getItem_Equips().Count == 1));
 		long sword = a.items[0].item_uid;
+		int slot = a.items[0].equipSlot;
+		// a slot-5 charm fits the hero of its element: 82005 Aria (fire), 82006 Brin (water), 82007 Cael (wind)
+		int hero = slot == 5 ? a.items[0].item_index - 82004 : 1;
 		Tap("Store", "pressedBackBtn");
 		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
 		EngineHost.RunSeconds(1);
 		ToHeroManager();
-		Open("1");
-		Tap("EquipInfoWindow", "pressedTabBtn", "1");
+		Open(hero.ToString());
+		Tap("EquipInfoWindow", "pressedTabBtn", slot.ToString());
 		Press<EquipInfoWindow>(sword);
 		Tap("EquipInfoWindow", "pressedItemEquipBtn");
 
-		Assert.Equal(new[] { 1, 1 }, new[] { a.FindItem(sword).equipSlot, a.FindItem(sword).equipHeroIdx });
-		Assert.Equal(sword, MyHero("1").getEquipItem(1).UseIdx);
-		Assert.Equal(sword, Find<HeroItemSlotInfo>().itemSlotList[0].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
+		Assert.Equal(hero, a.FindItem(sword).equipHeroIdx);
+		Assert.Equal(sword, MyHero(hero.ToString()).getEquipItem(slot).UseIdx);
+		Assert.Equal(sword, Find<HeroItemSlotInfo>().itemSlotList[slot - 1].GetComponentInChildren<HeroManagerItemSelectBtn>().UseIdx);
 
 		Press<HeroItemSlotInfo>(sword);
 		Tap("EquipInfoWindow", "pressedItemReleaseBtn");
 		Assert.Equal(0, a.FindItem(sword).equipHeroIdx);
-		Assert.Null(MyHero("1").getEquipItem(1));
+		Assert.Null(MyHero(hero.ToString()).getEquipItem(slot));
 	}
 
 	[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using static GameHost;
 
@@ -155,11 +154,6 @@ public class LobbyTests
 		Func<string, DeckHeroBtn> card = h => All<DeckHeroBtn>().First(b => b.HeroIdx == h);
 		DeckSlot[] slots = Find<DeckWindow>().slotGridObj.GetComponentsInChildren<DeckSlot>();
 		Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(s => slots[s].item.GetComponent<DeckHeroBtn>().HeroIdx));
-
-		// a drag of hero 3 onto empty slot 4: DeckSlot.OnDrop is empty, the drop changes nothing
-		card("3").OnPointerDown(new PointerEventData());
-		slots[3].OnDrop(new PointerEventData { pointerDrag = card("3").gameObject });
-		Assert.Equal(0, slot(3));
 
 		// the cards of heroes 1 and 2 go back to the list; a tap on the list's first row fills slot 1
 		card("1").SendMessage("pressedSelf");

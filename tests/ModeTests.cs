@@ -68,6 +68,27 @@ public class ModeTests
 		Assert.Equal("scDungeon", Scene);
 	}
 
+	// The last stage (system 1050) won stays the current one: the dungeon screen opens on it again.
+	[Fact]
+	public void DungeonsLastStageWonStaysCurrent()
+	{
+		string prefs = NewPlayer("t9Last");
+		GameServer.Account a = Account("t9Last");
+		a.dungeon_cur = a.dungeon_max = 10003;
+		a.heroes.ForEach(h => h.level_cur = 20);		// a deck strong enough to win it
+		Restart(prefs);
+		Enter("pressedDungeonBtn", "scDungeon");
+		Assert.Equal("3", Find<Dungeon>().stage_cur_text.text);
+		Tap("Dungeon", "pressedBattleStart");
+		AutoBattleToResult();
+		Assert.True(Find<ResultWindowWin>().isActiveAndEnabled);
+		EngineHost.RunSeconds(1);		// Dungeon_reward answered
+		Assert.Equal(new[] { 10003, 10003 }, new[] { a.dungeon_cur, Net.kPlayerInfo.dungeon_cur });
+		Tap("ResultScene", "pressedConfirmBtn");
+		To("scDungeon");
+		Assert.Equal("3", Find<Dungeon>().stage_cur_text.text);
+	}
+
 	[Fact]
 	public void DarkAreaRunsTodaysDungeonsUpToTheDailyCap()
 	{

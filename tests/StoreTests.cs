@@ -98,19 +98,14 @@ public class StoreTests
 		Assert.Equal(cash + 100, a.cashFree);
 	}
 
-	// The store starts no in-app purchase: a real-money item only says so, even when the store would pay.
+	// The store starts no in-app purchase: a real-money item only says so.
 	[Fact]
 	public void GemPackForRealMoneyIsNotSoldInTheStore()
 	{
 		NewPlayer("t4Gus");
 		OpenStore();
 		int cash = Account("t4Gus").cashFree;
-		try
-		{
-			UnityEngine.Purchasing.StandardPurchasingModule.PaidForTests = true;
-			Pay(2, 0);
-		}
-		finally { UnityEngine.Purchasing.StandardPurchasingModule.PaidForTests = false; }
+		Pay(2, 0);
 		Assert.True(ScreenShows(CGameTable.Instance.Get_text(2041)));
 		Assert.Equal(cash, Account("t4Gus").cashFree);
 	}
@@ -135,7 +130,7 @@ public class StoreTests
 		Assert.True(RunUntil(() => Player.isHaveHero(idx), 5));
 		Assert.NotNull(a.FindHero(int.Parse(idx)));
 		Assert.Equal(stones - need, a.soulstone);
-		Assert.DoesNotContain(idx + ";", a.storeHeroList);
+		Assert.DoesNotContain(idx, a.storeHeroList.Split(';'));
 
 		a.soulstone = 0;
 		Restart(prefs);

@@ -55,12 +55,10 @@ namespace GameServer
 			m_save = savePath;
 			m_ops = new Dictionary<int, Op>
 			{
-				{ 1, (p, a, q, r) => { } },
 				{ 3, Login },
 				{ 5, (p, a, q, r) => Broadcast(30, S(q, 1)) },
 				{ 6, MasterRequest },
 				{ 11, PlayerRemove },
-				{ 12, (p, a, q, r) => { if (FindAccount(S(q, 1)) != null) Fail(r, "nickname in use"); } },
 				{ 13, PlayerMarketID },
 				{ 20, PlayerInfo },
 				{ 21, (p, a, q, r) => a.SetInfo(S(q, 1), false) },
@@ -79,19 +77,14 @@ namespace GameServer
 				{ 34, ItemCreate },
 				{ 35, ItemUpdate },
 				{ 36, (p, a, q, r) => a.items.RemoveAll(i => i.item_uid == Account.ParseItem(S(q, 1)).item_uid) },
-				{ 37, (p, a, q, r) => Event(a, 37, Account.List(a.missions.Select(a.Str))) },
-				{ 38, (p, a, q, r) => { } },
 				{ 39, MissionReward },
 				{ 41, ShopBuy },
 				{ 42, PShopBuy },
 				{ 43, (p, a, q, r) => Event(a, 38, a.MailList()) },
 				{ 44, MessageReward },
 				{ 45, (p, a, q, r) => r[1] = a.mails.Count },
-				{ 46, (p, a, q, r) => r[1] = Account.List(a.achieves.Select(a.Str)) },
 				{ 47, AchieveValueAdd },
 				{ 48, AchieveReward },
-				{ 49, (p, a, q, r) => r[1] = a.achieves.Count(x => x.value_cur >= x.value_max && x.reward_ok == 0) },
-				{ 50, (p, a, q, r) => r[1] = a.login_reward_is },
 				{ 51, (p, a, q, r) => { a.tower_cur = I(q, 1) % 10000; a.ticket_tower = Math.Max(0, a.ticket_tower - 1); } },
 				{ 52, TowerReward },
 				{ 53, (p, a, q, r) => Ranks(a, b => b.tower_point, r) },
@@ -114,14 +107,12 @@ namespace GameServer
 				{ 70, PvpHeroSelect },
 				{ 71, PvpReward },
 				{ 72, (p, a, q, r) => Ranks(a, b => b.pvp_point, r) },
-				{ 73, (p, a, q, r) => Accounts.ForEach(b => b.pvp_point = 0) },
 				{ 74, DungeonStart },
 				{ 75, DungeonReward },
 				{ 76, (p, a, q, r) => { a.dungeon_cur = 10001; r[1] = a.dungeon_cur; r[2] = a.dungeon_max; } },
 				{ 77, PlayerInfoByName },
 				{ 78, MessageSend },
 				{ 79, MessageSendAll },
-				{ 80, (p, a, q, r) => Broadcast(41, S(q, 1)) },
 				{ 81, CouponReward },
 			};
 		}
@@ -213,7 +204,7 @@ namespace GameServer
 				return;
 			}
 			// these work before login (login itself, lookups, the admin tool's requests)
-			if (a == null && Array.IndexOf(new[] { 1, 3, 5, 6, 11, 12, 13, 20, 77, 78, 79, 80 }, code) < 0)
+			if (a == null && Array.IndexOf(new[] { 3, 5, 6, 11, 13, 20, 77, 78, 79 }, code) < 0)
 			{
 				Fail(r, "not logged in");
 				return;
@@ -438,16 +429,20 @@ namespace GameServer
 			DateTime now = Now();
 			if (a.last_login.Date != now.Date)
 			{
-				a.login_reward_is = 1;
 				if (a.attendanceMonth != now.Month)
 				{
 					a.attendanceMonth = now.Month;
 					a.attendance = 0;
 				}
-				a.attendance++;
-				a.attendanceDay = now.Day;
+				// the month's row holds a reward a day up to its last; later days are not counted
 				string[] row = m_rewardlogin.Row(now.Month);
-				Grant(a, Table.Int(row, 2 * a.attendance - 1), Table.Int(row, 2 * a.attendance), 0, 0);
+				if (row != null && a.attendance < (row.Length - 1) / 2)
+				{
+					a.login_reward_is = 1;
+					a.attendance++;
+					a.attendanceDay = now.Day;
+					Grant(a, Table.Int(row, 2 * a.attendance - 1), Table.Int(row, 2 * a.attendance), 0, 0);
+				}
 				a.darkAreaCount = 0;
 				a.darkAreaDay = (int)now.DayOfWeek;
 			}
@@ -509,7 +504,7 @@ namespace GameServer
 		void PlayerMarketID(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r)
 		{
 			string id = S(q, 1);
-			Account b = Accounts.Find(x => id != string.Empty && x.market_id == id);
+			Account b = Accounts.Find(x => id != string.Empty && x.market_id == id && x != a);
 			if (b == null)
 			{
 				Fail(r, "no such market id");
@@ -727,7 +722,7 @@ namespace GameServer
 			List<int[]> rewards = new List<int[]>();
 			if (type == 6 && m_itemList.Rows.Count > 0)
 				for (int i = 0; i < count; i++)
-					rewards.Add(new[] { Table.Int(m_itemList.Rows[0], 0), 1 });
+					rewards.Add(new[] { RandomItem(), 1 });
 			else if (type == 7)
 			{
 				string[] hero = m_heroInfo.Rows.FirstOrDefault(h => Table.Int(h, 6) != 0 && a.FindHero(Table.Int(h, 0)) == null);
@@ -738,6 +733,16 @@ namespace GameServer
 				rewards.Add(new[] { goods[type], count });
 			r[1] = GrantList(a, rewards);
 			r[2] = Account.Time(Now());
+		}
+
+		/// <summary>An item table row at random, weighted by its store percent (column 4).</summary>
+		int RandomItem()
+		{
+			int roll = m_random.Next(m_itemList.Rows.Sum(row => Table.Int(row, 4)));
+			foreach (string[] row in m_itemList.Rows)
+				if ((roll -= Table.Int(row, 4)) < 0)
+					return Table.Int(row, 0);
+			return Table.Int(m_itemList.Rows[0], 0);
 		}
 
 		/// <summary>Package store: tid "99999" only asks whether the package may be bought.</summary>
@@ -1009,10 +1014,11 @@ namespace GameServer
 			a.ticket_dungeon = Math.Max(0, a.ticket_dungeon - 1);
 		}
 
-		/// <summary>The stage played is cleared: the next one becomes current.</summary>
+		/// <summary>The stage played is cleared: the next one becomes current, up to the last (system 1050).</summary>
 		void DungeonReward(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r)
 		{
-			a.dungeon_cur++;
+			if (a.dungeon_cur < Table.Int(m_system.Row(1050), 2))
+				a.dungeon_cur++;
 			a.dungeon_max = Math.Max(a.dungeon_max, a.dungeon_cur);
 			r[1] = a.dungeon_cur;
 			r[2] = a.dungeon_max;

@@ -105,7 +105,5 @@ namespace UnityEngine
 
 		public Object LoadAsset(string name, Type type) =>
 			type == typeof(TextAsset) ? Resources.Text(m_Folder, name) : Resources.Placeholder(type, name, this.name + "/" + name);
-
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }

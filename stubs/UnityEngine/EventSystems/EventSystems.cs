@@ -8,11 +8,8 @@ namespace UnityEngine.EventSystems
 	public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 	public interface IDropHandler { void OnDrop(PointerEventData eventData); }
 
-	// No pointer exists here: a caller that raises a handler fills in what it needs.
-	public class PointerEventData
-	{
-		public GameObject pointerDrag;
-	}
+	// No pointer exists here.
+	public class PointerEventData { }
 
 	public abstract class UIBehaviour : MonoBehaviour { }
 }

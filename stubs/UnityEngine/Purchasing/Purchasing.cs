@@ -1,5 +1,5 @@
 // Stand-in for Unity IAP: initialises with the configured products; a purchase answers unpaid
-// (OnPurchaseFailed) unless a test sets StandardPurchasingModule.PaidForTests.
+// (OnPurchaseFailed).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Purchasing.Extension;
@@ -26,7 +26,7 @@ namespace UnityEngine.Purchasing
 	{
 		public ProductDefinition definition { get; internal set; }
 		public bool availableToPurchase { get; internal set; }
-		public string receipt { get; internal set; }
+		public string receipt { get; }
 	}
 
 	public class ProductCollection
@@ -38,7 +38,7 @@ namespace UnityEngine.Purchasing
 
 	public class PurchaseEventArgs
 	{
-		public Product purchasedProduct { get; internal set; }
+		public Product purchasedProduct { get; }
 	}
 
 	public interface IAppleExtensions
@@ -67,9 +67,6 @@ namespace UnityEngine.Purchasing
 
 	public class StandardPurchasingModule : IPurchasingModule
 	{
-		// Set only by a test: purchases then pay and reach ProcessPurchase with a receipt.
-		public static bool PaidForTests;
-
 		public static StandardPurchasingModule Instance() { return new StandardPurchasingModule(); }
 	}
 
@@ -102,13 +99,7 @@ namespace UnityEngine.Purchasing
 
 			public void InitiatePurchase(Product product, string payload)
 			{
-				if (!StandardPurchasingModule.PaidForTests)
-				{
-					m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
-					return;
-				}
-				product.receipt = "{\"Store\":\"GooglePlay\",\"TransactionID\":\"" + Guid.NewGuid().ToString("N") + "\",\"Payload\":\"" + payload + "\"}";
-				m_Listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+				m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
 			}
 
 			public T GetExtension<T>() { return (T)(object)this; }

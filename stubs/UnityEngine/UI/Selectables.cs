@@ -78,8 +78,6 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		[Serializable] public class SliderEvent : UnityEvent<float> { }
-		public SliderEvent onValueChanged = new SliderEvent();
 		[SerializeField] float m_MinValue;
 		[SerializeField] float m_MaxValue = 1f;
 		[SerializeField] float m_Value;
@@ -88,13 +86,10 @@ namespace UnityEngine.UI
 		public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
 		public float value { get => m_Value; set => Set(value); }
 
-		// Clamped to minValue..maxValue; raises onValueChanged only when the value changes.
+		// Clamped to minValue..maxValue
 		void Set(float v)
 		{
-			v = v < m_MinValue ? m_MinValue : v > m_MaxValue ? m_MaxValue : v;
-			if (v == m_Value) return;
-			m_Value = v;
-			onValueChanged.Invoke(v);
+			m_Value = v < m_MinValue ? m_MinValue : v > m_MaxValue ? m_MaxValue : v;
 		}
 	}
 
@@ -117,7 +112,6 @@ namespace UnityEngine.UI
 
 		// A blank dropdown holds four blank options, as many as the game's sort menus name.
 		public List<OptionData> options = new List<OptionData> { new OptionData(), new OptionData(), new OptionData(), new OptionData() };
-		[SerializeField] int m_Value;
 
 		// The label showing the chosen option: a child of the dropdown, made when first asked for.
 		Text m_CaptionText;
@@ -132,21 +126,6 @@ namespace UnityEngine.UI
 					m_CaptionText = label.AddComponent<Text>();
 				}
 				return m_CaptionText;
-			}
-			set => m_CaptionText = value;
-		}
-
-		public int value
-		{
-			get => m_Value;
-			set
-			{
-				if (options.Count == 0) return;
-				value = value < 0 ? 0 : Math.Min(value, options.Count - 1);
-				if (value == m_Value) return;
-				m_Value = value;
-				captionText.text = options[value].text;
-				onValueChanged.Invoke(value);
 			}
 		}
 	}
