@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 
 /// <summary>
-/// Lists consumables with a count above zero and the equipment, by tab, as cells under contentNodeObj. It also works as a
+/// Lists consumables with a count above zero and equipment, by tab, under contentNodeObj. It also works as a
 /// SmartGrid data provider, indexed into the player's consumable list.
 /// </summary>
 public class InventoryItemWindow : MonoBehaviour, SmartGrid.IDataProvider

@@ -65,6 +65,20 @@ public static class GameHost
 		EngineHost.RunSeconds(1);
 	}
 
+	// The store's "One random equipment" bought with the pay button, then back to the lobby: the account's new item.
+	public static GameServer.Account.Item BuyEquipment(GameServer.Account a)
+	{
+		int count = a.items.Count;
+		Enter("pressedStoreBtn", "scStore");
+		Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
+		Press(Find<StoreItemSlot>().payBtn);
+		Assert.True(RunUntil(() => a.items.Count == count + 1 && Player.getItem_equip(a.items[count].item_uid) != null));
+		Tap("Store", "pressedBackBtn");
+		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
+		EngineHost.RunSeconds(1);
+		return a.items[count];
+	}
+
 	public static CPlayer Player { get { return GlobalSingleton<GameData>.instance.PlayerData; } }
 
 	// The player as the server's replies fill it.

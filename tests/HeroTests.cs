@@ -189,17 +189,11 @@ public class HeroTests
 	{
 		NewPlayer("t5Equip");
 		Account a = Account("t5Equip");
-		Enter("pressedStoreBtn", "scStore");
-		Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
-		GameHost.Press(Find<StoreItemSlot>().payBtn);
-		Assert.True(RunUntil(() => a.items.Count == 1 && Player.getItem_Equips().Count == 1));
-		long sword = a.items[0].item_uid;
-		int slot = a.items[0].equipSlot;
+		Account.Item bought = BuyEquipment(a);
+		long sword = bought.item_uid;
+		int slot = bought.equipSlot;
 		// a slot-5 charm fits the hero of its element: 82005 Aria (fire), 82006 Brin (water), 82007 Cael (wind)
-		int hero = slot == 5 ? a.items[0].item_index - 82004 : 1;
-		Tap("Store", "pressedBackBtn");
-		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
-		EngineHost.RunSeconds(1);
+		int hero = slot == 5 ? bought.item_index - 82004 : 1;
 		ToHeroManager();
 		Open(hero.ToString());
 		Tap("EquipInfoWindow", "pressedTabBtn", slot.ToString());

@@ -33,14 +33,7 @@ public class SocialTests
 		Account a = Account("t6Ivy");
 		a.items.Add(new Account.Item { item_uid = 900001, item_index = 81001, item_count = 5 });
 		Restart(prefs);
-		Enter("pressedStoreBtn", "scStore");
-		Tap("StoreWindow", "pressedTabBtn", ((int)StoreItemTypeSequence.Equipment).ToString());
-		Press(Find<StoreItemSlot>().payBtn);
-		Assert.True(RunUntil(() => a.items.Count == 2 && Player.getItem_Equips().Count == 1));
-		long bought = a.items[1].item_uid;
-		Tap("Store", "pressedBackBtn");
-		Assert.True(RunUntil(() => Scene == "scLobby" && Find<Lobby>() != null));
-		EngineHost.RunSeconds(1);
+		long bought = BuyEquipment(a).item_uid;
 
 		Enter("pressedInventoryBtn", "scInventory");
 		Assert.Equal(2, Cells().Length);
