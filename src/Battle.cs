@@ -708,16 +708,18 @@ public class Battle : MonoBehaviour
 		// The front unit is the one acting. It rotates to the back, and the matching icon below
 		// moves to the end. battleSequenceList and the sequenceGrid children must stay in the same
 		// order for the icons to match the turn order.
-		battleSequenceList.RemoveAt(0);
-		battleSequenceList.Add(currentObj);
+		if (battleSequenceList.Count > 0 && battleSequenceList[0] == currentObj) {
+			battleSequenceList.RemoveAt(0);
+			battleSequenceList.Add(currentObj);
 
-		//drag and drop style
-		Transform sequenceChild = sequenceGrid.transform.GetChild(0);
+			//drag and drop style
+			Transform sequenceChild = sequenceGrid.transform.GetChild(0);
 
-		// Detaching and re-attaching makes the icon the last sibling, and GridLayoutGroup lays out
-		// children in sibling order.
-		UnityHelper.setParent(sequenceChild, null);
-		UnityHelper.setParent(sequenceChild, sequenceGrid.transform);
+			// Detaching and re-attaching makes the icon the last sibling, and GridLayoutGroup lays out
+			// children in sibling order.
+			UnityHelper.setParent(sequenceChild, null);
+			UnityHelper.setParent(sequenceChild, sequenceGrid.transform);
+		}
 
 
 		resizeSequenceBg();
@@ -1456,8 +1458,11 @@ public class Battle : MonoBehaviour
 
 		if( battleMode == 4 )
 		{
-			// In raid the random pick above is always replaced by the phase's special skill.
-			selectSkill = RaidSkillEvent_getskill (hero);		// 보스몹이면 반드시 필살기 사용하도록
+			// In raid the random pick above is replaced by the phase's special skill when that column holds one.
+			EquipSkill raidSkill = RaidSkillEvent_getskill (hero);		// 보스몹이면 반드시 필살기 사용하도록
+			if (raidSkill != null) {
+				selectSkill = raidSkill;
+			}
 		}
 		//-------------------
 
