@@ -164,8 +164,9 @@ public class CGameTable : MonoBehaviour
 				sb.Append( tempChar);
 			}
 		}
-		// The text after the final newline is never added, so the last row is kept only when the
-		// text ends with a newline.
+		// Text after the final newline is added as the last row.
+		if (sb.Length > 0)
+			list.Add(sb.ToString());
 		return list;
 	}
 

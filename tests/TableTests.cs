@@ -14,5 +14,6 @@ public class TableTests
 		var rows = table.LineSplit(text).Where(r => r != "").ToList();
 
 		Assert.Equal(new[] { "id\tname", "1\ta\tb", "2\tsay \"hi\"x", "3\ttwo\nlines" }, rows);
+		Assert.Equal("4\tlast", table.LineSplit("id\n4\tlast").Last());
 	}
 }
