@@ -651,7 +651,7 @@ public class CPlayer
 
 		if (isSendServer)
         {
-			int deckType = SelectedDeck;
+			int deckType = decknum;
 			int deckSlot = slotIdx;
 			int _heroIdx = int.Parse(heroIdx);
 			DeckInfo _info = new DeckInfo();
