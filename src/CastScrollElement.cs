@@ -39,38 +39,38 @@ public class CastScrollElement : MonoBehaviour
         desc_text.text = item.name; // 텍스트 설정
 
         // 선택/선택해제 련 이미지 지정
-        if (item.active_index == 7001)
+        if (item.uid == 7001)
         { 
             base_image.sprite = Resources.Load("cast/SM_hero_off", typeof(Sprite)) as Sprite;
         }
-        if (item.active_index == 7001)
+        if (item.uid == 7001)
         {
             active_image.sprite = Resources.Load("cast/SM_hero_on", typeof(Sprite)) as Sprite;
         }
 
-        if (item.active_index == 7002)
+        if (item.uid == 7002)
         {
             base_image.sprite = Resources.Load("cast/SM_equipment_off", typeof(Sprite)) as Sprite;
         }
-        if (item.active_index == 7002)
+        if (item.uid == 7002)
         {
             active_image.sprite = Resources.Load("cast/SM_equipment_on", typeof(Sprite)) as Sprite;
         }
 
-        if (item.active_index == 7003)
+        if (item.uid == 7003)
         {
             base_image.sprite = Resources.Load("cast/SM_accessory_off", typeof(Sprite)) as Sprite;
         }
-        if (item.active_index == 7003)
+        if (item.uid == 7003)
         {
             active_image.sprite = Resources.Load("cast/SM_accessory_on", typeof(Sprite)) as Sprite;
         }
 
-        if (item.active_index == 7004)
+        if (item.uid == 7004)
         {
             base_image.sprite = Resources.Load("cast/SM_item_off", typeof(Sprite)) as Sprite;
         }
-        if (item.active_index == 7004)
+        if (item.uid == 7004)
         {
             active_image.sprite = Resources.Load("cast/SM_item_on", typeof(Sprite)) as Sprite;
         }
