@@ -103,6 +103,7 @@ public class ChangePlayerIconPopup : MonoBehaviour
 		{
 			Destroy( child.gameObject );
 		}
+		iconGrid.transform.DetachChildren ();
 	}
 	
 	/// <summary>
