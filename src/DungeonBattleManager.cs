@@ -173,9 +173,9 @@ public class DungeonBattleManager : BaseBattleMode
 		}
 
 		//몬스터 uniqEnemyList에 추가해주기
-		for(int i=1;i<=4 ; i++)
+		for(int i=1;i<=3 ; i++)
 		{			
-			// Battles 1 to 4 map to columns 10 to 13, one more column than nextAction uses.
+			// Battles 1 to 3 map to columns 10 to 12, the same columns nextAction uses.
 			int actionSequence = 10 + (i-1);
 			Debug.Log("----ActionSequence : " + actionSequence);
 			string monsterListIdx = missionList[actionSequence];
