@@ -81,14 +81,13 @@ public static class GUIHelper
         if (grid.constraint == GridLayoutGroup.Constraint.FixedRowCount)
         {
             row = grid.constraintCount;
-            // Always adds one row or column, even when childnum divides evenly: 6 children in 3
-            // rows gives 3 columns, not 2.
-            col = (childnum / row) + 1;
+            // Rounds up to whole rows or columns: 6 children in 3 rows gives 2 columns, 7 gives 3.
+            col = Mathf.Max(1, (childnum + row - 1) / row);
         }
         else if (grid.constraint == GridLayoutGroup.Constraint.FixedColumnCount)
         {
             col = grid.constraintCount;
-            row = (childnum / col) + 1;
+            row = Mathf.Max(1, (childnum + col - 1) / col);
         }
         else if (grid.startAxis == GridLayoutGroup.Axis.Vertical)
         {

@@ -80,6 +80,7 @@ namespace UnityEngine
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Clamp01(float f) => f < 0 ? 0 : f > 1 ? 1 : f;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Max(params float[] v) { float m = v.Length > 0 ? v[0] : 0; foreach (float f in v) if (f > m) m = f; return m; }
 		public static float Min(float a, float b) => a < b ? a : b;
 	}
