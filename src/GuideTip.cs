@@ -68,13 +68,15 @@ public class GuideTip : MonoBehaviour
 		if (www.error == null)
 		{
 			// 로딩된 텍스쳐를 스프라이트화 해서 image에 넣어준다
-			Sprite sprite = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2(0, 0));
+			Texture2D tex = www.texture;
+			Sprite sprite = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0, 0));
 			tip_image.sprite = sprite;
 
 			var _r = tip_image.gameObject.GetComponent<RectTransform>();
 			// Width is fixed at 980 and height follows the downloaded image.
 			_r.sizeDelta = new Vector2(980, sprite.rect.height);
 		}
+		www.Dispose();
 		// The loading flag stays set for another half second after the image arrives or fails,
 		// which throttles repeated taps.
 		yield return new WaitForSeconds(0.5f);

@@ -73,5 +73,6 @@ namespace UnityEngine
 		// A new blank texture each time, as in Unity, named after the file
 		public Texture2D texture => new Texture2D { name = Path.GetFileName(EngineHost.UrlToPath(m_Request.url) ?? "") };
 		public override bool keepWaiting => !isDone;
+		public void Dispose() { }
 	}
 }
