@@ -475,7 +475,20 @@ public class Hero : Character
                 ground_att = (int)(ground_att * value);
                 break;
             case 9:
+                maxHp = (int)(maxHp * value);
                 physical_att = (int)(physical_att * value);
+                fire_att = (int)(fire_att * value);
+                water_att = (int)(water_att * value);
+                lightning_att = (int)(lightning_att * value);
+                wind_att = (int)(wind_att * value);
+                ground_att = (int)(ground_att * value);
+                physical_def = (int)(physical_def * value);
+                attribute_def = (int)(attribute_def * value);
+                fire_def = (int)(fire_def * value);
+                water_def = (int)(water_def * value);
+                lightning_def = (int)(lightning_def * value);
+                wind_def = (int)(wind_def * value);
+                ground_def = (int)(ground_def * value);
                 break;
             case 10:
                 fire_def = (int)(fire_def * value);
