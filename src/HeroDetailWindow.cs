@@ -302,18 +302,24 @@ public class HeroDetailWindow : MonoBehaviour {
 			return;
 
 		int leftHeroIdx = prevHeroIdx();
+		string startHeroIdx = this.heroIdx;
 
 		// Column 6 of the hero table line is the open flag; column 4 is the icon used by
 		// HeroFrame.
 		List<string> dicData = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.HeroInfoSequence_dic, leftHeroIdx.ToString());
 		string unlock = dicData[6];
-		if (unlock == "0") // 미개방 영웅이면 패스
+		while (unlock == "0" && leftHeroIdx.ToString() != this.heroIdx) // 미개방 영웅이면 패스
 		{
-			// Heroes with the flag at "0" are skipped by recursing from them. If every earlier
-			// hero is closed, prev returns the same hero at the start of the list and this never
-			// stops.
 			this.heroIdx = leftHeroIdx.ToString();
-			pressedLeftBtn();
+			leftHeroIdx = prevHeroIdx();
+			dicData = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.HeroInfoSequence_dic, leftHeroIdx.ToString());
+			unlock = dicData[6];
+		}
+		if (unlock == "0")
+		{
+			// Heroes with the flag at "0" are skipped. If every earlier hero is closed, the
+			// current hero stays selected.
+			this.heroIdx = startHeroIdx;
 		}
 		else
 		{
@@ -335,13 +341,20 @@ public class HeroDetailWindow : MonoBehaviour {
 			return;
 
 		int rightHeroIdx = nextHeroIdx();
+		string startHeroIdx = this.heroIdx;
 
 		List<string> dicData = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.HeroInfoSequence_dic, rightHeroIdx.ToString());
 		string unlock = dicData[6];
-		if (unlock == "0") // 미개방 영웅이면 패스
+		while (unlock == "0" && rightHeroIdx.ToString() != this.heroIdx) // 미개방 영웅이면 패스
 		{
 			this.heroIdx = rightHeroIdx.ToString();
-			pressedRightBtn();
+			rightHeroIdx = nextHeroIdx();
+			dicData = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.HeroInfoSequence_dic, rightHeroIdx.ToString());
+			unlock = dicData[6];
+		}
+		if (unlock == "0")
+		{
+			this.heroIdx = startHeroIdx;
 		}
 		else
 		{
