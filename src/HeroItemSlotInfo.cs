@@ -164,7 +164,7 @@ public class HeroItemSlotInfo : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Same as pressedItemBtn, but it does not switch the equip button or print an item
+	/// Same as pressedItemBtn for a slot with no item: shows the equip button and prints no item
 	/// description.
 	/// </summary>
 	public void pressedEmptyItemBtn(HeroManagerItemBtn itemObj)
@@ -178,8 +178,8 @@ public class HeroItemSlotInfo : MonoBehaviour
 
 		HeroManagerItemSelectBtn btn = itemObj.GetComponent<HeroManagerItemSelectBtn>();
 
-		equipInfoWindow.equipBtnObj.SetActive(false);
-		equipInfoWindow.releaseBtnObj.SetActive(true);
+		equipInfoWindow.equipBtnObj.SetActive(true);
+		equipInfoWindow.releaseBtnObj.SetActive(false);
 
 		equipInfoWindow.initEquipInfoWindow(btn.SlotIdx);		
 		equipInfoWindow.SelectUseIdx = btn.UseIdx;
