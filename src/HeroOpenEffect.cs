@@ -58,7 +58,7 @@ public class HeroOpenEffect : MonoBehaviour
 	private void LoadObject () {
 		gameObject.SetActive (false);
 		
-		// Only elements 1 to 5 load a new prefab; any other value keeps the current instance.
+		// Elements 1 to 5 load their own prefab; any other value loads a new copy of the base prefab.
 		if(_instance.Attr == 1){
 			_instance = Instantiate (Resources.Load ("prefabs/heroOpenEffect_fire") as GameObject).GetComponent<HeroOpenEffect> ();
 		}
@@ -73,6 +73,9 @@ public class HeroOpenEffect : MonoBehaviour
 		}
 		if(_instance.Attr == 5){
 			_instance = Instantiate (Resources.Load ("prefabs/heroOpenEffect_earth") as GameObject).GetComponent<HeroOpenEffect> ();
+		}
+		if(_instance == this){
+			_instance = Instantiate (Resources.Load ("prefabs/heroOpenEffect") as GameObject).GetComponent<HeroOpenEffect> ();
 		}
 	}
 	
