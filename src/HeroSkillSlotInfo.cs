@@ -54,9 +54,8 @@ public class HeroSkillSlotInfo : MonoBehaviour {
 		Hero hero = GlobalSingleton<GameData>.instance.PlayerData.getHero (heroIdx);
 		EquipSkill equip = hero.getEquipSkill (slotIdx);
 		if (hero.isEquipSkill (slotIdx)) {
-			// Finds the button by its position among the children, which only matches the slot
-			// when every earlier slot also has a skill.
-			HeroManagerSkillBtn skillBtn = skillGridObj.transform.GetChild (slotIdx).GetComponent<HeroManagerSkillBtn> ();
+			// Finds the button by the name it was given for its slot.
+			HeroManagerSkillBtn skillBtn = skillGridObj.transform.Find ("skillBtn_" + slotIdx).GetComponent<HeroManagerSkillBtn> ();
 			skillBtn.printLevel (hero.Level);
 		}
 	}
