@@ -35,6 +35,7 @@ public class ItemDetailPopup : MonoBehaviour {
 		nameLabel.text = item.ItemName;
 		// Kinds 1 to 6 have names; any other kind shows an empty label.
 		kindLabel.text = getItemKindToString(item.SlotType);
+		kindLabel.gameObject.SetActive (true);
 		this.slotType = item.SlotType;
 		descLabel.text = item.Desc;
 
@@ -59,8 +60,9 @@ public class ItemDetailPopup : MonoBehaviour {
 
 		ImageHelper.setIconImage (itemImage, item.IconImage);
 		nameLabel.text = item.ItemName;
-		// Hidden here but never shown again by initEquipPopup.
+		// Hidden here; initEquipPopup shows it again.
 		kindLabel.gameObject.SetActive (false);
+		descLabel.text = string.Empty;
 		
 		equipBtn.gameObject.SetActive (false);
 		releaseBtn.gameObject.SetActive (false);
@@ -89,7 +91,7 @@ public class ItemDetailPopup : MonoBehaviour {
 		}
 		Debug.Log ("pressedLevelUpBtn");
 		// The popup closes first, then the chosen window opens.
-		pressedCloseBtn ();
+		popupNode.closePopup ();
 		heroDetailObj.GetComponent<HeroDetailWindow> ().showItemLevelUp (this.useIdx);
 	}
 	public void pressedSellBtn () {
@@ -97,7 +99,7 @@ public class ItemDetailPopup : MonoBehaviour {
 			return;
 		}
 		Debug.Log ("pressedSellBtn");
-		pressedCloseBtn ();
+		popupNode.closePopup ();
 		heroDetailObj.GetComponent<HeroDetailWindow> ().showItemSell (-1);
 	}
 	public void pressedEnchantBtn () {
@@ -105,7 +107,7 @@ public class ItemDetailPopup : MonoBehaviour {
 			return;
 		}
 		Debug.Log ("pressedEnchantBtn");
-		pressedCloseBtn ();
+		popupNode.closePopup ();
 		heroDetailObj.GetComponent<HeroDetailWindow> ().showItemEnchant (this.useIdx);
 	}
 
@@ -132,7 +134,7 @@ public class ItemDetailPopup : MonoBehaviour {
 		
 		// ItemInfoWindow에서 체크되도록 처리해준다.
 		itemInfoWindowObj.GetComponent<ItemInfoWindow> ().showHaveEquipItems (false);
-		pressedCloseBtn ();
+		popupNode.closePopup ();
 	}
 	public void pressedReleaseBtn () {
 		if (CGame.Instance.TimeDelay_is (0.3f)) {
@@ -146,14 +148,13 @@ public class ItemDetailPopup : MonoBehaviour {
 		// Removes by slot type, taken from the item when the popup was set up.
 		hero.itemRelease (this.slotType);
 		GlobalSingleton<GameData>.instance.PlayerData.equipItemInfoToServer(equip);
-		pressedCloseBtn ();
+		popupNode.closePopup ();
 	}
 	
 	
 	public void pressedCloseBtn () {
 		if (CGame.Instance.TimeDelay_is (0.3f)) {
-			// A tap within 0.3 seconds of the button that called this is dropped, so those buttons
-			// can leave the popup open.
+			// A tap within 0.3 seconds of the previous tap is dropped.
 			return;
 		}
 		Debug.Log ("pressed close btn");
