@@ -28,6 +28,7 @@ public class LetterDetailPopup : MonoBehaviour
 		{
 			Destroy( child.gameObject );
 		}
+		rewardGrid.transform.DetachChildren();
 		
 		title.text = info.title;
 		
