@@ -495,6 +495,7 @@ public class Logo : MonoBehaviour
         if (www.isNetworkError || www.isHttpError) 
         {
             print("LoadGameInfoFromCDN "+www.error);
+            CGame.Instance.Window_ok("" + www.error, null);
         }
         else 
         {
@@ -545,9 +546,8 @@ public class Logo : MonoBehaviour
             }
             if( strs[0].Contains("version"))
             {
-                // Ordinal string comparison, not numeric: "1.10" sorts before "1.9", so a client
-                // on "1.10" would be asked to update to "1.9".
-                if( CGame.Instance.sVersion_client.CompareTo(strs[1]) < 0)
+                // Numeric comparison of each dot-separated part, so "1.10" is newer than "1.9".
+                if( CompareVersion(CGame.Instance.sVersion_client, strs[1]) < 0)
                 {
                     string notice = "게임을 업데이트 하여주시기 바랍니다.";
                     CGame.Instance.Window_ok(notice, (rt) =>
@@ -563,6 +563,22 @@ public class Logo : MonoBehaviour
         }
 
         return false;
+    }
+
+    private static int CompareVersion(string a, string b)
+    {
+        string[] pa = a.Trim().Split('.');
+        string[] pb = b.Trim().Split('.');
+        int n = Math.Max(pa.Length, pb.Length);
+        for (int i = 0; i < n; i++)
+        {
+            int va = 0, vb = 0;
+            if (i < pa.Length) int.TryParse(pa[i].Trim(), out va);
+            if (i < pb.Length) int.TryParse(pb[i].Trim(), out vb);
+            if (va != vb)
+                return va.CompareTo(vb);
+        }
+        return 0;
     }
 
     /// <summary>

@@ -91,7 +91,7 @@ public class StartTests
 	}
 
 	// Logo.Check_gameinfo: service off shows its notice and quits on ok; a newer version shows the
-	// update notice; either way start-up goes no further.
+	// update notice; a missing file shows the error; start-up goes no further.
 	[Fact]
 	public void GameInformationCanStopTheStart()
 	{
@@ -109,6 +109,12 @@ public class StartTests
 		Assert.False(EngineHost.QuitRequested);
 		Assert.Null(Find<CWindowTerm2>());
 		Assert.False(Find<Logo>().startBtnObj.activeSelf);
+
+		// No game-information file: the error is shown and start-up goes no further.
+		Start();
+		EngineHost.WebRoot = NewFolder();
+		Assert.True(RunUntil(() => Find<CWindowOk>() != null));
+		Assert.True(ScreenShows("404"));
 	}
 
 	[Fact]
