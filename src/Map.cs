@@ -78,11 +78,12 @@ public class CastDisplay : MonoBehaviour
 
         RewardInfo kInfo = new RewardInfo();
         kInfo.index = 1;
+        kCastMain.kCastList.Clear();
         kCastMain.kCastList.Add(kInfo);
 
         // An entry is always added before index 0 is read, so the list is never empty here.
-        // Because the list is not cleared between summons, index 0 stays the first entry ever
-        // added, and so does the hero shown.
+        // The list is cleared at the start of each summon, so index 0 is this summon's entry,
+        // and so is the hero shown.
         display_hero = kCastMain.kCastList[0].index;
         display_effect = 0;
 
