@@ -230,11 +230,16 @@ public class MissionManager : BaseBattleMode
 
     /// <summary>
     /// Looks ahead at the next step's type without advancing: the counter is raised and then put
-    /// back. There is no end-of-row check, so calling past step 10 reads beyond the row.
+    /// back. Past step 10 it returns 0 (end), matching nextAction.
     /// </summary>
     public int getNextActionType()
     {
         actionCount++;
+        if (actionCount > 10)
+        {
+            actionCount--;
+            return 0;
+        }
         int actionType;
         if (actionCount == 1)
         {
