@@ -24,6 +24,7 @@ public class MyAdMob : MonoBehaviour
         string appId = "YOUR_ADMOB_APP_ID";
         MobileAds.Initialize(appId);
         print("AdMob:Initialize");
+        RequestInterstitial();
     }
 
 
