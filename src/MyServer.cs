@@ -27,7 +27,7 @@ public class MyServer : MonoBehaviour
     // 로컬 게임 클라이언트
     public ExitGames.Client.MyClient localGame { get; private set; } = null;
     // 백그라운드 클라이언트
-	public static Dictionary<string, ExitGames.Client.MyClient> backgroundGames = null;
+	public static Dictionary<string, ExitGames.Client.MyClient> backgroundGames = new Dictionary<string, ExitGames.Client.MyClient>();
 
     // 원격 플레이어 
 	public static Dictionary<string, MyPlayer> remotePlayers = null;
@@ -245,8 +245,8 @@ public class MyServer : MonoBehaviour
 	{
 		if (this.LocalPlayerJoined())
         {
-			// backgroundGames is only created in StartGame. Before that call it is null, and this
-			// loop, DisconnectAllClients and SwitchUseInterestGroups would throw.
+			// backgroundGames starts empty and is replaced in StartGame. Before that call this
+			// loop, DisconnectAllClients and SwitchUseInterestGroups find no background clients.
 			foreach (MyClient game in backgroundGames.Values)
             {
 				game.UpdateLoop ();
