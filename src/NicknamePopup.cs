@@ -20,9 +20,11 @@ public class NicknamePopup : MonoBehaviour
 
     void Start()
     {
-        // Every preference is cleared each time this popup starts.
+        // In the editor, every preference is cleared each time this popup starts.
+#if UNITY_EDITOR
         PlayerPrefs.DeleteAll();
         PlayerPrefs.Save();
+#endif
 
         Button btnVer = testLabel.gameObject.AddComponent<Button>();
         btnVer.onClick.AddListener(onVerClicked);
