@@ -280,11 +280,12 @@ public class MessageInfo
         string[] buf = kStr.Split('@');
         
 		int count = 0;
-		// Positional parse: text is the fourth field and regist_time is the ninth.
+		// Positional parse: text starts at the fourth field and runs up to the last five fields.
 		uid = Convert.ToInt64(buf[count++]);
 		player_uid = Convert.ToInt32(buf[count++]);
 		from_uid = Convert.ToInt32(buf[count++]);
-		text = buf[count++];
+		text = string.Join("@", buf, count, buf.Length - 8);
+		count = buf.Length - 5;
 		reward_index = Convert.ToInt32(buf[count++]);
 		reward_count = Convert.ToInt32(buf[count++]);
         reward_star = Convert.ToInt32(buf[count++]);
@@ -766,12 +767,12 @@ public class ChattingInfo
 	}
 
 	/// <summary>
-	/// Only the first two parts are kept, so any text after a second '@' in the message is lost. A
+	/// The line is split at the first '@' only, so the message keeps any further '@'. A
 	/// line with no '@' throws IndexOutOfRangeException.
 	/// </summary>
 	public void SetString(string kStr)
 	{
-        string[] buf = kStr.Split('@');
+        string[] buf = kStr.Split(new char[] { '@' }, 2);
         
 		int count = 0;
 		head = buf[count++];
