@@ -37,8 +37,8 @@ public class Panel_message : MonoBehaviour {
 
     public Button text_send_button;
     /// <summary>
-    /// Static, so every instance shares one timer; starting a second batch replaces the reference
-    /// without stopping the earlier timer.
+    /// Static, so every instance shares one timer; starting a second batch stops and disposes the
+    /// earlier timer before replacing it.
     /// </summary>
     private static System.Timers.Timer aTimer;
     private int Send_fr = 0;
@@ -299,6 +299,11 @@ public class Panel_message : MonoBehaviour {
     private void Timer_start()
     {
         // Ticks every 2000 ms on a thread-pool thread rather than Unity's main thread.
+        if(aTimer != null)
+        {
+            aTimer.Stop();
+            aTimer.Dispose();
+        }
         aTimer = new System.Timers.Timer(2000);
         aTimer.Elapsed += new ElapsedEventHandler(OnTimedEvent);
         aTimer.Enabled = true;
