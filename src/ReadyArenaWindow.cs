@@ -67,10 +67,11 @@ public class ReadyArenaWindow : MonoBehaviour {
 	public void battleEnemyGridSetting(){
 		UnityEngine.Debug.Log ("==remove totoal : " + enemyGrid.transform.childCount);
 
-		// Object.Destroy only takes effect at the end of the frame, so childCount does not drop
-		// while this loop runs and every old child is visited once.
-		for(int i=0; i<enemyGrid.transform.childCount; i++){
+		// Each old child is detached before the deferred Destroy, so childCount drops while this
+		// loop runs; walking backwards visits every old child once.
+		for(int i=enemyGrid.transform.childCount-1; i>=0; i--){
 			GameObject targetObj = enemyGrid.transform.GetChild (i).gameObject;
+			targetObj.transform.SetParent (null, false);
 			Object.Destroy (targetObj);
 
 			UnityEngine.Debug.Log ("--remove child : " + i);
@@ -144,8 +145,7 @@ public class ReadyArenaWindow : MonoBehaviour {
 			heroBtn.GetComponent<Button>().onClick.AddListener(() => pressedMonsterBtn(heroIdx.ToString()));
 		}
 
-		// The old buttons are still children until the end of the frame, so the count taken here
-		// includes them.
+		// The old buttons were detached above, so the count taken here covers only the new ones.
 		resizeEnemyGrid ();
 	}
 
