@@ -242,6 +242,7 @@ public class ResultScene : MonoBehaviour {
 		DeckWindow deckWindow = deckWindowObj.GetComponent<DeckWindow>();
 		deckWindow.resetDeckWindow();
 
-		StopCoroutine (coroutine);
+		if (coroutine != null)
+			StopCoroutine (coroutine);
 	}
 }
