@@ -114,8 +114,8 @@ public class RewardWindow2 : MonoBehaviour {
 
             print("addReward                    ------> "+ info.index);
 
-            // Index 0 also takes this branch.
-            if (info.index < 10000) //영웅 
+            // Index 0 matches no branch and is skipped.
+            if (info.index != 0 && info.index < 10000) //영웅 
             {
                 rewardWidget.SetReward_hero(info.index, StoreItemTypeSequence.Reward);
             }
