@@ -174,9 +174,9 @@ public class RuinedBuildings : MonoBehaviour {
     /// <param name="battleMonsterIdx"></param>
     public void battleEnemyGridSetting(int battleMonsterIdx)
     {
-        foreach (Transform child in enemyGrid.transform)
+        for (int i = enemyGrid.transform.childCount - 1; i >= 0; i--)
         {
-            DestroyImmediate(child.gameObject);
+            DestroyImmediate(enemyGrid.transform.GetChild(i).gameObject);
         }
         Debug.Log("battle monster idx : " + battleMonsterIdx);
         List<string> dungeonEnemyData = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.BattleMonsterListSequence_dic, battleMonsterIdx.ToString());
@@ -232,9 +232,9 @@ public class RuinedBuildings : MonoBehaviour {
     /// <param name="rewardIdx"></param>
     public void battleRewardGridSetting(int rewardIdx)
     {
-        foreach (Transform child in rewardGrid.transform)
+        for (int i = rewardGrid.transform.childCount - 1; i >= 0; i--)
         {
-            DestroyImmediate(child.gameObject);
+            DestroyImmediate(rewardGrid.transform.GetChild(i).gameObject);
         }
         Debug.Log("reward idx : " + rewardIdx);
 
