@@ -35,7 +35,8 @@ public class SellPopup : MonoBehaviour {
 	public void initSellPopup(int useIdx)
 	{
 
-		// Makes a new button on each call; nothing here destroys the one made before.
+		// Makes a new button on each call after destroying the one made before.
+		if (sellItemBtn != null) Destroy(sellItemBtn.gameObject);
 		sellItemBtn = Instantiate<GameObject>(itemSelectBtn_prefab).GetComponent<HeroManagerItemSelectBtn>();
 
 
