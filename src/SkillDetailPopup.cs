@@ -64,7 +64,7 @@ public class SkillDetailPopup : MonoBehaviour
         ImageHelper.setIconImage(skillImage, skill.IconImage);
         skillIdx = skill.SkillIdx;
         nameLabel.text = skill.SkillName;
-        levelLabel.text = "Lv " + hero.Level;
+        levelLabel.text = "Lv " + skill.SkillLevel;
         skillIconLevelLabel.text = "";
         descLabel.text = skill.SkillDesc + "\n\n" + skill.operDesc;
         if (skill.IsActive)
