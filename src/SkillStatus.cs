@@ -66,7 +66,7 @@ public class SkillStatus
         isHp = tmp == "1" ? true : false;
 
         skillValueType = int.Parse(skillStatusLine[5]);
-        skillValue = float.Parse(skillStatusLine[6]);
+        skillValue = float.Parse(skillStatusLine[6], System.Globalization.CultureInfo.InvariantCulture);
         skillCalcType = int.Parse(skillStatusLine[7]);
 
         // desc
