@@ -88,11 +88,24 @@ public class SmartGrid : MonoBehaviour
             return provider.count;
         }
 
-        float breadth = getBreadth(gridRectTr);
+        // A fixed count across the lines sets the number of items per line directly.
+        if (!grid_vertical && grid.constraint == GridLayoutGroup.Constraint.FixedColumnCount)
+        {
+            return grid.constraintCount;
+        }
+
+        if (grid_vertical && grid.constraint == GridLayoutGroup.Constraint.FixedRowCount)
+        {
+            return grid.constraintCount;
+        }
+
+        float breadth = getBreadth(gridRectTr) - (grid_vertical ? initPadding.vertical : initPadding.horizontal);
         float objBreadth = getBreadth(grid.cellSize);
-        // Whole cells that fit across the grid, ignoring spacing. For example, a breadth of 500
-        // with 120-wide cells gives 4. The result is at least 1.
-        int countPerLine = (int)(breadth / objBreadth);
+        float spacingBreadth = getBreadth(grid.spacing);
+        // Whole cells, with spacing between them, that fit across the grid inside the padding. For
+        // example, a breadth of 500 with 120-wide cells and no spacing or padding gives 4. The
+        // result is at least 1.
+        int countPerLine = (int)((breadth + spacingBreadth) / (objBreadth + spacingBreadth));
         if (countPerLine < 1) countPerLine = 1;
 
 

@@ -72,6 +72,8 @@ namespace UnityEngine
 		public int left, right, top, bottom;
 		public RectOffset() { }
 		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
+		public int horizontal => left + right;
+		public int vertical => top + bottom;
 	}
 
 	public static class Mathf
