@@ -60,7 +60,7 @@ public class StoreHeroSkillSlotInfo: MonoBehaviour
 
         if (heroData.isEquipSkill(slotIdx))
         {
-            HeroManagerSkillBtn heroManagerSkillBtn = skillGridObj.transform.GetChild(slotIdx).GetComponent<HeroManagerSkillBtn>();
+            HeroManagerSkillBtn heroManagerSkillBtn = skillGridObj.transform.Find("skillBtn_" + slotIdx).GetComponent<HeroManagerSkillBtn>();
             heroManagerSkillBtn.printLevel(heroData.Level);
         }
     }
