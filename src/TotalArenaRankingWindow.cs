@@ -80,10 +80,10 @@ public class TotalArenaRankingWindow : MonoBehaviour {
 	}
 
 	public void resetGrid(){
-		foreach (Transform child in slotGridObj.transform) {
+		for (int i = slotGridObj.transform.childCount - 1; i >= 0; i--) {
 			// DestroyImmediate removes the children at once, so rebuilding and counting can follow
 			// within the same frame.
-			Object.DestroyImmediate (child.gameObject);
+			Object.DestroyImmediate (slotGridObj.transform.GetChild (i).gameObject);
 		}
 	}
 }
