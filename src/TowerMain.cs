@@ -122,7 +122,7 @@ public class TowerMain : MonoBehaviour
             (rt) => {
                 if (rt == "yes") {
 
-                    kTower.start_mission_index += 31;
+                    kTower.start_mission_index = TowerBaseIndex() + 30;
                     kTowerDetail.Setup();
                 }
         });
@@ -147,12 +147,17 @@ public class TowerMain : MonoBehaviour
                 if (rt == "yes")
                 {
 
-                    kTower.start_mission_index += 61;
+                    kTower.start_mission_index = TowerBaseIndex() + 60;
                     kTowerDetail.Setup();
                 }
             });
     }
 
+
+    private int TowerBaseIndex()
+    {
+        return kTower.start_mission_index - (kTower.start_mission_index - 1) % 10000;
+    }
 
     void TowerTotalReward(int _floor)
     {

@@ -192,6 +192,24 @@ public class ModeTests
 		Assert.Null(Find<TowerDetail>());
 	}
 
+	// The first skip goes from floor 1 to floor 31 and takes its cash fee (system 1033).
+	[Fact]
+	public void TowerSkipStartsFloor31ForItsFee()
+	{
+		string prefs = NewPlayer("t9Skip");
+		GameServer.Account a = Account("t9Skip");
+		a.tower_max = 31;
+		Restart(prefs);
+		Enter("pressedTowerBtn", "scTower");
+		int cash = Player.Cash;
+		Tap("TowerSelect", "pressed_TowerSelect_StartBtn");
+		Tap("TowerMain", "pressedStartBtn1");
+		Tap("CWindowYesNo", "pressedYesBtn");
+		Tap("TowerDetail", "pressedStartBtn");
+		Assert.True(RunUntil(() => a.tower_cur == 31));
+		Assert.Equal(cash - 100, Player.Cash);
+	}
+
 	static string[] HeroesFighting()
 	{
 		return All<BattleHeroSlot>().Where(h => h.transform.parent.parent == Find<Battle>().heroNode.transform).Select(h => h.nameLabel.text).OrderBy(n => n).ToArray();
