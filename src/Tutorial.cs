@@ -326,6 +326,7 @@ public class Tutorial : MonoBehaviour
     float autoskip;
     Action dlgCallback;
     Action btnCallback;
+    Coroutine dlgRoutine;
 
     /// <summary>
     /// Duplicate names are logged and the returned Data is not registered, so it is never found by
@@ -605,7 +606,9 @@ public class Tutorial : MonoBehaviour
         dlgCallback = dlgendCallback;
         this.autoskip = autoskip;
         dlgPos = 0;
-        StartCoroutine(doSetDialog(dlg));
+        if (dlgRoutine != null)
+            StopCoroutine(dlgRoutine);
+        dlgRoutine = StartCoroutine(doSetDialog(dlg));
     }
 
     IEnumerator doSetDialog(string dlg)

@@ -46,6 +46,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(IEnumerator routine) => Life.StopCoroutines(this, co => co.m_Routine == routine);
+		public void StopCoroutine(Coroutine routine) => Life.StopCoroutines(this, co => co == routine);
 		public void StopCoroutine(string methodName) => Life.StopCoroutines(this, co => co.m_Method == methodName);
 		public void StopAllCoroutines() => Life.StopCoroutines(this, null);
 
