@@ -8,6 +8,7 @@ public class SpineCharic : MonoBehaviour {
     public int index;
     public SkeletonGraphic skeleton;
     public System.Action<string> callback_func;
+    private Coroutine end_routine;
    
     // Use this for initialization
     void Awake () {
@@ -19,8 +20,7 @@ public class SpineCharic : MonoBehaviour {
     }
 
     /// <summary>
-    /// Each call replaces the stored callback, so an earlier animation's timer will call the newest
-    /// callback.
+    /// Each call replaces the stored callback and cancels the earlier animation's pending timer.
     /// </summary>
     public void SetAnimation(string _animation, bool _loop, System.Action<string> _callback) {
         //get callback func
@@ -34,7 +34,10 @@ public class SpineCharic : MonoBehaviour {
         // The end is detected with a timer based on the clip's duration, not a Spine event. A
         // looping clip still reports "end" once, after its first cycle, and FindAnimation returns
         // null for an unknown name.
-        StartCoroutine(OnEndAnimation(_anim.Duration));
+        if (end_routine != null) {
+            StopCoroutine(end_routine);
+        }
+        end_routine = StartCoroutine(OnEndAnimation(_anim.Duration));
     }
 
     private IEnumerator OnEndAnimation(float _time) {
