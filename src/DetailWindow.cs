@@ -199,6 +199,7 @@ public class DetailWindow : MonoBehaviour
         {
             Destroy(child.gameObject);
         }
+        enemyGrid.transform.DetachChildren();
 
         List<string> dic_mission_enemy_idx; 
 
@@ -236,8 +237,7 @@ public class DetailWindow : MonoBehaviour
 
     /// <summary>
     /// Sizes the grid width to fit its children in one row, e.g. 3 cells of 100 with spacing 10
-    /// give 3*100 + 2*10 = 320. Destroy takes effect later in the frame, so old children still
-    /// present are also counted.
+    /// give 3*100 + 2*10 = 320.
     /// </summary>
     public void resizeEnemyGrid()
     {
@@ -258,6 +258,7 @@ public class DetailWindow : MonoBehaviour
         {
             Destroy(child.gameObject);
         }
+        rewardGrid.transform.DetachChildren();
 
         List<string> tempList2 = GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.RewardListSequence_dic, clearRewardIdx);
         // A reward row holds up to 10 items, each taking 3 columns from column 1: item index at
