@@ -433,9 +433,6 @@ public class HeroDetailWindow : MonoBehaviour {
 
 	public void pressedItemInfoCloseBtn()
 	{
-		if (CGame.Instance.TimeDelay_is(0.3f))
-			return;
-
 		showHeroDetail(true, heroIdx);
 		SoundManager.instance.PlaySound("eff_ui_botton_com");
 	}

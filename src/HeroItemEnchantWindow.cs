@@ -390,8 +390,6 @@ public class HeroItemEnchantWindow : MonoBehaviour
 
 	public void pressedClose()
 	{
-		if(CGame.Instance.TimeDelay_is(0.3f)) return;
-
 		itemInfoWindowObj.GetComponent<ItemInfoWindow>().pressedCloseBtn();
 	}
 

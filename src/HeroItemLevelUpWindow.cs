@@ -564,8 +564,6 @@ public class HeroItemLevelUpWindow : MonoBehaviour
 
 	public void pressedClose()
 	{
-		if(CGame.Instance.TimeDelay_is(0.3f)) return;
-
 		itemInfoWindowObj.GetComponent<ItemInfoWindow>().pressedCloseBtn();
 	}
 

@@ -264,7 +264,11 @@ public class HeroTests
 		Assert.Equal(1, a.FindItem(stone).item_count);
 		Assert.Equal(50, Player.Coin);
 
+		// a success closes the enchant window; the player opens it again
 		EngineHost.RunSeconds(3);
+		Assert.Null(Find<HeroItemEnchantWindow>());
+		Press<EquipInfoWindow>(sword);
+		Tap("EquipInfoWindow", "pressedItemEnchantBtn");
 		Press<ItemInfoWindow>(stone);
 		Tap("HeroItemEnchantWindow", "pressedEnchantBtn");
 		Refused(2021);
