@@ -30,8 +30,7 @@ public class HeroSkillSlotInfo : MonoBehaviour {
 				UnityHelper.setParent (skillBtn.transform, skillGridObj.transform);
 				skillBtn.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 				skillBtn.printImage(equip.IconImage);
-				// The label shows the hero's level, not a level of the skill.
-				skillBtn.printLevel (hero.Level);
+				skillBtn.printLevel (equip.SkillLevel);
 				skillBtn.GetComponent<Button> ().onClick.AddListener (
 					delegate { pressedSkillBtn(slotIdx); }
 				);
@@ -56,7 +55,7 @@ public class HeroSkillSlotInfo : MonoBehaviour {
 		if (hero.isEquipSkill (slotIdx)) {
 			// Finds the button by the name it was given for its slot.
 			HeroManagerSkillBtn skillBtn = skillGridObj.transform.Find ("skillBtn_" + slotIdx).GetComponent<HeroManagerSkillBtn> ();
-			skillBtn.printLevel (hero.Level);
+			skillBtn.printLevel (equip.SkillLevel);
 		}
 	}
 }

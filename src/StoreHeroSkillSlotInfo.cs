@@ -61,7 +61,7 @@ public class StoreHeroSkillSlotInfo: MonoBehaviour
         if (heroData.isEquipSkill(slotIdx))
         {
             HeroManagerSkillBtn heroManagerSkillBtn = skillGridObj.transform.Find("skillBtn_" + slotIdx).GetComponent<HeroManagerSkillBtn>();
-            heroManagerSkillBtn.printLevel(heroData.Level);
+            heroManagerSkillBtn.printLevel(equipSkill.SkillLevel);
         }
     }
 }
