@@ -221,7 +221,7 @@ public class CGameTable : MonoBehaviour
             // slot and the slots of blank lines null, which is why every lookup checks for null.
             array[i - 1] = new TableInfo_system();
             array[i - 1].iID = int.Parse(split[0]);
-            array[i - 1].fValue = float.Parse(split[2]);
+            array[i - 1].fValue = float.Parse(split[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         #endregion
         kInfo_system = array;
@@ -632,7 +632,7 @@ public class CGameTable : MonoBehaviour
 				// of slots 0..j. Example: per values 10, 30, 60 become 10, 40, 100, and a roll is
 				// placed by finding the first slot whose total is at or above it. The last slot's
 				// total is the full range of a roll.
-				array[i - 1].item_per[j] = float.Parse(split[3 + (j * 2) + 1]);
+				array[i - 1].item_per[j] = float.Parse(split[3 + (j * 2) + 1], System.Globalization.CultureInfo.InvariantCulture);
 
 				// 합계 퍼센트 값을 입력해서 뽑기를 한다
 				if(j > 0)

@@ -54,9 +54,9 @@ public class ConsumableItem : BaseItem {
 		desc = CGame.Instance.Item_desc_get(int.Parse(itemIdx));
  		iconImage = line[2];
 		stoneType = int.Parse(line[4]);
-		enchantPercent = float.Parse(line[5]);
+		enchantPercent = float.Parse(line[5], System.Globalization.CultureInfo.InvariantCulture);
 		levelUpExp = int.Parse (line[6]);
-		storePercent = float.Parse(line[7]);
+		storePercent = float.Parse(line[7], System.Globalization.CultureInfo.InvariantCulture);
 		heroExp = int.Parse(line[8]);
 		sellPrice = int.Parse(line[9]);
 		// Goes through the property; the setter only assigns, so the count is stored without

@@ -288,7 +288,7 @@ public class EquipItem : BaseItem {
         this.grade = int.Parse (itemDataList [3]);
         
         //제작 가중치
-        this.storePercent = float.Parse (itemDataList [4]);
+        this.storePercent = float.Parse (itemDataList [4], System.Globalization.CultureInfo.InvariantCulture);
         
         //아이템 부위
         this.slotType = int.Parse (itemDataList [8]);
@@ -305,27 +305,27 @@ public class EquipItem : BaseItem {
         //착용 가능 직업 전사
         this.apply_warrior = int.Parse(itemDataList [14]);
         //전사 적용 비율
-        this.warrior_multiple = float.Parse(itemDataList [15]);
+        this.warrior_multiple = float.Parse(itemDataList [15], System.Globalization.CultureInfo.InvariantCulture);
 
         //착용 가능 직업 위자드
         this.apply_wizard = int.Parse(itemDataList [16]);
         //위자드 적용 비율
-        this.wizard_multiple = float.Parse(itemDataList [17]);
+        this.wizard_multiple = float.Parse(itemDataList [17], System.Globalization.CultureInfo.InvariantCulture);
 
         //착용 가능 직업 레인저
         this.apply_ranger = int.Parse(itemDataList [18]);
         //레인저 적용 비율
-        this.ranger_multiple = float.Parse(itemDataList [19]);
+        this.ranger_multiple = float.Parse(itemDataList [19], System.Globalization.CultureInfo.InvariantCulture);
 
         //착용 가능 직업 어세신
         this.apply_assassin = int.Parse(itemDataList [20]);
         //어세신 적용 비율
-        this.assassin_multiple = float.Parse(itemDataList [21]);
+        this.assassin_multiple = float.Parse(itemDataList [21], System.Globalization.CultureInfo.InvariantCulture);
 
         //착용 가능 직업 힐러
         this.apply_healer = int.Parse(itemDataList [22]);
         //힐러 적용 비율
-        this.healer_multiple = float.Parse(itemDataList [23]);
+        this.healer_multiple = float.Parse(itemDataList [23], System.Globalization.CultureInfo.InvariantCulture);
 
         //판매 가격
         this.sellPrice = int.Parse(itemDataList [24]);
@@ -360,7 +360,7 @@ public class EquipItem : BaseItem {
 		List<string> itemLevelUp = GlobalSingleton<GameData>.instance.getDataDoubleDicLine (DoubleDicSequenceType.EquipItemLevelUpExpSequence_dic, this.levelUpTable.ToString (), level.ToString ());
 
 		// The row is keyed by levelUpTable and level; a missing row throws here.
-		levelUpPercent *= float.Parse (itemLevelUp [3]);
+		levelUpPercent *= float.Parse (itemLevelUp [3], System.Globalization.CultureInfo.InvariantCulture);
 
 		//강화횟수에 따른 % 적용
 		if (enchantNum > 0) {
@@ -369,31 +369,31 @@ public class EquipItem : BaseItem {
 			List<string> itemEnchant = GlobalSingleton<GameData>.instance.getDataDicLine (DicSequenceType.ItemStrengthenSequence_dic, enchantNum.ToString ());
 			//무기 강화시
 			if (slotType == 1) {
-				levelUpPercent *= float.Parse (itemEnchant [1]);
+				levelUpPercent *= float.Parse (itemEnchant [1], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			//방어구 강화시
 			if (slotType == 2) {
-				levelUpPercent *= float.Parse (itemEnchant [2]);
+				levelUpPercent *= float.Parse (itemEnchant [2], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			//목걸이 강화시
 			if (slotType == 3) {
-				levelUpPercent *= float.Parse (itemEnchant [3]);
+				levelUpPercent *= float.Parse (itemEnchant [3], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			//반지 강화시
 			if (slotType == 4) {
-				levelUpPercent *= float.Parse (itemEnchant [4]);
+				levelUpPercent *= float.Parse (itemEnchant [4], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			//신발 강화시
 			if (slotType == 5) {
-				levelUpPercent *= float.Parse (itemEnchant [5]);
+				levelUpPercent *= float.Parse (itemEnchant [5], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			//귀걸이 강화시
 			if (slotType == 6) {
-				levelUpPercent *= float.Parse (itemEnchant [6]);
+				levelUpPercent *= float.Parse (itemEnchant [6], System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 		// Recomputed from the base value on every call, so repeated calls never compound.
-		this.basicAbilityValue = float.Parse (itemDataList [10]) * levelUpPercent;
+		this.basicAbilityValue = float.Parse (itemDataList [10], System.Globalization.CultureInfo.InvariantCulture) * levelUpPercent;
 
 	}
 }

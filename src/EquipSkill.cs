@@ -483,59 +483,57 @@ public class EquipSkill
 
         this.castingSound = list[6];
 
-        // float.Parse follows the current culture, so a decimal comma locale would read "0.5"
-        // differently.
-        this.castingSoundDelay = float.Parse( list[7] );
+        this.castingSoundDelay = float.Parse( list[7], System.Globalization.CultureInfo.InvariantCulture );
 
         this.startSound = list[8];
 
-        this.startSoundDelay = float.Parse( list[9] );
+        this.startSoundDelay = float.Parse( list[9], System.Globalization.CultureInfo.InvariantCulture );
 
         this.damageSound = list[10];
 
-        this.damageSoundDelay = float.Parse( list[11] );
+        this.damageSoundDelay = float.Parse( list[11], System.Globalization.CultureInfo.InvariantCulture );
 
         this.castingEffect = list[12];
-        this.castingTime = float.Parse( list[13] );
+        this.castingTime = float.Parse( list[13], System.Globalization.CultureInfo.InvariantCulture );
 
         this.effName1 = list[14];
         this.effIconName1 = list[15];
-        this.effStartTime1 = float.Parse( list[16] );
-        this.effEndTime1 = float.Parse( list[17] );
+        this.effStartTime1 = float.Parse( list[16], System.Globalization.CultureInfo.InvariantCulture );
+        this.effEndTime1 = float.Parse( list[17], System.Globalization.CultureInfo.InvariantCulture );
 
         this.effName2 = list[18];
         this.effIconName2 = list[19];
-        this.effStartTime2 = float.Parse( list[20] );
-        this.effEndTime2 = float.Parse( list[21] );
+        this.effStartTime2 = float.Parse( list[20], System.Globalization.CultureInfo.InvariantCulture );
+        this.effEndTime2 = float.Parse( list[21], System.Globalization.CultureInfo.InvariantCulture );
 
         this.effName3 = list[22];
         this.effIconName3 = list[23];
-        this.effStartTime3 = float.Parse( list[24] );
-        this.effEndTime3 = float.Parse( list[25] );
+        this.effStartTime3 = float.Parse( list[24], System.Globalization.CultureInfo.InvariantCulture );
+        this.effEndTime3 = float.Parse( list[25], System.Globalization.CultureInfo.InvariantCulture );
 
         this.effDamageName1 = list[26];
         this.effDamageIconName1 = list[27];
-        this.effDamageStartTime1 = float.Parse( list[28] );
-        this.effDamageEndTime1 = float.Parse( list[29] );
-        this.shakeIntencity1 = float.Parse( list[30] );
-        this.shakeDecay1 = float.Parse( list[31] );
-        this.shakeDuration1 = float.Parse( list[32] );
+        this.effDamageStartTime1 = float.Parse( list[28], System.Globalization.CultureInfo.InvariantCulture );
+        this.effDamageEndTime1 = float.Parse( list[29], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeIntencity1 = float.Parse( list[30], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeDecay1 = float.Parse( list[31], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeDuration1 = float.Parse( list[32], System.Globalization.CultureInfo.InvariantCulture );
 
         this.effDamageName2 = list[33];
         this.effDamageIconName2 = list[34];
-        this.effDamageStartTime2 = float.Parse( list[35] );
-        this.effDamageEndTime2 = float.Parse( list[36] );
-        this.shakeIntencity2 = float.Parse( list[37] );
-        this.shakeDecay2 = float.Parse( list[38] );
-        this.shakeDuration2 = float.Parse( list[39] );
+        this.effDamageStartTime2 = float.Parse( list[35], System.Globalization.CultureInfo.InvariantCulture );
+        this.effDamageEndTime2 = float.Parse( list[36], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeIntencity2 = float.Parse( list[37], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeDecay2 = float.Parse( list[38], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeDuration2 = float.Parse( list[39], System.Globalization.CultureInfo.InvariantCulture );
 
         this.effDamageName3 = list[40];
         this.effDamageIconName3 = list[41];
-        this.effDamageStartTime3 = float.Parse( list[42] );
-        this.effDamageEndTime3 = float.Parse( list[43] );
-        this.shakeIntencity3 = float.Parse( list[44] );
-        this.shakeDecay3 = float.Parse( list[45] );
-        this.shakeDuration3 = float.Parse( list[46] );
+        this.effDamageStartTime3 = float.Parse( list[42], System.Globalization.CultureInfo.InvariantCulture );
+        this.effDamageEndTime3 = float.Parse( list[43], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeIntencity3 = float.Parse( list[44], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeDecay3 = float.Parse( list[45], System.Globalization.CultureInfo.InvariantCulture );
+        this.shakeDuration3 = float.Parse( list[46], System.Globalization.CultureInfo.InvariantCulture );
 
         string isActiveVal = list[47];
         // Only the exact string "1" counts as active.
@@ -545,7 +543,7 @@ public class EquipSkill
         targetTypeS = int.Parse(list[48]);
 
         this.needMp = int.Parse( list[50] );
-        this.coolingTime = float.Parse( list[51] );
+        this.coolingTime = float.Parse( list[51], System.Globalization.CultureInfo.InvariantCulture );
 
         this.statusIdx1 = list[52];
         this.statusIdx2 = list[53];
@@ -603,7 +601,7 @@ public class EquipSkill
     {
         List<string> list = GlobalSingleton<GameData>.instance.getDataDoubleDicLine(DoubleDicSequenceType.SkillLevelUpSequence_dic, this.skillDataType.ToString(), level.ToString());
 
-        this.skillAbilityMultiple = float.Parse(list[3]);   //  해당 레벨에서의 배수 값
+        this.skillAbilityMultiple = float.Parse(list[3], System.Globalization.CultureInfo.InvariantCulture);   //  해당 레벨에서의 배수 값
     }
     /// <summary>
     /// No upper bound on level; going past the last table row fails in initSkillData.

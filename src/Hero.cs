@@ -64,7 +64,7 @@ public class Hero : Character
                                                           , heroDataType, targetLevel.ToString());
 
             float grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                         , star.ToString())[4]);//ch_grade_exp_per
+                                                         , star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
             // Column 3 of the next level's row times the grade experience rate; 1000 * 1.2 gives
             // 1200.
             targetExp = (int)(int.Parse(list[3]) * grade_exp_per);
@@ -378,11 +378,11 @@ public class Hero : Character
 
 
         float ch_grade_hp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                                                                                                    , _star.ToString())[2]);//ch_grade_hp_per
+                                                                                                                                    , _star.ToString())[2], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_hp_per
         float ch_grade_critical_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                                                                                                    , _star.ToString())[3]);//ch_grade_critical_per
+                                                                                                                                    , _star.ToString())[3], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_critical_per
         float ch_grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                                                                                                    , _star.ToString())[4]);//ch_grade_exp_per
+                                                                                                                                    , _star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
 
         List<string> list = GlobalSingleton<GameData>.instance.getDataDoubleDicLine(DoubleDicSequenceType.HeroDataSequence_dic
                                                                                                 , heroDataType, _level.ToString());
@@ -407,9 +407,9 @@ public class Hero : Character
         ground_def = (int)(int.Parse(list[18]) * ch_grade_hp_per);
         // Critical chance and critical luck both use the grade's critical rate; luck_exp_add is
         // not scaled.
-        critical_per = float.Parse(list[5]) * ch_grade_critical_per;
-        critical_luck = float.Parse(list[19]) * ch_grade_critical_per;
-        luck_exp_add = float.Parse(list[20]);
+        critical_per = float.Parse(list[5], System.Globalization.CultureInfo.InvariantCulture) * ch_grade_critical_per;
+        critical_luck = float.Parse(list[19], System.Globalization.CultureInfo.InvariantCulture) * ch_grade_critical_per;
+        luck_exp_add = float.Parse(list[20], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -537,7 +537,7 @@ public class Hero : Character
                                                    , heroDataType, targetLevel.ToString());
 
         float grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                     , star.ToString())[4]);//ch_grade_exp_per
+                                                     , star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
         targetExp = (int)(int.Parse(list[3]) * grade_exp_per);
     }
 
@@ -683,7 +683,7 @@ public class Hero : Character
                                                    , heroDataType, Level.ToString());
 
         float grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                     , star.ToString())[4]);//ch_grade_exp_per
+                                                     , star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
         int targetExp = (int)(int.Parse(list[3]) * grade_exp_per);
         if (level == iLevel && exp == targetExp)
         {

@@ -130,7 +130,7 @@ public class HeroLevelUpWindow : MonoBehaviour
 		int _nT_level = _level + 1;
 		List<string> data = GlobalSingleton<GameData>.instance.getDataDoubleDicLine(DoubleDicSequenceType.HeroDataSequence_dic, originHero.HeroDataType.ToString(), _nT_level.ToString());
 		
-		float rate = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic, star.ToString())[4]);
+		float rate = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic, star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);
 		int needExp = (int)(int.Parse(data[3]) * rate);
 		if (needExp == 0)
 		{
@@ -437,7 +437,7 @@ public class HeroLevelUpWindow : MonoBehaviour
 
 		List<string> data = GlobalSingleton<GameData>.instance.getDataDoubleDicLine(DoubleDicSequenceType.HeroDataSequence_dic, originHero.HeroDataType.ToString(), targetLevel.ToString());
 		
-		float rate = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic, star.ToString())[4]);
+		float rate = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic, star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);
 		
 		targetExp = (int)(int.Parse(data[3]) * rate);
 	}
@@ -461,7 +461,7 @@ public class HeroLevelUpWindow : MonoBehaviour
 
 		List<string> data = GlobalSingleton<GameData>.instance.getDataDoubleDicLine(DoubleDicSequenceType.HeroDataSequence_dic, originHero.HeroDataType.ToString(), targetLevel.ToString());
 		
-		float rate = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic, star.ToString())[4]);
+		float rate = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic, star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);
 		
 		targetExp = (int)(int.Parse(data[3]) * rate);
 		

@@ -402,7 +402,7 @@ public class ResultWindowWin : MonoBehaviour {
 	/// itemCalculator
 	/// 아이템 확률 계산하기
 	bool itemCalculator(string itemPercent) {
-		float percent = float.Parse(itemPercent);
+		float percent = float.Parse(itemPercent, System.Globalization.CultureInfo.InvariantCulture);
 		float randAmount = UnityEngine.Random.Range(0f, 100f);
 
 		if (randAmount <= percent) {

@@ -252,7 +252,7 @@ public class Search : MonoBehaviour {
 	/**/
 	bool itemCalculator(string itemPercent){
 
-		float percent = float.Parse (itemPercent);
+		float percent = float.Parse (itemPercent, System.Globalization.CultureInfo.InvariantCulture);
 
 		// Range over 0 to 100, so itemPercent is a percentage; "0" can still pass when the roll is
 		// exactly 0.

@@ -43,7 +43,7 @@ public class SkillOperation : SkillStatus
         durationTurn = int.Parse(skillOperationLine[5]);
         attributeType = int.Parse(skillOperationLine[6]);
         skillValueType = int.Parse(skillOperationLine[7]);
-        skillValue = float.Parse(skillOperationLine[8]);
+        skillValue = float.Parse(skillOperationLine[8], System.Globalization.CultureInfo.InvariantCulture);
         skillCalcType = int.Parse(skillOperationLine[9]);
 
         // desc
@@ -55,7 +55,7 @@ public class SkillOperation : SkillStatus
                 break;
         }
 
-        delay = float.Parse(skillOperationLine[10]);
+        delay = float.Parse(skillOperationLine[10], System.Globalization.CultureInfo.InvariantCulture);
         // Resets the turn counter so a reused instance starts again from turn zero.
         currentTurn = 0;
     }

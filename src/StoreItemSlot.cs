@@ -97,7 +97,7 @@ public class StoreItemSlot : MonoBehaviour
         itemCountMax = int.Parse(storeSF[6]);
         storePayType = int.Parse(storeSF[7]);
         freeResetTime = int.Parse(storeSF[9]);
-        firstPurchaseBonus = float.Parse(storeSF[10]);
+        firstPurchaseBonus = float.Parse(storeSF[10], System.Globalization.CultureInfo.InvariantCulture);
 
         int iStorIDIndex = 0;
         if(CGame.Instance.sMarket == "google")
