@@ -25,25 +25,25 @@ public class AccountTests
 		EngineHost.RunSeconds(1);
 	}
 
-	// J03: "nickname:user_id" of another account; the next start logs that account in.
+	// "nickname:user_id" of another account; the next start logs that account in.
 	[Fact]
 	public void RestoreAnAccount()
 	{
-		NewPlayer("t2Rita");
-		GameServer.Account rita = Account("t2Rita");
-		string prefs = NewPlayer("t2Sam");
+		NewPlayer("Rita");
+		GameServer.Account rita = Account("Rita");
+		string prefs = NewPlayer("Sam");
 		Restart(prefs);
 
-		Input("t2Rita");
+		Input("Rita");
 		Assert.Null(Find<CWindowOk>());
-		Input("t2Rita:X" + rita.uid);
+		Input("Rita:X" + rita.uid);
 		Assert.True(ScreenShows(Text(2032)));
 		Tap("CWindowOk", "pressedOkBtn");
-		Input("t2Rita:HR0000");
+		Input("Rita:HR0000");
 		Assert.True(ScreenShows(Text(2032)));
 		Tap("CWindowOk", "pressedOkBtn");
 
-		Input("t2Rita:" + rita.user_id);
+		Input("Rita:" + rita.user_id);
 		Assert.True(ScreenShows(Text(2031)));
 		Assert.Equal(rita.user_id, PlayerPrefs.GetString("user_id_Deve"));
 		Tap("CWindowOk", "pressedOkBtn");
@@ -51,7 +51,7 @@ public class AccountTests
 
 		Restart(prefs);
 		ToLobby();
-		Assert.True(ScreenShows("t2Rita"));
+		Assert.True(ScreenShows("Rita"));
 		Assert.Equal(rita.uid, Net.player_uid);
 	}
 
@@ -62,14 +62,14 @@ public class AccountTests
 		EngineHost.RunSeconds(1);
 	}
 
-	// J04: a failed sign-in links nothing; a Google id that no other account holds goes to this account, one
+	// A failed sign-in links nothing; a Google id that no other account holds goes to this account, one
 	// that another account holds switches to that account, which the next start logs in.
 	[Fact]
 	public void LinkToGooglePlayGames()
 	{
 		Program.Server.Stop();
 		Program.Server = null;		// a server of its own: no other account holds this device's Google id
-		string prefs = NewPlayer("t2Lin");
+		string prefs = NewPlayer("Lin");
 		Restart(prefs);
 		PlayGamesPlatform.FailSignInForTests = true;
 		try { Link(); }
@@ -79,25 +79,25 @@ public class AccountTests
 
 		Link();
 		Assert.True(ScreenShows(Text(2034)));
-		Assert.Equal(Social.localUser.id, Account("t2Lin").market_id);
+		Assert.Equal(Social.localUser.id, Account("Lin").market_id);
 		Assert.Equal(1, PlayerPrefs.GetInt("GoogleLink"));
 		Tap("CWindowOk", "pressedOkBtn");
 		Assert.True(EngineHost.QuitRequested);
 
 		// the same Google user on another device, on a new account
-		string other = NewPlayer("t2Max");
+		string other = NewPlayer("Max");
 		Restart(other);
 		Link();
 		Assert.True(ScreenShows(Text(2035)));
 		Tap("CWindowYesNo", "pressedYesBtn");
 		Assert.True(ScreenShows(Text(2034)));
-		Assert.Equal(Account("t2Lin").user_id, PlayerPrefs.GetString("user_id_Deve"));
+		Assert.Equal(Account("Lin").user_id, PlayerPrefs.GetString("user_id_Deve"));
 		Tap("CWindowOk", "pressedOkBtn");
 		Assert.True(EngineHost.QuitRequested);
 
 		Restart(other);
 		ToLobby();
-		Assert.Equal(Account("t2Lin").uid, Net.player_uid);
+		Assert.Equal(Account("Lin").uid, Net.player_uid);
 	}
 
 	// Another client of the server (the admin tool, the player's other device) sends operations.
@@ -117,15 +117,15 @@ public class AccountTests
 		return h;
 	}
 
-	// J05: server events reach the client in any scene.
+	// Server events reach the client in any scene.
 	[Fact]
 	public void ServerEventsChangeTheClient()
 	{
-		NewPlayer("t2Eve");
-		GameServer.Account eve = Account("t2Eve");
+		NewPlayer("Eve");
+		GameServer.Account eve = Account("Eve");
 		MyClient other = Client();
 		other.Rq_Packet(5, Data(0, "t2 Server restarts soon", ""), null);
-		other.Rq_Packet(3, Data(0, eve.user_id, "t2Eve", "1.0.0,kr,android"), null);
+		other.Rq_Packet(3, Data(0, eve.user_id, "Eve", "1.0.0,kr,android"), null);
 		other.Rq_Packet(81, Data(0, "WELCOME"), null);
 		other.Disconnect();
 		EngineHost.RunSeconds(1);
@@ -136,11 +136,11 @@ public class AccountTests
 		Assert.Equal(eve.coin, Player.Coin);
 	}
 
-	// J05: the connection drops (the start's `drop`); "yes" starts again at the logo and logs in, "no" quits.
+	// The connection drops (the start's `drop`); "yes" starts again at the logo and logs in, "no" quits.
 	[Fact]
 	public void DisconnectRestartsOrQuits()
 	{
-		NewPlayer("t2Dan");
+		NewPlayer("Dan");
 		for (int i = 0; i < 2; i++)
 		{
 			Program.Drop();
@@ -152,8 +152,8 @@ public class AccountTests
 			Tap("CWindowYesNo", "pressedYesBtn");
 			Assert.True(RunUntil(() => Scene == "scLogo"));
 			ToLobby();
-			Assert.True(ScreenShows("t2Dan"));
-			Assert.Equal(Account("t2Dan").uid, Net.player_uid);
+			Assert.True(ScreenShows("Dan"));
+			Assert.Equal(Account("Dan").uid, Net.player_uid);
 		}
 		Tap("CWindowYesNo", "pressedNoBtn");
 		Assert.True(EngineHost.QuitRequested);

@@ -1,5 +1,5 @@
-// PvP duel, ruined buildings, fallen hero and the arena (J39, J41, J42, J40), played from the lobby; the
-// arena's battle and the explorer (J43) stop where their code stops.
+// PvP duel, ruined buildings, fallen hero and the arena, played from the lobby; the
+// arena's battle and the explorer stop where their code stops.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -58,9 +58,9 @@ public class ArenaTests
 	[Fact]
 	public void PvpDuelAgainstAnotherAccountsHeroIsRewardedAndRanked()
 	{
-		NewPlayer("t10Rival");
-		NewPlayer("t10Duelist");
-		GameServer.Account a = Account("t10Duelist");
+		NewPlayer("Rival");
+		NewPlayer("Duelist");
+		GameServer.Account a = Account("Duelist");
 		Enter("pressedPvpBtn", "scPvp");
 		Assert.Equal("5", Find<PvpInit>().ticket_value.text);
 
@@ -110,9 +110,9 @@ public class ArenaTests
 	[Fact]
 	public void PvpRefusesAClosedSeasonARepeatedBuffAndNoTickets()
 	{
-		NewPlayer("t10Foe");	// an opponent, whichever test runs first
-		NewPlayer("t10Spender");
-		GameServer.Account a = Account("t10Spender");
+		NewPlayer("Foe");	// an opponent, whichever test runs first
+		NewPlayer("Spender");
+		GameServer.Account a = Account("Spender");
 		Program.Server.PvpState = 0;
 		try
 		{
@@ -154,8 +154,8 @@ public class ArenaTests
 	[Fact]
 	public void RuinedBuildingsShowAFloorsEnemiesAndRewardsAndPlayItsBattle()
 	{
-		NewPlayer("t10Ruins");
-		GameServer.Account a = Account("t10Ruins");
+		NewPlayer("Ruins");
+		GameServer.Account a = Account("Ruins");
 		int exp = a.exp, tickets = a.battleTicket;
 		Enter("pressedRuinedBuildingsBtn", "scRuinedBuildings");
 		RuinedBuildings ruins = Find<RuinedBuildings>();
@@ -188,7 +188,7 @@ public class ArenaTests
 	[Fact]
 	public void FallenHeroFightsTodaysBoss()
 	{
-		NewPlayer("t10Boss");
+		NewPlayer("Boss");
 		Enter("pressedFallenHeroBtn", "scFallenHero");
 		// fallenHeroList rows 1-7 are Monday to Sunday; column 5 is a battleMonsterList key: 901 on weekdays,
 		// 906 (an orc) at the weekend.
@@ -210,7 +210,7 @@ public class ArenaTests
 	[Fact]
 	public void RuinedBuildingsAndFallenHeroCheckTheDeckAndTheBattleTickets()
 	{
-		NewPlayer("t10Empty");
+		NewPlayer("Empty");
 		Tap("AttendanceRewardWindow", "Close");
 		Tap("Lobby", "pressedDeckBtn");
 		Tap("DeckWindow", "pressedPresetBtn", "2");		// deck 2 is empty
@@ -232,7 +232,7 @@ public class ArenaTests
 		Tap("DeckWindow", "OnClick_close");
 		CPlayer p = Player;
 		p.subBattleTicket(p.BattleTicket, true);
-		Assert.True(RunUntil(() => Account("t10Empty").battleTicket == 0));
+		Assert.True(RunUntil(() => Account("Empty").battleTicket == 0));
 		Enter("pressedFallenHeroBtn", "scFallenHero");
 		Tap("FallenHero", "pressedStartBtn");
 		Ok("CWindowOk", "Not enough battle tickets.");
@@ -247,7 +247,7 @@ public class ArenaTests
 	[Fact]
 	public void ArenaBackButtonReturnsToTheLobby()
 	{
-		NewPlayer("t10Arena");
+		NewPlayer("Arena");
 		Enter("pressedArenaBtn", "scArena");
 		Tap("Arena", "pressedBackBtn");
 		Assert.True(RunUntil(() => Scene == "scLobby"));

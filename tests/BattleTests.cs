@@ -1,4 +1,4 @@
-// World-map missions, exploration, story, battle and result (J32, J33, J34, J44, J45), played from the lobby.
+// World-map missions, exploration, story, battle and result, played from the lobby.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,8 +40,8 @@ public class BattleTests
 	[Fact]
 	public void MissionPlayedToAWinPutsItsRewardsOnTheServer()
 	{
-		NewPlayer("t7Winner");
-		GameServer.Account a = Account("t7Winner");
+		NewPlayer("Winner");
+		GameServer.Account a = Account("Winner");
 		int coin = a.coin, tickets = a.battleTicket;
 
 		OpenMission("101");
@@ -56,7 +56,7 @@ public class BattleTests
 		EngineHost.PressMouseButton();
 
 		SearchStep();		// an item: rewardList 1, 100 coins at 100 %
-		Assert.True(RunUntil(() => Account("t7Winner").coin == coin + 100));
+		Assert.True(RunUntil(() => Account("Winner").coin == coin + 100));
 		SearchStep();		// the enemy
 		AutoBattleToResult();
 		Assert.True(Find<ResultWindowWin>().isActiveAndEnabled);
@@ -96,8 +96,8 @@ public class BattleTests
 	[Fact]
 	public void AWeakDeckLosesAndTheDefeatWindowRetriesOrStops()
 	{
-		NewPlayer("t7Loser");
-		GameServer.Account a = Account("t7Loser");
+		NewPlayer("Loser");
+		GameServer.Account a = Account("Loser");
 		int tickets = a.battleTicket;
 
 		// 7-9: three level-50 knights against the new deck of three level-1 heroes.
@@ -130,7 +130,7 @@ public class BattleTests
 	[Fact]
 	public void SkillsDealTheTablesDamageAndApplyTheirStatus()
 	{
-		NewPlayer("t7Rules");
+		NewPlayer("Rules");
 		OpenMission("102");		// a wolf (level 2) and an orc (level 3)
 		Tap("DetailWindow", "pressedStartBtn");
 		SearchStep();
@@ -152,7 +152,7 @@ public class BattleTests
 		UseSkill("Brin", 1);
 		Assert.True(RunUntil(() => orc.Hp < 120));
 		Assert.Contains(120 - orc.Hp, new[] { 36, 57 });
-		SkillStatusCalcResult defenseUp = Slot("Brin").GetSameTypeStatusSkill(9);
+		SkillStatusCalcResult defenseUp = Slot("Brin").GetSameTypeStatusSkill((int)SkillStatusType.Def_up);
 		Assert.NotNull(defenseUp);
 		Assert.Equal(120f, defenseUp.calcValue);
 	}
@@ -161,7 +161,7 @@ public class BattleTests
 	[Fact]
 	public void StaminaRefillsOverGameTimeUpToItsMaximum()
 	{
-		NewPlayer("t1Stam");
+		NewPlayer("Stam");
 		NetPlayerInfo info = Net.kPlayerInfo;
 		Assert.Equal(500, info.battleTicket);
 		OpenMission("102");

@@ -61,7 +61,7 @@ public class HeroTests
 	public void ListShowsOwnedHeroesAndDetailShowsStatsSkillsAndEquipment()
 	{
 		long sword = 0;
-		Given("t5Browse", a => sword = Give(a, 82001, 1, 1));
+		Given("Browse", a => sword = Give(a, 82001, 1, 1));
 
 		Assert.True(ScreenShows("Aria") && ScreenShows("Brin") && ScreenShows("Cael") && ScreenShows("Dara"));
 		Assert.False(ScreenShows("Eron"));
@@ -77,7 +77,7 @@ public class HeroTests
 	public void HeroLevelUpSpendsPotionsForTheTablesExperience()
 	{
 		long potion = 0;
-		Account a = Given("t5LevelUp", x => potion = Give(x, 81001, 5));
+		Account a = Given("LevelUp", x => potion = Give(x, 81001, 5));
 		Open("2");
 		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
 		Press<ItemInfoWindow>(potion);
@@ -94,7 +94,7 @@ public class HeroTests
 	[Fact]
 	public void HeroLevelUpNeedsMaterialAndStopsAtMaxLevel()
 	{
-		Given("t5LevelMax", a => a.FindHero(1).level_cur = 10);
+		Given("LevelMax", a => a.FindHero(1).level_cur = 10);
 		Open("2");
 		Tap("HeroBaseInfo", "pressedHeroLevelUpBtn");
 		Tap("HeroLevelUpWindow", "pressedHeroLevelUpBtn");
@@ -110,7 +110,7 @@ public class HeroTests
 	[Fact]
 	public void PromoteSpendsSoulStonesAndRaisesTheStar()
 	{
-		Account a = Given("t5Promote", x => { });
+		Account a = Given("Promote", x => { });
 		Open("3");
 		Tap("HeroBaseInfo", "pressedStarUpBtn");
 		Tap("CWindowYesNo", "pressedYesBtn");
@@ -123,7 +123,7 @@ public class HeroTests
 	[Fact]
 	public void PromoteStopsAtMaxStarAndWhenShortOfStones()
 	{
-		Given("t5PromoteNo", a => { a.FindHero(1).star = 6; a.soulstone = 5; });
+		Given("PromoteNo", a => { a.FindHero(1).star = 6; a.soulstone = 5; });
 		Open("1");
 		Tap("HeroBaseInfo", "pressedStarUpBtn");
 		Refused(2016);
@@ -139,7 +139,7 @@ public class HeroTests
 	public void SellReleasesAHeroOutOfDecksWithItsEquipment()
 	{
 		long ring = 0;
-		Account a = Given("t5Sell", x => { x.heroes.Add(new Account.Hero { heroIdx = 4 }); ring = Give(x, 82001, 1, 4); });
+		Account a = Given("Sell", x => { x.heroes.Add(new Account.Hero { heroIdx = 4 }); ring = Give(x, 82001, 1, 4); });
 		Pick("1");
 		Tap("HeroList", "pressed_HeroSell");
 		Tap("CWindowYesNo", "pressedYesBtn");
@@ -158,7 +158,7 @@ public class HeroTests
 	[Fact]
 	public void SkillUpgradeSpendsSkillPoints()
 	{
-		Account a = Given("t5Skill", x => x.level = 5);
+		Account a = Given("Skill", x => x.level = 5);
 		Open("1");
 		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
 		Tap("SkillDetailPopup", "pressedStatBtn");
@@ -171,7 +171,7 @@ public class HeroTests
 	[Fact]
 	public void SkillUpgradeWithoutPointsLeadsToTheStore()
 	{
-		Given("t5SkillBuy", x => { x.level = 5; x.skillPoint = 1; });
+		Given("SkillBuy", x => { x.level = 5; x.skillPoint = 1; });
 		Open("1");
 		Tap("HeroSkillSlotInfo", "pressedSkillBtn", "0");
 		SkillDetailPopup popup = Find<SkillDetailPopup>();
@@ -187,8 +187,8 @@ public class HeroTests
 	[Fact]
 	public void EquipAndUnequipAnItemBoughtInTheStore()
 	{
-		NewPlayer("t5Equip");
-		Account a = Account("t5Equip");
+		NewPlayer("Equip");
+		Account a = Account("Equip");
 		Account.Item bought = BuyEquipment(a);
 		long sword = bought.item_uid;
 		int slot = bought.equipSlot;
@@ -214,7 +214,7 @@ public class HeroTests
 	public void SlotFiveItemOfAnotherElementIsRefused()
 	{
 		long charm = 0;
-		Account a = Given("t5Element", x => charm = Give(x, 82006));
+		Account a = Given("Element", x => charm = Give(x, 82006));
 		Open("1");
 		Tap("EquipInfoWindow", "pressedTabBtn", "5");
 		Press<EquipInfoWindow>(charm);
@@ -228,7 +228,7 @@ public class HeroTests
 	public void ItemLevelUpSpendsPotionsAndEquipment()
 	{
 		long sword = 0, potion = 0, charm = 0;
-		Account a = Given("t5ItemLevel", x => { x.level = 5; sword = Give(x, 82001); potion = Give(x, 81001, 3); charm = Give(x, 82006); });
+		Account a = Given("ItemLevel", x => { x.level = 5; sword = Give(x, 82001); potion = Give(x, 81001, 3); charm = Give(x, 82006); });
 		Open("1");
 		Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
@@ -249,7 +249,7 @@ public class HeroTests
 	public void EnchantWithStonesRaisesTheEnchantAndCostsCoins()
 	{
 		long sword = 0, stone = 0;
-		Account a = Given("t5Enchant", x => { sword = Give(x, 82001); stone = Give(x, 81008, 2); x.coin = 150; });
+		Account a = Given("Enchant", x => { sword = Give(x, 82001); stone = Give(x, 81008, 2); x.coin = 150; });
 		Open("1");
 		Tap("EquipInfoWindow", "pressedTabBtn", "1");
 		Press<EquipInfoWindow>(sword);
@@ -279,7 +279,7 @@ public class HeroTests
 	public void SellEquipmentPaysTheTablesPrice()
 	{
 		long sword = 0, charm = 0;
-		Given("t5ItemSell", x => { sword = Give(x, 82001); charm = Give(x, 82006); });
+		Given("ItemSell", x => { sword = Give(x, 82001); charm = Give(x, 82006); });
 		Open("1");
 		int coin = Player.Coin;
 		Tap("EquipInfoWindow", "pressedItemSellBtn");

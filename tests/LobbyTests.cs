@@ -15,10 +15,10 @@ public class LobbyTests
 	[Fact]
 	public void LobbyShowsThePlayerItsAlertsAndEachButtonLoadsItsScene()
 	{
-		string prefs = NewPlayer("t3Hub");
+		string prefs = NewPlayer("Hub");
 		Lobby lobby = Find<Lobby>();
 		TopBar bar = Find<TopBar>();
-		Assert.Equal("t3Hub", bar.nickNameObj.text);
+		Assert.Equal("Hub", bar.nickNameObj.text);
 		Assert.Equal(string.Format("{0:n0}", Player.Cash), bar.cashObj.text);
 		Assert.Equal(CGameTable.Instance.Get_text(1005), lobby.m_btn_text_stroe.text);
 		CloseCalendar();
@@ -43,7 +43,7 @@ public class LobbyTests
 		}
 
 		// a mail and an ended achievement wait on the server, the store's reset times lie ahead
-		GameServer.Account a = Account("t3Hub");
+		GameServer.Account a = Account("Hub");
 		a.mails.Add(new GameServer.Account.Mail { uid = 930001, text = "hi", regist_time = GameServer.Account.Time(DateTime.Now) });
 		a.achieves[0].value_cur = a.achieves[0].value_max;
 		a.storeHeroResetTime = a.storeSoulStoneResetTime = a.storeSkillPointResetTime = a.storeEquipResetTime
@@ -58,7 +58,7 @@ public class LobbyTests
 	[Fact]
 	public void AttendanceWindowShowsTheMonthsRewardsAndMarksTheDay()
 	{
-		string prefs = NewPlayer("t3Attend");
+		string prefs = NewPlayer("Attend");
 		AttendanceRewardBtn[] days = Find<AttendanceRewardWindow>().grid_obj.GetComponentsInChildren<AttendanceRewardBtn>();
 		TableInfo_rewardlogin row = CGameTable.Instance.Get_TableInfo_rewardlogin(DateTime.Now.Month);
 		Assert.Equal(28, days.Length);
@@ -72,7 +72,7 @@ public class LobbyTests
 		Assert.Null(Find<AttendanceRewardWindow>());
 
 		// the fifth day of the month: days 1-4 show as received, today once closed
-		GameServer.Account a = Account("t3Attend");
+		GameServer.Account a = Account("Attend");
 		a.attendance = 4;
 		a.last_login = DateTime.Now.AddDays(-1);
 		Restart(prefs);
@@ -86,20 +86,20 @@ public class LobbyTests
 	[Fact]
 	public void ProfileShowsThePlayerChangesTheIconTakesCouponsAndKeepsSoundSettings()
 	{
-		string prefs = NewPlayer("t3Profile");
+		string prefs = NewPlayer("Profile");
 		CloseCalendar();
 		Tap("Lobby", "pressedOptionBtn");
 		PlayerInfoPopup info = Find<PlayerInfoPopup>();
-		Assert.Equal("t3Profile", info.playerNameLabel.text);
+		Assert.Equal("Profile", info.playerNameLabel.text);
 		Assert.Equal("Lv 1", info.playerLevelLabel.text);
-		Assert.Equal(Account("t3Profile").user_id, info.playerUserID.text);
+		Assert.Equal(Account("Profile").user_id, info.playerUserID.text);
 		Assert.Equal("0 / " + Net.Exp_max_get(1), info.expGage.gageLabel.GetComponent<UnityEngine.UI.Text>().text);
 
 		// a tap on icon 7 turns its toggle on
 		Tap("PlayerInfoPopup", "pressedIconBtn");
 		Tap("ChangePlayerIconPopup", "toggleBtnIsOn", "6");
 		Tap("ChangePlayerIconPopup", "pressedChangeIconBtn");
-		Assert.Equal(7, Account("t3Profile").iconIdx);
+		Assert.Equal(7, Account("Profile").iconIdx);
 		Assert.Equal("hero_007_icon", Find<PlayerInfoPopup>().iconImage.sprite.name);
 
 		// a coupon code is taken once, then refused
@@ -110,7 +110,7 @@ public class LobbyTests
 			Tap("CWindowInput", "pressedOkBtn");
 			EngineHost.RunSeconds(1);
 			Assert.Equal(CGameTable.Instance.Get_text(text), Find<CWindowOk>().m_text.text);
-			Assert.Equal(1100, Account("t3Profile").cashFree);
+			Assert.Equal(1100, Account("Profile").cashFree);
 			Assert.Equal("1,100", Find<TopBar>().cashObj.text);
 			Tap("CWindowOk", "pressedOkBtn");
 		}
@@ -125,7 +125,7 @@ public class LobbyTests
 	[Fact]
 	public void RewardedAdAddsCashUntilTheDailyCount()
 	{
-		NewPlayer("t3Ads");
+		NewPlayer("Ads");
 		CloseCalendar();
 		int cash = Player.Cash, add = (int)CGameTable.Instance.Get_system_value(1042), max = (int)CGameTable.Instance.Get_system_value(1043);
 		// IsCanAds's strict comparison lets one ad past the limit play
@@ -134,22 +134,22 @@ public class LobbyTests
 			Tap("Lobby", "pressedAd");
 			Assert.True(RunUntil(() => Find<TopBar>().cashObj.text == string.Format("{0:n0}", cash + i * add), 5));
 			Assert.NotNull(Find<RewardWindow3>());
-			Assert.Equal(1000 + i * add, Account("t3Ads").cashFree);
+			Assert.Equal(1000 + i * add, Account("Ads").cashFree);
 		}
 		// over the day's count the ad is refused
 		Tap("Lobby", "pressedAd");
 		EngineHost.RunSeconds(2);
 		Assert.Equal(max + 1, PlayerPrefs.GetInt("AdPlayCount"));
-		Assert.Equal(1000 + (max + 1) * add, Account("t3Ads").cashFree);
+		Assert.Equal(1000 + (max + 1) * add, Account("Ads").cashFree);
 	}
 
 	[Fact]
 	public void DeckChangesAreKeptByTheServerAndShownOnTheNextStart()
 	{
-		string prefs = NewPlayer("t3Deck");
+		string prefs = NewPlayer("Deck");
 		CloseCalendar();
 		Tap("Lobby", "pressedDeckBtn");
-		GameServer.Account a = Account("t3Deck");
+		GameServer.Account a = Account("Deck");
 		Func<int, int> slot = s => a.decks.Find(d => d.deckType == 1 && d.deckSlot == s).heroIdx;
 		Func<string, DeckHeroBtn> card = h => All<DeckHeroBtn>().First(b => b.HeroIdx == h);
 		DeckSlot[] slots = Find<DeckWindow>().slotGridObj.GetComponentsInChildren<DeckSlot>();

@@ -1,4 +1,4 @@
-// Battle modes played from the lobby: dungeon (J35), dark area (J36), tower (J37), raid (J38).
+// Battle modes played from the lobby: dungeon, dark area, tower, raid.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,8 +24,8 @@ public class ModeTests
 	[Fact]
 	public void DungeonStagesSpendTicketsClearOnTheServerAndReset()
 	{
-		NewPlayer("t9Dungeon");
-		GameServer.Account a = Account("t9Dungeon");
+		NewPlayer("Dungeon");
+		GameServer.Account a = Account("Dungeon");
 		Enter("pressedDungeonBtn", "scDungeon");
 		Dungeon d = Find<Dungeon>();
 		Assert.Equal("1", d.stage_cur_text.text);
@@ -72,8 +72,8 @@ public class ModeTests
 	[Fact]
 	public void DungeonsLastStageWonStaysCurrent()
 	{
-		string prefs = NewPlayer("t9Last");
-		GameServer.Account a = Account("t9Last");
+		string prefs = NewPlayer("Last");
+		GameServer.Account a = Account("Last");
 		a.dungeon_cur = a.dungeon_max = 10003;
 		a.heroes.ForEach(h => h.level_cur = 20);		// a deck strong enough to win it
 		Restart(prefs);
@@ -92,8 +92,8 @@ public class ModeTests
 	[Fact]
 	public void DarkAreaRunsTodaysDungeonsUpToTheDailyCap()
 	{
-		NewPlayer("t9Dark");
-		GameServer.Account a = Account("t9Dark");
+		NewPlayer("Dark");
+		GameServer.Account a = Account("Dark");
 		string day = System.DateTime.Now.DayOfWeek + " Ruins ";
 		Enter("pressedDarkAreaBtn", "scDarkArea");
 		SelectDungeonWindow select = Find<SelectDungeonWindow>();
@@ -138,8 +138,8 @@ public class ModeTests
 	[Fact]
 	public void TowerFloorsEarnPointsAndCoinsForTheRankAndTheStore()
 	{
-		NewPlayer("t9Tower");
-		GameServer.Account a = Account("t9Tower");
+		NewPlayer("Tower");
+		GameServer.Account a = Account("Tower");
 		Enter("pressedTowerBtn", "scTower");
 
 		// The water tower instead of the fire one: yes/no 2145.
@@ -162,7 +162,7 @@ public class ModeTests
 		// The rank list from Tower_RankList.
 		Tap("Tower", "pressedRankBtn");
 		Assert.True(RunUntil(() => Find<RankScrollElement>() != null));
-		RankScrollElement me = All<RankScrollElement>().Single(r => r.nickname_text.text == "t9Tower");
+		RankScrollElement me = All<RankScrollElement>().Single(r => r.nickname_text.text == "Tower");
 		Assert.Equal("10", me.rank_point_text.text);
 		Assert.Equal(me.rank_num_text.text, Find<TowerRank>().my_ranknum.text);
 
@@ -196,8 +196,8 @@ public class ModeTests
 	[Fact]
 	public void TowerSkipStartsFloor31ForItsFee()
 	{
-		string prefs = NewPlayer("t9Skip");
-		GameServer.Account a = Account("t9Skip");
+		string prefs = NewPlayer("Skip");
+		GameServer.Account a = Account("Skip");
 		a.tower_max = 31;
 		Restart(prefs);
 		Enter("pressedTowerBtn", "scTower");
@@ -218,10 +218,10 @@ public class ModeTests
 	[Fact]
 	public void RaidBossFallsToBothDecksAndAFriendsHeroes()
 	{
-		NewPlayer("t9Helper");
-		GameServer.Account helper = Account("t9Helper");
-		string prefs = NewPlayer("t9Raider");
-		GameServer.Account a = Account("t9Raider");
+		NewPlayer("Helper");
+		GameServer.Account helper = Account("Helper");
+		string prefs = NewPlayer("Raider");
+		GameServer.Account a = Account("Raider");
 		// Arranged on the server: the helper is a friend, a hundred dungeon stages unlock the second boss, one raid ticket left.
 		a.friends.Add(helper.uid);
 		helper.friends.Add(a.uid);
@@ -252,7 +252,7 @@ public class ModeTests
 		Tap("Raid", "pressedStartBtn");
 		Assert.True(RunUntil(() => Find<RaidFriendScrollElement>() != null));
 		RaidFriendScrollElement row = Find<RaidFriendScrollElement>();
-		Assert.Equal("t9Helper", row.name_text.text);
+		Assert.Equal("Helper", row.name_text.text);
 		Press(row.get_button);
 		Assert.True(RunUntil(() => a.raid_friend == helper.uid));
 

@@ -29,8 +29,8 @@ public class SocialTests
 	[Fact]
 	public void InventoryListsItemsByTabAndSellsThemOnTheServer()
 	{
-		string prefs = NewPlayer("t6Ivy");
-		Account a = Account("t6Ivy");
+		string prefs = NewPlayer("Ivy");
+		Account a = Account("Ivy");
 		a.items.Add(new Account.Item { item_uid = 900001, item_index = 81001, item_count = 5 });
 		Restart(prefs);
 		long bought = BuyEquipment(a).item_uid;
@@ -61,8 +61,8 @@ public class SocialTests
 	[Fact]
 	public void MailListsLettersAndClaimsTheirRewards()
 	{
-		NewPlayer("t6Mia");
-		Account a = Account("t6Mia");
+		NewPlayer("Mia");
+		Account a = Account("Mia");
 		Mail(a, 1, "t6 coins", 80001, 500);
 		Mail(a, 2, "t6 potions", 81001, 3);
 		int coin = a.coin;
@@ -97,23 +97,23 @@ public class SocialTests
 	[Fact]
 	public void FriendsAreAskedFoundAcceptedRefusedAndDeleted()
 	{
-		string gusPrefs = NewPlayer("t6Gus");
-		NewPlayer("t6Hal");
+		string gusPrefs = NewPlayer("Gus");
+		NewPlayer("Hal");
 		Tap("Lobby", "pressedFriendBtn");
-		Search("t6Gus");
-		NewPlayer("t6Fay");
+		Search("Gus");
+		NewPlayer("Fay");
 		Tap("Lobby", "pressedFriendBtn");
-		Search("t6Nobody");
+		Search("Nobody");
 		Assert.True(ScreenShows("Player not found."));
-		Search("t6Gus");
+		Search("Gus");
 		Assert.True(ScreenShows("Friend request sent."));
-		Account gus = Account("t6Gus"), hal = Account("t6Hal"), fay = Account("t6Fay");
+		Account gus = Account("Gus"), hal = Account("Hal"), fay = Account("Fay");
 		Assert.Equal(new[] { hal.uid, fay.uid }, gus.friend_reqs);
 
 		// recommended: other accounts, not yet asked; a request goes to the one tapped
 		Tap("FriendScene", "pressedBtn_friend_recommend");
 		Assert.True(RunUntil(() => All<FriendRecScrollElement>().Length > 0));
-		Assert.DoesNotContain(Net.FriendRecList, f => f.name == "t6Fay" || f.name == "t6Gus");
+		Assert.DoesNotContain(Net.FriendRecList, f => f.name == "Fay" || f.name == "Gus");
 		string rec = Net.FriendRecList[0].name;
 		Press(All<FriendRecScrollElement>().First(e => e.name_text.text == rec).get_button);
 		Assert.Contains(fay.uid, Account(rec).friend_reqs);
@@ -126,8 +126,8 @@ public class SocialTests
 		Assert.True(Find<FriendScene>().Alert_friend_req.activeSelf);
 		Tap("FriendScene", "pressedBtn_friend_req");
 		Assert.True(RunUntil(() => All<FriendReqScrollElement>().Length == 2));
-		Press(All<FriendReqScrollElement>().First(e => e.name_text.text == "t6Fay").accept_button);
-		Press(All<FriendReqScrollElement>().First(e => e.name_text.text == "t6Hal").reject_button);
+		Press(All<FriendReqScrollElement>().First(e => e.name_text.text == "Fay").accept_button);
+		Press(All<FriendReqScrollElement>().First(e => e.name_text.text == "Hal").reject_button);
 		Assert.Equal(new[] { fay.uid }, gus.friends);
 		Assert.Equal(new[] { gus.uid }, fay.friends);
 		Assert.Empty(gus.friend_reqs);
@@ -137,7 +137,7 @@ public class SocialTests
 		// the friend list (event 39) shows Fay; deleting her changes both accounts
 		Tap("FriendRequest", "pressedBtn_close");
 		FriendCurScrollElement row = All<FriendCurScrollElement>().Single();
-		Assert.Equal("t6Fay", row.name_text.text);
+		Assert.Equal("Fay", row.name_text.text);
 		Press(row.get_button);
 		Assert.Empty(gus.friends);
 		Assert.Empty(fay.friends);
@@ -153,8 +153,8 @@ public class SocialTests
 	[Fact]
 	public void AchievementsRiseOnTheirTriggerAndAnEndedOneIsClaimed()
 	{
-		string prefs = NewPlayer("t6Ace");
-		Account a = Account("t6Ace");
+		string prefs = NewPlayer("Ace");
+		Account a = Account("Ace");
 		// the start counts the heroes' skill levels
 		Assert.Equal(SkillLevels(a), a.achieves.Single(x => x.index == 30001).value_cur);
 
@@ -190,8 +190,8 @@ public class SocialTests
 	[Fact]
 	public void QuestDeckChangeMovesTheQuestOnAndMailsItsReward()
 	{
-		string prefs = NewPlayer("t6Quin");
-		Account a = Account("t6Quin");
+		string prefs = NewPlayer("Quin");
+		Account a = Account("Quin");
 		// quests 1000-1001 done: a hero opened, the next quest asks for a deck change
 		a.quest_cur = 1002;
 		a.heroes.Add(new Account.Hero { heroIdx = 7, star = 2 });
@@ -228,7 +228,7 @@ public class SocialTests
 	[Fact]
 	public void MissionScreenOpensAndGoesBack()
 	{
-		NewPlayer("t6Max");
+		NewPlayer("Leo");
 		Tap("Lobby", "pressedMissionBtn");
 		Assert.True(RunUntil(() => Find<MissionWindow>() != null));
 		Tap("MissionScene", "pressedBackBtn");

@@ -47,8 +47,8 @@ public class StartTests
 	[Fact]
 	public void SecondStartLogsTheSameAccountInWithoutWindows()
 	{
-		string prefs = NewPlayer("t2Cleo");
-		GameServer.Account a = Account("t2Cleo");
+		string prefs = NewPlayer("Cleo");
+		GameServer.Account a = Account("Cleo");
 		a.iconIdx = 7;
 		a.storeHeroList = "2;3;";
 		a.storeCoinResetTime = 638000000000000000L;
@@ -63,26 +63,26 @@ public class StartTests
 			return Find<Logo>().startBtnObj.activeSelf;
 		}));
 		Assert.False(windows);
-		Assert.Equal("t2Cleo", Find<Logo>().m_user.text);
+		Assert.Equal("Cleo", Find<Logo>().m_user.text);
 		Assert.Equal("Deve " + Scenes.Version, Find<Logo>().m_version.text);
 		Assert.Equal(a.Info(), Net.kPlayerInfo.ToString());
 		ToLobby();
 
-		Assert.True(ScreenShows("t2Cleo"));
+		Assert.True(ScreenShows("Cleo"));
 		Assert.Equal(accounts, Program.Server.Accounts.Count);
 		Assert.Equal(a.uid, Player.puid);
 	}
 
-	// J02: the server refuses a nickname that an account holds; closing the notice quits.
+	// The server refuses a nickname that an account holds; closing the notice quits.
 	[Fact]
 	public void TakenNicknameEndsTheFirstStart()
 	{
-		NewPlayer("t2Ned");
+		NewPlayer("Ned");
 		Start();
 		Assert.True(RunUntil(() => Find<CWindowTerm2>() != null));
 		Tap("CWindowTerm2", "pressedOkBtn");
 		Assert.True(RunUntil(() => Find<CWindowNickname>() != null));
-		Type("CWindowNickname", "m_input", "t2Ned");
+		Type("CWindowNickname", "m_input", "Ned");
 		Tap("CWindowNickname", "pressedOkBtn");
 		Assert.True(RunUntil(() => Find<CWindowOk>() != null));
 		Assert.True(ScreenShows(CGameTable.Instance.Get_text(2003) + ": nickname in use"));

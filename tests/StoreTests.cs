@@ -19,8 +19,8 @@ public class StoreTests
 	[Fact]
 	public void StoreItemsAreBoughtWithCoinCashOrForFree()
 	{
-		NewPlayer("t4Sam");
-		GameServer.Account a = Account("t4Sam");
+		NewPlayer("Zoe");
+		GameServer.Account a = Account("Zoe");
 		OpenStore();
 		int coin = a.coin, cash = a.cashFree, stones = a.soulstone;
 
@@ -47,8 +47,8 @@ public class StoreTests
 	[Fact]
 	public void StoreRefusesWhatThePlayerCannotPay()
 	{
-		string prefs = NewPlayer("t4Tom");
-		GameServer.Account a = Account("t4Tom");
+		string prefs = NewPlayer("Tom");
+		GameServer.Account a = Account("Tom");
 		a.coin = a.cashFree = 10;
 		Restart(prefs);
 		OpenStore();
@@ -64,8 +64,8 @@ public class StoreTests
 	[Fact]
 	public void PackageIsCheckedPaidForAndGivenOnce()
 	{
-		NewPlayer("t4Pia");
-		GameServer.Account a = Account("t4Pia");
+		NewPlayer("Pia");
+		GameServer.Account a = Account("Pia");
 		Find<CGame>().sMarket = "onestore";	// the ONE store build: packages are paid there
 		Tap("Lobby", "pressedPakageStoreBtn");
 		EngineHost.RunSeconds(1);
@@ -76,7 +76,7 @@ public class StoreTests
 		Tap("PStore", "onClick_buy_button");
 		EngineHost.RunSeconds(3);
 		Assert.True(ScreenShows("unpaid"));
-		Assert.Contains(Program.Server.Log, l => l.StartsWith("t4Pia:store_r:"));
+		Assert.Contains(Program.Server.Log, l => l.StartsWith("Pia:store_r:"));
 		Assert.Equal(cash, a.cashFree);
 
 		try
@@ -89,7 +89,7 @@ public class StoreTests
 		Assert.Equal(cash + 100, a.cashFree);
 		Assert.Equal(coin + 10000, a.coin);
 		Assert.Equal(5, a.items.Single(i => i.item_index == 81004).item_count);
-		Assert.Contains(Program.Server.Log, l => l.StartsWith("t4Pia:store_r:") && l.EndsWith("_complete"));
+		Assert.Contains(Program.Server.Log, l => l.StartsWith("Pia:store_r:") && l.EndsWith("_complete"));
 
 		EngineHost.RunSeconds(3);
 		Tap("PStore", "onClick_buy_button");	// the starter pack's limit is one
@@ -102,19 +102,19 @@ public class StoreTests
 	[Fact]
 	public void GemPackForRealMoneyIsNotSoldInTheStore()
 	{
-		NewPlayer("t4Gus");
+		NewPlayer("Lou");
 		OpenStore();
-		int cash = Account("t4Gus").cashFree;
+		int cash = Account("Lou").cashFree;
 		Pay(2, 0);
 		Assert.True(ScreenShows(CGameTable.Instance.Get_text(2041)));
-		Assert.Equal(cash, Account("t4Gus").cashFree);
+		Assert.Equal(cash, Account("Lou").cashFree);
 	}
 
 	[Fact]
 	public void HeroIsUnlockedWithSoulStones()
 	{
-		string prefs = NewPlayer("t4Ida");
-		GameServer.Account a = Account("t4Ida");
+		string prefs = NewPlayer("Ida");
+		GameServer.Account a = Account("Ida");
 		OpenStore();
 		Assert.NotEmpty(a.storeHeroList);
 		string idx = a.storeHeroList.Split(';')[0];
@@ -143,8 +143,8 @@ public class StoreTests
 	[Fact]
 	public void HeroListIsRefreshedFreeOnceThenForCash()
 	{
-		NewPlayer("t4Rex");
-		GameServer.Account a = Account("t4Rex");
+		NewPlayer("Rex");
+		GameServer.Account a = Account("Rex");
 		OpenStore();
 		a.storeHeroList = string.Empty;
 		int cash = a.cashFree;
@@ -162,13 +162,13 @@ public class StoreTests
 		Tap("StoreHeroPanel", "pressedRefreshConfirm");
 		Assert.Equal(cash - 50, a.cashFree);
 		Assert.NotEmpty(a.storeHeroList);
-		Assert.Contains("t4Rex:log:hero:change:0:0", Program.Server.Log);
+		Assert.Contains("Rex:log:hero:change:0:0", Program.Server.Log);
 	}
 
 	[Fact]
 	public void GuideTipShowsTheStoreTip()
 	{
-		NewPlayer("t4Uma");
+		NewPlayer("Uma");
 		OpenStore();
 		Tap("Store", "pressedGuideTipBtn");
 		EngineHost.RunSeconds(1);

@@ -25,7 +25,7 @@ public class ToolTests
 	{
 		NewPlayer("t8Bob");
 		GameServer.Account bob = Account("t8Bob");
-		Tool tool = StartTool("t8Admin1");
+		Tool tool = StartTool("Admin1");
 
 		Press(tool.player_button);
 		Type("Panel_playerinfo", "search_inputfield", "t8Bob");
@@ -49,7 +49,7 @@ public class ToolTests
 		Type("Panel_message", "all_count_inputfield", "100");
 		Press(mail.all_send_button);
 		Assert.Contains("@t8 for all@80001@100@", bob.MailList());
-		Assert.Contains("@t8 for all@", Account("t8Admin1").MailList());
+		Assert.Contains("@t8 for all@", Account("Admin1").MailList());
 
 		// The bulk send runs on a 2-second timer thread and logs each recipient.
 		string log = Path.Combine(Environment.CurrentDirectory, "itemsend_log.txt");
@@ -99,15 +99,15 @@ public class ToolTests
 	[Fact]
 	public void UnknownNicknameGetsTheServersNotFoundAnswer()
 	{
-		Tool tool = StartTool("t8Admin2");
+		Tool tool = StartTool("Admin2");
 
 		Press(tool.player_button);
-		Type("Panel_playerinfo", "search_inputfield", "t8Nobody");
+		Type("Panel_playerinfo", "search_inputfield", "Nemo");
 		Press(tool.kPanel_playerinfo.search_button);
 		Assert.Equal("", tool.kPanel_playerinfo.coin_text.text);
 
 		Press(tool.message_button);
-		Type("Panel_message", "name_inputfield", "t8Nobody");
+		Type("Panel_message", "name_inputfield", "Nemo");
 		Type("Panel_message", "text_inputfield", "t8 lost");
 		Type("Panel_message", "index1_inputfield", "80001");
 		Type("Panel_message", "count1_inputfield", "1");
@@ -116,11 +116,11 @@ public class ToolTests
 
 		Press(tool.player_del_button);
 		Panel_player_del del = tool.kPanel_player_del;
-		Type("Panel_player_del", "block_name_inputfield", "t8Nobody");
+		Type("Panel_player_del", "block_name_inputfield", "Nemo");
 		Type("Panel_player_del", "block_hour_inputfield", "1");
 		Press(del.block_button);
 		Assert.Equal("error 1", del.msg_text.text);
-		Type("Panel_player_del", "search_inputfield", "t8Nobody");
+		Type("Panel_player_del", "search_inputfield", "Nemo");
 		Press(del.search_button);
 		Assert.Equal("error", del.msg_text.text);
 	}
