@@ -121,9 +121,9 @@ public static class Program
 			foreach (Transform t in r.transform)
 				if (t.gameObject.activeSelf) Console.WriteLine("window: " + t.gameObject.name);
 		}
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>())
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
 			if (t.name.StartsWith("Alert_")) Console.WriteLine("alert: " + t.name);
-		foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)).Cast<Text>())
+		foreach (Text t in UnityEngine.Object.FindObjectsOfType(typeof(Text)))
 			if (!string.IsNullOrEmpty(t.text)) Console.WriteLine("text: " + t.gameObject.name + ": " + t.text.Replace("\n", " / "));
 	}
 
