@@ -540,8 +540,8 @@ namespace GameServer
 				x.friends.Remove(b.uid);
 				x.friend_reqs.Remove(b.uid);
 			}
-			foreach (PhotonPeer s in m_sessions.Where(s => s.Value == b).Select(s => s.Key).ToList())
-				m_sessions[s] = null;
+			foreach (PhotonPeer peer in m_sessions.Where(s => s.Value == b).Select(s => s.Key).ToList())
+				m_sessions[peer] = null;
 		}
 
 		void MasterRequest(PhotonPeer p, Account a, Dictionary<byte, object> q, Dictionary<byte, object> r)
