@@ -64,7 +64,7 @@ public class Hero : Character
                                                           , heroDataType, targetLevel.ToString());
 
             float grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                         , star.ToString())[4]);//ch_grade_exp_per
+                                                         , star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
             // Column 3 of the next level's row times the grade experience rate; 1000 * 1.2 gives
             // 1200.
             targetExp = (int)(int.Parse(list[3]) * grade_exp_per);
@@ -378,11 +378,11 @@ public class Hero : Character
 
 
         float ch_grade_hp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                                                                                                    , _star.ToString())[2]);//ch_grade_hp_per
+                                                                                                                                    , _star.ToString())[2], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_hp_per
         float ch_grade_critical_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                                                                                                    , _star.ToString())[3]);//ch_grade_critical_per
+                                                                                                                                    , _star.ToString())[3], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_critical_per
         float ch_grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                                                                                                    , _star.ToString())[4]);//ch_grade_exp_per
+                                                                                                                                    , _star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
 
         List<string> list = GlobalSingleton<GameData>.instance.getDataDoubleDicLine(DoubleDicSequenceType.HeroDataSequence_dic
                                                                                                 , heroDataType, _level.ToString());
@@ -407,9 +407,9 @@ public class Hero : Character
         ground_def = (int)(int.Parse(list[18]) * ch_grade_hp_per);
         // Critical chance and critical luck both use the grade's critical rate; luck_exp_add is
         // not scaled.
-        critical_per = float.Parse(list[5]) * ch_grade_critical_per;
-        critical_luck = float.Parse(list[19]) * ch_grade_critical_per;
-        luck_exp_add = float.Parse(list[20]);
+        critical_per = float.Parse(list[5], System.Globalization.CultureInfo.InvariantCulture) * ch_grade_critical_per;
+        critical_luck = float.Parse(list[19], System.Globalization.CultureInfo.InvariantCulture) * ch_grade_critical_per;
+        luck_exp_add = float.Parse(list[20], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -475,7 +475,20 @@ public class Hero : Character
                 ground_att = (int)(ground_att * value);
                 break;
             case 9:
+                maxHp = (int)(maxHp * value);
                 physical_att = (int)(physical_att * value);
+                fire_att = (int)(fire_att * value);
+                water_att = (int)(water_att * value);
+                lightning_att = (int)(lightning_att * value);
+                wind_att = (int)(wind_att * value);
+                ground_att = (int)(ground_att * value);
+                physical_def = (int)(physical_def * value);
+                attribute_def = (int)(attribute_def * value);
+                fire_def = (int)(fire_def * value);
+                water_def = (int)(water_def * value);
+                lightning_def = (int)(lightning_def * value);
+                wind_def = (int)(wind_def * value);
+                ground_def = (int)(ground_def * value);
                 break;
             case 10:
                 fire_def = (int)(fire_def * value);
@@ -524,7 +537,7 @@ public class Hero : Character
                                                    , heroDataType, targetLevel.ToString());
 
         float grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                     , star.ToString())[4]);//ch_grade_exp_per
+                                                     , star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
         targetExp = (int)(int.Parse(list[3]) * grade_exp_per);
     }
 
@@ -670,7 +683,7 @@ public class Hero : Character
                                                    , heroDataType, Level.ToString());
 
         float grade_exp_per = float.Parse(GlobalSingleton<GameData>.instance.getDataDicLine(DicSequenceType.ChrGradeSequence_dic
-                                                     , star.ToString())[4]);//ch_grade_exp_per
+                                                     , star.ToString())[4], System.Globalization.CultureInfo.InvariantCulture);//ch_grade_exp_per
         int targetExp = (int)(int.Parse(list[3]) * grade_exp_per);
         if (level == iLevel && exp == targetExp)
         {

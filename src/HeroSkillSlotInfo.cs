@@ -30,8 +30,7 @@ public class HeroSkillSlotInfo : MonoBehaviour {
 				UnityHelper.setParent (skillBtn.transform, skillGridObj.transform);
 				skillBtn.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 				skillBtn.printImage(equip.IconImage);
-				// The label shows the hero's level, not a level of the skill.
-				skillBtn.printLevel (hero.Level);
+				skillBtn.printLevel (equip.SkillLevel);
 				skillBtn.GetComponent<Button> ().onClick.AddListener (
 					delegate { pressedSkillBtn(slotIdx); }
 				);
@@ -54,10 +53,9 @@ public class HeroSkillSlotInfo : MonoBehaviour {
 		Hero hero = GlobalSingleton<GameData>.instance.PlayerData.getHero (heroIdx);
 		EquipSkill equip = hero.getEquipSkill (slotIdx);
 		if (hero.isEquipSkill (slotIdx)) {
-			// Finds the button by its position among the children, which only matches the slot
-			// when every earlier slot also has a skill.
-			HeroManagerSkillBtn skillBtn = skillGridObj.transform.GetChild (slotIdx).GetComponent<HeroManagerSkillBtn> ();
-			skillBtn.printLevel (hero.Level);
+			// Finds the button by the name it was given for its slot.
+			HeroManagerSkillBtn skillBtn = skillGridObj.transform.Find ("skillBtn_" + slotIdx).GetComponent<HeroManagerSkillBtn> ();
+			skillBtn.printLevel (equip.SkillLevel);
 		}
 	}
 }

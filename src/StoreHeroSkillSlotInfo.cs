@@ -60,8 +60,8 @@ public class StoreHeroSkillSlotInfo: MonoBehaviour
 
         if (heroData.isEquipSkill(slotIdx))
         {
-            HeroManagerSkillBtn heroManagerSkillBtn = skillGridObj.transform.GetChild(slotIdx).GetComponent<HeroManagerSkillBtn>();
-            heroManagerSkillBtn.printLevel(heroData.Level);
+            HeroManagerSkillBtn heroManagerSkillBtn = skillGridObj.transform.Find("skillBtn_" + slotIdx).GetComponent<HeroManagerSkillBtn>();
+            heroManagerSkillBtn.printLevel(equipSkill.SkillLevel);
         }
     }
 }
