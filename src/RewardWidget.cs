@@ -128,8 +128,8 @@ public class RewardWidget : MonoBehaviour
     public void SetReward2(RewardType rewardType, int rewardValue)
     {
 
-        // Same mapping as SetReward, but every slot gets the Reward effect.
-        Clear();
+        // Same mapping as SetReward, but every slot gets the Reward effect and nothing is cleared,
+        // so a list's entries all stay; the window clears once in Setup.
         // Find the proper field
         switch (rewardType)
         {

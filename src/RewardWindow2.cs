@@ -101,8 +101,7 @@ public class RewardWindow2 : MonoBehaviour {
     /// <summary>
     /// Indexes below 10000 are heroes and 82000 and above are equipment. Between those, listed
     /// indexes map to currencies or consumables, and any other index is skipped. Each currency goes
-    /// through SetReward2, which clears the widget, so entries added earlier from the same list are
-    /// destroyed.
+    /// through SetReward2, which does not clear, so every entry in the list is shown.
     /// </summary>
     public RewardWindow2 addReward(List<RewardInfo> RewardList = null)
     {
